@@ -1,0 +1,221 @@
+/*
+ * Grows each outline by TestVal, choosing the method by line_type and uniqueWallType, and appends
+ * each result to LineList after the copied starting outlines. Walls, C7 cameras, fence walls and
+ * type 0x200 always go through MovePointByCent.ExpandPolygon. Among the others, type 0x0 is
+ * expanded the same way unless TestVal is 0, while type 0x2 and LC_GET_WEAK_ELETRIC_BOX lines take
+ * a four-corner path. Any other type adds nothing. MoveVal is stored but Excute does not read it.
+ */
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using CanvasView.CanvasLogic.ClipperLib;
+using CanvasView.CanvasLogic.ControlMudle;
+using CanvasView.CanvasLogic.PolygonAssociated;
+using CanvasView.CanvasLogic.Solution;
+using CanvasView.Confirm;
+using Common.UIFrame.Control.List;
+using SKIN.Components.Skin_Caption;
+using CanvasView.Design;
+using CanvasView.EditMudle;
+using SensorCameraView;
+
+namespace CanvasView.CanvasLogic.EditMudle
+{
+    public class MovePointEx : IEditAction
+    {
+        private double testval;
+        private List<PList<KPoint>> lineList;
+        private List<PList<KPoint>> oldLineList;
+        private List<KPolygon> kPolygons;
+        private bool isCenter = false;
+        public bool IsWholegraph = false;
+        public List<object> Member
+        {
+            get;
+            set;
+        }
+
+        public double MoveVal
+        {
+            get;
+
+            set;
+        }
+
+        public double TestVal
+        {
+            get
+            {
+                return testval;
+            }
+
+            set
+            {
+                testval = value;
+            }
+        }
+
+        public List<PList<KPoint>> LineList
+        {
+            get
+            {
+                return lineList;
+            }
+
+            set
+            {
+                lineList = value;
+            }
+        }
+
+        public List<PList<KPoint>> OldLineList
+        {
+            get
+            {
+                return oldLineList;
+            }
+
+            set
+            {
+                oldLineList = value;
+            }
+        }
+
+        public List<KPolygon> KPolygons
+        {
+            get
+            {
+                return kPolygons;
+            }
+
+            set
+            {
+                kPolygons = value;
+            }
+        }
+
+        public bool IsCenter
+        {
+            get
+            {
+                return isCenter;
+            }
+
+            set
+            {
+                isCenter = value;
+            }
+        }
+
+        public MovePointEx(double moveval, List<PList<KPoint>> linelist, bool iscenter = true)
+        {
+            Member = new List<object>();
+            this.MoveVal = moveval;
+            this.IsCenter = iscenter;
+            this.OldLineList = linelist;
+            this.LineList = this.OldLineList.Select(a => a.Copy()).ToList();
+            this.KPolygons = new List<KPolygon>();
+            this.KPolygons = this.LineList.Select(a => new KPolygon(a.Copy())).ToList();
+        }
+
+        public void Excute()
+        {
+            foreach (KPolygon item in KPolygons)
+            {
+                if (item.wallclass.line_type != Line_Type.LC_WALL && item.wallclass.line_type != Line_Type.LC_CAMERA_C7 && item.wallclass.line_type != Line_Type.LC_FENCE_WALL && item.wallclass.WallAttribute.uniqueWallType != 0x200)
+                {
+                    if (item.wallclass.WallAttribute.uniqueWallType == 0x0)
+                    {
+                        // A zero distance adds an unchanged copy and skips the native call.
+                        if (TestVal == 0)
+                        {
+                            lineList.Add(item.Points.Copy());
+                            continue;
+                        }
+                        // Keeps fractional coordinates and gives every new point the ParentID of
+                        // the polygon's first point; item.Points stays as it was.
+                        PList<KPoint> plis = new PList<KPoint>(MovePointByCent.ExpandPolygon(item.Points, (float)TestVal).Select(a => new KPoint(new Point(a.X, a.Y)).Apply(an => an.ParentID = item.Points[0].ParentID)).ToList());
+                        lineList.Add(plis);
+                    }
+                    else if(item.wallclass.WallAttribute.uniqueWallType == 0x2||item.wallclass.line_type == Line_Type.LC_GET_WEAK_ELETRIC_BOX)
+                    {
+                        // Because zero is 0, the factor (zero - 1) / 2 is -0.5, so each vector is
+                        // half the edge from point i to the next. An edge from (0, 0) to (4, 0)
+                        // gives tox = 2.
+                        double zero = 0;
+                        // Sign of the cross product of P0-P1 and P0-P2, which picks the way each
+                        // half-edge is turned by 90 degrees. For (0,0), (4,0), (4,2) it is
+                        // (-4)(-2) - (-4)(0) = 8, so flag is true and vec becomes (toy, -tox).
+                        // Points 0 to 3 are read, with index 3 wrapping to 0.
+                        bool flag = (item.Points[0].X - item.Points[1].X) * (item.Points[0].Y - item.Points[2].Y) - (item.Points[0].X - item.Points[2].X) * (item.Points[0].Y - item.Points[1].Y) > 0.0;
+                        List<KPoint> vec = new List<KPoint>();
+                        for (int i = 0; i < 4; i++)
+                        {
+                            var tox = (item.Points[i].X - item.Points[i == 3 ? 0 : i + 1].X) * ((zero - 1) / 2);
+                            var toy = (item.Points[i].Y - item.Points[i == 3 ? 0 : i + 1].Y) * ((zero - 1) / 2);
+                            vec.Add(!flag ? new KPoint(new Point(-toy, tox)) : new KPoint(new Point(toy, -tox)));
+                        }
+                        List<KPoint> points = new List<KPoint>();
+                        for (int i = 0; i < 4; i++)
+                        {
+                            var x1 = item.Points[i].X;
+                            var y1 = item.Points[i].Y;
+                            var x2 = item.Points[i].X + vec[i].X;
+                            var y2 = item.Points[i].Y + vec[i].Y;
+                            var x3 = item.Points[i == 3 ? 0 : i + 1].X + vec[i == 3 ? 0 : i + 1].X;
+                            var y3 = item.Points[i == 3 ? 0 : i + 1].Y + vec[i == 3 ? 0 : i + 1].Y;
+                            var x4 = item.Points[i == 3 ? 0 : i + 1].X;
+                            var y4 = item.Points[i == 3 ? 0 : i + 1].Y;
+                            // Each corner is where the line through point i along vec[i] meets the
+                            // line through the next point along its vec, found from slopes and
+                            // intercepts. Equal slopes mean parallel lines, and that corner is
+                            // skipped.
+                            var kb1 = ((y2 - y1) / (x2 - x1));
+                            var kb2 = ((y4 - y3) / (x4 - x3));
+                            if (kb1 == kb2)
+                            {
+                                continue;
+                            }
+                            var b1 = y1 - kb1 * x1;
+                            var b2 = y3 - kb2 * x3;
+                            var targetx = (b2 - b1) / (kb1 - kb2);
+                            var targety = kb1 * targetx + b1;
+                            points.Add(new KPoint(new Point(targetx, targety)));
+                        }
+                        // All four corners must exist here. The swaps leave them in the order
+                        // found at i = 1, 3, 0, 2.
+                        KPoint temp = points[0];
+                        points[0] = points[1];
+                        points[1] = points[3];
+                        points[3] = points[2];
+                        points[2] = temp;
+                        lineList.Add(new PList<KPoint>(points));
+                        // Unlike the 0x0 branch, this branch also replaces the polygon's own
+                        // points.
+                        item.Points.Clear();
+                        item.Points.AddRange(points);
+                    }
+                }
+                else
+                {
+                    // TestVal 0 is not special-cased here, so the native call runs with distance
+                    // 0.
+                    PList<KPoint> plis = new PList<KPoint>(MovePointByCent.ExpandPolygon(item.Points, (float)TestVal).Select(a => new KPoint(new Point(a.X, a.Y)).Apply(an=>an.ParentID=item.Points[0].ParentID)).ToList());
+                    lineList.Add(plis);
+                }
+
+            }
+        }
+
+        public void ExcuteEx()
+        {
+        }
+
+        public void UnExcute()
+        {
+            // Only LineList is reset; KPolygons keep any corners written by the four-corner
+            // branch.
+            lineList = oldLineList.Select(a => a.Copy()).ToList();
+        }
+    }
+}

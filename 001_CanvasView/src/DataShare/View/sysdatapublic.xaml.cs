@@ -1,0 +1,27 @@
+/*
+ * Code-behind for the part-type picker that OnSysFilePublic shows modally; after loading the XAML
+ * it only sets cbPart's DropDownHeight to 150.
+ */
+using Business.Entity.CarPart;
+using Common.Config;
+using Common.Encrypt;
+using Common.UIFrame.View;
+using SKIN;
+using SKIN.BaseControl;
+using System.Windows.Controls;
+
+namespace CanvasView.DataShare.View
+{
+    /// <summary>
+    /// sysdatapublic.xaml 的交互逻辑
+    /// </summary>
+    public partial class SysDataPublic : BaseWindow
+    {
+        public SysDataPublic()
+        {
+            this.InitializeComponent();
+            this.cbPart.DropDownHeight = 150;
+           
+        }
+    }
+}

@@ -1,0 +1,875 @@
+/*
+ * View model behind the share dialog. ViewLoaded takes the single entry in CarFileIds or
+ * CarModeIds, derives SourceId and a placeholder BrandSelected from it, and for archive sources
+ * also loads the part list. The save commands validate the input, set CanEdit false and run a
+ * share call on a thread-pool thread. On success they show a toast and close the dialog; on
+ * failure they go back through Dispatcher.Invoke to show a message and turn editing back on.
+ * SourceType decides which share call runs, and ModuleItem must be set before ViewLoaded because
+ * every path reads it.
+ */
+using System;
+using System.Windows.Input;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using Business.Entity;
+using Business.Entity.BaseInfo;
+using Business.Entity.Car;
+using Business.Entity.CarPart;
+using CanvasView.SqliteDBHelper;
+using CanvasView.Tools;
+using Common.Model;
+using Common.SQLITE;
+using Common.UIFrame.Flow;
+using Common.UIFrame.Model;
+using Common.UIFrame.View;
+using GalaSoft.MvvmLight.Command;
+using Lang;
+using Mini.Car;
+using PolygonHelper;
+using Business.Entity.EnumEntity;
+using Business.Entity.MotorBase;
+using Business.Entity.SafeConfig;
+using Common.Encrypt;
+using Mini.Car.SafeCode;
+using VehicleInfo;
+using MasterControl;
+using Telrinex.Skin.BaseControl;
+using SKIN.BaseControl;
+using Common.Config;
+using Core.FileMaker;
+using Core.ModuleManager;
+using System.Threading;
+using Core.Printer;
+using Core.ReportMaker;
+using Core.TaskPool;
+using CanvasView.Print;
+using System.IO;
+
+namespace CanvasView.DataShare.ViewModel
+{
+    public class DataShareViewModel : ViewModelDefault
+    {
+        /// <summary>
+        /// The caller's sourceType decides which branch ViewLoaded and OnShareNew take, so it must
+        /// be one of the EnumCarDataSourceType values cast to int, or 0.
+        /// </summary>
+        public DataShareViewModel(int sourceType)
+        {
+            this.SourceType = sourceType;
+
+            // This is a plain assignment, so the lambda from the most recently built instance
+            // replaces any earlier one; the lambda only sets CanEdit back to true.
+            SKINManager.CloseProgressFn = () =>
+            {
+                this.CanEdit = true;
+            };
+        }
+        private bool canedit;
+        /// <summary>
+        /// Bound flag that is cleared while a submission runs and set true again on failure, on
+        /// cancel or from the progress-close hook; assigning the current value raises no change
+        /// notification.
+        /// </summary>
+        public bool CanEdit
+        {
+            get
+            {
+                return this.canedit;
+            }
+            set
+            {
+                if (this.canedit != value)
+                {
+                    this.canedit = value;
+                    OnPropertyChanged("CanEdit");
+                }
+            }
+        }
+        private int sourcetype;
+        /// <summary>
+        /// Compared with EnumCarDataSourceType values cast to int. ViewLoaded sends both 0 and 车型文件
+        /// down the car-file path.
+        /// </summary>
+        public int SourceType
+        {
+            get
+            {
+                return this.sourcetype;
+            }
+            set
+            {
+                if (this.sourcetype != value)
+                {
+                    this.sourcetype = value;
+                    OnPropertyChanged("SourceType");
+                }
+            }
+        }
+        private string sourceno;
+        /// <summary>
+        /// Passed to ShareArchive. In the 搜索结果文件 branch, a null or empty value falls back to
+        /// SourceId.
+        /// </summary>
+        public string SourceNo
+        {
+            get
+            {
+                return this.sourceno;
+            }
+            set
+            {
+                if (this.sourceno != value)
+                {
+                    this.sourceno = value;
+                    OnPropertyChanged("SourceNo");
+                }
+            }
+        }
+        private string sourceid;
+        /// <summary>
+        /// ViewLoaded fills this from a path. For example, the car-file entry "B01\F77" gives
+        /// "F77", and the archive id "a\b/c" gives "c". It becomes the shared file or archive id
+        /// and, in OnSysFilePublic, the name of the copied file.
+        /// </summary>
+        public string SourceId
+        {
+            get
+            {
+                return this.sourceid;
+            }
+            set
+            {
+                if (this.sourceid != value)
+                {
+                    this.sourceid = value;
+                    OnPropertyChanged("SourceId");
+                }
+            }
+        }
+        private List<string> carfileids;
+        /// <summary>
+        /// For SourceType 0 or 车型文件, ViewLoaded reads Count on this list, so it must be non-null.
+        /// Only a one-element list changes BrandSelected and SourceId.
+        /// </summary>
+        public List<string> CarFileIds
+        {
+            get
+            {
+                return this.carfileids;
+            }
+            set
+            {
+                if (this.carfileids != value)
+                {
+                    this.carfileids = value;
+                    OnPropertyChanged("CarFileIds");
+                }
+            }
+        }
+        private List<string> carmodeids;
+        /// <summary>
+        /// Used by ViewLoaded for all other source types; it must be non-null, and only a single
+        /// entry sets BrandSelected and loads the parts.
+        /// </summary>
+        public List<string> CarModeIds
+        {
+            get
+            {
+                return this.carmodeids;
+            }
+            set
+            {
+                if (this.carmodeids != value)
+                {
+                    this.carmodeids = value;
+                    OnPropertyChanged("CarModeIds");
+                }
+            }
+        }
+        private string archiveid;
+        /// <summary>
+        /// Only its last segment is used, after backslashes are turned into slashes, and it becomes
+        /// SourceId in ViewLoaded.
+        /// </summary>
+        public string ArchiveId
+        {
+            get
+            {
+                return this.archiveid;
+            }
+            set
+            {
+                if (this.archiveid != value)
+                {
+                    this.archiveid = value;
+                    OnPropertyChanged("ArchiveId");
+                }
+            }
+        }
+        private string archiveno;
+        public string ArchiveNo
+        {
+            get
+            {
+                return this.archiveno;
+            }
+            set
+            {
+                if (this.archiveno != value)
+                {
+                    this.archiveno = value;
+                    OnPropertyChanged("ArchiveNo");
+                }
+            }
+        }
+        private string titlecontent;
+        /// <summary>
+        /// Supplies Brands (SerieId, YearBegin) for car-file shares and Archives (SerieId,
+        /// YearBegin, FsPath and names) for archive shares; ViewLoaded calls RefreshYear on it for
+        /// every source type.
+        /// </summary>
+        private ModuleItemCarInfoEx moduleitem;
+        public ModuleItemCarInfoEx ModuleItem
+        {
+            set
+            {
+                if (this.moduleitem != value)
+                {
+                    this.moduleitem = value;
+                    OnPropertyChanged("ModuleItem");
+                }
+            }
+            get
+            {
+                return this.moduleitem;
+            }
+        }
+        private string datavalue;
+        /// <summary>
+        /// OnSysFilePublic writes dictionary key "t1" when this is exactly "1"; any other value,
+        /// including null, gives "t2".
+        /// </summary>
+        public string data
+        {
+            get
+            {
+                return this.datavalue;
+            }
+            set
+            {
+                if (this.datavalue != value)
+                {
+                    this.datavalue = value;
+                    OnPropertyChanged("data");
+                }
+            }
+        }
+        private string waitingword;
+        /// <summary>
+        /// Set to a duplicate-record message whenever a share call returns false.
+        /// </summary>
+        public string WaitingWord
+        {
+            get { return this.waitingword; }
+            set
+            {
+                if (this.waitingword != value)
+                {
+                    this.waitingword = value;
+                    OnPropertyChanged("WaitingWord");
+                }
+
+            }
+        }
+        public string TitleContent
+        {
+            get { return this.titlecontent; }
+            set
+            {
+                if (this.titlecontent != value)
+                {
+                    this.titlecontent = value;
+                    OnPropertyChanged("TitleContent");
+                }
+
+            }
+        }
+        private string remark;
+        /// <summary>
+        /// Reset to an empty string on every ViewLoaded and sent as the remark with each share
+        /// call.
+        /// </summary>
+        public string ReMark
+        {
+            get { return this.remark; }
+            set
+            {
+                if (this.remark != value)
+                {
+                    this.remark = value;
+                    OnPropertyChanged("ReMark");
+                }
+
+            }
+        }
+        private ObservableCollection<Node> _categorys;
+        /// <summary>
+        /// Unlike the properties above, this and the other Node selection setters raise a change
+        /// notification on every assignment, even when the value is the same.
+        /// </summary>
+        public ObservableCollection<Node> Categorys
+        {
+            get { return this._categorys; }
+            set { this._categorys = value; this.OnPropertyChanged("Categorys"); }
+        }
+        private Node _categorySelected;
+        public Node CategorySelected
+        {
+            get { return this._categorySelected; }
+            set { this._categorySelected = value; this.OnPropertyChanged("CategorySelected"); }
+        }
+        private ObservableCollection<Node> _brands;
+        public ObservableCollection<Node> Brands
+        {
+            get { return this._brands; }
+            set { this._brands = value; this.OnPropertyChanged("Brands"); }
+        }
+        private Node _brandSelected;
+        /// <summary>
+        /// Its Id is passed as the first ShareFile argument in OnEvveNorNewSave and used as the prefix
+        /// of the dictionary class id in OnSysFilePublic; ViewLoaded may replace it with a
+        /// placeholder Node built from the file or mode id.
+        /// </summary>
+        public Node BrandSelected
+        {
+            get { return this._brandSelected; }
+            set
+            {
+                this._brandSelected = value;
+                this.OnPropertyChanged("BrandSelected");
+            }
+        }
+        private ObservableCollection<Node> _years;
+        public ObservableCollection<Node> Years
+        {
+            get { return this._years; }
+            set { this._years = value; this.OnPropertyChanged("Years"); }
+        }
+        private Node _yearSelected;
+        public Node YearSelected
+        {
+            get { return this._yearSelected; }
+            set { this._yearSelected = value; this.OnPropertyChanged("YearSelected"); }
+        }
+        private ObservableCollection<Node> _models;
+        public ObservableCollection<Node> Models
+        {
+            get { return this._models; }
+            set { this._models = value; this.OnPropertyChanged("Models"); }
+        }
+        public Node _modelSelected;
+        public Node ModelSelected
+        {
+            get { return this._modelSelected; }
+            set { this._modelSelected = value; this.OnPropertyChanged("ModelSelected"); }
+        }
+
+        #region
+        /// <summary>
+        /// OnSysFilePublic binds this field directly as the dialog's part list; only ViewLoaded's
+        /// single-archive path fills it.
+        /// </summary>
+        ObservableCollection<CarPartInfo> carpartinfolist;
+        public ObservableCollection<CarPartInfo> CarPartInfoList
+        {
+            set
+            {
+                if (this.carpartinfolist != value)
+                {
+                    this.carpartinfolist = value;
+                    OnPropertyChanged("CarPartInfoList");
+                }
+            }
+            get
+            {
+                return this.carpartinfolist;
+            }
+
+        }
+        private CarPartInfo partselected;
+        /// <summary>
+        /// Its PartCode is sent only in the 搜索结果文件 branch, and a null value cancels that branch.
+        /// </summary>
+        public CarPartInfo PartSelected
+        {
+            get { return this.partselected; }
+            set { this.partselected = value; this.OnPropertyChanged("PartSelected"); }
+        }
+        #endregion
+        private bool canrun;
+        public bool CanRun
+        {
+            set
+            {
+                if (this.canrun != value)
+                {
+                    this.canrun = value;
+                    OnPropertyChanged("CanRun");
+                }
+            }
+            get
+            {
+                return this.canrun;
+            }
+
+
+        }
+        #region Command
+
+        private ICommand closecmd; //关闭命令
+        public ICommand CloseCmd
+        {
+            get { return this.closecmd ?? (this.closecmd = new RelayCommand(this.OnClose)); }
+        }
+        private void OnClose()
+        {
+            this.Close();
+        }
+        private ICommand savecmd;
+        public ICommand SaveCmd
+        {
+            get { return this.savecmd ?? (this.savecmd = new RelayCommand(this.OnShareNew)); }
+        }
+
+        /// <summary>
+        /// CheckInput runs first and already shows its own toast, so a false result just returns.
+        /// Each branch queues its share on the thread pool and treats a false result as a
+        /// duplicate: the progress is closed and editing comes back, so the user can retry.
+        /// </summary>
+        private void OnShareNew()
+        {
+            if (CheckInput())
+            {
+                // The wait shown here ends through Close on success, or through CloseProgress on
+                // the failure paths.
+                SKINManager.ShowProgressWait("正在提交...");
+                this.CanEdit = false;
+                // A car-file share uses the series and start year from ModuleItem.Brands, not the
+                // Brand and Year selections that CheckInput validated.
+                if (this.SourceType == (int)EnumCarDataSourceType.车型文件)
+                {
+
+                    System.Threading.ThreadPool.QueueUserWorkItem(new WaitCallback((obj) =>
+                    {
+
+                        // This call runs off the UI thread, and only its bool result decides the
+                        // next step.
+                        var flag = ucarsql.ShareCarSQL.ShareFile(this.ModuleItem.Brands.SerieId, this.ModuleItem.Brands.YearBegin, this.SourceId, this.ReMark);
+
+                        if (flag)
+                        {
+                            // The toast is marshalled to the dispatcher thread, and Close is then
+                            // called from the worker thread after that returns.
+                            Dispatcher.Invoke(() =>
+                            {
+                                SKINManager.ShowProgressToast("数据提交成功");
+                            });
+                            this.Close();
+                        }
+                        else
+                        {
+                            // All UI state is reset in one dispatcher call, so the message, the
+                            // progress close and CanEdit change together.
+                            Dispatcher.Invoke(() =>
+                            {
+                                this.WaitingWord = "发现重复记录";
+                                SKINManager.ShowProgressToast("未发现新的数据");
+                                SKINManager.CloseProgress();
+                                this.CanEdit = true;
+                            });
+                        }
+                    }));
+
+                }
+                else if (this.SourceType == (int)EnumCarDataSourceType.搜索结果文件)
+                {
+                    // An archive from search results needs a part. With none selected, the
+                    // progress closes and editing returns without any message.
+                    if (this.PartSelected == null)
+                    {
+                        SKINManager.CloseProgress();
+                        this.CanEdit = true;
+                        return;
+                    }
+                    System.Threading.ThreadPool.QueueUserWorkItem(new WaitCallback((obj) =>
+                    {
+                        // SourceId + "" turns null into an empty string. An empty SourceNo falls
+                        // back to SourceId, so SourceId "A12" with SourceNo "" sends "A12" in both
+                        // places.
+                        var flag = listsql.ShareCarSQL.ShareArchive(
+                    this.ModuleItem.Archives.SerieId, this.ModuleItem.Archives.YearBegin,
+                    this.SourceType, this.SourceId + "", string.IsNullOrEmpty(this.SourceNo) ? this.SourceId + "" : this.SourceNo, this.PartSelected.PartCode, this.ReMark);
+                        if (flag)
+                        {
+                            Dispatcher.Invoke(() =>
+                            {
+                                SKINManager.ShowProgressToast("数据提交成功");
+                            });
+                            this.Close();
+                        }
+                        else
+                        {
+                            Dispatcher.Invoke(() =>
+                            {
+                                this.WaitingWord = "发现重复记录";
+                                SKINManager.ShowProgressToast("未发现新的数据");
+                                SKINManager.CloseProgress();
+                                this.CanEdit = true;
+                            });
+                        }
+                    }));
+                }
+                else
+                {
+
+
+                    // All other source types share the archive with part code 0 and pass SourceNo
+                    // unchanged.
+                    System.Threading.ThreadPool.QueueUserWorkItem(new WaitCallback((obj) =>
+                    {
+                        var flag = listsql.ShareCarSQL.ShareArchive(
+                this.ModuleItem.Archives.SerieId, this.ModuleItem.Archives.YearBegin,
+                this.SourceType, this.SourceId, this.SourceNo, 0, this.ReMark);
+                        if (flag)
+                        {
+                            Dispatcher.Invoke(() =>
+                            {
+                                SKINManager.ShowProgressToast("数据提交成功");
+                            });
+                            this.Close();
+                        }
+                        else
+                        {
+                            Dispatcher.Invoke(() =>
+                            {
+                                this.WaitingWord = "发现重复记录";
+                                SKINManager.ShowProgressToast("未发现新的数据");
+                                SKINManager.CloseProgress();
+                                this.CanEdit = true;
+                            });
+                        }
+                    }));
+                }
+            }
+        }
+        private ICommand sysfilepubliccmd;
+        public ICommand SysFilePublicCmd
+        {
+            get { return this.sysfilepubliccmd ?? (this.sysfilepubliccmd = new RelayCommand(this.OnSysFilePublic)); }
+        }
+
+        /// <summary>
+        /// Files the archive data under a part type picked in SysDataPublic. The queued work
+        /// immediately goes back onto the dispatcher, so the modal dialog, the file copy and the
+        /// database writes all run on the UI thread. BrandSelected must be non-null before this is
+        /// called.
+        /// </summary>
+        private void OnSysFilePublic()
+        {
+            SKINManager.ShowProgressWait("正在提交...");
+            this.CanEdit = false;
+            // Read on the calling thread; it becomes the prefix of the dictionary class id, in the
+            // form o + "/" + id.
+            var o = this.BrandSelected.Id;
+
+            ThreadPool.QueueUserWorkItem((obj) =>
+            {
+                this.Dispatcher.Invoke(() =>
+                {
+                    // The dialog is created inside Dispatcher.Invoke because WPF windows must be
+                    // built on the dispatcher thread.
+                    SysDataPublic sp = new SysDataPublic();
+                    sp.cbPart.ItemsSource = this.carpartinfolist;
+                    // ShowDialog returns a nullable bool, so only an explicit false cancels; a
+                    // null result continues with the filing.
+                    if (sp.ShowDialog() == false)
+                    {                       
+                        SKINManager.CloseProgress();
+                        this.CanEdit = true;
+                        return;
+                    }
+                    var partname = sp.cbPart.Text;
+                    // The part name's ToMd5WithNoBar value names the target folder under
+                    // CarSysPath and forms the second half of the dictionary class id; adding ""
+                    // turns a null name into an empty string first.
+                    var id = (partname + "").ToMd5WithNoBar();
+                    var v = SafeConfigModel.Current.CarSysPath + "/" + id;
+                    // The destination folder is created when missing so that the copy below has
+                    // somewhere to write.
+                    if (System.IO.Directory.Exists(v) == false)
+                    {
+                        System.IO.Directory.CreateDirectory(v);
+                    }
+                    var source = this.ModuleItem.Archives.FsPath + "/" + this.SourceId;
+                    if (System.IO.Directory.Exists(source) == false)
+                    {
+                        System.IO.Directory.CreateDirectory(v);
+                    }
+
+                    // The copy is named after SourceId with a ".d" extension, and the overwrite
+                    // flag replaces an earlier copy for the same part.
+                    var destFileName = v + "/" + this.SourceId + ".d";
+                    System.IO.File.Copy(source, destFileName, true);
+                    DictInfo da = new DictInfo();
+                    if (this.data == "1")
+                    {
+                        da.Key = "t1";
+                    }
+                    else
+                    {
+                        da.Key = "t2";
+                    }
+                    // A part must be selected in the combo: Value stores its SelectedValue and
+                    // Value1 its displayed text.
+                    da.Value = sp.cbPart.SelectedValue.ToString();
+                    da.Value1 = partname;
+                    // The entry is first written with UpdateDictByClassid; when that returns 0,
+                    // the same entry is written through UpdateDict with a new SQLiteHelper.
+                    if (CommSqlExec.UpdateDictByClassid(o + "/" + id, DictInfo.CID_PARTTYPE, partname, null, new List<DictInfo> { da })
+                    == 0)
+                    {
+                        CommSqlExec.UpdateDict(new SQLiteHelper(),
+                                 o + "/" + id, DictInfo.CID_PARTTYPE, partname, null, new List<DictInfo> { da });
+                    }
+
+                    // The success toast and re-enabled editing come before the sync registration
+                    // below, so the user sees success before that call finishes.
+                    SKINManager.ShowProgressToast("共享成功");
+                    SKINManager.CloseProgress();
+                    this.CanEdit = true;
+
+                    #region  发送数据配置注册
+                    // Registers the change for syncing as ACTTYPE_UPDATE with
+                    // FILEDOWNMETHOD_EVVENOR_SHAREFILE, passing the dictionary class id, SourceId and
+                    // the archive's source path.
+                    ucarsql.ShareCarSQL.ShareArchive("", "",
+                    SysSyncReGisterModel.CONTENTTYPE_CAR_ARCHIVE,
+                    -1, "", "", 0, "",
+                    SysSyncReGisterModel.ACTTYPE_UPDATE,
+                    SysSyncReGisterModel.FILEDOWNMETHOD_EVVENOR_SHAREFILE, o + "/" + id, 
+                    this.SourceId, this.ModuleItem.Archives.FsPath + "/" + this.SourceId,true);
+                    #endregion
+                   
+                });
+            });
+        }
+        private ICommand ucareditcmd;
+        public ICommand EvveNorEditCmd
+        {
+            get { return this.ucareditcmd ?? (this.ucareditcmd = new RelayCommand(this.OnEvveNorEdit)); }
+        }
+
+        private void OnEvveNorEdit()
+        {
+            this.Close();
+        }
+        private ICommand ucarnewsavecmd;
+        public ICommand EvveNorNewSaveCmd
+        {
+            get { return this.ucarnewsavecmd ?? (this.ucarnewsavecmd = new RelayCommand(this.OnEvveNorNewSave)); }
+        }
+
+        /// <summary>
+        /// Unlike OnShareNew, this always calls ShareFile with the BrandSelected and YearSelected
+        /// ids, and it shows the wait over MasterWindow.
+        /// </summary>
+        private void OnEvveNorNewSave()
+        {
+            if (CheckInput())
+            {
+                SKINManager.ShowWinProgressWait(this.MasterWindow, "正在提交...");
+                this.CanEdit = false;
+
+                System.Threading.ThreadPool.QueueUserWorkItem(new WaitCallback((obj) =>
+                {
+                    var flag = ucarsql.ShareCarSQL.ShareFile(this.BrandSelected.Id, this.YearSelected.Id,
+                        this.SourceId, this.ReMark);
+
+                    if (flag)
+                    {
+                        Dispatcher.Invoke(() =>
+                        {
+                            SKINManager.ShowProgressToast("数据提交成功");
+                        });
+                        this.Close();
+                    }
+                    else
+                    {
+                        Dispatcher.Invoke(() =>
+                        {
+                            this.WaitingWord = "发现重复记录";
+                            SKINManager.ShowProgressToast("未发现新的数据");
+                            SKINManager.CloseProgress();
+                            this.CanEdit = true;
+                        });
+                    }
+                }));
+            }
+        }
+        #endregion
+        /// <summary>
+        /// Brand is checked before year, so only the first missing choice is reported.
+        /// </summary>
+        private bool CheckInput()
+        {
+
+            if (this.BrandSelected == null)
+            {
+                SKINManager.ShowProgressToast("请选择品牌", 2);
+                return false;
+            }
+            if (this.YearSelected == null)
+            {
+                SKINManager.ShowProgressToast("请选择年份", 2);
+                return false;
+            }
+            return true;
+        }
+        /// <summary>
+        /// The year is cleared even for a null sender. A non-null sender also clears the category
+        /// and reloads the years sorted by Id descending as strings, so "2019", "2021", "2020"
+        /// becomes "2021", "2020", "2019".
+        /// </summary>
+        public void OnBrandSelected(Node sender)
+        {
+
+            this.YearSelected = null;
+            if (sender == null)
+            {
+                return;
+            }
+            this.CategorySelected = null;
+            this.Years = new ObservableCollection<Node>(GetYearList(sender.Id).Record_Set.Record.OrderByDescending(a => a.Id));
+
+        }
+        /// <summary>
+        /// Same year reload as OnBrandSelected, but CategorySelected is kept.
+        /// </summary>
+        public void OnSerieSelected(Node sender)
+        {
+            this.YearSelected = null;
+            if (sender == null)
+            {
+                return;
+            }
+            this.Years = new ObservableCollection<Node>(GetYearList(sender.Id).Record_Set.Record.OrderByDescending(a => a.Id));
+        }
+        /// <summary>
+        /// Only a non-null year clears the model selection.
+        /// </summary>
+        public void OnYearSelected(Node sender)
+        {
+
+            if (sender == null)
+            {
+                return;
+            }
+            this.ModelSelected = null;
+        }
+        public void OnModelSelected(Node sender)
+        {
+
+        }
+
+        /// <summary>
+        /// A brand or category change clears both year and model; other types leave the selections
+        /// as they are.
+        /// </summary>
+        public void SelectClear(EnumCarDataType selectType)
+        {
+            if (selectType == EnumCarDataType.Brand || selectType == EnumCarDataType.Category)
+            {
+                this.YearSelected = null;
+                this.ModelSelected = null;
+            }
+
+        }
+
+        public void BindCarItemsByType(EnumCarDataType viewType)
+        {
+
+
+            if (viewType == EnumCarDataType.Category || viewType == EnumCarDataType.Brand)
+            {
+                var modelset =
+                    GetCarModel(this.ModuleItem.Brands.SerieId,
+                    string.IsNullOrEmpty(this.ModuleItem.Brands.YearBegin) ? 0 : this.ModuleItem.Brands.YearBegin.ToDouble()
+                    ).Record_Set.Record;
+                this.Models = new ObservableCollection<Node>(modelset);
+            }
+            else if (viewType == EnumCarDataType.Series)
+            {
+                var modelset = GetCarModel(this.BrandSelected.Id,
+                     string.IsNullOrEmpty(this.YearSelected.Id) ? 0 : this.YearSelected.Id.ToDouble()).Record_Set.Record;
+                this.Models = new ObservableCollection<Node>(modelset);
+            }
+        }
+
+        protected override void PropertyChangedEx(string propertyName)
+        {
+            base.PropertyChangedEx(propertyName);
+
+        }
+        public override void ViewLoaded()
+        {
+            base.ViewLoaded();
+            // The remark is cleared each time the view loads, so text from an earlier share is not
+            // resent.
+            this.ReMark = "";
+
+
+
+            // In returns true when SourceType equals either 0 or the 车型文件 value.
+            if (SourceType.In(0, (int)EnumCarDataSourceType.车型文件))
+            {
+                // Only a single selected file is handled; with zero or several, SourceId and
+                // BrandSelected keep their earlier values.
+                if (this.CarFileIds.Count == 1)
+                {
+                    var fileid = this.CarFileIds.FirstOrDefault();
+                    var tem_fileId = fileid.Replace("\\", "/");
+                    // For "B01\F77", the slash form "B01/F77" has its last '/' at index 3, giving
+                    // Id "B01"; because the normalised string has the same length, the index also
+                    // fits the original.
+                    this.BrandSelected = new Node { Id = fileid.Substring(0, tem_fileId.LastIndexOf("/")) };
+                    this.SourceId = fileid.Split('\\')[1];
+
+                }
+            }
+            else
+            {
+
+                if (this.CarModeIds.Count == 1)
+                {
+                    var modeid = this.CarModeIds.FirstOrDefault();
+                    this.SourceId = this.ArchiveId.Replace("\\", "/").Split('/').Last();
+                    this.BrandSelected = new Node { Id = modeid, Name = this.ModuleItem.Archives.SerieName + "," + this.ModuleItem.Archives.ModelName };
+                    // Only parts whose FileHandleType is 1 or 2 are offered, and the first one is
+                    // preselected when any remain.
+                    this.CarPartInfoList = new ObservableCollection<CarPartInfo>(BaseInfoSQL.QueryCarPartInfoByGarageId(SafeConfigModel.CurrentSubject.Id)
+                        .Where(a => a.FileHandleType == 1 || a.FileHandleType == 2));
+
+                    if (this.CarPartInfoList.Count > 0)
+                    {
+                        this.PartSelected = this.CarPartInfoList.FirstOrDefault();
+                    }
+
+                }
+            }
+            // RefreshYear runs for every source type, so ModuleItem must be set before the view
+            // loads.
+            this.ModuleItem.RefreshYear();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace CanvasView.Design.View
+{
+    public enum Quadrant
+    {
+        I,
+        II,
+        III,
+        IV
+    }
+}

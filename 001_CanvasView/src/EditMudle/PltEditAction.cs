@@ -1,0 +1,60 @@
+/*
+ * Declares the contract for edit actions that can be run and reverted, plus byte-backed enums
+ * naming the side a shape is stretched from and the corner or centre it is zoomed from.
+ */
+using Business.Plt;
+using Core.Entity;
+using System.Collections.Generic;
+using System.Windows;
+using Business.Ini;
+using Core.CutHelper;
+using Clipper2Lib;
+using Common;
+using Core.Helper.Other;
+using CanvasView.ViewModel;
+using PolygonHelper;
+
+namespace CanvasView.EditMudle
+{
+    /// <summary>
+    /// Member carries the objects an action works on, and UnExcute reverses Excute.
+    /// </summary>
+    public interface IEditAction
+    {
+        List<object> Member { get; set; }
+        void Excute();
+        void UnExcute();
+        void ExcuteEx();
+    }
+
+    public enum TensileType : byte
+    {
+        /// <summary>
+        /// 上
+        /// </summary>
+        Up,
+        /// <summary>
+        /// 左
+        /// </summary>
+        Left,
+        /// <summary>
+        /// 下
+        /// </summary>
+        Down,
+        /// <summary>
+        /// 右
+        /// </summary>
+        Right
+    }
+    public enum ZoomType : byte
+    {
+        LeftUp,
+        LeftDown,
+        RightUp,
+        RightDown,
+        /// <summary>
+        /// ByCent scales about the centre rather than a fixed corner.
+        /// </summary>
+        ByCent
+    }
+}

@@ -1,0 +1,187 @@
+/*
+ * Queries vehicle data from the service centre: filter trees, paged car lists with photo counts,
+ * searches, and downloads by device. The two filter queries try up to three times, pausing half a
+ * second only before the second try, and show an error message if all three fail. The paged
+ * queries show that message after one failure. Every method returns the service data on success
+ * and null on failure, so callers must check for null.
+ */
+using Business.Api;
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using Business.Cache;
+using Business.Entity;
+using Business.Entity.Car;
+using Business.Entity.Customer;
+using Common;
+using Common.UIFrame.Controls;
+using Common.UIFrame.Core;
+using Common.UIFrame.SKin.SkinControl;
+using Common.Model;
+using Business.Dao;
+using System.Windows.Controls;
+using Common.XML;
+using System.Threading;
+using Common.UIFrame.Modules;
+using Common.Session;
+using Business.Services.Busi;
+using SystemX.NET;
+
+namespace Business.Bll
+{
+    public class CarBll
+    {
+        private static readonly CarBll cache = new CarBll();
+
+        public static CarBll Instance => cache;
+
+        public CarBll()
+        {
+        }
+
+        public List<Node> CarFilterQuery(CarQuery query)
+        {
+            // A blank Dosname sets Car to null on the caller's own query object before the call,
+            // so the change stays on that object afterwards.
+            if (String.IsNullOrWhiteSpace(query.Dosname))
+                query.Car = null;
+            var result = ServCentrOperator.GetServ(ca => ca.GetCarFilter(query));
+            if (result.Rel)
+            {
+                return result.Data;
+            }
+            else
+            {
+                // Blocks the calling thread for 500 ms; on the UI thread the window does not
+                // respond during that time.
+                Thread.Sleep(500);
+                result = ServCentrOperator.GetServ(ca => ca.GetCarFilter(query));
+                if (result.Rel)
+                {
+                    return result.Data;
+                }
+
+                // The third try follows the second one with no pause.
+                result = ServCentrOperator.GetServ(ca => ca.GetCarFilter(query));
+                if (result.Rel) return result.Data;
+                MxMessageBox.Show("BG529", isShowCancel: true);
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// photos is set to zero first so that it has a value on failure; on success it takes the
+        /// page's Photos count.
+        /// </summary>
+        public List<CarDataView> CarDataViewQuery(Querying<CarQuery> query, out int photos)
+        {
+            photos = 0;
+            var result = ServCentrOperator.GetServ(ca => ca.GetCarDataView(query));
+            if (result.Rel)
+            {
+                CarPaging<CarDataView> content = result.Data;
+                photos = content.Photos;
+                return content.Cars;
+            }
+
+            // Returns null whatever button the user picks in the message.
+            MessageBoxResult msgResult = MxMessageBox.Show("BG529", isShowCancel: true, isShowSnackbar: true);
+            return null;
+        }
+
+        public List<Node> SeachCarData(List<CarDataView> listcardata)
+        {
+            var result = ServCentrOperator.GetServ(ca => ca.SearchCarData(listcardata));
+            if (result.Rel)
+            {
+                return result.Data;
+            }
+
+            return null;
+        }
+
+        public List<CarDataInfo> SeachCarDataByDevice( List<string> md5list )
+        {
+                // After a successful search, the first hash in the list is registered as a device;
+                // that call's result does not affect what is returned.
+                var result = ServCentrOperator.GetServ(ca => ca.SearchCarDataByDevice(md5list));
+                if (result.Rel)
+                {
+                    var addDeviceResult = ServCentrOperator.GetServ(ca => ca.AddDevice(md5list[0]));
+                    return result.Data;
+                }
+
+            return null;
+        }
+        public List<CarDataInfo> DownloadCarDataByDevice(List<string> ids)
+        {
+            Result<List<CarDataInfo>> result = ServCentrOperator.GetServ(ca => ca.DownloadCarDataByDevice(ids));
+            if (result.Rel)
+            {
+                return result.Data;
+            }
+
+            return null;
+        }
+
+
+        public List<CarDataInfo> DownloadCarDataByDeviceV3(List<CarDataView> inputs, Action<CarDataView> payAction = null)
+        {
+            Result<List<CarDataInfo>> result = ServCentrOperator.GetServ(ca => ca.DownloadCarDataByDeviceV3(inputs));
+            if (result.Rel)
+            {
+                return result.Data;
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Uses the same three-try pattern as CarFilterQuery, but calls the V3 filter.
+        /// </summary>
+        public List<Node> CarFilterV3(CarQuery query)
+        {
+            if (String.IsNullOrWhiteSpace(query.Dosname))
+                query.Car = null;
+            var result = ServCentrOperator.GetServ(ca => ca.GetCarFilterV3(query));
+            if (result.Rel)
+            {
+                return result.Data;
+            }
+            else
+            {
+                Thread.Sleep(500);
+                result = ServCentrOperator.GetServ(ca => ca.GetCarFilterV3(query));
+                if (result.Rel)
+                {
+                    return result.Data;
+                }
+
+                result = ServCentrOperator.GetServ(ca => ca.GetCarFilterV3(query));
+                if (result.Rel) return result.Data;
+                MxMessageBox.Show("BG529", isShowCancel: true);
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// V3 form of CarDataViewQuery, with the same photos handling and error message.
+        /// </summary>
+        public List<CarDataView> CarDataV3(Querying<CarQuery> query, out int photos)
+        {
+            photos = 0;
+            var result = ServCentrOperator.GetServ(ca => ca.GetCarDataViewV3(query));
+            if (result.Rel)
+            {
+                CarPaging<CarDataView> content = result.Data;
+                photos = content.Photos;
+                return content.Cars;
+            }
+
+            MessageBoxResult msgResult = MxMessageBox.Show("BG529", isShowCancel: true, isShowSnackbar: true);
+            return null;
+        }
+    }
+}

@@ -1,0 +1,770 @@
+/*
+ * Wraps a remote API in four singleton client classes: print jobs and print logs, user vehicle
+ * archives, user data records, and vehicle photo collection. Every method follows one pattern: it
+ * posts its input, or a small anonymous object built from it, through StackService.PostStack to an
+ * endpoint from UrlConfig, then checks the response's code. On success it returns the response's
+ * Data, true, or a list taken out of a page; on any failure, including a null response, it returns
+ * null, false or an empty string. Callers therefore cannot tell a transport failure from a
+ * rejected request. The classes hold no mutable state; the only shared context read is the Setting
+ * values that Detail adds to its request.
+ */
+namespace Business.Bll
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using Business.bll;
+    using Business.Entity;
+    using Business.Entity.Car;
+    using Business.Entity.print;
+    using Common.Model;
+    using Newtonsoft.Json;
+    using Newtonsoft.Json.Linq;
+    using Common;
+    using System.Configuration;
+    using Business.Entity.Print;
+    using Common.Utils;
+    using Business.Entity.print.Data;
+    using Business.Entity.VideoLog;
+    using Business.Entity.UserVersionData;
+    using Business.Entity.VehiclePicture;
+    using Business.Entity.CarPart;
+    using VehiclePicture = Business.Entity.VehiclePicture;
+
+    /// <summary>
+    /// Stateless client for the print endpoints; callers reach it through Instance, though no
+    /// constructor is declared, so the implicit public one still allows other instances.
+    /// </summary>
+    public class PrintBll
+    {
+        public static PrintBll Instance { get { return cache; } }
+        /// <summary>
+        /// Built once by the static initializer when the class is first used; Instance only returns
+        /// this field, so every caller shares one object.
+        /// </summary>
+        private static readonly PrintBll cache = new PrintBll();
+
+        /// <summary>
+        /// Looks up one print log by the id passed in, sent as PrintLogId; the model, exit station
+        /// and user ids are read from Setting at call time, so they must be set before this runs.
+        /// </summary>
+        public PrintLogView Detail(string no)
+        {
+            var result = StackService.PostStack<PrintLogView>(UrlConfig.print_log_detail, new { PrintLogId = no,
+                ModelId = Setting.modelId,StationId=Setting.stationExitId,
+                UserId=Setting.userId});
+            // Success needs both a non-null response and a Code equal to Res.Code; a response
+            // carrying any other code is handled the same as no response at all.
+            if (result != null && result.Code == Res.Code)
+            {
+                return result.Data;
+            }
+            else
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// 打印环境检测
+        /// </summary>
+        public bool CheckPrint(printcheckInput input)
+        {
+            // The non-generic PostStack overload is used, so no payload is read; only the code
+            // decides between true and false.
+            var result = StackService.PostStack(UrlConfig.printcheck, input);
+            if (result != null && result.Code == Res.Code)
+            {
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// 提交打印
+        /// </summary>
+        public string PrintSubmit(printSubmitInput input)
+        {
+            // The reply's Data is taken as a plain string.
+            var result = StackService.PostStack<string>(UrlConfig.printSubmit, input);
+            if (result != null && result.Code == Res.Code)
+            {
+                return result.Data;
+            }
+            else
+            {
+                // Failure returns an empty string rather than null, so callers should test with
+                // string.IsNullOrEmpty, not a null check.
+                return "";
+            }
+        }
+
+        /// <summary>
+        /// 提交打印v3接口
+        /// </summary>
+        public PrintOutput PrintSubmitV3(printSubmitInput input)
+        {
+            // Takes the same printSubmitInput as PrintSubmit but posts to a separate endpoint and
+            // reads the reply as a PrintOutput object; failure gives null instead of an empty
+            // string.
+            var result = StackService.PostStack<PrintOutput>(UrlConfig.printSubmitV3, input);
+            if (result != null && result.Code == Res.Code)
+            {
+                return result.Data;
+            }
+            else
+            {
+                return null;
+            }
+        }
+
+        public CarDataInfo PrintRefactor(RefactorInput input)
+        {
+            // Posts the refactor input and returns the single CarDataInfo the server sends back.
+            var result = StackService.PostStack<CarDataInfo>(UrlConfig.printRefactor, input);
+            if (result != null && result.Code == Res.Code)
+            {
+                return result.Data;
+            }
+            else
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// 获取打印机列表
+        /// </summary>
+        public List<PrintView> PrintDeviceQuery(PrinterQueryInput input)
+        {
+            // A null return means the request failed, while an empty list means it succeeded with
+            // no printers, so callers should check both cases separately.
+            var result = StackService.PostStack<List<PrintView>>(UrlConfig.queryprintmodel, input);
+            if (result != null && result.Code == Res.Code)
+            {
+                return result.Data;
+            }
+            else
+            {
+                return null;
+            }
+        }
+
+        public bool PrintReport(PrintReportInput input)
+        {
+            // Only the code is checked; the report reply carries nothing the caller receives.
+            var result = StackService.PostStack(UrlConfig.printreport, input);
+            if (result != null && result.Code == Res.Code)
+            {
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+
+        public Paging<PrintLogView> GetPrintLogViewList(Querying<PrintLogInput> query)
+        {
+            // The only call in this file that passes the HTTP method "POST" explicitly; the other
+            // calls use the two-argument overload.
+            var result = StackService.PostStack<Paging<PrintLogView>>(UrlConfig.print_log_list, query, "POST");
+            // This method and the next two test result.IsOk instead of comparing Code with
+            // Res.Code as the methods above do; the two tests are not shown to agree, so keep each
+            // method's test as it stands.
+            if (result != null && result.IsOk)
+            {
+                return result.Data;
+            }
+            else
+            {
+                return null;
+            }
+        }
+
+        public List<Node> GetPrintData(List<string> datas)
+        {
+            // The code list is sent wrapped in an anonymous object under the property name
+            // codeArray, so renaming that property changes what the request carries.
+            var result = StackService.PostStack<List<Node>>(UrlConfig.queryprintdata, new { codeArray = datas });
+            if (result != null && result.IsOk)
+            {
+                return result.Data;
+            }
+            else
+            {
+                return null;
+            }
+        }
+
+        public List<CarDataInfo> GetPrintDown(List<string> ids)
+        {
+            // The shorthand new { ids } takes its property name from the parameter, so renaming
+            // the parameter would also rename the field sent in the request.
+            var result = StackService.PostStack<List<CarDataInfo>>(UrlConfig.print_down, new { ids });
+            if (result != null && result.IsOk)
+            {
+                return result.Data;
+            }
+            else
+            {
+                return null;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Client for a user's vehicle archives: saving and publishing archives, searching cars, and
+    /// moving them through audit, publish, listing and delete states, with one endpoint per
+    /// transition.
+    /// </summary>
+    public class UserVersionBll
+    {
+        public static UserVersionBll Instance { get { return cache; } }
+        private static readonly UserVersionBll cache = new UserVersionBll();
+
+        public UserVersionArchiveOut UserVersionArchive(UserVersionArchiveInput input) {
+            // Saves an archive through the UrlConfig.Modify endpoint and returns the server's
+            // UserVersionArchiveOut, or null on failure.
+            var result = StackService.PostStack<UserVersionArchiveOut>(UrlConfig.Modify, input);
+            if (result != null && result.Code == Res.Code)
+            {
+                return result.Data;
+            }
+            else
+            {
+                return null;
+            }
+        }
+        /// <summary>
+        /// 修改系统公共车档案
+        /// </summary>
+        public UserVersionArchiveOut UserVersionSysPublic(UserVersionArchiveInput input)
+        {
+            var result = StackService.PostStack<UserVersionArchiveOut>(UrlConfig.UserVersionSysPublic, input);
+            if (result != null && result.Code == Res.Code)
+            {
+                return result.Data;
+            }
+            else
+            {
+                return null;
+            }
+        }
+        /// <summary>
+        /// 修改个人档案，并发公共
+        /// </summary>
+        public UserVersionArchiveOut UserVersionNewPublic(UserVersionArchiveInput input)
+        {
+            var result = StackService.PostStack<UserVersionArchiveOut>(UrlConfig.UserVersionNewPublic, input);
+            if (result != null && result.Code == Res.Code)
+            {
+                return result.Data;
+            }
+            else
+            {
+                return null;
+            }
+        }
+
+        public bool EvveNorModify(UserVersionArchiveInput input) {
+            // The reply is read as UserVersionArchiveOut but then discarded; only the code decides
+            // the bool result, unlike UserVersionArchive, which returns the object.
+            var result = StackService.PostStack<UserVersionArchiveOut>(UrlConfig.EvveNorModify, input);
+            if (result != null && result.Code == Res.Code)
+            {
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+
+        public List<UserVersionData> GetUserVersionList(Querying<UserVersionSearchInput> query) {
+            // The whole query is posted, yet the reply is read as a plain list, not a Paging
+            // wrapper, so no totals reach the caller.
+            var result = StackService.PostStack<List<UserVersionData>>(UrlConfig.UPerson, query);
+            if (result != null && result.Code == Res.Code)
+            {
+                return result.Data;
+            }
+            else
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// 通过md5查询车辆
+        /// </summary>
+        /// <param name="md5list">车辆md5列表</param>
+        /// <returns>查到的车辆，失败返回null</returns>
+        public List<CarDataInfo> SeachEvveNorDataByDevice(List<string> md5list)
+        {
+            // The md5 list itself is the request body, not wrapped in an object as the code list
+            // in GetPrintData is.
+            var result = StackService.PostStack<List<CarDataInfo>>(UrlConfig.EvveNorSearchDevice, md5list);
+            if (result != null && result.Code == Res.Code)
+            {
+                return result.Data;
+            }
+            else
+            {
+                return null;
+            }
+        }
+        /// <summary>
+        /// 查询车辆（v3接口）
+        /// </summary>
+        /// <param name="inputs">车辆数据</param>
+        /// <param name="payAction">失败时以第一条数据调用</param>
+        /// <returns>查到的车辆，失败返回null</returns>
+        public List<CarDataInfo> SeachEvveNorDataByDeviceV3(List<UserVersionData> inputs, Action<UserVersionData> payAction = null)
+        {
+            var result = StackService.PostStack<List<CarDataInfo>>(UrlConfig.EvveNorSearchDeviceList_V3, inputs);
+            if (result != null && result.Code == Res.Code)
+            {
+                return result.Data;
+            }
+            else
+            {
+                // The callback runs before null is returned and receives the first input; an empty
+                // list makes FirstOrDefault yield null for it, and when no callback was given the
+                // ?. operator skips the call.
+                payAction?.Invoke(inputs.FirstOrDefault());
+                return null;
+            }
+        }
+        /// <summary>
+        /// 发布取消
+        /// </summary>
+        public bool EvveNorPublishCancel(VehiclePicture.AuditInput input)
+        {
+            // Each transition method from here on has one shape: post the AuditInput to that
+            // transition's own UrlConfig endpoint and report pass or fail from the code alone.
+            var result = StackService.PostStack(UrlConfig.EvveNorPublishCancel, input);
+            if (result != null && result.Code == Res.Code)
+            {
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+        /// <summary>
+        /// 发布
+        /// </summary>
+        public bool EvveNorPublish(VehiclePicture.AuditInput input)
+        {
+            // Publishing and its cancel above differ only in the endpoint; the same AuditInput
+            // shape serves both.
+            var result = StackService.PostStack(UrlConfig.EvveNorPublish, input);
+            if (result != null && result.Code == Res.Code)
+            {
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+        /// <summary>
+        /// 审核取消
+        /// </summary>
+        public bool EvveNorAuditcancel(VehiclePicture.AuditInput input)
+        {
+            var result = StackService.PostStack(UrlConfig.EvveNorAuditcancel, input);
+            if (result != null && result.Code == Res.Code)
+            {
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+        /// <summary>
+        /// 审核
+        /// </summary>
+        public bool EvveNorAudit(VehiclePicture.AuditInput input)
+        {
+            // Audit and its cancel above follow the same pattern as the publish pair.
+            var result = StackService.PostStack(UrlConfig.EvveNorAudit, input);
+            if (result != null && result.Code == Res.Code)
+            {
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+        /// <summary>
+        /// 上架
+        /// </summary>
+        public bool EvveNorOnline(VehiclePicture.AuditInput input)
+        {
+            // Listing and delisting below share the same AuditInput payload, so one input object
+            // can be reused for either call.
+            var result = StackService.PostStack(UrlConfig.EvveNorOnline, input);
+            if (result != null && result.Code == Res.Code)
+            {
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+        /// <summary>
+        /// 下架
+        /// </summary>
+        public bool EvveNorOffline(VehiclePicture.AuditInput input)
+        {
+            var result = StackService.PostStack(UrlConfig.EvveNorOffline, input);
+            if (result != null && result.Code == Res.Code)
+            {
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+        /// <summary>
+        /// 删除
+        /// </summary>
+        public bool EvveNorDel(VehiclePicture.AuditInput input)
+        {
+            // The plain delete and the audit-stage and publish-stage deletes below each post to a
+            // separate endpoint, so the caller chooses the one that fits the record's current
+            // stage.
+            var result = StackService.PostStack(UrlConfig.EvveNorDel, input);
+            if (result != null && result.Code == Res.Code)
+            {
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+        /// <summary>
+        /// 审核删除
+        /// </summary>
+        public bool EvveNorAuditDel(VehiclePicture.AuditInput input)
+        {
+            var result = StackService.PostStack(UrlConfig.EvveNorAuditDel, input);
+            if (result != null && result.Code == Res.Code)
+            {
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+        /// <summary>
+        /// 发布删除
+        /// </summary>
+        public bool EvveNorPublishDel(VehiclePicture.AuditInput input)
+        {
+            var result = StackService.PostStack(UrlConfig.EvveNorPublishDel, input);
+            if (result != null && result.Code == Res.Code)
+            {
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+    }
+    /// <summary>
+    /// Client for user data records: paged listing, add, modify, removal by id, and lookups by code
+    /// or id.
+    /// </summary>
+    public class UserDataBll
+    {
+        public static UserDataBll Instance { get { return cache; } }
+        private static readonly UserDataBll cache = new UserDataBll();
+
+        public Paging<UserDataView> GetUserDataViewList(Querying<UserDataQueryInput> query)
+        {
+            // Returns the whole Paging object, so callers keep its paging fields, unlike
+            // VehiclePictureBll, which returns only the list.
+            var result = StackService.PostStack<Paging<UserDataView>>(UrlConfig.user_data_list, query);
+            if (result != null && result.Code == Res.Code)
+            {
+                return result.Data;
+            }
+            else
+            {
+                return null;
+            }
+        }
+
+        public ArchiveEntity UserDataAdd(UserDataInput input)
+        {
+            // Add and modify take the same UserDataInput and both return the resulting
+            // ArchiveEntity, or null on failure; they differ only in the endpoint.
+            var result = StackService.PostStack<ArchiveEntity>(UrlConfig.dataadd, input);
+            if (result != null && result.Code == Res.Code)
+            {
+                return result.Data;
+            }
+            else
+            {
+                return null;
+            }
+        }
+
+        public ArchiveEntity UserDataModify(UserDataInput input)
+        {
+            var result = StackService.PostStack<ArchiveEntity>(UrlConfig.datamodify, input);
+            if (result != null && result.Code == Res.Code)
+            {
+                return result.Data;
+            }
+            else
+            {
+                return null;
+            }
+        }
+
+        public List<Node> GetUserData(List<string> datas)
+        {
+            // Same codeArray wrapping as GetPrintData, with IsOk as the success test, but against
+            // the user data endpoint.
+            var result = StackService.PostStack<List<Node>>(UrlConfig.queryuserdata, new { codeArray = datas });
+            if (result != null && result.IsOk)
+            {
+                return result.Data;
+            }
+            else
+            {
+                return null;
+            }
+        }
+
+        public List<CarDataInfo> GetUserDataDownLoad(List<string> ids)
+        {
+            // Same ids wrapping and IsOk test as GetPrintDown, sent to the user data download
+            // endpoint.
+            var result = StackService.PostStack<List<CarDataInfo>>(UrlConfig.userdata_down, new { ids });
+            if (result != null && result.IsOk)
+            {
+                return result.Data;
+            }
+            else
+            {
+                return null;
+            }
+        }
+
+        public bool UserDataRemove(string[] arrstr) {
+            
+            // The array is sent under the name ids; the reply is typed as ArchiveEntity but only
+            // its code is used. An empty array is still posted, and the result then depends on the
+            // server.
+            var result = StackService.PostStack<ArchiveEntity>(UrlConfig.removedata, new { ids = arrstr });
+            if (result != null && result.Code == Res.Code)
+            {
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+
+        }
+    }
+    /// <summary>
+    /// Client for vehicle photo collection: listing photos and parts, adding photos, auditing and
+    /// publishing them with their cancels, deleting at each stage, and fetching photo details.
+    /// </summary>
+    public class VehiclePictureBll
+    {
+        public static VehiclePictureBll Instance { get { return cache; } }
+        private static readonly VehiclePictureBll cache = new VehiclePictureBll();
+
+        public List<VehiclePictureEntity> GetVehiclePictureList(Querying<VehiclePictureInput> query)
+        {
+            // The reply arrives as a Paging wrapper, but only its list is passed on.
+            var result = StackService.PostStack<Paging<VehiclePictureEntity>>(UrlConfig.photolist, query);
+            if (result != null && result.Code == Res.Code)
+            {
+                // Paging totals are dropped here; a success response must carry Data, because list
+                // is read without a null check.
+                return result.Data.list;
+            }
+            else
+            {
+                return null;
+            }
+        }
+        public bool AddVehiclePicture(AddPhotoInput input)
+        {
+            // The reply is deserialized as AddPhotoOut, yet only the code decides the result, so
+            // any returned photo data is not passed back.
+            var result = StackService.PostStack<AddPhotoOut>(UrlConfig.addPhoto, input);
+            if (result != null && result.Code == Res.Code)
+            { 
+            
+                return true;
+
+            }
+            else {
+
+                return false;
+            
+            }
+          
+        }
+
+
+        public List<CarPartInfo> GetPartList(Querying<dataInput> query)
+        {
+            // The parts query unwraps its page the same way as GetVehiclePictureList, with the
+            // same need for Data on success.
+            var result = StackService.PostStack<Paging<CarPartInfo>>(UrlConfig.accessorylist, query);
+            if (result != null && result.Code == Res.Code)
+            {
+                return result.Data.list;
+            }
+            else
+            {
+                return null;
+            }
+
+
+        }
+
+        /// <summary>
+        /// 车辆图片采集审核图片删除
+        /// </summary>
+        /// <param name="ids"></param>
+        public bool DelPhoto(string[] ids)
+        {
+            // Takes raw ids wrapped as ids, whereas the three stage-specific deletes below take an
+            // AuditInput; each posts to its own endpoint.
+            var result = StackService.PostStack(UrlConfig.deletePhoto, new { ids });
+            if (result != null && result.Code == Res.Code)
+                return true;
+            else
+                return false;
+        }
+        /// <summary>
+        /// 车辆图片采集待审核图片删除
+        /// </summary>
+        public bool VehicleBeforeAuditPhotoDelete(AuditInput input)
+        {
+            // The before-audit, after-audit and after-publish deletes differ only in their
+            // endpoint; choose the one matching the photo's current stage.
+            var result = StackService.PostStack(UrlConfig.vehicleBeforeAuditPhotoDelete, input);
+            if (result != null && result.Code == Res.Code)
+                return true;
+            else
+                return false;
+        }
+        /// <summary>
+        /// 车辆图片采集审核完成图片删除
+        /// </summary>
+        public bool VehicleAuditPhotoDelete(AuditInput input)
+        {
+            var result = StackService.PostStack(UrlConfig.vehicleAuditPhotoDelete, input);
+            if (result != null && result.Code == Res.Code)
+                return true;
+            else
+                return false;
+        }
+        /// <summary>
+        /// 车辆图片采集发布完成图片删除
+        /// </summary>
+        public bool VehicleAuditpublishDelete(AuditInput input)
+        {
+            var result = StackService.PostStack(UrlConfig.vehicleAuditpublishDelete, input);
+            if (result != null && result.Code == Res.Code)
+                return true;
+            else
+                return false;
+        }
+        /// <summary>
+        /// 审核结果
+        /// </summary>
+        public bool AuditPhoto(AuditInput input) {
+            // Sends the audit result; the cancel, publish and publish-cancel methods below post
+            // the same AuditInput shape to their own endpoints.
+            var result = StackService.PostStack(UrlConfig.vehicleAuditPhoto, input);
+            if (result != null && result.Code == Res.Code)
+            {
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+        /// <summary>
+        /// 撤销审核结果
+        /// </summary>
+        public bool AuditCancelPhoto(AuditInput input) {
+            var result = StackService.PostStack(UrlConfig.auditCancel, input);
+            if (result != null && result.Code == Res.Code)
+            {
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+        /// <summary>
+        /// 发布相片
+        /// </summary>
+        public bool PublishPhoto(AuditInput input) {
+            var result = StackService.PostStack(UrlConfig.publishPhoto, input);
+            if (result != null && result.Code == Res.Code)
+            {
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+        /// <summary>
+        /// 取消发布相片
+        /// </summary>
+        public bool publishCancelVehiclePhoto(AuditInput input) {
+            var result = StackService.PostStack(UrlConfig.publishCancelVehiclePhoto, input);
+            if (result != null && result.Code == Res.Code)
+            {
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+
+        public PhotoData GetVehiclePictureInfo(PhotoDownLoadInput input) {
+            // Returns the PhotoData the server gives for the download input, or null when the
+            // request fails or is rejected.
+            var result = StackService.PostStack<PhotoData>(UrlConfig.photoinfo, input);
+            if (result != null && result.Code == Res.Code)
+            {
+                return result.Data;
+            }
+            else
+            {
+                return null;
+            }
+        }
+    }
+}

@@ -1,0 +1,62 @@
+/*
+ * Keeps one shared cache of the login result and the account balance, reached through Instance.
+ */
+using Business.Entity;
+using System;
+
+namespace Business.Cache
+{
+    public partial class AccountInfoCache
+    {
+        /// <summary>
+        /// Lazy builds the single instance on the first read of Instance, and in its default mode
+        /// only one thread runs the factory.
+        /// </summary>
+        private static Lazy<AccountInfoCache> _instance = new Lazy<AccountInfoCache>(() => new AccountInfoCache());
+
+        private LoginOutput logininfo;
+
+        public static AccountInfoCache Instance => _instance.Value;
+
+        public LoginOutput LoginInfo
+        {
+            get
+            {
+                return logininfo;
+            }
+        }
+
+        public void SetLoginInfo(LoginOutput loginOutput)
+        {
+            this.logininfo = loginOutput;
+        }
+
+        public BalanceEntity BalanceEntity
+        {
+            get
+            {
+                return balanceEntity;
+            }
+        }
+
+        //账户余额
+        public void SetBalanceEntity(bool isshowex = false)
+        {
+            // Always asks balanceService again and replaces the cached balance, passing isshowex
+            // through unchanged.
+            balanceEntity = balanceService.GetBalanceEntity(isshowex);
+        }
+
+        //账户余额
+        public void SetBalanceEntityByNotNull(bool isshowex = false)
+        {
+            // Queries only when nothing is cached, so later calls keep the earlier balance even if
+            // isshowex differs.
+            if (null==balanceEntity)
+            {
+                balanceEntity = balanceService.GetBalanceEntity(isshowex);
+            }
+        }
+
+    }
+}

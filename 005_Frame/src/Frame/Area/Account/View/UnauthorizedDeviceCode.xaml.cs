@@ -1,0 +1,22 @@
+/*
+ * Code-behind for the UnauthorizedDeviceCode window, a BaseWindow subclass whose constructor only
+ * loads its XAML.
+ */
+using GalaSoft.MvvmLight.Ioc;
+using Lierda.WPFHelper.WindowPos.WindowPositionSchema;
+using System.Windows;
+using UILangRD;
+
+namespace Frame.Area.Account.View
+{
+    /// <summary>
+    /// UnauthorizedDeviceCode.xaml 的交互逻辑
+    /// </summary>
+    public partial class UnauthorizedDeviceCode : Common.UIFrame.View.BaseWindow
+    {
+        public UnauthorizedDeviceCode()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -40,6 +40,18 @@ public sealed class ArrayElementValue : ReferenceValue
     }
 
     /// <summary>
+    ///     配列の要素の値を返します。
+    /// </summary>
+    /// <returns>
+    ///     要素の値。
+    /// </returns>
+    public override object Value()
+    {
+        // A struct element comes back boxed, as a copy of what the array holds.
+        return _array.GetValue(_index);
+    }
+
+    /// <summary>
     ///     配列の要素に値を設定します。整数型と文字型の要素では、値を要素の型に変換します。
     /// </summary>
     /// <param name="value">

@@ -22,6 +22,21 @@ public sealed class ChildValue : ReferenceValue
     private int _offset;
 
     /// <summary>
+    ///     指定されたスタック値でインスタンスを初期化します。
+    /// </summary>
+    /// <param name="value">
+    ///     参照するスタック値。
+    /// </param>
+    /// <param name="offset">
+    ///     参照位置を表す値。
+    /// </param>
+    public ChildValue(RuntimeValue value, int offset)
+    {
+        _target = value;
+        _offset = offset;
+    }
+
+    /// <summary>
     ///     値が格納される型を返します。
     /// </summary>
     /// <returns>

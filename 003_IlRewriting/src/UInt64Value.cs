@@ -90,7 +90,7 @@ public sealed partial class UInt64Value : RuntimeValue
             TypeCode.SByte => un ? checked((sbyte)_value) : (object)checked((sbyte)_value),
             TypeCode.Int16 => un ? checked((short)_value) : (object)checked((short)_value),
             TypeCode.Int32 => un ? checked((int)_value) : (object)checked((int)_value),
-            TypeCode.Int64 => un ? _value : (object)_value,
+            TypeCode.Int64 => un ? checked((long)_value) : (object)checked((long)_value),
             TypeCode.Byte => un ? checked((byte)_value) : (object)checked((byte)_value),
             TypeCode.UInt16 => un ? checked((ushort)_value) : (object)checked((ushort)_value),
             TypeCode.UInt32 => un ? checked((uint)_value) : (object)checked((uint)_value),

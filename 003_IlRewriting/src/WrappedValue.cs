@@ -18,6 +18,17 @@ public sealed class WrappedValue : ReferenceValue
     private RuntimeValue _target;
 
     /// <summary>
+    ///     指定されたスタック値でインスタンスを初期化します。
+    /// </summary>
+    /// <param name="value">
+    ///     参照するスタック値。
+    /// </param>
+    public WrappedValue(RuntimeValue value)
+    {
+        _target = value;
+    }
+
+    /// <summary>
     ///     値が格納される型を返します。
     /// </summary>
     /// <returns>

@@ -28,6 +28,12 @@ namespace ValueModel
 		/// </summary>
 		private rj converted;
 
+		public EnumValue(Enum value)
+		{
+			current = value;
+			converted = dlm(value);
+		}
+
 		public override rj ToUnsigned()
 		{
 			return converted.ToUnsigned();

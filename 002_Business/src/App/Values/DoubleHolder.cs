@@ -13,6 +13,11 @@ namespace App.Values
 
         #region Methods 
 
+        public DoubleHolder(double value)
+        {
+            this.value = value;
+        }
+
         public override object Value()
         {
             // Boxes the double, so callers receive a new object holding a copy.

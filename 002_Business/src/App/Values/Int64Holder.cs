@@ -14,6 +14,11 @@ namespace App.Values
         long value;
 
         #region  Methods 
+        public Int64Holder(long value)
+        {
+            this.value = value;
+        }
+
         public override TypeCode CalcTypeCode()
         {
             return TypeCode.Int64;

@@ -9,6 +9,11 @@ namespace App.Values
     {
         private double _value;
 
+        public DoubleValue(double value)
+        {
+            _value = value;
+        }
+
         public override short ToInt16()
         {
             return (short)_value;

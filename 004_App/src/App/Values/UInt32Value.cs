@@ -72,7 +72,7 @@ public sealed partial class UInt32Value : RuntimeValue
 		case TypeCode.UInt32:
 			return un ? number : number;
 		case TypeCode.UInt64:
-			return un ? number : number;
+			return un ? (ulong)number : (ulong)number;
 		case TypeCode.Double:
 			return un ? (double)number : (double)number;
 		// Any other target, Single for example, is rejected with ArgumentException.

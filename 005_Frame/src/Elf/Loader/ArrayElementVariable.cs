@@ -11,6 +11,12 @@ namespace Elf.Loader
 		private Array array;
 		private int index;
 
+		public ArrayElementVariable(Array array, int index)
+		{
+			this.array = array;
+			this.index = index;
+		}
+
 		public override Type Type()
 		{
 			return this.array.GetType().GetElementType();

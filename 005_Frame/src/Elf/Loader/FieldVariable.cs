@@ -10,6 +10,12 @@ namespace Elf.Loader
 		private FieldInfo field;
 		private Variable owner;
 
+		public FieldVariable(FieldInfo field, Variable owner)
+		{
+			this.field = field;
+			this.owner = owner;
+		}
+
 		public override void SetValue(object value)
 		{
 			this.owner.SetFieldValue(this.field, value);

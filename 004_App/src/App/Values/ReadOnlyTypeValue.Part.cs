@@ -1,0 +1,14 @@
+/*
+ * The other half of ReadOnlyTypeValue: the constructor that binds the Type.
+ */
+using System;
+
+namespace App.Values;
+
+public sealed partial class ReadOnlyTypeValue
+{
+	public ReadOnlyTypeValue(Type type)
+	{
+		this.type = type;
+	}
+}

@@ -4,13 +4,9 @@
  * command text. The two Saga methods share the same setup and differ only in calling Command or
  * CommandPad.
  */
-using CanvasView.Panels;
 using CanvasView.Shape3D;
 using Common.FARXWT;
 using Common.XWT;
-using Cysavan.Defination;
-using Cysavan.Driver.PaintJet;
-using Semi.RD;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;

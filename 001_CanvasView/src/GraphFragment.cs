@@ -7,7 +7,6 @@
  * splits it into up to three graphs; when it returns an empty list, the graph is kept whole.
  */
 using CanvasView.LineMode;
-using CanvasView.Panels;
 using CanvasView.Shape3D;
 using Common.FARXWT;
 using Common.XWT;

@@ -97,7 +97,7 @@ namespace CanvasView
                             // The graph is looked up by Id across the whole group, so when two
                             // graphs share an Id, both visits write the first one's points.
                             var graph = c.First(x => x.Id == i2);                           
-                            if(i != c.Key)
+                            if(i != graph.Fragment)
                             {
                               //確保不是第一片才加原片
                               result.AppendLine($"(原片: ST: {tStep}) (原片: FG: {tfrag}) Pid:{graph.Pid}  Fragment:{graph.Fragment}");

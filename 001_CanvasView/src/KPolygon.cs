@@ -22,13 +22,14 @@ using System.Text;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Shapes;
+using FillRule = System.Windows.Media.FillRule;
 
 namespace CanvasView
 {
     /// <summary>
     /// Path with closed shape
     /// </summary>
-    public sealed class KPolygon : Shape
+    public sealed partial class KPolygon : Shape
     {
         #region static Brush
         static Brush fillBrush;
@@ -339,6 +340,7 @@ namespace CanvasView
                     v.LStruct = new KRealPoint((int)v.X, (int)v.Y, false, false, false);
                     v.zombieTag = false;
                 }
+                v.Parent = this;
                 return v;
             }));
             // When the first and last points match under MathUtil.Equal, the outline is treated as
@@ -362,14 +364,17 @@ namespace CanvasView
 
         private void Points_Deleted(KPoint val)
         {
+            if (val.Parent == this) val.Parent = null;
         }
 
         private void Points_Added(KPoint val)
         {
+            val.Parent = this;
         }
 
         private void Points_Changed(KPoint oldvalue, KPoint newvalue)
         {
+            Points_Deleted(oldvalue); Points_Added(newvalue);
         }
 
         /// <summary>
@@ -522,6 +527,7 @@ namespace CanvasView
                                                                                              var val = d as KPolygon;
                                                                                              if (e.NewValue != null)
                                                                                              {
+                                                                                                 val.Adopt(e.OldValue as PList<KPoint>, (PList<KPoint>)e.NewValue);
                                                                                                  val.UpdateStyle();
                                                                                              }
                                                                                          }));
@@ -933,13 +939,15 @@ namespace CanvasView
         /// </summary>
         /// <param name="xoffset"></param>
         /// <param name="yoffset"></param>
-        public void Move(double xoffset, double yoffset)
+        public int Move(double xoffset, double yoffset)
         {
             // Shifts every point and the stored Rect by the same vector, then asks the frame to
-            // refresh its simulation. The null check covers only View.
+            // refresh its simulation. The null check covers only View. Returns the linked group
+            // (1-based) the edit actions rescale afterwards; outlines here link none, so 0.
             Points.ForEach(v => v.Move(xoffset, yoffset));
             Rect = new Rect(Rect.TopLeft + new Vector(xoffset, yoffset), Rect.BottomRight + new Vector(xoffset, yoffset));
             View?.Frame.UpdateSimulation.Execute();
+            return 0;
         }
 
         /// <summary>
@@ -1064,8 +1072,8 @@ namespace CanvasView
             double old_w = (Width == 0.0) ? 1.0 : Width;
             double old_h = (Height == 0.0) ? 1.0 : Height;
 
-            double new_w = (rec.Right == 0.0) ? 1.0 : rec.Right - rec.Left;
-            double new_h = (rec.Bottom == 0) ? 1.0 : rec.Bottom - rec.Top;
+            double new_w = (rec.Width == 0.0) ? 1.0 : rec.Right - rec.Left;
+            double new_h = (rec.Height == 0) ? 1.0 : rec.Bottom - rec.Top;
 
             // Horizontal factor. For example, width 10 to 30 around centre x 5 sends x 0 to -10
             // and x 10 to 20.
@@ -1073,9 +1081,7 @@ namespace CanvasView
 
             if (Points.Count != 0)
             {
-                var old_pcenty = Points.Min(v => v.Y);
-                var oldnew_bottomy = (old_cent.Y - old_pcenty) / old_h;
-                var scaley = (oldnew_bottomy) * new_h / (1 - oldnew_bottomy);
+                var scaley = new_h / old_h;
                 foreach (KPoint val in Points)
                 {
                     val.X = scalex * (val.X - old_cent.X) + old_cent.X;
@@ -1150,7 +1156,7 @@ namespace CanvasView
                                                                                                                                             Data.Main.MainConfig.Instance().ControlSystemVersion == "PostScript3.0Gen"))))
             {
                 ss.Append("J ");
-                return cut + ss;
+                return cut + " " + ss;
             }
             else
             {
@@ -1367,17 +1373,17 @@ namespace CanvasView
         #endregion
         #region 输出绘图string
         /// <summary>
-        /// Builds a new polygon with both coordinates negated, so (3,4) becomes (-3,-4). Rect keeps
-        /// its size and moves to the negated top-left. Other properties of this instance are not
-        /// copied.
+        /// Builds a new polygon with Y negated (top-bottom flip), so (3,4) becomes (3,-4). Rect keeps
+        /// its size and its left edge and is flipped the same way. Other properties of this instance
+        /// are not copied.
         /// </summary>
         public KPolygon VerticalMirror()//垂直镜像
         {
             var rec = Rect;
-            rec = new Rect(new Point(-rec.Left, -rec.Top), new Size(rec.Width, rec.Height));
+            rec = new Rect(new Point(rec.Left, -rec.Bottom), new Size(rec.Width, rec.Height));
             var list = new List<KPoint>();
             foreach (var val in Points)
-                list.Add(new KPoint(-val.X, -val.Y));
+                list.Add(new KPoint(val.X, -val.Y));
             return new KPolygon(list) { Rect = rec };
 
         }
@@ -1385,13 +1391,13 @@ namespace CanvasView
         //水平镜像
         public KPolygon Horizontal()
         {
-            // Builds a new polygon with only Y negated, so (3,4) becomes (3,-4). Rect keeps its
-            // left edge and size and moves to the negated top.
+            // Builds a new polygon with only X negated (left-right flip), so (3,4) becomes (-3,4).
+            // Rect keeps its top edge and size and is flipped the same way.
             var rec = Rect;
-            rec = new Rect(new Point(rec.Left, -rec.Top), new Size(rec.Width, rec.Height));
+            rec = new Rect(new Point(-rec.Right, rec.Top), new Size(rec.Width, rec.Height));
             var list = new List<KPoint>();
             foreach (var val in Points)
-                list.Add(new KPoint(val.X, -val.Y));
+                list.Add(new KPoint(-val.X, val.Y));
             return new KPolygon(list) { Rect = rec };
 
         }

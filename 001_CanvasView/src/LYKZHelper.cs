@@ -3,7 +3,6 @@
  * returns the text it produces.
  */
 using CanvasView.Shape3D;
-using CanvasView.StateInfo;
 using Common.FARXWT;
 using System;
 using System.Runtime.InteropServices;

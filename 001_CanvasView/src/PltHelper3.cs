@@ -96,11 +96,11 @@ namespace CanvasView
                     // The count of digit runs decides how many following segments are read as
                     // points. For example, a count of 6 gives (6 - 2) / 2 = 2 segments, and the
                     // loop index moves forward past the segments it consumes.
-                    var imPPCS = regexim.Matches(matchpgatss.ToString());//data or pcb numbers
+                    var imPPCS = regexim.Matches(line);//data or pcb numbers
                     graphs.Add(new PltGraph3 { Pid = pid, Id = pid, Fragment = pid });
 
 
-                    i += (imPPCS.Count - 1);
+                    i += Math.Max(imPPCS.Count - 1, 0);
 
                     if (imPPCS.Count >= 4)
                     {
@@ -133,8 +133,9 @@ namespace CanvasView
                     matchpg.Success == false &&
                     line.StartsWith("P1"))//point
                 {
-                    // Points found after P1 markers collect in the graph at index 0, which is
-                    // inserted with Fragment 99990 when the check finds none.
+                    // The check looks for Pid 9999, which no graph here carries, so every P1 block
+                    // gets its own graph inserted at index 0 (the last block comes first) and its
+                    // points go there.
                     if (graphs.Find(g => g.Pid == 9999 && g.Fragment == 99990) == null)
                         graphs.Insert(0, new PltGraph3 { Pid = pid, Id = pid, Fragment = 99990 });
 
@@ -500,7 +501,7 @@ namespace CanvasView
     /// <summary>
     /// 圖紙
     /// </summary>
-    public class PltGraph3
+    public partial class PltGraph3 : List<PltPoint3>
     {
         public int Id { get; set; }
 
@@ -514,21 +515,19 @@ namespace CanvasView
         public double BoundBottom { get; set; }
 
         /// <summary>
-        /// The constructor fills this with an empty list, so the parser can call AddRange without a
-        /// null check.
+        /// The graph is its own point list, so the parser can call AddRange without a null check.
         /// </summary>
-        public List<PltPoint3> Points { get; set; }
+        public List<PltPoint3> Points => this;
 
         public PltGraph3()
         {
-            Points = new List<PltPoint3>();
         }
     }
 
     /// <summary>
     /// 座標
     /// </summary>
-    public class PltPoint3
+    public partial class PltPoint3
     {
         public PltPoint3()
         {

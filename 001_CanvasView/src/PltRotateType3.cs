@@ -11,5 +11,7 @@ namespace CanvasView
         Default,//默认：也就是左下角
         SelfCetner,//自己的中心
         LeftTop,//左上角
+        Origin,//坐标原点
+        CustomEntity,//自定义点
     }
 }

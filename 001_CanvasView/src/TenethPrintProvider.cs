@@ -5,7 +5,6 @@
  */
 using CanvasView.Shape3D;
 using Common.FARXWT;
-using SOFT.LYKZ;
 using System;
 using System.Collections.Generic;
 using System.Linq;

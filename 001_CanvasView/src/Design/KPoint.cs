@@ -9,7 +9,7 @@ using System.Windows;
 
 namespace CanvasView.Design
 {
-    public class KPoint
+    public partial class KPoint
     {
         string pointA = "";
         object tag;
@@ -38,9 +38,9 @@ namespace CanvasView.Design
             return point.X >= x && point.X <= x + wid && point.Y >= y && point.Y <= y + hei;
         }
         /// <summary>
-        /// Subtracts the offset rather than adding it: Move(2, 3) on (10, 10) leaves (8, 7).
+        /// Adds the offset: Move(2, 3) on (10, 10) leaves (12, 13).
         /// </summary>
-        public void Move(double x, double y) { X = X - x; Y = Y - y; }
+        public void Move(double x, double y) { X = X + x; Y = Y + y; LastMove = new Vector(x, y); }
         /// <summary>
         /// Matches by reference, so an equal copy with the same coordinates is not found.
         /// </summary>

@@ -232,11 +232,9 @@ namespace CanvasView.Design
         }
 
         /// <summary>
-        /// Closes the polygon's own point list, then subtracts the inflated outline from the
-        /// original with two decimals of precision. Only area of the original that the inflation
-        /// does not cover survives. A positive delta grows the outline over the whole subject and
-        /// normally leaves nothing, which gives null; a negative delta leaves a band along the
-        /// edges.
+        /// Closes the polygon's own point list, then offsets the outline by delta with two
+        /// decimals of precision: a positive delta grows it, a negative one shrinks it. An offset
+        /// that leaves nothing (a shape shrunk away) gives null.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static KPolygon RadiusCompensationPolygon(KPolygon polygon, double delta, double arcTolerance = 0.25, JoinType joinType = JoinType.Round)
@@ -248,7 +246,7 @@ namespace CanvasView.Design
             // 将 Polygon 转换为 Paths 对象
             var subject = new PathsD() { npolygon.Select(p => new PointD(p.X, p.Y)).ToPath() };
 
-            var intersects = Clipper.Difference(subject, Clipper.InflatePaths(subject, delta, joinType, EndType.Polygon), DEFAULT_RULE, 2);
+            var intersects = Clipper.InflatePaths(subject, delta, joinType, EndType.Polygon, 2.0, 2, arcTolerance);
 
             resultPath.AddRange(intersects);
 
@@ -363,11 +361,11 @@ namespace CanvasView.Design
                 return true;
             }
 
-            // path1 is inflated using the signed area of path2 as the offset delta, and a
-            // collision is reported when any resulting path has positive area.
-            var pathsD = Clipper.InflatePaths(new PathsD() { newPath1 }, Clipper.Area(newPath2), JoinType.Round, EndType.Polygon);
+            // The two outlines are intersected, and a collision is reported when any part of the
+            // intersection has area.
+            var pathsD = Clipper.Intersect(new PathsD() { newPath1 }, new PathsD() { newPath2 }, FillRule.NonZero);
 
-            return pathsD.Count > 0 && pathsD.Any(p => Clipper.Area(p) > 0);
+            return pathsD.Count > 0 && pathsD.Any(p => Math.Abs(Clipper.Area(p)) > 0);
         }
 
         /// <summary>
@@ -832,10 +830,10 @@ namespace CanvasView.Design
             var contains = Clipper.InflatePaths(pathsD, 0, JoinType.Round, EndType.Polygon);
 
             // 使用自相交检测方法
-            var intersects = Clipper.BooleanOp(ClipType.Intersection, contains, new PathsD(), DEFAULT_RULE, 2); ;
+            var intersects = Clipper.BooleanOp(ClipType.Union, contains, new PathsD(), DEFAULT_RULE, 2); ;
 
             // 如果已生成的 polygon > 1，则说明路径相交
-            return pathsD.Count > 1;
+            return intersects.Count > 1;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -1,6 +1,6 @@
 /*
- * Bundles several edit actions so they run and undo as one step. Excute, ExcuteEx and UnExcute
- * each forward the same call to every action from getedit(), in list order.
+ * Bundles several edit actions so they run and undo as one step. Excute and ExcuteEx forward the
+ * same call to every action from getedit() in list order; UnExcute goes in reverse order.
  */
 using System;
 using System.Collections.Generic;
@@ -60,12 +60,12 @@ namespace CanvasView.EditMudle
             }
         }
         /// <summary>
-        /// Undo visits the actions in the same forward order as Excute, not in reverse.
+        /// Undo visits the actions in reverse order, so the last one done is undone first.
         /// </summary>
         public void UnExcute()
         {
            
-            foreach (var mb in getedit())
+            foreach (var mb in System.Linq.Enumerable.Reverse(getedit()))
             {
                 mb.UnExcute();
             }

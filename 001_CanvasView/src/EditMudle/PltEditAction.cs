@@ -2,17 +2,10 @@
  * Declares the contract for edit actions that can be run and reverted, plus byte-backed enums
  * naming the side a shape is stretched from and the corner or centre it is zoomed from.
  */
-using Business.Plt;
-using Core.Entity;
 using System.Collections.Generic;
 using System.Windows;
-using Business.Ini;
-using Core.CutHelper;
 using Clipper2Lib;
 using Common;
-using Core.Helper.Other;
-using CanvasView.ViewModel;
-using PolygonHelper;
 
 namespace CanvasView.EditMudle
 {

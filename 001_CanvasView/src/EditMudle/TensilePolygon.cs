@@ -1,7 +1,7 @@
 /*
  * Stretches shapes toward one side by a factor, stored as stretch type, shape list and factor.
  * Excute calls Zoom on each shape with that type and factor. UnExcute undoes it by zooming the
- * opposite side by the reciprocal.
+ * same side by the reciprocal.
  */
 using System;
 using System.Collections.Generic;
@@ -53,24 +53,23 @@ namespace CanvasView.EditMudle
             foreach (var ply in plys)
             {
                 double per = getpercentage();
-                // Left is undone with Right, Up with Bottom, and the reverse; for example, Left at
-                // 2 is undone by Right at 0.5. Other TensileType values are left unchanged on
-                // undo, and a factor of 0 gives an infinite reciprocal.
+                // Each side is undone from the same side with the reciprocal; for example, Left at
+                // 2 is undone by Left at 0.5. A factor of 0 gives an infinite reciprocal.
                 if (getTensileType() == TensileType.Left)
-                {
-                    ply.Zoom(TensileType.Right, 1 / per, false);
-                }
-                else if (getTensileType() == TensileType.Right)
                 {
                     ply.Zoom(TensileType.Left, 1 / per, false);
                 }
+                else if (getTensileType() == TensileType.Right)
+                {
+                    ply.Zoom(TensileType.Right, 1 / per, false);
+                }
                 else if (getTensileType() == TensileType.Up)
                 {
-                    ply.Zoom(TensileType.Bottom, 1 / per, false);
-                }
-                else if (getTensileType() == TensileType.Bottom)
-                {
                     ply.Zoom(TensileType.Up, 1 / per, false);
+                }
+                else if (getTensileType() == TensileType.Down)
+                {
+                    ply.Zoom(TensileType.Down, 1 / per, false);
                 }
             }
         }

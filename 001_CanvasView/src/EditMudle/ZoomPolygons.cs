@@ -36,7 +36,7 @@ namespace CanvasView.EditMudle
             // ratio starts at 1 and val is either ratio or 1, so ratio stays 1 and every shape
             // receives getpercentage() unchanged.
             double ratio = 1;
-            if (getTensileType() == TensileType.Left || getTensileType() == TensileType.Right)
+            if (getZoomType() != ZoomType.ByCent)
             {
                 // Iterating over a ToArray copy keeps the loop independent of changes made to the
                 // list during Zoom.
@@ -45,7 +45,7 @@ namespace CanvasView.EditMudle
                     var val = l.SpanX != 0 ? ratio : 1;
                     ratio = val < 1 ? val : 1;
 
-                    l.Zoom(getTensileType(), getpercentage() * ratio, false);
+                    l.Zoom(getZoomType(), getpercentage() * ratio, false);
                 }
             }
             else 
@@ -55,7 +55,7 @@ namespace CanvasView.EditMudle
                     var val = l.SpanX != 0 ? ratio : 1;
                     ratio = val < 1 ? val : 1;
 
-                    l.Zoom(getTensileType(), getpercentage() * ratio, false);
+                    l.Zoom(getZoomType(), getpercentage() * ratio, false);
                 }
             }
         }

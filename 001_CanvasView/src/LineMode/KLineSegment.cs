@@ -22,7 +22,7 @@ namespace CanvasView.LineMode
     /// Provides methods for many common calculations, such as
     /// Intersection, Distance, and Closest point.
     /// </remarks>
-    public class KLineSegment : IComparable
+    public partial class KLineSegment : IComparable
     {
         /// <summary>
         /// Return codes of ComputeIntersect, stored in result. Collinear comes only from

@@ -27,6 +27,6 @@ namespace CanvasView.Model
     }
     class NewUserFileList
     {
-        public List<NewUserFileItem> List;
+        public List<UserFileItem> List;
     }
 }

@@ -9,11 +9,9 @@
  */
 using CanvasView.EditMudle;
 using Common;
-using Business;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Threading;
 using LangRD;
-using SKIN;
 using System;
 using System.Collections.Generic;
 using System.Security.Permissions;
@@ -349,11 +347,11 @@ namespace CanvasView.Model
     public class TaobaoIpInfo
     {
         private int resultCode; 
-        private TaobaoIpData ipData; 
+        private testJson ipData; 
 
         public int code { get => resultCode; set => resultCode = value; }
 
-        public TaobaoIpData data { get => ipData; set => ipData = value; }
+        public testJson data { get => ipData; set => ipData = value; }
     }
     /// <summary>
     /// Login request fields sent as plain public strings, including the caller's IP and its

@@ -78,14 +78,14 @@ namespace CanvasView.Printer
             double x = Math.Abs((origin?.X ?? 0) - graphs.Min(g => g.Origin.X)), y = Math.Abs((origin?.Y??0) - graphs.Min(g => g.Origin.Y));
             // Each point is measured from its own graph's origin, with signs dropped, and the
             // shared offset is added. With no origin, a graph at Origin.X 5 (the minimum) and a
-            // point at X 7 give |7 - 5| + 5 = 7.
-            return TenethBuilder(graphs.SelectMany(
+            // point at X 7 give |7 - 5| + 5 = 7. The commands sit between the prefix and suffix.
+            return (prefixes ?? _tenethPrefixes) + TenethBuilder(graphs.SelectMany(
                 g => g.GetPoints().Select(
                     p => new PltPoint3(
                         Math.Round(Math.Abs(p.X - g.Origin.X) + x, 2),
                         Math.Round(Math.Abs(g.Origin.Y - p.Y) + y, 2))
                 )).ToList())
-                .Replace(";:H A L0 ECN U U0,0;", prefixes ?? _tenethPrefixes).Replace("@;", (suffix ?? _tenethSuffix)+";");
+                + ";" + (suffix ?? _tenethSuffix);
 
         }
 

@@ -8,7 +8,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using Business.Entity;
 using System.Drawing;
 using System.IO;
 using System.Threading;

@@ -21,10 +21,7 @@ using CanvasView.LineMode;
 using System.IO;
 using CanvasView.Tools;
 using System.Runtime.CompilerServices;
-using PolygonHelper;
-using SKIN;
 using System.Windows.Media.Imaging;
-using VehicleInfo;
 using System.Drawing.Imaging;
 using Clipper2Lib;
 using Point = System.Windows.Point;
@@ -392,15 +389,15 @@ namespace CanvasView.Tools
         public static double PointToAngle(KPoint Cent, KPoint pt)
         {
             // x2 and y2 point from pt toward Cent. Math.Atan covers only -90 to 90 degrees, so 180
-            // is added when x2 < 0 and y2 > 0; the result is then shifted by -90 and wrapped into
-            // [0,360). Example: Cent (0,0) and pt (0,-10) give y2/x2 = +infinity, atan 90, result
-            // 0. pt (10,-10) gives atan -45, plus 180 is 135, minus 90 is 45. Identical points
-            // give 0/0, so the result is NaN.
+            // is added when x2 < 0; the result is then shifted by -90 and wrapped into [0,360).
+            // Example: Cent (0,0) and pt (0,-10) give y2/x2 = +infinity, atan 90, result 0. pt
+            // (10,-10) gives atan -45, plus 180 is 135, minus 90 is 45; pt (10,0) gives 90.
+            // Identical points give 0/0, so the result is NaN.
             double x2 = Cent.X - pt.X;
             double y2 = Cent.Y - pt.Y;
             double d1 = Math.Atan(y2 / x2);//计算arctan三角函数
             d1 = d1 * 360d / (2d * Math.PI);
-            if ((x2 < 0) && (y2) > 0)
+            if (x2 < 0)
             {
                 d1 = d1 + 180;
             }
@@ -1146,8 +1143,8 @@ namespace CanvasView.Tools
                         if (rayCross(p1.Y < point.Y, p2.Y >= point.Y, point.Y))
                         {
                             //计算方向向量
-                            var px1 = p2.X - p1.X, py1 = p2.Y - p1.Y;
-                            var px2 = point.X - p1.X, py2 = point.Y - p1.Y;
+                            double px1 = p2.X - p1.X, py1 = p2.Y - p1.Y;
+                            double px2 = point.X - p1.X, py2 = point.Y - p1.Y;
 
                             //叉积
                             double product = px1 * py2 - py1 * px2;

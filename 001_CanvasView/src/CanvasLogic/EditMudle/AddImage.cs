@@ -9,8 +9,6 @@ using CanvasView.Design;
 using CanvasView.EditMudle;
 using CanvasView.Model;
 using Common.UIFrame.Control.List;
-using GraphicsCanvas;
-using PolygonHelper;
 using CanvasView.CanvasLogic;
 
 namespace CanvasView.CanvasLogic.EditMudle

@@ -7,7 +7,6 @@
  * through PolygonHistory, and links old and new points to each other. UnExcute rebuilds LineList
  * from copies of the stored outlines.
  */
-using CanvasView.CanvasLogic.ClipperLib;
 using CanvasView.CanvasLogic.ControlMudle;
 using CanvasView.Design;
 using CanvasView.EditMudle;

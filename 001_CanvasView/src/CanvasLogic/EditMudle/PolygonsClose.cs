@@ -5,7 +5,6 @@
 using CanvasView.EditMudle;
 using Clipper2Lib;
 using Common.UIFrame.Control.List;
-using CoordinateSanpTool;
 using System.Collections.Generic;
 using System.Windows;
 

@@ -1,0 +1,89 @@
+/*
+ * The design canvas that hosts the outlines (KPolygon finds it as its Parent). It carries the view
+ * origin X, Y (metres) and window height BHeight, the display scale, the knife id written into the
+ * cutter header, flags the outlines raise when their overlap or look changes, and the frame hooks
+ * they call after a move or a closed-state change. Data2Win maps data (millimetre) coordinates to
+ * window coordinates, with window Y growing downward from the bottom edge BHeight.
+ */
+using System;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Common.UIFrame.Control
+{
+    public class CanvasEx : Canvas
+    {
+        /// <summary>
+        /// 某个图形的重叠状态变了
+        /// </summary>
+        public Flag IsNewOverlap { get; } = new Flag();
+        /// <summary>
+        /// 某个图形的显示数据变了
+        /// </summary>
+        public Flag VisionUpdate { get; } = new Flag();
+        public FrameHooks Frame { get; set; } = new FrameHooks();
+        public ViewSettings Settings { get; set; } = new ViewSettings();
+
+        /// <summary>
+        /// 视图原点（米）
+        /// </summary>
+        public double X { get; set; }
+        public double Y { get; set; }
+        /// <summary>
+        /// 窗口高度（底边）
+        /// </summary>
+        public double BHeight { get; set; }
+        /// <summary>
+        /// 显示比例：窗口单位/毫米
+        /// </summary>
+        public double Scale { get; set; } = 1;
+        /// <summary>
+        /// 刀号
+        /// </summary>
+        public int knifeid { get; set; } = 1;
+
+        public Point Data2Win(double x, double y)
+        {
+            return new Point((x - X * 1000) * Scale, BHeight - (y - Y * 1000) * Scale);
+        }
+
+        /// <summary>
+        /// A bool the canvas polls; setting it raises Changed.
+        /// </summary>
+        public class Flag
+        {
+            bool value;
+            public event Action<bool> Changed;
+            public bool Value { get => value; set { this.value = value; Changed?.Invoke(value); } }
+        }
+
+        public class FrameHooks
+        {
+            /// <summary>
+            /// 闭合状态变了
+            /// </summary>
+            public Flag IsclosedUpdate { get; } = new Flag();
+            /// <summary>
+            /// 刷新模拟（图形移动之后）
+            /// </summary>
+            public Hook UpdateSimulation { get; } = new Hook();
+        }
+
+        /// <summary>
+        /// A parameterless command: Execute runs whatever the frame put in Action.
+        /// </summary>
+        public class Hook
+        {
+            public Action Action { get; set; }
+            public void Execute() { Action?.Invoke(); }
+        }
+
+        public class ViewSettings
+        {
+            /// <summary>
+            /// 固定视图（原点取自 Data2Win）
+            /// </summary>
+            public bool IsFixed { get; set; }
+        }
+    }
+}

@@ -1,8 +1,9 @@
 /*
  * The other half of KPolygon: the outline as a sequence of its points (indexer, Count, list), the
  * neighbour look-ups KPoint asks for, the Clipper-side links (StructType, RelatedPolygon, SplitBy),
- * and the state the edit actions read and write (scale, angle, side and corner zoom). Parent is set
- * on every point the outline holds, whichever list is assigned to Points.
+ * and the state the edit actions read and write (scale, angle, turning, following another outline,
+ * side and corner zoom). Parent is set on every point the outline holds, whichever list is
+ * assigned to Points. KPolygon is not sealed: groups and model-image outlines derive from it.
  */
 using CanvasView.Design;
 using CanvasView.EditMudle;
@@ -15,7 +16,7 @@ using System.Windows;
 
 namespace CanvasView
 {
-    public sealed partial class KPolygon : IEnumerable<KPoint>
+    public partial class KPolygon : IEnumerable<KPoint>
     {
         /// <summary>
         /// capacity is only a hint; the outline starts empty.
@@ -109,7 +110,7 @@ namespace CanvasView
         public double ScaleX { get; set; } = 1;
         public double ScaleY { get; set; } = 1;
         /// <summary>
-        /// 旋转角（弧度）
+        /// 旋转角（弧度）：RotatePoint 把它转到点上后归零（点本身带着转角）
         /// </summary>
         public double Angle { get; set; }
         public bool IsSetAngle { get; set; }
@@ -136,6 +137,37 @@ namespace CanvasView
             foreach (var p in Points.Skip(1)) p.Move(d.X, d.Y);
             Points[0].LastMove = new Vector();
             UpdateStyle();
+        }
+
+        /// <summary>
+        /// Follows another outline: moves by the offset that outline's first point was last moved by.
+        /// </summary>
+        public void Move(KPolygon poly)
+        {
+            var d = poly.Points[0].LastMove;
+            Points.ForEach(p => p.Move(d.X, d.Y));
+            UpdateStyle();
+        }
+
+        /// <summary>
+        /// Turns the outline about cent by Angle. The points then carry the turn, so Angle goes back
+        /// to 0 and the first point's last move is cleared (a following Move() only redraws).
+        /// </summary>
+        public void RotatePoint(KPoint cent)
+        {
+            Rotate(Angle * 180 / Math.PI, cent);
+            Angle = 0;
+            Points[0].LastMove = new Vector();
+            UpdateStyle();
+        }
+
+        /// <summary>
+        /// Binds a point to this outline's display: it takes the outline's offset and display scale.
+        /// </summary>
+        public void BindingPropertyEx(KPoint p)
+        {
+            p.Offset = Offset;
+            p.PreViewPercentage = ShowPercentage;
         }
 
         /// <summary>
@@ -194,6 +226,18 @@ namespace CanvasView
     public class WallClass
     {
         public WallAttribute WallAttribute { get; } = new WallAttribute();
+        public Line_Type line_type { get; set; }
+    }
+
+    /// <summary>
+    /// 另一产品的线型（墙、C7 摄像头、围墙、弱电箱）；本产品的轮廓不属任何线型（0）
+    /// </summary>
+    public enum Line_Type
+    {
+        LC_WALL = 1,
+        LC_CAMERA_C7,
+        LC_FENCE_WALL,
+        LC_GET_WEAK_ELETRIC_BOX
     }
 
     public class WallAttribute

@@ -29,7 +29,7 @@ namespace CanvasView
     /// <summary>
     /// Path with closed shape
     /// </summary>
-    public sealed partial class KPolygon : Shape
+    public partial class KPolygon : Shape
     {
         #region static Brush
         static Brush fillBrush;

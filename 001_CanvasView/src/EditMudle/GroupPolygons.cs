@@ -3,7 +3,7 @@
  * and any other shape a one-element array. Excute builds a GroupPolygon from each shape that
  * newKPolygon(getPolys()) yields. Each new group has its TemplateID, ModelID, ModelKeyName and
  * TemplateKeyName cleared, so it is not tied to a stored template or model. ExcuteEx simply runs
- * Excute.
+ * Excute. UnExcute takes the new group off and shows the recorded groups again.
  */
 using System;
 using System.Collections.Generic;
@@ -69,6 +69,7 @@ namespace CanvasView.EditMudle
         /// </summary> 
         public void UnExcute()
         {
+            restoreGroups();
         }
     }
 }

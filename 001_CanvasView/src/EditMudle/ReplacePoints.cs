@@ -2,8 +2,8 @@
  * Replaces a run of len points of a shape, starting at startindex, with new points. The
  * constructor first makes the replacement list exactly len long, either by padding it with
  * existing points or by inserting the surplus into the shape. Excute then copies values between
- * getedit() and getrel() entries and refreshes the shape's popup menu. UnExcute rewrites Member so
- * the two lists trade places, then reruns Excute.
+ * getedit() and getrel() entries and refreshes the shape's popup menu. UnExcute puts a copy of the
+ * getrel() list in its place, keeping the layout and flipping the flag, then reruns Excute.
  */
 using System;
 using System.Collections.Generic;
@@ -112,15 +112,11 @@ namespace CanvasView.EditMudle
             }
             member[2] = editlist;
 
-            // Layout trace: after member[2]=editlist the list is [pl, start, editlist, flag].
-            // Insert gives [pl, start, start, editlist, flag], and member[2]=revelist gives [pl,
-            // start, revelist, editlist, flag]. Finally !flag is appended at index 5, so each undo
-            // lengthens Member by two.
-            member.Insert(1,Convert.ToInt32(member[1]));
+            // Layout kept: member[2] ends as revelist and the flag at [3] is flipped in place.
             member[2] = revelist;
 
 
-            member.Add(!(bool)member[4]);
+            member[3] = !(bool)member[3];
 
             Excute();
         }

@@ -8,16 +8,10 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using CanvasView.CanvasLogic.ClipperLib;
 using CanvasView.CanvasLogic.ControlMudle;
-using CanvasView.CanvasLogic.PolygonAssociated;
-using CanvasView.CanvasLogic.Solution;
-using CanvasView.Confirm;
 using Common.UIFrame.Control.List;
-using SKIN.Components.Skin_Caption;
 using CanvasView.Design;
 using CanvasView.EditMudle;
-using SensorCameraView;
 
 namespace CanvasView.CanvasLogic.EditMudle
 {

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Linq;
-using PolygonHelper;
 
 namespace CanvasView.CanvasLogic.Tools
 {

@@ -72,6 +72,16 @@ namespace Business
         /// </summary>
         public int Ver { get; set; }
 
+        /// <summary>
+        /// Set for a batch of plots: the group the task's plots are kept under.
+        /// </summary>
+        public Guid? TaskGroupId { get; set; }
+
+        /// <summary>
+        /// The current ("Now") plot converted for a partial task, see AlyTaskApi.
+        /// </summary>
+        public string LocalParameter { get; set; }
+
     }
     /// <summary>
     /// Over and Success are separate flags, so a finished task still needs Success checked; Rate

@@ -33,6 +33,13 @@ namespace Business
         /// '/'. With no setter, it can only get a value in its initialiser or a static constructor.
         /// </summary>
         public static string Host { get; } = string.Empty;
+        /// <summary>
+        /// Host comes from the one address setting, appSettings ApiHost (e.g. http://127.0.0.1:5080).
+        /// </summary>
+        static Apis()
+        {
+            Host = (System.Configuration.ConfigurationManager.AppSettings["ApiHost"] ?? string.Empty).TrimEnd('/');
+        }
         public static string MD5Path { get; } = string.Empty;
         /// <summary>
         /// The property is get-only, but any caller can still fill or clear the list instance
@@ -44,6 +51,10 @@ namespace Business
         /// 获取租户信息 
         /// </summary>
         public const string Basic_Tenant_Info = "/api/basic/tenant/info";
+        /// <summary>
+        /// 日志上传 (LogBll.UpLoadLog)
+        /// </summary>
+        public const string Log_Save = "/api/basic/log/save";
 
 
         #endregion 
@@ -56,6 +67,10 @@ namespace Business
         /// Email counterpart of Captcha_SMS in the same plugin captcha group.
         /// </summary>
         public const string Captcha_email = "/api/plugin/captcha/email";
+        /// <summary>
+        /// 微信消息推送 (LoginBll.writelogin)
+        /// </summary>
+        public const string Wx_Push = "/api/plugin/wechat/push";
         #endregion
 
         #region Account
@@ -139,6 +154,10 @@ namespace Business
         /// 获取数据下载地址
         /// </summary>
         public const string CarData_AssetDownloadByDeviceV3 = "/api/car/file/downloadv3";
+        /// <summary>
+        /// 登记设备 (CarBll.SeachCarDataByDevice)
+        /// </summary>
+        public const string Car_AddDevice = "/api/car/file/adddevice";
         #endregion
 
         #region Recharge

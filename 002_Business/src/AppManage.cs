@@ -33,7 +33,7 @@ namespace Business
         /// <summary>
         /// 网站域名
         /// </summary>
-        private string _host;
+        private string _host = Apis.Host;
 
         /// <summary>
         /// 产品代码

@@ -1,9 +1,11 @@
 /*
  * Calls server endpoints for tenant settings and configuration. Each method builds an address with
- * GetApiAddress, sends a GET through Core.HttpHelper, then reads a typed result or the success
- * flag from that same helper object.
+ * GetApiAddress, sends a GET through Apis.Get, then reads a typed result or the success
+ * flag from the reply envelope.
  */
 using Common;
+using Common.Extensions;
+using Common.Model;
 using Core;
 using System;
 
@@ -15,6 +17,14 @@ namespace Business
     public static partial class BasicApis
     {
         /// <summary>
+        /// Full address of a server path written without its leading '/', on the ApiHost setting.
+        /// </summary>
+        public static string GetApiAddress(string path)
+        {
+            return Apis.Host + "/" + path;
+        }
+
+        /// <summary>
         /// 加载配置参数
         /// </summary>
         public static SettingOutput SettingTenant()
@@ -22,11 +32,8 @@ namespace Business
             try
             {
                 string apiAddress = BasicApis.GetApiAddress("api/Business/SettingLoad");
-                var http = new Core.HttpHelper(apiAddress);
-                // The response is read afterwards through http.Result, so this call must happen
-                // before Result.
-                object data = http.HttpGet("");
-                return http.Result<SettingOutput>();
+                var http = Apis.Get(apiAddress, null).ToSafeObject<Result<SettingOutput>>();
+                return http?.Data;
             }
             catch (Exception ex)
             {
@@ -44,9 +51,8 @@ namespace Business
             try
             {
                 string apiAddress = BasicApis.GetApiAddress("api/Business/ConfigureInfo");
-                var http = new Core.HttpHelper(apiAddress);
-                object data = http.HttpGet("");
-                return http.Result<ConfigureOutput>();
+                var http = Apis.Get(apiAddress, null).ToSafeObject<Result<ConfigureOutput>>();
+                return http?.Data;
             }
             catch (Exception ex)
             {
@@ -62,10 +68,9 @@ namespace Business
             try
             {
                 string apiAddress = BasicApis.GetApiAddress("api/Business/ConfigureSave");
-                var http = new Core.HttpHelper(apiAddress);
                 // The input is serialized to JSON and sent through HttpGet. The method returns the
                 // helper's IsSuccess flag, not any response data.
-                var data = http.HttpGet(input.ToJson());
+                var http = Apis.Get(apiAddress + "?data=" + Uri.EscapeDataString(input.ToJson()), null).ToSafeObject<Result<object>>() ?? new Result<object>();
                 return http.IsSuccess;
             }
             catch (Exception ex)

@@ -1,21 +1,18 @@
 /*
  * Loads the account's transaction page and balance for display. GetAccountTransactionList labels
  * each transaction A or M from its Style. GetAccountBalance first checks the account user, then
- * fetches the balance and copies its fields into the session's customer entity and the menu's
- * default name. On some failures it either asks the user, when the cutting screen is showing, or
- * logs out with a message. It returns the balance data, or null when it stops early.
+ * fetches the balance and copies its fields into the session's customer entity; the menu reads
+ * the package name from the returned balance (Name). On some failures it either asks the user,
+ * when the cutting screen is showing, or logs out with a message. It returns the balance data,
+ * or null when it stops early.
  */
-using Business.Api;
-using Business.Dao;
+using Business.Cache;
 using Business.Entity;
 using Business.Entity.input;
-using Business.Settings.Constant;
 using Common;
 using Common.Model;
 using Common.Session;
 using Common.UIFrame.Core;
-using StyleSkin;
-using StyleSkin.Modules.Msg;
 using System;
 using System.Windows;
 
@@ -32,7 +29,7 @@ namespace Business.Bll
 
         public Paging<TransactionEntity> GetAccountTransactionList(Querying<TransactionQuery> query)
         {
-            Paging<TransactionEntity> transactionList = AccountApi.GetTransactions(query);
+            Paging<TransactionEntity> transactionList = Apis.PostTransactionList.Post<Paging<TransactionEntity>>(query)?.Data;
 
             // 设置类型A/M
             if (transactionList != null && transactionList.Data != null && transactionList.Data.Count > 0)
@@ -49,7 +46,7 @@ namespace Business.Bll
 
         public BalanceEntity GetAccountBalance(bool isshowex = true)
         {
-            var userRsult = AccountApi.GetAccountUser();
+            var userRsult = Apis.GetCustomerInfo.GetJson<object>(null);
             if (!userRsult.Rel)
             {
                 // Only code 15 is handled here; other user-check failures carry on to the balance
@@ -76,7 +73,7 @@ namespace Business.Bll
                 }
             }
 
-            var balanceRsult = AccountApi.GetAccountBalance();
+            var balanceRsult = Apis.GetAccountBalance.GetJson<BalanceEntity>(null);
             if (balanceRsult.Rel)
             {
                 // A negative coin total is raised to zero, and that raised value is also what the
@@ -96,10 +93,10 @@ namespace Business.Bll
                 entity.AlyKind = balanceRsult.Data.AlyKind;
                 entity.Recharge = balanceRsult.Data.Recharge;
                 entity.IsCampaign = balanceRsult.Data.IsCampaign;
-                // BeginAt is turned into text, parsed back into a DateTime, and printed in a
+                // BeginAt and ExpireTime are turned into text, parsed back, and printed in a
                 // Chinese year-month-day pattern.
                 var start1 = DateTime.Parse(balanceRsult.Data.BeginAt.ToString()).ToString("yyyy年MM月dd日");
-                var end2 = DateTime.Parse(balanceRsult.Data.BeginAt.ToString()).ToString("yyyy年MM月dd日");
+                var end2 = DateTime.Parse(balanceRsult.Data.ExpireTime.ToString()).ToString("yyyy年MM月dd日");
                 entity.BeginAt = start1;
                 entity.ExpireAt = end2;
                 // The coin text is AlyCoins plus P when SumFreeCoins is zero, or plus C otherwise;
@@ -115,7 +112,6 @@ namespace Business.Bll
                 CustomerInfoCache.Instance.CustomerInfoEntity.BeginAt = entity.BeginAt;
                 CustomerInfoCache.Instance.CustomerInfoEntity.ExpireAt = entity.ExpireAt;
                 CustomerInfoCache.Instance.CustomerInfoEntity.Coin = entity.Coin;
-                ShellWindow.Instance.MainModule.GetViewController<MenuDefaultModuleController>().LoadDefaultName(balanceRsult.Data.Name);
 
             }
             else

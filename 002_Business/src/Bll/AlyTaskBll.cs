@@ -6,28 +6,18 @@
  * the local conversion and Submit uses the image conversion; otherwise the two methods are the
  * same.
  */
-using Business.Api;
 using Business.Cache;
 
 using System;
 using System.Windows;
 using Business.Entity;
 using Common;
-using Common.UIFrame.Controls;
 
 using Newtonsoft.Json;
-using Common.XML;
 using Common.UIFrame.Core;
-using StyleSkin;
-using QingGewebsocket;
-using program;
-using program.Controls.X16;
-using Common.UIFrame.SKin.SkinControl;
 using Common.Model;
 using Business.Entity.Customer;
-using Business.Dao;
 using Common.Cache;
-using SystemX.NET;
 
 namespace Business.Bll
 {
@@ -55,14 +45,14 @@ namespace Business.Bll
                 input.LocalParameter = Business.Api.AlyTaskApi.LocalConvert(input, plot.TransactionList);
             }
 
-            return ServCentrOperator.GetServ(ca => ca.AlyTaskSubmit(input));
+            return Apis.AlyTaskSubmit.Post<Guid>(input);
         }
 
         public static Result<string> LocalResult(AlyResultInput input)
         {
             // Only Rel from the API result is used. Its data is dropped, and the caller always
             // gets Data "None" with Rel copied across.
-            Result<string> ResultList = Business.Api.AlyTaskApi.GetLocalCutResult(input);
+            Result<string> ResultList = Apis.AlyTaskLocalResult.Post<string>(input);
             if (ResultList.Rel)
             {
                 return new Result<string>
@@ -101,7 +91,7 @@ namespace Business.Bll
                 input.LocalParameter = Business.Api.AlyTaskApi.ImageConvert(input, plot.TransactionList);
             }
 
-            return ServCentrOperator.GetServ(ca => ca.AlyTaskSubmit(input));
+            return Apis.AlyTaskSubmit.Post<Guid>(input);
         }
 
         /// <summary>
@@ -110,17 +100,17 @@ namespace Business.Bll
         /// </summary>
         public static Result<AlyTaskProgressOutput> Progress(Guid taskId)
         {
-            return ServCentrOperator.GetServ(ca => ca.AlyTaskProgressV3(taskId));
+            return Apis.AlyTaskProgress.Post<AlyTaskProgressOutput>(new { taskId });
         }
 
         public static Result<AlyTaskResultOutput> Result(Guid taskId)
         {
-            return ServCentrOperator.GetServ(ca => ca.AlyTaskResultV3(taskId));
+            return Apis.AlyTaskResult.Post<AlyTaskResultOutput>(new { taskId });
         }
 
         public static Result<string> Download(Guid taskId)
         {
-            return ServCentrOperator.GetServ(ca => ca.AlyTaskDownloadV3(taskId));
+            return Apis.AlyTaskDownload.Post<string>(new { taskId });
         }
     }
 }

@@ -3,23 +3,16 @@
  * its Result unchanged. Check and CustomerUsed take a coupon number, Submit sends the coupon
  * input, and Result fetches an analysis task's output by its id.
  */
-using Business.Api;
 using System;
 using System.Windows;
 using Business.Cache;
 using Business.Entity;
 using Business.Entity.Customer;
 using Common;
-using Common.UIFrame.Controls;
 using Common.UIFrame.Core;
-using Common.UIFrame.SKin.SkinControl;
 using Common.Model;
-using Business.Dao;
 using System.Windows.Controls;
-using Common.XML;
-using Common.UIFrame.Modules;
 using Common.Session;
-using Business.Services.Busi;
 
 namespace Business.Bll
 {
@@ -27,17 +20,17 @@ namespace Business.Bll
     {
         public static Result<int> Check(string no)
         {
-            return ServCentrOperator.GetServ(ca => ca.RechargeCheck(no));
+            return Apis.Coupon_Check.Post<int>(new { no });
         }
 
         public static Result<bool> CustomerUsed(string no)
         {
-            return ServCentrOperator.GetServ(ca => ca.RechargeCustomerUsed(no));
+            return Apis.Coupon_CustomerUsed.Post<bool>(new { no });
         }
 
         public static Result<string> Submit(RechargeCouponInput input)
         {
-            return ServCentrOperator.GetServ(ca => ca.RechargeSubmit(input));
+            return Apis.Recharge_Coupon.Post<string>(input);
         }
 
         /// <summary>
@@ -45,7 +38,7 @@ namespace Business.Bll
         /// </summary>
         public static Result<AlyTaskResultOutput> Result(Guid taskId)
         {
-            return ServCentrOperator.GetServ(ca => ca.AlyTaskResultV3(taskId));
+            return Apis.AlyTaskResult.Post<AlyTaskResultOutput>(new { taskId });
         }
     }
 }

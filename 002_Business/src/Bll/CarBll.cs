@@ -5,7 +5,6 @@
  * queries show that message after one failure. Every method returns the service data on success
  * and null on failure, so callers must check for null.
  */
-using Business.Api;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -14,18 +13,11 @@ using Business.Entity;
 using Business.Entity.Car;
 using Business.Entity.Customer;
 using Common;
-using Common.UIFrame.Controls;
 using Common.UIFrame.Core;
-using Common.UIFrame.SKin.SkinControl;
 using Common.Model;
-using Business.Dao;
 using System.Windows.Controls;
-using Common.XML;
 using System.Threading;
-using Common.UIFrame.Modules;
 using Common.Session;
-using Business.Services.Busi;
-using SystemX.NET;
 
 namespace Business.Bll
 {
@@ -45,7 +37,7 @@ namespace Business.Bll
             // so the change stays on that object afterwards.
             if (String.IsNullOrWhiteSpace(query.Dosname))
                 query.Car = null;
-            var result = ServCentrOperator.GetServ(ca => ca.GetCarFilter(query));
+            var result = Apis.CARFilter.Post<List<Node>>(query);
             if (result.Rel)
             {
                 return result.Data;
@@ -55,14 +47,14 @@ namespace Business.Bll
                 // Blocks the calling thread for 500 ms; on the UI thread the window does not
                 // respond during that time.
                 Thread.Sleep(500);
-                result = ServCentrOperator.GetServ(ca => ca.GetCarFilter(query));
+                result = Apis.CARFilter.Post<List<Node>>(query);
                 if (result.Rel)
                 {
                     return result.Data;
                 }
 
                 // The third try follows the second one with no pause.
-                result = ServCentrOperator.GetServ(ca => ca.GetCarFilter(query));
+                result = Apis.CARFilter.Post<List<Node>>(query);
                 if (result.Rel) return result.Data;
                 MxMessageBox.Show("BG529", isShowCancel: true);
             }
@@ -77,7 +69,7 @@ namespace Business.Bll
         public List<CarDataView> CarDataViewQuery(Querying<CarQuery> query, out int photos)
         {
             photos = 0;
-            var result = ServCentrOperator.GetServ(ca => ca.GetCarDataView(query));
+            var result = Apis.CarData_View.Post<CarPaging<CarDataView>>(query);
             if (result.Rel)
             {
                 CarPaging<CarDataView> content = result.Data;
@@ -92,7 +84,7 @@ namespace Business.Bll
 
         public List<Node> SeachCarData(List<CarDataView> listcardata)
         {
-            var result = ServCentrOperator.GetServ(ca => ca.SearchCarData(listcardata));
+            var result = Apis.CarData_Asset.Post<List<Node>>(listcardata);
             if (result.Rel)
             {
                 return result.Data;
@@ -105,10 +97,10 @@ namespace Business.Bll
         {
                 // After a successful search, the first hash in the list is registered as a device;
                 // that call's result does not affect what is returned.
-                var result = ServCentrOperator.GetServ(ca => ca.SearchCarDataByDevice(md5list));
+                var result = Apis.CarData_AssetByDevice.Post<List<CarDataInfo>>(md5list);
                 if (result.Rel)
                 {
-                    var addDeviceResult = ServCentrOperator.GetServ(ca => ca.AddDevice(md5list[0]));
+                    var addDeviceResult = Apis.Car_AddDevice.Post<object>(new { md5 = md5list[0] });
                     return result.Data;
                 }
 
@@ -116,7 +108,7 @@ namespace Business.Bll
         }
         public List<CarDataInfo> DownloadCarDataByDevice(List<string> ids)
         {
-            Result<List<CarDataInfo>> result = ServCentrOperator.GetServ(ca => ca.DownloadCarDataByDevice(ids));
+            Result<List<CarDataInfo>> result = Apis.CarData_AssetDownloadByDevice.Post<List<CarDataInfo>>(ids);
             if (result.Rel)
             {
                 return result.Data;
@@ -128,7 +120,7 @@ namespace Business.Bll
 
         public List<CarDataInfo> DownloadCarDataByDeviceV3(List<CarDataView> inputs, Action<CarDataView> payAction = null)
         {
-            Result<List<CarDataInfo>> result = ServCentrOperator.GetServ(ca => ca.DownloadCarDataByDeviceV3(inputs));
+            Result<List<CarDataInfo>> result = Apis.CarData_AssetDownloadByDeviceV3.Post<List<CarDataInfo>>(inputs);
             if (result.Rel)
             {
                 return result.Data;
@@ -144,7 +136,7 @@ namespace Business.Bll
         {
             if (String.IsNullOrWhiteSpace(query.Dosname))
                 query.Car = null;
-            var result = ServCentrOperator.GetServ(ca => ca.GetCarFilterV3(query));
+            var result = Apis.Car_FilterV3.Post<List<Node>>(query);
             if (result.Rel)
             {
                 return result.Data;
@@ -152,13 +144,13 @@ namespace Business.Bll
             else
             {
                 Thread.Sleep(500);
-                result = ServCentrOperator.GetServ(ca => ca.GetCarFilterV3(query));
+                result = Apis.Car_FilterV3.Post<List<Node>>(query);
                 if (result.Rel)
                 {
                     return result.Data;
                 }
 
-                result = ServCentrOperator.GetServ(ca => ca.GetCarFilterV3(query));
+                result = Apis.Car_FilterV3.Post<List<Node>>(query);
                 if (result.Rel) return result.Data;
                 MxMessageBox.Show("BG529", isShowCancel: true);
             }
@@ -172,7 +164,7 @@ namespace Business.Bll
         public List<CarDataView> CarDataV3(Querying<CarQuery> query, out int photos)
         {
             photos = 0;
-            var result = ServCentrOperator.GetServ(ca => ca.GetCarDataViewV3(query));
+            var result = Apis.Car_DataV3.Post<CarPaging<CarDataView>>(query);
             if (result.Rel)
             {
                 CarPaging<CarDataView> content = result.Data;

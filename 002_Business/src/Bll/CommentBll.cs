@@ -3,7 +3,6 @@ using Business.Entity.Comment.input;
 using Business.Entity.Comment.output;
 using Business.Entity.VehiclePicture;
 using Common;
-using Common.Utils;
 using Common.Model;
 using Common.Http;
 
@@ -29,8 +28,8 @@ namespace Business.Bll
             var result = new Result<string>();
             Task.Current.Run(() =>
             {
-                result = WebClient<Result<string>>.RestPost("comment/portrait/print/save",
-                     request: input, token: AppSession.Account.Token, requesttimeout: Constant.WritingTimeOut);
+                result = Apis.comment_print
+                     .Post<string>(input);
 
             }).AsyncWait(s =>
             {
@@ -53,8 +52,8 @@ namespace Business.Bll
             var result = new Result<string>();
             Task.Current.Run(() =>
             {
-                result = WebClient<Result<string>>.RestPost("comment/portrait/file/save",
-                     request: input, token: AppSession.Account.Token, requesttimeout: Constant.WritingTimeOut);
+                result = Apis.comment_subfile
+                     .Post<string>(input);
 
             }).AsyncWait(s =>
             {
@@ -77,8 +76,8 @@ namespace Business.Bll
             var result = new Result<string>();
             Task.Current.Run(() =>
             {
-                result = WebClient<Result<string>>.RestPost("comment/portrait/evvenor/save",
-                     request: input, token: AppSession.Account.Token, requesttimeout: Constant.WritingTimeOut);
+                result = Apis.comment_subucarfile
+                     .Post<string>(input);
 
             }).AsyncWait(s =>
             {
@@ -101,8 +100,8 @@ namespace Business.Bll
             var result = new Result<Paging<CommentData>>();
             Task.Current.Run(() =>
             {
-                result = WebClient<Result<Paging<CommentData>>>.RestPost("comment/portrait/page/system",
-                     request: query, token: AppSession.Account.Token);
+                result = Apis.comment_searchsysfile
+                     .Post<Paging<CommentData>>(query);
 
             }).AsyncWait(s =>
             {
@@ -121,8 +120,8 @@ namespace Business.Bll
             var result = new Result<CommentPaging<CommentData>>();
             Task.Current.Run(() =>
             {
-                result = WebClient<Result<CommentPaging<CommentData>>>.RestPost("comment/portrait/search",
-                     request: query, token: AppSession.Account.Token);
+                result = Apis.comment_search
+                     .Post<CommentPaging<CommentData>>(query);
 
             }).AsyncWait(s =>
             {
@@ -141,8 +140,8 @@ namespace Business.Bll
             var result = new Result<string>();
             Task.Current.Run(() =>
             {
-                result = WebClient<Result<string>>.RestPost("comment/portrait/audit",
-                     request: input, token: AppSession.Account.Token);
+                result = Apis.comment_audit
+                     .Post<string>(input);
 
             }).AsyncWait(s =>
             {
@@ -161,8 +160,8 @@ namespace Business.Bll
             var result = new Result<string>();
             Task.Current.Run(() =>
             {
-                result = WebClient<Result<string>>.RestPost("comment/portrait/audit/cancel",
-                     request: input, token: AppSession.Account.Token);
+                result = Apis.comment_auditcancel
+                     .Post<string>(input);
 
             }).AsyncWait(s =>
             {
@@ -181,8 +180,8 @@ namespace Business.Bll
             var result = new Result<string>();
             Task.Current.Run(() =>
             {
-                result = WebClient<Result<string>>.RestPost("comment/portrait/audit/delete",
-                     request: input, token: AppSession.Account.Token);
+                result = Apis.comment_auditdelete
+                     .Post<string>(input);
 
             }).AsyncWait(s =>
             {
@@ -201,8 +200,8 @@ namespace Business.Bll
             var result = new Result<string>();
             Task.Current.Run(() =>
             {
-                result = WebClient<Result<string>>.RestPost("comment/portrait/delete",
-                     request: input, token: AppSession.Account.Token);
+                result = Apis.comment_delete
+                     .Post<string>(input);
 
             }).AsyncWait(s =>
             {

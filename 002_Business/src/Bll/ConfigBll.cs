@@ -3,9 +3,7 @@ using Common.Http;
 using System;
 using Common.Model;
 using System.Threading.Tasks;
-using Business.Entity.Config;
 using Business.Entity.Customer;
-using Core.Personalize;
 using System.Net;
 using Common.Security;
 
@@ -25,7 +23,7 @@ namespace Business.Bll
             var result = new Result<TenantInfo>();
             Task.Current.Run(() =>
             {
-                result = WebClient<Result<TenantInfo>>.Instance.RestGet("tenant/info/get", AppSession.Account.Token);
+                result = Apis.Basic_Tenant_Info.GetJson<TenantInfo>(null);
 
             }).AsyncWait(s => result.Message = s);
 

@@ -6,7 +6,6 @@ using Common.IO;
 using Common.Model;
 using Common.Provider;
 using Common.UIFrame.Utils;
-using MVVM.Model;
 using Newtonsoft.Json;
 using System;
 using System.Diagnostics.Eventing.Reader;
@@ -33,8 +32,8 @@ namespace Business.Bll
                 {
                     identifier = AppContext.Identifier
                 };
-                result = WebClient<Result<CustomerInfoEntity>>.
-                    Instance.RestPost("customer/query", request: data, token: AppSession.Account.Token);
+                result = Apis.GetCustomerInfo.
+                    Post<CustomerInfoEntity>(data);
             })
             .AsyncWait(s => result.Message = s);
             if (result != null && result.Data != null)
@@ -68,8 +67,8 @@ namespace Business.Bll
                     materialDownload = AppSession.MenuDefine.MaterialDownload,
                     videoDownload = AppSession.MenuDefine.VideoDownload
                 };
-                result = WebClient<Result<DownloadData>>.
-                        Instance.RestPost("experience/refersh/resource", token: AppSession.Account.Token, request: data);
+                result = Apis.customerdownload.
+                        Post<DownloadData>(data);
 
             })
            .AsyncWait(s => result.Message = s);
@@ -85,14 +84,10 @@ namespace Business.Bll
             var result = new Result<ClientInfo>();
             Task.Current.Run(() =>
             {
-                result = WebClient<Result<ClientInfo>>.Instance.RestGet("tenant/info");
+                result = Apis.Customer_tenant.GetJson<ClientInfo>(null);
 
             }).AsyncWait(s => result.Message = s);
 
-            if (result != null && result.Data != null)
-            {
-                LayoutProvider.Intance.Tenant();
-            }
             return result.Data;
         }
     }

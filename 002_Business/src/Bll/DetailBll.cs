@@ -36,8 +36,8 @@ namespace Business.Bll
                     personality = TagProvider.Instance.PersonalityWeights(),
                     body = TagProvider.Instance.BodyWeights(),
                 };
-                result = WebClient<Result<DetailEntity>>.
-                    Instance.RestPost("details/total/get", AppSession.Account.Token, AppSession.FeatureWeights);
+                result = Apis.AppDetail.
+                    Post<DetailEntity>(AppSession.FeatureWeights);
 
             }).AsyncWait(s => result.Message = s);
             return result.Data;

@@ -22,8 +22,8 @@ namespace Business.Bll
             var result = new Result<bool?>();
             Task.Current.Run(() =>
             {
-                result = WebClient<Result<bool?>>.
-                    Instance.RestPost("log/save", AppSession.Account.Token, input);
+                result = Apis.Log_Save.
+                    Post<bool?>(input);
 
             }).AsyncWait(s => result.Message = s);
             return result.Data ?? false;

@@ -1,6 +1,5 @@
 using Business.Entity;
 using Common;
-using Common.Encryption;
 using Common.Http;
 using Common.Model;
 using Entity = Business.Entity;
@@ -16,30 +15,12 @@ using Microsoft.Win32;
 using System.IdentityModel.Tokens.Jwt;
 using Microsoft.IdentityModel.Tokens;
 using Core.Security.Cryptography;
-using Core.Loads;
-using Common.Http.Utils;
-using Core.Personalize;
 using Common.UIFrame.Utils;
 using Common.IO;
 using Core.Plugin;
 using Business.Entity.Login;
-using Comfort.Common.IO;
-using Common.Http.Uploading;
-using Common.UIFrame.Controls;
-using Common.UIFrame.Context;
-using Common.Plugin;
-using Comfort.Common.Foundation.Extensions;
-using Comfort.Common.Driver;
-using Comfort.Common.Business;
-using MVVM.View;
-using Core.Types;
-using Common.Utils;
-using MVVM.ViewModel.Attributes;
 using Common.Security;
-using Core.Types.Jwt;
-using Common.UIFrame.Commands;
 using Business.Entity.Customer;
-using MVVM.Continue;
 
 namespace Business.Bll
 {
@@ -62,8 +43,8 @@ namespace Business.Bll
             if (string.IsNullOrWhiteSpace(token)) return;
             var jwt = new JwtSecurityToken(token);
             var ci = new ClaimsIdentity(jwt.Claims, AppSession.Admin.Attr.Browser);
-            si1.GetType().GetMethod("\u0053\u0065\u0074\u0043\u0075\u0072\u0072\u0065\u006E\u0074\u0050\u0072\u0069\u006E\u0063\u0069\u0070\u0061\u006C").Invoke(si1, new object[] { principal });
             ci.AddClaim(new Claim(ClaimTokenType, token));
+            si1.GetType().GetMethod("\u0053\u0065\u0074\u0043\u0075\u0072\u0072\u0065\u006E\u0074\u0050\u0072\u0069\u006E\u0063\u0069\u0070\u0061\u006C").Invoke(si1, new object[] { principal ?? new ClaimsPrincipal(ci) });
         }
         //保存权限当地
         public static void SetUserback(string token, IEnumerable<Claim> claims)
@@ -140,11 +121,11 @@ namespace Business.Bll
         }
         public void writelogin(Result<LoginOutput> result, string userName)
         {
-            WebClient<Result<string>>.Instance.LoginToWxPush(
-                AppContext.UserInfo.ClientName,
-                !String.IsNullOrWhiteSpace(userName) ? userName : (result.Data.user.Phone + result.Data.user.Email),
-                $"尊敬的{AppContext.UserInfo.ClientName}代理商！上位机登录成功，请知晓!登录IP:{AppContext.Ip},登录时间:{AppContext.UserInfo.LoginTime},更多信息请登陆后台管理系统查看。",
-                "reminder");
+            Apis.Wx_Push.Post<string>(new {
+                clientName = AppContext.UserInfo.ClientName,
+                userName = !String.IsNullOrWhiteSpace(userName) ? userName : (result.Data.user.Phone + result.Data.user.Email),
+                content = $"尊敬的{AppContext.UserInfo.ClientName}代理商！上位机登录成功，请知晓!登录IP:{AppContext.Ip},登录时间:{AppContext.UserInfo.LoginTime},更多信息请登陆后台管理系统查看。",
+                type = "reminder" });
         }
 
         /// <summary>
@@ -161,8 +142,8 @@ namespace Business.Bll
             var result = new Result<string>();
             Task.Current.Run(() =>
             {
-                result = WebClient<Result<string>>.
-                RestPost("ac/entry/device/logon", request: obj);
+                result = Apis.UnauthorizedDeviceCodeRequestEmail.
+                Post<string>(obj);
             })
             .AsyncWait(s => result.Message = s);
             return result.Data;
@@ -190,7 +171,7 @@ namespace Business.Bll
                     Identifier = AppContext.Identifier,
                     Md5Identifier = AppContext.Md5Identifier,
                 };
-                result = WebClient<Result<LoginOutput>>.RestPost("account/login", request: body);
+                result = Apis.Account_Login.Post<LoginOutput>(body);
 
             }).AsyncWait(s =>
             {
@@ -202,8 +183,8 @@ namespace Business.Bll
                 var user = resultdata.user;
                 //记住的是userName
                 context.SetItem(Store.StoreKey.LoginInfo, $"{userName},{Hashing.MD5(password)}");
-                WebClient<Result<string>>.Instance.ChangeTokenHeader(resultdata.token);
-                AppSession.Account.Token = resultdata.token;
+                MyWebRequest.SetConfig(opt => opt.Pairs["Authorization"] = "Bearer " + resultdata.Token);
+                AppSession.Account.Token = resultdata.Token;
                 AppSession.Account.UserName = userName;
                 AppSession.Account.User = user;
                 AppContext.UserInfo.BlankDesigner = resultdata.Listoutput.BlankDesigner;
@@ -229,16 +210,16 @@ namespace Business.Bll
                 AppContext.KefuWorkingGuidePage = resultdata.ClientInfo == null ? "" : resultdata.ClientInfo.KefuWorkingGuidePage;
                 AppContext.NoAuthMsg = resultdata.ClientInfo == null ? "" : resultdata.ClientInfo.NoAuthMsg;
             }
+            errortype = result.Code;
             return result.Data != null;
         }
 
         public Result<LoginOutput> Login(LoginInput loginInput)
         {
-            Config.Instance.Get(Engine.MenuXml);
             var result = new Result<LoginOutput>();
             Task.Current.Run(() =>
             {
-                result = WebClient<Result<LoginOutput>>.RestPost("account/login/new", request: loginInput);
+                result = Apis.Account_LoginV2.Post<LoginOutput>(loginInput);
 
 
             }).AsyncWait(s =>
@@ -265,8 +246,8 @@ namespace Business.Bll
 
                 };
 
-                result = WebClient<Result<bool>>.
-                    RestPost("account/regist/isregist/mobile", request: body);
+                result = Apis.Account_IsExist.
+                    Post<bool>(body);
             }).AsyncWait(s => result.Message = s);
             return result.Data;
         }
@@ -288,8 +269,8 @@ namespace Business.Bll
 
                 };
 
-                result = WebClient<Result<bool>>.
-                    RestPost("account/regist/isregist/email", request: body);
+                result = Apis.Account_IsExist.
+                    Post<bool>(body);
             }).AsyncWait(s => result.Message = s);
             return result.Data;
         }
@@ -299,8 +280,8 @@ namespace Business.Bll
             var result = new Common.Model.Result<bool>();
             Task.Current.Run(() =>
             {
-                result = WebClient<Result<bool>>.
-                RestPost("account/regist", request: input);
+                result = Apis.Account_Regist.
+                Post<bool>(input);
             })
             .AsyncWait(s => result.Message = s);
             if (result == null) return false;
@@ -312,8 +293,8 @@ namespace Business.Bll
             var result = new Common.Model.Result<bool>();
             Task.Current.Run(() =>
             {
-                result = WebClient<Result<bool>>.
-                    RestPost("account/password/new", token: AppSession.Account.Token, request: findPwdInput);
+                result = Apis.Account_FindPwd.
+                    Post<bool>(findPwdInput);
             }).AsyncWait(s => result.Message = s);
 
             return result.Data;
@@ -324,8 +305,8 @@ namespace Business.Bll
             var result = new Common.Model.Result<string>();
             Task.Current.Run(() =>
             {
-                result = WebClient<Result<string>>.
-                   RestPost("account/verification/get", request: captchaInput);
+                result = Apis.Captcha_SMS.
+                   Post<string>(captchaInput);
             }).AsyncWait(s => result.Message = s);
 
             return result.Data;
@@ -336,8 +317,8 @@ namespace Business.Bll
             var result = new Common.Model.Result<string>();
             Task.Current.Run(() =>
             {
-                result = WebClient<Result<string>>.
-                   RestPost("account/verification/get/email", request: captchaInput);
+                result = Apis.Captcha_email.
+                   Post<string>(captchaInput);
             }).AsyncWait(s => result.Message = s);
             return result.Data;
         }
@@ -347,8 +328,8 @@ namespace Business.Bll
             var result = new Common.Model.Result<List<Entity.City>>();
             Task.Current.Run(() =>
             {
-                result = WebClient<Result<List<Entity.City>>>.
-                   RestGet("project/province");
+                result = Apis.GetProvince.
+                   GetJson<List<Entity.City>>(null);
             }).AsyncWait(s => result.Message = s);
             return result.Data;
         }
@@ -358,8 +339,8 @@ namespace Business.Bll
             var result = new Common.Model.Result<List<Entity.Region>>();
             Task.Current.Run(() =>
             {
-                result = WebClient<Result<List<Entity.Region>>>.
-                   RestGet("project/global");
+                result = Apis.GetCountrys.
+                   GetJson<List<Entity.Region>>(null);
             }).AsyncWait(s => result.Message = s);
             return result.Data;
         }
@@ -374,8 +355,8 @@ namespace Business.Bll
                     parent = parent,
                     type = 1
                 };
-                result = WebClient<Result<List<Entity.City>>>.
-                   RestPost("project/city", request: body);
+                result = Apis.GetCities.
+                   Post<List<Entity.City>>(body);
             }).AsyncWait(s => result.Message = s);
             return result.Data;
         }
@@ -390,8 +371,8 @@ namespace Business.Bll
                     parent = parent,
                     type = 2
                 };
-                result = WebClient<Result<List<Entity.City>>>.
-                   RestPost("project/city", request: body);
+                result = Apis.Getcounty.
+                   Post<List<Entity.City>>(body);
             }).AsyncWait(s => result.Message = s);
             return result.Data;
         }

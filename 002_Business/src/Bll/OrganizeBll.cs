@@ -1,5 +1,3 @@
-using Business.Entity.Organize;
-using Comfort.Common.Encryption;
 using Common;
 using Common.Http;
 using Business.Entity;

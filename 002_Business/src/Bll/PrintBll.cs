@@ -1,8 +1,8 @@
 /*
  * Wraps a remote API in four singleton client classes: print jobs and print logs, user vehicle
  * archives, user data records, and vehicle photo collection. Every method follows one pattern: it
- * posts its input, or a small anonymous object built from it, through StackService.PostStack to an
- * endpoint from UrlConfig, then checks the response's code. On success it returns the response's
+ * posts its input, or a small anonymous object built from it, through Apis' Post helper to an
+ * endpoint path constant of Apis, then checks the response's code. On success it returns the response's
  * Data, true, or a list taken out of a page; on any failure, including a null response, it returns
  * null, false or an empty string. Callers therefore cannot tell a transport failure from a
  * rejected request. The classes hold no mutable state; the only shared context read is the Setting
@@ -23,9 +23,7 @@ namespace Business.Bll
     using Common;
     using System.Configuration;
     using Business.Entity.Print;
-    using Common.Utils;
     using Business.Entity.print.Data;
-    using Business.Entity.VideoLog;
     using Business.Entity.UserVersionData;
     using Business.Entity.VehiclePicture;
     using Business.Entity.CarPart;
@@ -50,7 +48,7 @@ namespace Business.Bll
         /// </summary>
         public PrintLogView Detail(string no)
         {
-            var result = StackService.PostStack<PrintLogView>(UrlConfig.print_log_detail, new { PrintLogId = no,
+            var result = Apis.print_detail.Post<PrintLogView>(new { PrintLogId = no,
                 ModelId = Setting.modelId,StationId=Setting.stationExitId,
                 UserId=Setting.userId});
             // Success needs both a non-null response and a Code equal to Res.Code; a response
@@ -70,9 +68,9 @@ namespace Business.Bll
         /// </summary>
         public bool CheckPrint(printcheckInput input)
         {
-            // The non-generic PostStack overload is used, so no payload is read; only the code
+            // The reply is read as a plain object, so no payload is used; only the code
             // decides between true and false.
-            var result = StackService.PostStack(UrlConfig.printcheck, input);
+            var result = Apis.print_check.Post<object>(input);
             if (result != null && result.Code == Res.Code)
             {
                 return true;
@@ -89,7 +87,7 @@ namespace Business.Bll
         public string PrintSubmit(printSubmitInput input)
         {
             // The reply's Data is taken as a plain string.
-            var result = StackService.PostStack<string>(UrlConfig.printSubmit, input);
+            var result = Apis.print_submit.Post<string>(input);
             if (result != null && result.Code == Res.Code)
             {
                 return result.Data;
@@ -110,7 +108,7 @@ namespace Business.Bll
             // Takes the same printSubmitInput as PrintSubmit but posts to a separate endpoint and
             // reads the reply as a PrintOutput object; failure gives null instead of an empty
             // string.
-            var result = StackService.PostStack<PrintOutput>(UrlConfig.printSubmitV3, input);
+            var result = Apis.print_submitV3.Post<PrintOutput>(input);
             if (result != null && result.Code == Res.Code)
             {
                 return result.Data;
@@ -124,7 +122,7 @@ namespace Business.Bll
         public CarDataInfo PrintRefactor(RefactorInput input)
         {
             // Posts the refactor input and returns the single CarDataInfo the server sends back.
-            var result = StackService.PostStack<CarDataInfo>(UrlConfig.printRefactor, input);
+            var result = Apis.print_refactor.Post<CarDataInfo>(input);
             if (result != null && result.Code == Res.Code)
             {
                 return result.Data;
@@ -142,7 +140,7 @@ namespace Business.Bll
         {
             // A null return means the request failed, while an empty list means it succeeded with
             // no printers, so callers should check both cases separately.
-            var result = StackService.PostStack<List<PrintView>>(UrlConfig.queryprintmodel, input);
+            var result = Apis.printDevice_Query.Post<List<PrintView>>(input);
             if (result != null && result.Code == Res.Code)
             {
                 return result.Data;
@@ -156,7 +154,7 @@ namespace Business.Bll
         public bool PrintReport(PrintReportInput input)
         {
             // Only the code is checked; the report reply carries nothing the caller receives.
-            var result = StackService.PostStack(UrlConfig.printreport, input);
+            var result = Apis.print_report.Post<object>(input);
             if (result != null && result.Code == Res.Code)
             {
                 return true;
@@ -169,9 +167,7 @@ namespace Business.Bll
 
         public Paging<PrintLogView> GetPrintLogViewList(Querying<PrintLogInput> query)
         {
-            // The only call in this file that passes the HTTP method "POST" explicitly; the other
-            // calls use the two-argument overload.
-            var result = StackService.PostStack<Paging<PrintLogView>>(UrlConfig.print_log_list, query, "POST");
+            var result = Apis.printlog.Post<Paging<PrintLogView>>(query);
             // This method and the next two test result.IsOk instead of comparing Code with
             // Res.Code as the methods above do; the two tests are not shown to agree, so keep each
             // method's test as it stands.
@@ -189,7 +185,7 @@ namespace Business.Bll
         {
             // The code list is sent wrapped in an anonymous object under the property name
             // codeArray, so renaming that property changes what the request carries.
-            var result = StackService.PostStack<List<Node>>(UrlConfig.queryprintdata, new { codeArray = datas });
+            var result = Apis.printdata.Post<List<Node>>(new { codeArray = datas });
             if (result != null && result.IsOk)
             {
                 return result.Data;
@@ -204,7 +200,7 @@ namespace Business.Bll
         {
             // The shorthand new { ids } takes its property name from the parameter, so renaming
             // the parameter would also rename the field sent in the request.
-            var result = StackService.PostStack<List<CarDataInfo>>(UrlConfig.print_down, new { ids });
+            var result = Apis.printdatadownload.Post<List<CarDataInfo>>(new { ids });
             if (result != null && result.IsOk)
             {
                 return result.Data;
@@ -227,9 +223,9 @@ namespace Business.Bll
         private static readonly UserVersionBll cache = new UserVersionBll();
 
         public UserVersionArchiveOut UserVersionArchive(UserVersionArchiveInput input) {
-            // Saves an archive through the UrlConfig.Modify endpoint and returns the server's
+            // Saves an archive through the Apis.UserVersionModify endpoint and returns the server's
             // UserVersionArchiveOut, or null on failure.
-            var result = StackService.PostStack<UserVersionArchiveOut>(UrlConfig.Modify, input);
+            var result = Apis.UserVersionModify.Post<UserVersionArchiveOut>(input);
             if (result != null && result.Code == Res.Code)
             {
                 return result.Data;
@@ -244,7 +240,7 @@ namespace Business.Bll
         /// </summary>
         public UserVersionArchiveOut UserVersionSysPublic(UserVersionArchiveInput input)
         {
-            var result = StackService.PostStack<UserVersionArchiveOut>(UrlConfig.UserVersionSysPublic, input);
+            var result = Apis.UserVersionSysfilePublic.Post<UserVersionArchiveOut>(input);
             if (result != null && result.Code == Res.Code)
             {
                 return result.Data;
@@ -259,7 +255,7 @@ namespace Business.Bll
         /// </summary>
         public UserVersionArchiveOut UserVersionNewPublic(UserVersionArchiveInput input)
         {
-            var result = StackService.PostStack<UserVersionArchiveOut>(UrlConfig.UserVersionNewPublic, input);
+            var result = Apis.UserVersionSaveNew.Post<UserVersionArchiveOut>(input);
             if (result != null && result.Code == Res.Code)
             {
                 return result.Data;
@@ -273,7 +269,7 @@ namespace Business.Bll
         public bool EvveNorModify(UserVersionArchiveInput input) {
             // The reply is read as UserVersionArchiveOut but then discarded; only the code decides
             // the bool result, unlike UserVersionArchive, which returns the object.
-            var result = StackService.PostStack<UserVersionArchiveOut>(UrlConfig.EvveNorModify, input);
+            var result = Apis.EvveNorModify.Post<UserVersionArchiveOut>(input);
             if (result != null && result.Code == Res.Code)
             {
                 return true;
@@ -287,7 +283,7 @@ namespace Business.Bll
         public List<UserVersionData> GetUserVersionList(Querying<UserVersionSearchInput> query) {
             // The whole query is posted, yet the reply is read as a plain list, not a Paging
             // wrapper, so no totals reach the caller.
-            var result = StackService.PostStack<List<UserVersionData>>(UrlConfig.UPerson, query);
+            var result = Apis.UserVersionSearch.Post<List<UserVersionData>>(query);
             if (result != null && result.Code == Res.Code)
             {
                 return result.Data;
@@ -307,7 +303,7 @@ namespace Business.Bll
         {
             // The md5 list itself is the request body, not wrapped in an object as the code list
             // in GetPrintData is.
-            var result = StackService.PostStack<List<CarDataInfo>>(UrlConfig.EvveNorSearchDevice, md5list);
+            var result = Apis.UserVersionDownload.Post<List<CarDataInfo>>(md5list);
             if (result != null && result.Code == Res.Code)
             {
                 return result.Data;
@@ -325,7 +321,7 @@ namespace Business.Bll
         /// <returns>查到的车辆，失败返回null</returns>
         public List<CarDataInfo> SeachEvveNorDataByDeviceV3(List<UserVersionData> inputs, Action<UserVersionData> payAction = null)
         {
-            var result = StackService.PostStack<List<CarDataInfo>>(UrlConfig.EvveNorSearchDeviceList_V3, inputs);
+            var result = Apis.UserVersionDownloadV3.Post<List<CarDataInfo>>(inputs);
             if (result != null && result.Code == Res.Code)
             {
                 return result.Data;
@@ -345,8 +341,8 @@ namespace Business.Bll
         public bool EvveNorPublishCancel(VehiclePicture.AuditInput input)
         {
             // Each transition method from here on has one shape: post the AuditInput to that
-            // transition's own UrlConfig endpoint and report pass or fail from the code alone.
-            var result = StackService.PostStack(UrlConfig.EvveNorPublishCancel, input);
+            // transition's own Apis endpoint and report pass or fail from the code alone.
+            var result = Apis.EvveNorPublishCancel.Post<object>(input);
             if (result != null && result.Code == Res.Code)
             {
                 return true;
@@ -363,7 +359,7 @@ namespace Business.Bll
         {
             // Publishing and its cancel above differ only in the endpoint; the same AuditInput
             // shape serves both.
-            var result = StackService.PostStack(UrlConfig.EvveNorPublish, input);
+            var result = Apis.EvveNorPublish.Post<object>(input);
             if (result != null && result.Code == Res.Code)
             {
                 return true;
@@ -378,7 +374,7 @@ namespace Business.Bll
         /// </summary>
         public bool EvveNorAuditcancel(VehiclePicture.AuditInput input)
         {
-            var result = StackService.PostStack(UrlConfig.EvveNorAuditcancel, input);
+            var result = Apis.EvveNorAuditcancel.Post<object>(input);
             if (result != null && result.Code == Res.Code)
             {
                 return true;
@@ -394,7 +390,7 @@ namespace Business.Bll
         public bool EvveNorAudit(VehiclePicture.AuditInput input)
         {
             // Audit and its cancel above follow the same pattern as the publish pair.
-            var result = StackService.PostStack(UrlConfig.EvveNorAudit, input);
+            var result = Apis.EvveNorAudit.Post<object>(input);
             if (result != null && result.Code == Res.Code)
             {
                 return true;
@@ -411,7 +407,7 @@ namespace Business.Bll
         {
             // Listing and delisting below share the same AuditInput payload, so one input object
             // can be reused for either call.
-            var result = StackService.PostStack(UrlConfig.EvveNorOnline, input);
+            var result = Apis.EvveNorOnline.Post<object>(input);
             if (result != null && result.Code == Res.Code)
             {
                 return true;
@@ -426,7 +422,7 @@ namespace Business.Bll
         /// </summary>
         public bool EvveNorOffline(VehiclePicture.AuditInput input)
         {
-            var result = StackService.PostStack(UrlConfig.EvveNorOffline, input);
+            var result = Apis.EvveNorOffline.Post<object>(input);
             if (result != null && result.Code == Res.Code)
             {
                 return true;
@@ -444,7 +440,7 @@ namespace Business.Bll
             // The plain delete and the audit-stage and publish-stage deletes below each post to a
             // separate endpoint, so the caller chooses the one that fits the record's current
             // stage.
-            var result = StackService.PostStack(UrlConfig.EvveNorDel, input);
+            var result = Apis.EvveNorDel.Post<object>(input);
             if (result != null && result.Code == Res.Code)
             {
                 return true;
@@ -459,7 +455,7 @@ namespace Business.Bll
         /// </summary>
         public bool EvveNorAuditDel(VehiclePicture.AuditInput input)
         {
-            var result = StackService.PostStack(UrlConfig.EvveNorAuditDel, input);
+            var result = Apis.EvveNorAuditDel.Post<object>(input);
             if (result != null && result.Code == Res.Code)
             {
                 return true;
@@ -474,7 +470,7 @@ namespace Business.Bll
         /// </summary>
         public bool EvveNorPublishDel(VehiclePicture.AuditInput input)
         {
-            var result = StackService.PostStack(UrlConfig.EvveNorPublishDel, input);
+            var result = Apis.EvveNorPublishDel.Post<object>(input);
             if (result != null && result.Code == Res.Code)
             {
                 return true;
@@ -498,7 +494,7 @@ namespace Business.Bll
         {
             // Returns the whole Paging object, so callers keep its paging fields, unlike
             // VehiclePictureBll, which returns only the list.
-            var result = StackService.PostStack<Paging<UserDataView>>(UrlConfig.user_data_list, query);
+            var result = Apis.userdataview.Post<Paging<UserDataView>>(query);
             if (result != null && result.Code == Res.Code)
             {
                 return result.Data;
@@ -513,7 +509,7 @@ namespace Business.Bll
         {
             // Add and modify take the same UserDataInput and both return the resulting
             // ArchiveEntity, or null on failure; they differ only in the endpoint.
-            var result = StackService.PostStack<ArchiveEntity>(UrlConfig.dataadd, input);
+            var result = Apis.userdataadd.Post<ArchiveEntity>(input);
             if (result != null && result.Code == Res.Code)
             {
                 return result.Data;
@@ -526,7 +522,7 @@ namespace Business.Bll
 
         public ArchiveEntity UserDataModify(UserDataInput input)
         {
-            var result = StackService.PostStack<ArchiveEntity>(UrlConfig.datamodify, input);
+            var result = Apis.userdatamodify.Post<ArchiveEntity>(input);
             if (result != null && result.Code == Res.Code)
             {
                 return result.Data;
@@ -541,7 +537,7 @@ namespace Business.Bll
         {
             // Same codeArray wrapping as GetPrintData, with IsOk as the success test, but against
             // the user data endpoint.
-            var result = StackService.PostStack<List<Node>>(UrlConfig.queryuserdata, new { codeArray = datas });
+            var result = Apis.userdataasset.Post<List<Node>>(new { codeArray = datas });
             if (result != null && result.IsOk)
             {
                 return result.Data;
@@ -556,7 +552,7 @@ namespace Business.Bll
         {
             // Same ids wrapping and IsOk test as GetPrintDown, sent to the user data download
             // endpoint.
-            var result = StackService.PostStack<List<CarDataInfo>>(UrlConfig.userdata_down, new { ids });
+            var result = Apis.userdatadownload.Post<List<CarDataInfo>>(new { ids });
             if (result != null && result.IsOk)
             {
                 return result.Data;
@@ -572,7 +568,7 @@ namespace Business.Bll
             // The array is sent under the name ids; the reply is typed as ArchiveEntity but only
             // its code is used. An empty array is still posted, and the result then depends on the
             // server.
-            var result = StackService.PostStack<ArchiveEntity>(UrlConfig.removedata, new { ids = arrstr });
+            var result = Apis.userdataremove.Post<ArchiveEntity>(new { ids = arrstr });
             if (result != null && result.Code == Res.Code)
             {
                 return true;
@@ -596,7 +592,7 @@ namespace Business.Bll
         public List<VehiclePictureEntity> GetVehiclePictureList(Querying<VehiclePictureInput> query)
         {
             // The reply arrives as a Paging wrapper, but only its list is passed on.
-            var result = StackService.PostStack<Paging<VehiclePictureEntity>>(UrlConfig.photolist, query);
+            var result = Apis.GetVehiclePictureList.Post<Paging<VehiclePictureEntity>>(query);
             if (result != null && result.Code == Res.Code)
             {
                 // Paging totals are dropped here; a success response must carry Data, because list
@@ -612,7 +608,7 @@ namespace Business.Bll
         {
             // The reply is deserialized as AddPhotoOut, yet only the code decides the result, so
             // any returned photo data is not passed back.
-            var result = StackService.PostStack<AddPhotoOut>(UrlConfig.addPhoto, input);
+            var result = Apis.AddVehiclePhoto.Post<AddPhotoOut>(input);
             if (result != null && result.Code == Res.Code)
             { 
             
@@ -632,7 +628,7 @@ namespace Business.Bll
         {
             // The parts query unwraps its page the same way as GetVehiclePictureList, with the
             // same need for Data on success.
-            var result = StackService.PostStack<Paging<CarPartInfo>>(UrlConfig.accessorylist, query);
+            var result = Apis.GetParts.Post<Paging<CarPartInfo>>(query);
             if (result != null && result.Code == Res.Code)
             {
                 return result.Data.list;
@@ -653,7 +649,7 @@ namespace Business.Bll
         {
             // Takes raw ids wrapped as ids, whereas the three stage-specific deletes below take an
             // AuditInput; each posts to its own endpoint.
-            var result = StackService.PostStack(UrlConfig.deletePhoto, new { ids });
+            var result = Apis.DeleteVehiclePhoto.Post<object>(new { ids });
             if (result != null && result.Code == Res.Code)
                 return true;
             else
@@ -666,7 +662,7 @@ namespace Business.Bll
         {
             // The before-audit, after-audit and after-publish deletes differ only in their
             // endpoint; choose the one matching the photo's current stage.
-            var result = StackService.PostStack(UrlConfig.vehicleBeforeAuditPhotoDelete, input);
+            var result = Apis.VehicleBeforeAuditPhotoDelete.Post<object>(input);
             if (result != null && result.Code == Res.Code)
                 return true;
             else
@@ -677,7 +673,7 @@ namespace Business.Bll
         /// </summary>
         public bool VehicleAuditPhotoDelete(AuditInput input)
         {
-            var result = StackService.PostStack(UrlConfig.vehicleAuditPhotoDelete, input);
+            var result = Apis.VehicleAuditPhotoDelete.Post<object>(input);
             if (result != null && result.Code == Res.Code)
                 return true;
             else
@@ -688,7 +684,7 @@ namespace Business.Bll
         /// </summary>
         public bool VehicleAuditpublishDelete(AuditInput input)
         {
-            var result = StackService.PostStack(UrlConfig.vehicleAuditpublishDelete, input);
+            var result = Apis.VehicleAuditpublishDelete.Post<object>(input);
             if (result != null && result.Code == Res.Code)
                 return true;
             else
@@ -700,7 +696,7 @@ namespace Business.Bll
         public bool AuditPhoto(AuditInput input) {
             // Sends the audit result; the cancel, publish and publish-cancel methods below post
             // the same AuditInput shape to their own endpoints.
-            var result = StackService.PostStack(UrlConfig.vehicleAuditPhoto, input);
+            var result = Apis.AuditVehiclePhoto.Post<object>(input);
             if (result != null && result.Code == Res.Code)
             {
                 return true;
@@ -714,7 +710,7 @@ namespace Business.Bll
         /// 撤销审核结果
         /// </summary>
         public bool AuditCancelPhoto(AuditInput input) {
-            var result = StackService.PostStack(UrlConfig.auditCancel, input);
+            var result = Apis.AuditCancelVehiclePhoto.Post<object>(input);
             if (result != null && result.Code == Res.Code)
             {
                 return true;
@@ -728,7 +724,7 @@ namespace Business.Bll
         /// 发布相片
         /// </summary>
         public bool PublishPhoto(AuditInput input) {
-            var result = StackService.PostStack(UrlConfig.publishPhoto, input);
+            var result = Apis.publishVehiclePhoto.Post<object>(input);
             if (result != null && result.Code == Res.Code)
             {
                 return true;
@@ -742,7 +738,7 @@ namespace Business.Bll
         /// 取消发布相片
         /// </summary>
         public bool publishCancelVehiclePhoto(AuditInput input) {
-            var result = StackService.PostStack(UrlConfig.publishCancelVehiclePhoto, input);
+            var result = Apis.publishCancelVehiclePhoto.Post<object>(input);
             if (result != null && result.Code == Res.Code)
             {
                 return true;
@@ -756,7 +752,7 @@ namespace Business.Bll
         public PhotoData GetVehiclePictureInfo(PhotoDownLoadInput input) {
             // Returns the PhotoData the server gives for the download input, or null when the
             // request fails or is rejected.
-            var result = StackService.PostStack<PhotoData>(UrlConfig.photoinfo, input);
+            var result = Apis.GetVehiclePictureInfo.Post<PhotoData>(input);
             if (result != null && result.Code == Res.Code)
             {
                 return result.Data;

@@ -42,9 +42,9 @@ namespace Business.Cache
         //账户余额
         public void SetBalanceEntity(bool isshowex = false)
         {
-            // Always asks balanceService again and replaces the cached balance, passing isshowex
+            // Always asks balanceService (AccountBll) again and replaces the cached balance, passing isshowex
             // through unchanged.
-            balanceEntity = balanceService.GetBalanceEntity(isshowex);
+            balanceEntity = balanceService.GetAccountBalance(isshowex);
         }
 
         //账户余额
@@ -54,7 +54,7 @@ namespace Business.Cache
             // isshowex differs.
             if (null==balanceEntity)
             {
-                balanceEntity = balanceService.GetBalanceEntity(isshowex);
+                balanceEntity = balanceService.GetAccountBalance(isshowex);
             }
         }
 

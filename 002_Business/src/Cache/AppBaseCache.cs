@@ -5,6 +5,7 @@
  * claim.
  */
 using Business.CacheModel;
+using Common;
 using Common.UIFrame.Utils;
 using System;
 using System.Linq;
@@ -122,11 +123,10 @@ namespace Business.Cache
 
         public void LoadData()
         {
-            WebRequest req = WebRequest.Create(@"http://app.example/ac/Handler/appBaseInfoHandler?userName=appclient").WithAppDefaultHeader("appBaseinfo");
-            var response = req.GetResponse();
+            var response = MyWebRequest.HttpGet(Apis.Host + "/ac/Handler/appBaseInfoHandler?userName=appclient");
             // Replaces baseinfo with the parsed response body; errors from the request or from
             // parsing are not caught here and reach the caller.
-            baseinfo = new JsonHelper<AppBaseInfo>().LoadData(response.GetResponseStream().ToReaderText());
+            baseinfo = Newtonsoft.Json.JsonConvert.DeserializeObject<AppBaseInfo>(response);
         }
 
         public void SetDiskInfo()

@@ -22,7 +22,7 @@ namespace Business.Cache
 
         public void SetCarPartInfoList()
         {
-            List<CarPartInfo> AllCarPartList = Business.Api.CarPart.GetAllCarPartInfo();
+            List<CarPartInfo> AllCarPartList = Business.Bll.VehiclePictureBll.Instance.GetPartList(new Common.Model.Querying<dataInput>());
             if (AllCarPartList!=null&& AllCarPartList.Count>0)
             {
                 // Drops the entry with LibId 5 under ParentLibId 141; when no entry matches, Find

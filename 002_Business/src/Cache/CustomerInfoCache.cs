@@ -1,19 +1,18 @@
 /*
  * Gives the rest of the client its customer settings. The customer entity, client info and Sniffer
  * are read live from SessionContext on every access. The other flags and strings sit in private
- * fields that have getters only, so each keeps its initial value: zero for most ints, an empty
+ * fields that have getters only; Load copies them from the client info whenever SessionContext
+ * gets a customer record, and until then each keeps its initial value: zero for most ints, an empty
  * string for some strings, null for others, and -1 for Inch. The shared instance is built on the
  * first read of Instance, although the public constructor still allows separate instances.
  */
 using Business.Bll;
-using Business.Dao;
 using Business.Entity;
 using Business.Entity.Customer;
 using Common;
 using Common.Model;
 using Common.Session;
 using Common.UIFrame.Core;
-using SystemX.NET;
 using System;
 using System.Security.Cryptography;
 using System.Windows;
@@ -95,6 +94,22 @@ namespace Business.Cache
 
         public CustomerInfoCache()
         {
+        }
+
+        /// <summary>
+        /// Copies the switches of the given client info into this cache; null leaves them as they are.
+        /// </summary>
+        public void Load(ClientInfo info)
+        {
+            if (info == null) return;
+            tivencut = info.TivenCut; sagaCut = info.SagaCut; _cutOnly = info.CutOnly;
+            mantis = info.Mantis; mantisBasf = info.MantisBasf; mimakicut = info.MimakiCut;
+            tenethCut = info.TenethCut; comprinter = info.ComPrinter; _expandBetween = info.ExpandBetween;
+            _printer = info.Printer; _printerDisable = info.PrinterDisable;
+            _cutSubmitConfirm = info.CutSubmitConfirm; _cutSendConfirm = info.CutSendConfirm;
+            vehiclephoto = info.VehiclePhoto; datashare = info.DataShare; cutCoupon = info.CutCoupon;
+            iscomment = info.IsComment; iscarbackimg = info.IsCarBackImg; inch = info.Inch;
+            _alyKind = info.AlyKind; _recharge = info.Recharge; _profile = info.Profile;
         }
     }
 

@@ -6,13 +6,11 @@
  * null.
  */
 using Business.Bll;
-using Business.Dao;
 using Business.Entity;
 using Business.Entity.Customer;
 using Common;
 using Common.Model;
 using Common.UIFrame.Core;
-using SystemX.NET;
 using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Windows;
@@ -44,7 +42,7 @@ namespace Business.Cache
 
         public void LoadData()
         {
-            var result = Config.ServCentrOperator.GetServ(ca => ca.GetModulList());
+            var result = Apis.BAS_Resource.GetJson<List<Common.UIFrame.Flow.ModuleItemEx>>(null);
             if (result.Rel)
             {
                 UserInfoCache.Instance.ModuleItems = result.Data;
@@ -54,7 +52,7 @@ namespace Business.Cache
                 MxMessageBox.Show("查询权限异常，请联系管理员", title: "提示");
             }
 
-            var result2 = Config.ServCentrOperator.GetServ(ca => ca.GetUserInfo());
+            var result2 = Apis.UC_Customer.GetJson<Business.CacheModel.UserInfo>(null);
             // A successful call that returns no data is treated like a failure and clears
             // userInfo.
             if (result2.Rel && result2.Data != null)
@@ -75,7 +73,7 @@ namespace Business.Cache
 
             if (ModuleItems == null)
             {
-                var result = Config.ServCentrOperator.GetServ(ca => ca.GetModulList());
+                var result = Apis.BAS_Resource.GetJson<List<Common.UIFrame.Flow.ModuleItemEx>>(null);
                 if (result.Rel)
                 {
                     ModuleItems = result.Data;
@@ -88,7 +86,7 @@ namespace Business.Cache
 
             if (userInfo == null)
             {
-                var result2 = Config.ServCentrOperator.GetServ(ca => ca.GetUserInfo());
+                var result2 = Apis.UC_Customer.GetJson<Business.CacheModel.UserInfo>(null);
                 // Unlike LoadData, this branch stores null data from a successful call, so the
                 // next call fetches the user again.
                 if (result2.Rel)

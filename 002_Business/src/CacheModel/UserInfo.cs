@@ -1,6 +1,7 @@
 /*
  * Holds the signed-in user's name; UserName has no setter and changes only through SetUserName,
- * which stores the given value as is, null included.
+ * which stores the given value as is, null included. Name and CompanyId are the user record's
+ * name and company as the server returns them.
  */
 namespace Business.CacheModel
 {
@@ -33,6 +34,10 @@ namespace Business.CacheModel
                 return usernameex;
             }
         }
+
+        public string Name { get; set; }
+
+        public string CompanyId { get; set; }
 
     }
 }

@@ -4,7 +4,7 @@
  * added to what BaseEntity.BaseView supplies.
  */
 using Business.Interface;
-using static Business.Entity.BaseEntity;
+using Business.Entity.BaseEntity;
 
 namespace Business.Entity
 {

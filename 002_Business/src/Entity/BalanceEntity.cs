@@ -9,6 +9,7 @@
  */
 using Business.Entity.Enum;
 using Business.Entity.User.Enum;
+using Common;
 using Core;
 using Newtonsoft.Json;
 using SKIN.My.Properties;
@@ -208,9 +209,10 @@ namespace Business.Entity
 				{
 					IsNullStr = StringHelper.GetStrValueByReslib("Business.Entity.BalanceEntity.IsNullStr");
 				}
-				// imagesLimitText is set only by LoadSurplus; before a load it is null and this
-				// call throws.
-				if (imagesLimitText.Equals(IsNullStr))
+				// imagesLimitText is set only by LoadSurplus, so it is loaded first; with no cached
+				// package it stays null and the text is just "M".
+				if (imagesLimitText == null) LoadSurplus();
+				if (imagesLimitText == null || imagesLimitText.Equals(IsNullStr))
 				{
 					return imagesLimitText + "M";
 				}
@@ -633,9 +635,9 @@ namespace Business.Entity
 			{
 				TimeOverStr = StringHelper.GetStrValueByReslib("Business.Entity.BalanceEntity.TimeOverStr");
 			}
-			// Compares UserLevelName with the enum member names NewTime, Time and TimeOver; any
-			// value that matches none falls to VIP.
-			_userLevel = (UserLevelName.Equals(EnumUserLevel.NewTime.ToString()) ? EnumUserLevel.NewTime : (UserLevelName.Equals(EnumUserLevel.Time.ToString()) ? EnumUserLevel.Time : (UserLevelName.Equals(EnumUserLevel.TimeOver.ToString()) ? EnumUserLevel.TimeOver : EnumUserLevel.VIP)));
+			// Takes Userlevel as it is; the switch gives any value other than NewTime, Time and
+			// TimeOver the VIP text.
+			_userLevel = Userlevel;
 			switch (_userLevel)
 			{
 			case EnumUserLevel.Time:

@@ -32,5 +32,12 @@ namespace Business.Entity
         public int YearType { get; set; }
         public string ModeId { get; set; }
         public Guid MerchantId { get; set; }
+
+        /// <summary>
+        /// Name typed into the search box, and the car it names; CarBll clears Car when Dosname
+        /// is blank.
+        /// </summary>
+        public string Dosname { get; set; }
+        public string Car { get; set; }
     }
 }

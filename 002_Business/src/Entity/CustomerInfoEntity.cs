@@ -113,6 +113,33 @@ namespace Business.Entity
         /// Named the same as its type; held by reference and null until assigned.
         /// </summary>
         public CustomerClientInfo CustomerClientInfo { get => customerclientinfo; set => customerclientinfo = value; }
+
+        /// <summary>
+        /// Balance state copied in by AccountBll.GetAccountBalance: expiry flag, balance, product,
+        /// cloud-nesting kind, recharge switch, campaign flag, period as display dates and coins.
+        /// </summary>
+        public bool IsExpire { get; set; }
+        public decimal Balance { get; set; }
+        public string Product { get; set; }
+        public int AlyKind { get; set; }
+        public int Recharge { get; set; }
+        public bool IsCampaign { get; set; }
+        public string BeginAt { get; set; }
+        public string ExpireAt { get; set; }
+        public string Coin { get; set; }
+
+        /// <summary>
+        /// Cover image path on the server, the server address it is under, and the local file
+        /// CustomerBll downloads it to.
+        /// </summary>
+        public string CoverImage { get; set; }
+        public string BaseDomain { get; set; }
+        public string CoverImagePath { get; set; }
+
+        /// <summary>
+        /// The tenant's switches, attached by CustomerBll.GetCustomerInfo.
+        /// </summary>
+        public ClientInfo ClientInfo { get; set; }
         #endregion
     }
 }

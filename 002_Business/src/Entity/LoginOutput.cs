@@ -1,9 +1,10 @@
 /*
  * Holds what a login returns: user ID, name, access token, refresh token, merchant Guid, a source
- * number and an experience flag.
+ * number and an experience flag, with the user record, the designer rights and the tenant texts.
  */
 using System;
 using Business.Interface;
+using Business.Entity.Login;
 
 
 namespace Business.Entity
@@ -38,6 +39,9 @@ namespace Business.Entity
         public string RefToken { get; set; }
         public int source { get; set; }
         public bool IsExperience { get; set; }
+        public UserData user { get; set; }
+        public LoginListOutput Listoutput { get; set; }
+        public LoginClientInfo ClientInfo { get; set; }
         #endregion
         #region 序列化与反序列化
 

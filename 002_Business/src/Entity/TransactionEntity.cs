@@ -152,12 +152,12 @@ namespace Business.Entity
         {
             get
             {
-                if (this.Cost != null)
+                if (this.Cost > 0)
                 {
-                    // The yuan part uses integer division by 100, so Cost 1999 shows as "3件 / 19元"
-                    // when Amount is 3.
+                    // Cost is in fen, shown in yuan: Cost 1999 shows as "3件 / 19.99元" when Amount
+                    // is 3; a free item shows only the count.
                     return this.Amount.ToString() +
-                        "件" + " / " + (this.Cost / 100).ToString() + "元";
+                        "件" + " / " + (this.Cost / 100m).ToString() + "元";
                 }
                 return this.Amount.ToString() +
                     "件";
@@ -176,13 +176,12 @@ namespace Business.Entity
         {
             get
             {
-                // Zero or negative cost gives 0. Otherwise Cost is returned as is, because
-                // rounding an integer to 2 places does not change it: 1999 gives 1999.0.
+                // Zero or negative cost gives 0. Otherwise fen become yuan: 1999 gives 19.99.
                 if (this.Cost <= 0)
                 {
                     return 0;
                 }
-                decimal cost = System.Decimal.Round(new decimal(this.Cost), 2);
+                decimal cost = System.Decimal.Round(new decimal(this.Cost) / 100, 2);
                 return double.Parse(cost.ToString());
             }
         }
@@ -196,5 +195,15 @@ namespace Business.Entity
         /// 服务用户账户客户ID
         /// </summary>
         public string CustomerId { get; set; }
+
+        /// <summary>
+        /// Style code of the change as the server sends it (1 for an addition, -1 for a deduction).
+        /// </summary>
+        public int Style { get; set; }
+
+        /// <summary>
+        /// "A" when Style is 1 or -1, otherwise "M"; set by AccountBll.
+        /// </summary>
+        public string StyleTag { get; set; }
     }
 }

@@ -1,7 +1,7 @@
 using Business.Interface;
 using System;
 using System.Collections.Generic;
-using static Business.Entity.BaseEntity;
+using Business.Entity.BaseEntity;
 
 namespace Business.Entity
 {

@@ -1,7 +1,10 @@
 /*
- * Adds a photo count to the generic Paging result.
+ * Adds a photo count to the generic Paging result. Photos and Cars are the names CarBll reads
+ * them by.
  */
+using System.Collections.Generic;
 using Common.Model;
+using Newtonsoft.Json;
 
 namespace Business.Entity.Car;
 
@@ -11,4 +14,10 @@ public class CarPaging<T> : Paging<T>
     /// 图片数量
     /// </summary>
     public int photos { get; set; }
+
+    [JsonIgnore]
+    public int Photos { get => photos; set => photos = value; }
+
+    [JsonIgnore]
+    public List<T> Cars { get => list; set => list = value; }
 }

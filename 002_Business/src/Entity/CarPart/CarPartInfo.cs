@@ -116,5 +116,12 @@ namespace Business.Entity.CarPart
             get { return _Culture; }
             set { _Culture = value; }
         }
+
+        /// <summary>
+        /// Id of the part in the part library and of its parent entry there.
+        /// </summary>
+        public int LibId { get; set; }
+
+        public int ParentLibId { get; set; }
     }
 }

@@ -2,7 +2,6 @@
  * Holds the reply to a submitted cutting job: the job number in No and the returned instruction
  * text in Instruct.
  */
-using Business.Entity.common;
 
 namespace Business.Entity.print
 {

@@ -4,7 +4,6 @@
  * from localized texts that Lang.Get fetches by key. Only the compensate, Enable and issupport
  * setters raise change notifications, each for the display string that depends on it.
  */
-using Business.Entity.common;
 using SKIN;
 using System.Diagnostics.Eventing.Reader;
 

@@ -3,7 +3,6 @@
  * member validates or derives anything, so the caller must fill every required value before the
  * object is passed on, and any property left unset keeps its type default.
  */
-using Business.Entity.common;
 
 namespace Business.Entity.print
 {

@@ -175,14 +175,14 @@ namespace SKIN.BaseControl
                 {
                     // The predicate runs once per item during Refresh and reads the group list's
                     // selection each time. Items with a null Value are kept, and so is every item
-                    // when no group is selected.
+                    // when no group or the ALL group is selected.
                     GroupItemsView.Filter = (i) =>
                     {
                         e.Handled = false;
                         ComboBoxGroup.FindParentAncestorswed<ComboBox>(_groupListView)?.Focus();
 
                         var group = _groupListView.SelectedItem as string;
-                        if (!string.IsNullOrEmpty(group))
+                        if (!string.IsNullOrEmpty(group) && group != "ALL")
                         {
                             string itemValue = ((Node)i)?.Value;
 
@@ -242,12 +242,12 @@ namespace SKIN.BaseControl
 
         private void _groupListView_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // Replaces any earlier filter with a prefix match on the selected group. Value is read
-            // without a null check, so every item must be a Node with a Value.
+            // Replaces any earlier filter with a prefix match on the selected group (ALL keeps
+            // every item). Value is read without a null check, so every item must be a Node with a Value.
             GroupItemsView.Filter = (i) =>
             {
                 var group = _groupListView.SelectedItem as string;
-                if (!String.IsNullOrEmpty(group))
+                if (!String.IsNullOrEmpty(group) && group != "ALL")
                 {
 
                     return ((Node)i).Value.ToString().StartsWith(group);

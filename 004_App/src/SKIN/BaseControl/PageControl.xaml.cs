@@ -75,7 +75,6 @@ namespace SKIN.BaseControl
         public PageControl()
         {
             InitializeComponent();
-            new System.Windows.Controls.Button().SetReference(new System.Windows.Controls.CheckBox(), System.Windows.Controls.Button.MarginProperty);
         }
         #endregion
 

@@ -19,6 +19,15 @@ namespace SKIN.BaseControl
             set { SetValue(CornerRadiusProperty, value); }
         }
 
+        /// <summary>
+        /// Height of the drop-down list (the stock MaxDropDownHeight).
+        /// </summary>
+        public double DropDownHeight
+        {
+            get { return MaxDropDownHeight; }
+            set { MaxDropDownHeight = value; }
+        }
+
         public string Watermark
         {
             set { this.SetValue(WatermarkProperty, value); }

@@ -1,6 +1,7 @@
 /*
  * JSON helpers over Newtonsoft.Json. ToSafeObject never throws: text that is empty or does not
- * parse gives null (default). FormatJson indents JSON text for the log and throws on text that is
+ * parse gives null (default); a null member value is skipped, so a refusal's "data":null leaves a
+ * Result<bool> with its default Data instead of failing the whole reply. FormatJson indents JSON text for the log and throws on text that is
  * not JSON (Apis.LogJson catches that). ToJson writes any object as JSON text.
  */
 using System;
@@ -16,7 +17,7 @@ namespace Common.Extensions
             if (string.IsNullOrWhiteSpace(json)) return default(T);
             try
             {
-                return JsonConvert.DeserializeObject<T>(json);
+                return JsonConvert.DeserializeObject<T>(json, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore });
             }
             catch (Exception)
             {

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Frame.Area.Account.ViewModels;
 using GalaSoft.MvvmLight.Ioc;
-using SKIN.Base.DropListViewBase;
 
 namespace Frame.Area.Account.View
 {

@@ -3,7 +3,6 @@
  * loads its XAML.
  */
 using GalaSoft.MvvmLight.Ioc;
-using Lierda.WPFHelper.WindowPos.WindowPositionSchema;
 using System.Windows;
 using UILangRD;
 

@@ -1,15 +1,9 @@
-using Common.UIFrame.PageModel;
 using Core.Event.ToAccount;
 using Core.Extensions;
-using Core.Util;
-using Core.Util.MachineConfigure;
 using Frame.Service;
 using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Ioc;
 using GalaSoft.MvvmLight.Messaging;
-using LangRD.Account;
-using ZenbeVo.Connect;
-using SKIN.Base.ValidationRules.TextChangedRuleBase;
 using System;
 using System.ComponentModel;
 using System.Net.Http;
@@ -17,8 +11,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using UILangRD;
-using CommonConstants = LangRD.CommonConstants;
-using Message = ZenbeVo.Connect.Message;
 
 namespace Frame.Area.Account.ViewModels
 {
@@ -376,6 +368,19 @@ namespace Frame.Area.Account.ViewModels
                             LoginViewModel.CancelProcess();
                         }
                     }
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// The registration form's HasRegist is mirrored on the window's HasRegist.
+        /// </summary>
+        private void RegistViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            switch (e.PropertyName)
+            {
+                case "HasRegist":
+                    HasRegist = RegistViewModel.HasRegist;
                     break;
             }
         }

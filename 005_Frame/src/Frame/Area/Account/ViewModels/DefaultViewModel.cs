@@ -7,25 +7,32 @@
  * CanvasRecoveryReminderCmd on the UI thread. That command moves to the remote boot repair module
  * and shows the draft list, while the other commands open dialogs or processes or navigate to a
  * menu.
+ * The menu comes from UserInfoCache.ModuleItems, the balance from AccountInfoCache. Parts behind
+ * #if are not compiled yet: CARDATA_AREA / USERDATA_AREA / PRINTDATA_AREA / HOME_AREA /
+ * SETTING_AREA / CANVAS_RECOVERY are brought in by the issues of those areas (J8-J19, J26);
+ * FOREIGN marks code of another product (diagnosis modules, skins, customer data) with no role here.
  */
 using Business;
+using Business.Cache;
 using Business.Entity;
 using Business.Entity.Customer;
+#if CANVAS_RECOVERY
 using CanvasView.Recovery;
+#endif
 using Common.UIFrame.Flow;
-using Common.UIFrame.View.MVVM;
+#if CARDATA_AREA
 using Frame.Area.CarData.ViewModels;
-using Frame.Area.CloudSync.ViewModels;
-using Frame.Area.CloudSync.Views;
-using Frame.Area.Home.ViewModels;
-using Frame.Area.Home.View;
+#endif
 using Frame.Area.Main.View;
+#if PRINTDATA_AREA
 using Frame.Area.PrintData.ViewModels;
+#endif
+#if USERDATA_AREA
 using Frame.Area.UserData.ViewModels;
-using Frame.SKIN;
-using LangRD;
-using Lierda.WPFHelper.Utils;
+#endif
+using GalaSoft.MvvmLight.CommandWpf;
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
@@ -40,9 +47,6 @@ using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
-using VehicleInfo.Interface;
-using Client.ComDiagnosis.Interface;
-using FENRITORFrame.SKIN.Themes;
 
 namespace Frame.Area.Account.ViewModels
 {
@@ -103,12 +107,14 @@ namespace Frame.Area.Account.ViewModels
             }
         }
 
+#if FOREIGN // licence setting of another product
         /// <summary>
         /// Read straight from the licence setting on every get, with no change notification, so
         /// bindings see a new value only when they re-read it.
         /// </summary>
         public bool CustomHomePage
         { get { return Frame.HMI.UserData.LicSetting.CustomHomePage; } }
+#endif
 
         private string groupname;
         public string GroupName
@@ -144,13 +150,19 @@ namespace Frame.Area.Account.ViewModels
         }
 
         private System.Windows.Threading.DispatcherTimer distimer;
+#if CARDATA_AREA
         private CarDataViewModel cardataviewmodel;
-        private UserDataViewModel userdataviewmodel;
-        private PrintDataViewModel printdataviewmodel;
-        private int nettype;
         public CarDataViewModel CarListViewModel { get { return this.cardataviewmodel; } }
+#endif
+#if USERDATA_AREA
+        private UserDataViewModel userdataviewmodel;
         public UserDataViewModel UserDataViewModel { get { return this.userdataviewmodel; } }
+#endif
+#if PRINTDATA_AREA
+        private PrintDataViewModel printdataviewmodel;
         public PrintDataViewModel PrintDataViewModel { get { return this.printdataviewmodel; } }
+#endif
+        private int nettype;
 
         public int NetType
         {
@@ -190,7 +202,7 @@ namespace Frame.Area.Account.ViewModels
                 _selectmodulepre = _selectmoduleitem;
                 MainViewCtrl.SetBusy();
                 _selectmoduleitem = value;
-                RaisePropertyChanged(clsVarName.GetName(() => SelectModuleItem));
+                RaisePropertyChanged(nameof(SelectModuleItem));
                 // UserName is computed on each get, so it is re-raised here to refresh the
                 // displayed user after every switch.
                 RaisePropertyChanged(() => UserName);
@@ -199,16 +211,14 @@ namespace Frame.Area.Account.ViewModels
         }
 
         /// <summary>
-        /// Evaluated on every read; if the display user entity is not a DownloadData, for example
-        /// null, the result is an empty string.
+        /// Evaluated on every read: the loaded user's name, else the name logged in with, else an
+        /// empty string.
         /// </summary>
         public string UserName
         {
             get
             {
-                object customer = DisplayUserHelper.GetDisplayUserEntity();
-                DownloadData data = customer as DownloadData;
-                return data == null ? string.Empty : data.user.UserName;
+                return UserInfoCache.Instance.userInfo?.Name ?? AccountInfoCache.Instance.LoginInfo?.usreName ?? string.Empty;
             }
         }
 
@@ -229,16 +239,22 @@ namespace Frame.Area.Account.ViewModels
         /// </summary>
         public DefaultViewModel()
         {
-            Business.RuntimeAdapter.WriteRuntimeLog("UIFlow_AccountMain created sessionDir=" + Business.RuntimeAdapter.CurrentSessionDirectory);
-            Business.RuntimeAdapter.WriteSessionMarker("MainWindowShown", "UIFlow_AccountMain factory window shown");
+            LW.WriteLog("UIFlow_AccountMain created");
+            WriteSessionMarker("MainWindowShown", "UIFlow_AccountMain factory window shown");
             LoadColour();
             BalanceEntity = new BalanceEntity();
             mainviewctrl = new MainViewCtrl();
             leftMenu = new LeftMenu();
             topmenu = new TopMenu();
+#if USERDATA_AREA
             userdataviewmodel = new UserDataViewModel();
+#endif
+#if PRINTDATA_AREA
             printdataviewmodel = new PrintDataViewModel();
+#endif
+#if CARDATA_AREA
             cardataviewmodel = new CarDataViewModel();
+#endif
 
             CreateModuleItems();
 
@@ -254,15 +270,17 @@ namespace Frame.Area.Account.ViewModels
         /// </summary>
         public override void ViewLoaded()
         {
-            Business.RuntimeAdapter.WriteRuntimeLog("UIFlow_AccountMain factory window loaded");
-            Business.RuntimeAdapter.WriteSessionMarker("AppLoaded", "UIFlow_AccountMain factory window loaded");
+            LW.WriteLog("UIFlow_AccountMain factory window loaded");
+            WriteSessionMarker("AppLoaded", "UIFlow_AccountMain factory window loaded");
 
             base.ViewLoaded();
+            BalanceEntity = AccountInfoCache.Instance.BalanceEntity ?? BalanceEntity;
             // Clearing before CreateModuleItems matters, because CreateModuleItems skips any item
             // whose ParameterConvert is already present, so without the clear the menu would keep
             // the items it already had.
             ModuleItems.Clear();
             CreateModuleItems();
+#if FOREIGN // area module tree and reminder module of another product
             // The area's current module is appended only when it has children of its own, so an
             // empty group never appears as a menu entry.
             if (VMContentControl.AreaSelectModuleItem != null && VMContentControl.AreaSelectModuleItem.ModuleItems.Count > 0)
@@ -271,6 +289,7 @@ namespace Frame.Area.Account.ViewModels
             // Null when the tree has no reminder module; CarListViewModel then has no module to
             // work with.
             CarListViewModel.Module = ModuleItems.FirstOrDefault(m => m.ModuleName == cls_DataBaseID.ReminderManger);
+#endif
             // A selection made earlier survives a reload; the module flagged IsDefault is used
             // only the first time.
             if (SelectModuleItem == null)
@@ -295,17 +314,25 @@ namespace Frame.Area.Account.ViewModels
                 if (TopMenu != null)
                     TopMenu.RefreshTitleText();
 
-                Business.RuntimeAdapter.WriteSessionMarker("UIFlowFactoryBoundary",
+                WriteSessionMarker("UIFlowFactoryBoundary",
                     "UIFlow_AccountMain factory uses default right-side module initialization; pure narrowing factory will bypass it later");
             }
             catch (Exception ex)
             {
-                Business.RuntimeAdapter.WriteSessionMarker("UIFlowFactoryPurityError", ex.GetType().Name + ": " + ex.Message);
+                WriteSessionMarker("UIFlowFactoryPurityError", ex.GetType().Name + ": " + ex.Message);
             }
 
+#if CANVAS_RECOVERY
             CheckRecoveryDrafts();
+#endif
         }
 
+        private static void WriteSessionMarker(string name, string text)
+        {
+            LW.WriteLog(name + ": " + text);
+        }
+
+#if CANVAS_RECOVERY // draft recovery, joined by issue J26
         /// <summary>
         /// Finds a window handle to own the recovery dialog; if MainViewCtrl or the window is
         /// missing, or WindowInteropHelper throws, the handle falls back to IntPtr.Zero and the
@@ -396,6 +423,7 @@ namespace Frame.Area.Account.ViewModels
             SelectModuleItem = item;
             return true;
         }
+#endif
 
         /// <summary>
         /// Stops and detaches the timer, then unsubscribes from the static recovery event so that
@@ -409,7 +437,9 @@ namespace Frame.Area.Account.ViewModels
                 distimer.Tick -= distimer_Tick;
                 distimer = null;
             }
+#if CANVAS_RECOVERY
             CanvasView.Recovery.CanvasRecoveryStartup.DeferredDraftsChanged -= CanvasRecoveryStartup_DeferredDraftsChanged;
+#endif
 
             base.ViewUnLoaded();
             PropertyChanged -= vm_PropertyChanged;
@@ -424,6 +454,7 @@ namespace Frame.Area.Account.ViewModels
         {
         }
 
+#if FOREIGN // customer data download of another product (no caller)
         /// <summary>
         /// The brand is resolved only to decide whether to write the log line; the download is
         /// queued with the given name and md5 for every brand.
@@ -477,6 +508,7 @@ namespace Frame.Area.Account.ViewModels
             CustomerConfigUriHelper.QueueConfigDataDownload(name, md5);
             return;
         }
+#endif
 
         private void fishZip()
         {
@@ -492,7 +524,7 @@ namespace Frame.Area.Account.ViewModels
         /// </summary>
         protected void vm_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == clsVarName.GetName(() => SelectModuleItem))
+            if (e.PropertyName == nameof(SelectModuleItem))
             {
                 MainViewCtrl.IsBusy = false;
             }
@@ -516,6 +548,7 @@ namespace Frame.Area.Account.ViewModels
             {
                 if (SelectModuleItem == null)
                     return;
+#if FOREIGN // diagnosis modules of another product
 
                 // 胶囊型子菜单直接点击，需要保留正在编辑的诊断现场。
                 if (SelectModuleItem.ModuleName == cls_DataBaseID.DiagnosisProcStatus ||
@@ -597,13 +630,14 @@ namespace Frame.Area.Account.ViewModels
                 }
 
             }
+#endif
+            }
             catch (Exception ex)
             {
                 // On failure the exception is logged, the view is set busy again, and the failed
                 // item is stored as the area's current module.
-                Business.RuntimeAdapter.WriteRuntimeLog("AccountMain SelectModuleItemChange exception: " + ex);
+                LW.WriteLog("AccountMain SelectModuleItemChange exception: " + ex);
                 MainViewCtrl.SetBusy();
-                VMContentControl.AreaSelectModuleItem = SelectModuleItem;
             }
 
         }
@@ -616,7 +650,7 @@ namespace Frame.Area.Account.ViewModels
         /// </summary>
         private void CreateModuleItems()
         {
-            var items = clsModuleItemAccess.GetModuleItemTree(ViewModuleEx.Account, this, true);
+            var items = UserInfoCache.Instance.ModuleItems ?? new List<ModuleItemEx>();
             if (ModuleItems == null)
                 ModuleItems = new ObservableCollection<ModuleItemEx>();
             foreach (var item in items.Where(i => i.ShowInApplicationModule))
@@ -656,12 +690,14 @@ namespace Frame.Area.Account.ViewModels
             }
         }
 
+#if FOREIGN // customer data tool of another product
         private void OnFindData()
         {
             // Starts the executable under the current Path with the process's default working
             // directory.
             Process.Start(Path + cls_DataBaseID.ExecutableFileCustomer);
         }
+#endif
 
         private ICommand cmdrecharge;
         public ICommand CmdReCharge
@@ -692,13 +728,16 @@ namespace Frame.Area.Account.ViewModels
             {
                 if (cmdToDataCentre == null)
                 {
+#if FOREIGN
                     cmdToDataCentre = new RelayCommand(OnDataCentre);
+#endif
                 }
 
                 return cmdToDataCentre;
             }
         }
 
+#if FOREIGN // data centre tool of another product
         private static string GetQuaronixMenuText(string resourceName, string fallback)
         {
             var text = Business.Resources.MsgRd.Get(resourceName);
@@ -714,6 +753,7 @@ namespace Frame.Area.Account.ViewModels
             // process directory.
             Process.Start(pStart);
         }
+#endif
 
 
         private ICommand customerinfocmd;
@@ -749,6 +789,7 @@ namespace Frame.Area.Account.ViewModels
         /// </summary>
         private void OnPayLogInfoCmd()
         {
+#if HOME_AREA // account log (Home area), joined by issue J10
             if (dataBaseAccess.IsOpenConnect(cls_DataBaseID.TableUsers, Call.connectstr))
             {
                 Frame.Area.Account.Views.PayLog.PayLog cPayLog = new Frame.Area.Account.Views.PayLog.PayLog();
@@ -758,6 +799,7 @@ namespace Frame.Area.Account.ViewModels
                     cPayLog.ShowDialog();
                 }
             }
+#endif
         }
 
         private ICommand uploadcmd;
@@ -777,6 +819,7 @@ namespace Frame.Area.Account.ViewModels
         {
         }
 
+#if CANVAS_RECOVERY // draft recovery, joined by issue J26
         private ICommand _canvasRecoveryReminderCmd;
         public ICommand CanvasRecoveryReminderCmd
         {
@@ -818,6 +861,7 @@ namespace Frame.Area.Account.ViewModels
             }
         }
 
+#endif
         private ICommand _settingCmd;
         public ICommand SettingCmd
         {
@@ -842,6 +886,7 @@ namespace Frame.Area.Account.ViewModels
         /// </summary>
         private void OnCustomerInfoCmd()
         {
+#if HOME_AREA // user info (Home area), joined by issue J8
             if (dataBaseAccess.IsOpenConnect(cls_DataBaseID.TableUsers, Call.connectstr))
             {
                 Frame.Area.Account.Views.CustomerInfo.CustomerInfo cCustomerInfo = new Frame.Area.Account.Views.CustomerInfo.CustomerInfo();
@@ -852,6 +897,7 @@ namespace Frame.Area.Account.ViewModels
                     cCustomerInfo.ShowDialog();
                 }
             }
+#endif
         }
 
         private void pingThread()
@@ -866,6 +912,7 @@ namespace Frame.Area.Account.ViewModels
         /// </summary>
         public void OnSetting()
         {
+#if SETTING_AREA // settings, joined by issue J12
             if (VMContentControl.AreaSelectModuleItem == null)
                 return;
 
@@ -894,6 +941,7 @@ namespace Frame.Area.Account.ViewModels
             exitFrame.Continue = true;
             Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.Background, exitFrameCallBack, exitFrame);
             Dispatcher.PushFrame(exitFrame);
+#endif
         }
 
         /// <summary>
@@ -901,14 +949,17 @@ namespace Frame.Area.Account.ViewModels
         /// </summary>
         public void OnRechargePackage()
         {
+#if FOREIGN // skin module lookup of another product
             var m = Frame.SKIN.SkinResolver.FindModuleItem(cls_DataBaseID.Buy);
             if (m == null)
                 return;
             Client.ComDiagnosis.Interface.PlatformServices.NavigateToMenu(m);
+#endif
         }
 
         public void OnProfile(string view)
         {
+#if FOREIGN // skin profile card and licence setting of another product
 
             // A blank or whitespace view clears the override by passing null; any other value is
             // trimmed first, so " card " becomes "card".
@@ -928,6 +979,7 @@ namespace Frame.Area.Account.ViewModels
             // setting is Visible.
             visibility = Frame.HMI.UserData.LicSetting.KeyAccount10Visibility == System.Windows.Visibility.Visible ? Visibility.Visible : Visibility.Collapsed;
             RechargeVisibility = visibility;
+#endif
         }
 
         void distimer_Tick(object sender, EventArgs e)

@@ -1,20 +1,32 @@
+/*
+ * Backs the password reset panels (mobile or e-mail): sends the code to the account's phone or
+ * address (LoginBll), checks the new password, resets it (LoginBll.UpdatePassword), then brings
+ * the sign-in window back to the login panel and logs in with the new password.
+ */
 using System;
 using System.Text;
-using Common.UIFrame.Services;
+using Business.Bll;
+using Business.Entity;
 using Common.UIFrame.View;
+using Core.Event.ToAccount;
+using Frame.Area.Account.View;
+using Frame.Service;
+using GalaSoft.MvvmLight.Ioc;
+using GalaSoft.MvvmLight.Messaging;
+using LanguageResource;
+using GalaSoft.MvvmLight.Command;
+using System.Windows;
+using System.Windows.Input;
+#if FOREIGN // usings of another product (its login window and services)
+using Common.UIFrame.Services;
 using lang;
 using Frame.Area.Formworks.Views;
 using Frame.Area.LaunchPads.Views;
-using GalaSoft.MvvmLight.Ioc;
 using httpclient;
 using Business.Model;
 using Frame.Utils;
-using LanguageResource;
-using GalaSoft.MvvmLight.Command;
-using GalaSoft.MvvmLight.Ioc;
 using Frame.Area.Account.Views;
-using System.Windows;
-using System.Windows.Input;
+#endif
 
 namespace Frame.Area.Account.ViewModels
 {
@@ -38,6 +50,9 @@ namespace Frame.Area.Account.ViewModels
         private RelayCommand _captchCommand;
         private int updatecount;
         private bool _canSubmit;
+        private bool _isProcessing;
+        private RelayCommand _toEmailForgetCmd;
+        private RelayCommand _toMobileForgetCmd;
         
 
         public ForgetViewModel()
@@ -46,23 +61,31 @@ namespace Frame.Area.Account.ViewModels
 
         public bool IsMobileReg { get => _isMobileReg; set => _isMobileReg = value; }
         public bool IsEmailReg { get => _isEmailReg; set => _isEmailReg = value; }
-        public bool MobileShow { get => _mobileShow; set => _mobileShow = value; }
-        public bool EmailShow { get => _emailShow; set => _emailShow = value; }
-        public string NameTip { get => _nameTip; set => _nameTip = value; }
+        public bool MobileShow { get => _mobileShow; set => Set(ref _mobileShow, value); }
+        public bool EmailShow { get => _emailShow; set => Set(ref _emailShow, value); }
+        public string NameTip { get => _nameTip; set => Set(ref _nameTip, value); }
         public string CaptchTip { get => LanguageHelper.GetString("aut.tip.iForgetPassword.captcha"); }
         public string PasswordTip { get => LanguageHelper.GetString("aut.tip.iForgetPassword.setPassword"); }
-        public int UpdateCount { get => updatecount; set => updatecount = value; }
-        public bool CanSend { get => _canSend; set => _canSend = value; }
-        public bool CanSubmit { get => _canSubmit; set => _canSubmit = value; }
-        public string CaptchText { get => _captchText; set => _captchText = value; }
-        public string Mobile { get => _mobile; set => _mobile = value; }
-        public string Email { get => _email; set => _email = value; }
-        public string Code { get => _code; set => _code = value; }
-        public string Password { get => _password; set => _password = value; }
-        public string Password2 { get => _password2; set => _password2 = value; }
+        public int UpdateCount { get => updatecount; set => Set(ref updatecount, value); }
+        public bool CanSend { get => _canSend; set => Set(ref _canSend, value); }
+        public bool CanSubmit { get => _canSubmit; set => Set(ref _canSubmit, value); }
+        public string CaptchText { get => _captchText; set => Set(ref _captchText, value); }
+        public string Mobile { get => _mobile; set => Set(ref _mobile, value); }
+        public string Email { get => _email; set => Set(ref _email, value); }
+        public string Code { get => _code; set => Set(ref _code, value); }
+        public string Password { get => _password; set => Set(ref _password, value); }
+        public string Password2 { get => _password2; set => Set(ref _password2, value); }
 
         public RelayCommand FindPwdCommand => _findPwdCommand ?? (_findPwdCommand = new RelayCommand(OnFindPwd));
         public RelayCommand CaptchCommand => _captchCommand ?? (_captchCommand = new RelayCommand(OnCaptch));
+        public RelayCommand ToEmailForgetCmd => _toEmailForgetCmd ?? (_toEmailForgetCmd = new RelayCommand(() => Messenger.Default.Send(new ToEmailForgetCmdEvent())));
+        public RelayCommand ToMobileForgetCmd => _toMobileForgetCmd ?? (_toMobileForgetCmd = new RelayCommand(() => Messenger.Default.Send(new ToMoblieForgetCmdEvent())));
+
+        /// <summary>True while a code is requested or the password is reset.</summary>
+        public bool IsProcessing { get => _isProcessing; set => Set(ref _isProcessing, value); }
+        /// <summary>What is typed in the mobile / e-mail field (carried over when switching form).</summary>
+        public string MobileText => Mobile;
+        public string EmailText => Email;
 
         private void OnFindPwd()
         {
@@ -100,6 +123,7 @@ namespace Frame.Area.Account.ViewModels
                 return;
             }
 
+#if FOREIGN // its password service and login window
             string encryptedPassword = MD5Encrypt64.MD5Encrypt(Password).ToLower();
             string userName = !string.IsNullOrEmpty(Mobile) ? Mobile : Email;
             var entity = new Uzb_Send()
@@ -131,6 +155,30 @@ namespace Frame.Area.Account.ViewModels
                 return;
 
             }
+#else
+            string userName = IsEmailReg ? Email : Mobile;
+            var entity = new FindPwdInput()
+            {
+                Mobile = IsEmailReg ? null : Mobile,
+                Email = IsEmailReg ? Email : null,
+                Code = Code,
+                Password = Password
+            };
+
+            IsProcessing = true;
+            bool done = LoginBll.Instance.UpdatePassword(entity);
+            IsProcessing = false;
+            if (done)
+            {
+                 MessageBoxEx msgbox = new MessageBoxEx(LanguageHelper.GetString("aut.tip.changePasswd.success"));
+                 msgbox.ShowOk();
+                //走到登录窗口
+                TestChange.RaiseTestForgetEvent();
+                LoginWith(userName, Password);
+                return;
+
+            }
+#endif
             else
             {
                 MessageHelper.Error(LanguageHelper.GetString("com.tip.operation.fail"), new Exception());
@@ -139,6 +187,7 @@ namespace Frame.Area.Account.ViewModels
 
         public void OnCaptch()
         {
+#if FOREIGN // its code service; mobile only
             if (string.IsNullOrEmpty(Mobile))
             {
                 MessageHelper.Error(LanguageHelper.GetString("com.input.mobileIsEmpty"), new Exception());
@@ -152,6 +201,23 @@ namespace Frame.Area.Account.ViewModels
             };
             DataResult dataResult = UserInfoService.SendPhoneFindPwdCode(entity);
             if (dataResult.TagInt1 == 1)
+#else
+            string to = IsEmailReg ? Email : Mobile;
+            if (string.IsNullOrEmpty(to))
+            {
+                MessageHelper.Error(LanguageHelper.GetString(IsEmailReg ? "com.input.emailIsEmpty" : "com.input.mobileIsEmpty"), new Exception());
+                return;
+            }
+
+
+            var entity = new CaptchaInput()
+            {
+                Category = IsEmailReg ? EnumCaptchaCategory.Email : EnumCaptchaCategory.Mobile,
+                To = to
+            };
+            string sent = IsEmailReg ? LoginBll.Instance.GetCaptchaEmail(entity) : LoginBll.Instance.GetCaptcha(entity);
+            if (!string.IsNullOrEmpty(sent))
+#endif
             {
                 updatecount = (int)_countdownSecond;
                 RegisterUpdate();
@@ -168,6 +234,46 @@ namespace Frame.Area.Account.ViewModels
         public override void ViewLoaded()
         {
             
+        }
+
+        /// <summary>
+        /// The sign-in window opened: nothing runs, the code and passwords are empty.
+        /// </summary>
+        public void LoadInit()
+        {
+            IsProcessing = false;
+            Code = Password = Password2 = string.Empty;
+            CanSend = true;
+        }
+
+        public void CancelProcess()
+        {
+            IsProcessing = false;
+        }
+
+        /// <summary>The reset panel by mobile, with the given account filled in.</summary>
+        public object ForgetMobile(string userName)
+        {
+            MobileLoad(userName);
+            return new ForgetView { DataContext = this };
+        }
+
+        /// <summary>The reset panel by e-mail.</summary>
+        public object ForgetEmail(string userName)
+        {
+            EmailLoad(userName);
+            return new ForgetEmail { DataContext = this };
+        }
+
+        /// <summary>
+        /// Logs in with the account and its new password on the login panel.
+        /// </summary>
+        private void LoginWith(string userName, string password)
+        {
+            var vm = SimpleIoc.Default.GetInstance<LoginViewModel>();
+            vm.UserName = userName;
+            vm.Password = password;
+            vm.LoginCommand.Execute(null);
         }
 
         public void MobileLoad(string userName)
@@ -194,10 +300,10 @@ namespace Frame.Area.Account.ViewModels
         {
             CanSend = false;
             CaptchText = LanguageHelperExtensions.GetString(LanguageHelper.GetString("aut.tip.iForgetPassword.captchaCountDown")).Replace("{0}", UpdateCount.ToString());
-            var updator = new System.Windows.Forms.Timer();
+            var updator = new System.Timers.Timer();
             updator.Interval = 1000;
             double p = 0;
-            updator.Tick += (sender, e) =>
+            updator.Elapsed += (sender, e) =>
             {
                 p += updator.Interval;
                 if (p < _countdownSecond * 1000)

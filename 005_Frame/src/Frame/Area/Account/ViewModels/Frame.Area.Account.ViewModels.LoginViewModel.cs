@@ -1,25 +1,38 @@
+/*
+ * Backs the login panel: account and password, the login through LoginBll (then the user, module
+ * and balance caches and the switch to the shell), the refusal messages by the service's code, and
+ * the unauthorised-device path (request a device code by e-mail, log in again with it).
+ */
 using Common.UIFrame.View;
 using BrowserClient;
+using Business.Bll;
+using Business.Cache;
+using Business.Entity;
+using CommonServiceLocator;
+using Core.Kernel;
+using Frame.Area.Account.View;
+using System;
+using System.Text;
+using System.Windows;
+using System.Windows.Input;
+using GalaSoft.MvvmLight.Ioc;
+using GalaSoft.MvvmLight.Messaging;
+using LanguageResource;
+using Forms = System.Windows.Forms;
+using GalaSoft.MvvmLight.Command;
+#if FOREIGN // usings of another product (its login window, services and navigation)
 using Business.Model;
 using httpclient;
 using Frame.Area.Account.Views;
 using Frame.Area.Formworks.Views;
 using Frame.Area.LaunchPads.Views;
 using Frame.Utils;
-using System;
-using System.Text;
-using System.Windows;
-using System.Windows.Input;
 using PointType = CanvasView.Model.PointType;
 using model;
 using Common.UIFrame.Services;
-using GalaSoft.MvvmLight.Ioc;
-using GalaSoft.MvvmLight.Messaging;
-using LanguageResource;
-using Forms = System.Windows.Forms;
-using GalaSoft.MvvmLight.Command;
 using Frame.Areas;
 using Frame.Area.Account.CrossUtil;
+#endif
 
 namespace Frame.Area.Account.ViewModels
 {
@@ -33,6 +46,15 @@ namespace Frame.Area.Account.ViewModels
         private string _userNameMask;
         private ICommand _loginCommand;
         private ICommand closeWindowCommand;
+        private bool _isProcessing;
+        private bool _keepLogin;
+        private string _deviceTip;
+        private string _deviceCode;
+        private ICommand _deviceCodeCmd;
+        private ICommand _deviceLoginCmd;
+        private UnauthorizedDeviceCode deviceWindow;
+        /// <summary>appSettings key of the user name kept by "keep login".</summary>
+        private const string KeepUserNameKey = "LoginUserName";
         #endregion
 
         #region 构造函数
@@ -64,7 +86,7 @@ namespace Frame.Area.Account.ViewModels
             get { return _userName; }
             set
             {
-                _userName = value;
+                Set(ref _userName, value);
             }
         }
         public string Password
@@ -72,8 +94,32 @@ namespace Frame.Area.Account.ViewModels
             get { return _password; }
             set
             {
-                _password = value;
+                Set(ref _password, value);
             }
+        }
+        /// <summary>True while a login runs (AccountViewModel then cancels a password reset).</summary>
+        public bool IsProcessing
+        {
+            get { return _isProcessing; }
+            set { Set(ref _isProcessing, value); }
+        }
+        /// <summary>Keep the user name for the next start.</summary>
+        public bool KeepLogin
+        {
+            get { return _keepLogin; }
+            set { Set(ref _keepLogin, value); }
+        }
+        /// <summary>Text of the device-code window.</summary>
+        public string DeviceTip
+        {
+            get { return _deviceTip; }
+            set { Set(ref _deviceTip, value); }
+        }
+        /// <summary>The code from the device-code e-mail, sent with the next login.</summary>
+        public string DeviceCode
+        {
+            get { return _deviceCode; }
+            set { Set(ref _deviceCode, value); }
         }
         public string UserNameMask
         {
@@ -87,7 +133,22 @@ namespace Frame.Area.Account.ViewModels
 
         #region 登录界面命令
 
-        public ICommand LoginCommand => _loginCommand ?? (_loginCommand = new RelayCommand(OnLogin));
+        public ICommand LoginCommand => _loginCommand ?? (_loginCommand = new RelayCommand(OnLoginProcess));
+        public ICommand DeviceCodeCmd => _deviceCodeCmd ?? (_deviceCodeCmd = new RelayCommand(OnDeviceCode));
+        public ICommand DeviceLoginCmd => _deviceLoginCmd ?? (_deviceLoginCmd = new RelayCommand(OnDeviceLogin));
+
+        private void OnLoginProcess()
+        {
+            IsProcessing = true;
+            try
+            {
+                OnLogin();
+            }
+            finally
+            {
+                IsProcessing = false;
+            }
+        }
         public ICommand CloseWindowCommand => closeWindowCommand ?? (closeWindowCommand = new RelayCommand(OnCloseWinAction));
 
         private void OnLogin()
@@ -102,6 +163,7 @@ namespace Frame.Area.Account.ViewModels
                 MessageHelper.Error(LanguageHelper.GetString("com.input.passwordIsEmpty"), new Exception());
                 return;
             }
+#if FOREIGN
             DataResult dataResult = UserInfoService.UserLogin(new SelectEntity()
             {
                 uname = UserName,
@@ -112,12 +174,23 @@ namespace Frame.Area.Account.ViewModels
             if (dataResult.TagInt1 == 1)
             {
                 CommonData.LoginLoger = data = dataResult.Content as httpclient.Data;
+#else
+            DataResult dataResult = UserLogin();
+
+            if (dataResult.TagInt1 == 1)
+            {
+#endif
 
                 Application.Current.Dispatcher.Invoke(() => ToMain());
             }
             else if (dataResult.TagInt1 == MessageDefine.login_data_empty)
             {
                 MessageHelper.Error(LanguageHelper.GetString("aut.tip.login.accountErrorNull"), new Exception());
+                return;
+            }
+            else if (dataResult.TagInt1 == MessageDefine.login_device_unauthorized)
+            {
+                ShowDeviceCode();
                 return;
             }
             else if (dataResult.TagInt1 == MessageDefine.login_not_activated)
@@ -198,6 +271,7 @@ namespace Frame.Area.Account.ViewModels
             }
         }
 
+#if FOREIGN // login window, navigation and credential cache of another product
         private void ToMain()
         {
             if (null == CommonData.LoginLoger)
@@ -273,7 +347,86 @@ namespace Frame.Area.Account.ViewModels
             }
             CacheUtil.EncryptUtil.WriteSecurityEntity();
         }
+#else
+        private void ToMain()
+        {
+            if (null == AccountInfoCache.Instance.LoginInfo)
+                return;
 
+            #region  用户名到静态内存变量
+            UserInfoCache.Instance.LoadData();
+            AccountInfoCache.Instance.SetBalanceEntity();
+            #endregion
+
+            SaveKeepLogin();
+            deviceWindow?.Close();
+            // 通知切换到主界面
+            ServiceLocator.Current.GetInstance<IFrameService>().SwitchView("Main", null, null);
+        }
+
+        //窗体的关闭
+        private void OnCloseWinAction()
+        {
+            SaveKeepLogin();
+            Application.Current.MainWindow?.Close();
+        }
+#endif
+
+        private void SaveKeepLogin()
+        {
+            CustomConfigurationManager.Save(KeepUserNameKey, KeepLogin ? UserName : string.Empty);
+        }
+
+        /// <summary>
+        /// LoginBll does the login; TagInt1 is 1 when signed in, else the code of the refusal.
+        /// </summary>
+        private DataResult UserLogin()
+        {
+            string errortype = null;
+            var ok = LoginBll.Instance.LoginWithUserNameAndPassword(UserName, Password, ref errortype);
+            Errortype = errortype;
+            int code;
+            if (!ok)
+                return new DataResult { TagInt1 = int.TryParse(errortype, out code) ? code : 0 };
+            AccountInfoCache.Instance.SetLoginInfo(new LoginOutput { usreName = UserName });
+            return new DataResult { TagInt1 = 1 };
+        }
+
+        /// <summary>
+        /// The device is not authorised for this account: the device-code window opens (once).
+        /// </summary>
+        private void ShowDeviceCode()
+        {
+            DeviceTip = LanguageHelper.GetString("aut.tip.login.device.unauthorized");
+            if (deviceWindow != null)
+                return;
+            deviceWindow = new UnauthorizedDeviceCode { DataContext = this, Owner = Application.Current.MainWindow };
+            deviceWindow.Closed += (s, e) => deviceWindow = null;
+            deviceWindow.Show();
+        }
+
+        /// <summary>
+        /// The service e-mails a device code to the account's address (it answers that address).
+        /// </summary>
+        private void OnDeviceCode()
+        {
+            var email = LoginBll.Instance.UnauthorizedDeviceCodeRequestEmail(UserName, Password);
+            if (string.IsNullOrEmpty(email))
+            {
+                MessageHelper.Error(LanguageHelper.GetString("com.service.message.send.error"), new Exception());
+                return;
+            }
+            DeviceTip = LanguageHelper.GetString("aut.tip.login.device.sent") + " " + email;
+        }
+
+        /// <summary>
+        /// Logs in again with the device code (LoginBll sends it as checkCode).
+        /// </summary>
+        private void OnDeviceLogin()
+        {
+            Core.Plugin.PluginContext.CheckCode = DeviceCode;
+            OnLoginProcess();
+        }
 
         #endregion
 
@@ -281,6 +434,53 @@ namespace Frame.Area.Account.ViewModels
 
         public override void ViewLoaded()
         {
+        }
+
+        /// <summary>
+        /// The sign-in window opened: no login runs, the password and device code are empty.
+        /// </summary>
+        public void LoadInit()
+        {
+            IsProcessing = false;
+            Password = string.Empty;
+            DeviceCode = string.Empty;
+        }
+
+        /// <summary>
+        /// Fills the user name kept by "keep login" (when none is typed yet).
+        /// </summary>
+        public void ConfigInit()
+        {
+            var kept = CustomConfigurationManager.AppSettings[KeepUserNameKey];
+            if (string.IsNullOrEmpty(UserName) && !string.IsNullOrEmpty(kept))
+            {
+                UserName = kept;
+                KeepLogin = true;
+            }
+        }
+
+        /// <summary>
+        /// Stops the login flow (the window went to another panel).
+        /// </summary>
+        public void CancelProcess()
+        {
+            IsProcessing = false;
+        }
+
+        /// <summary>
+        /// "Register" on the login panel opens the registration by mobile.
+        /// </summary>
+        public void OnRegist()
+        {
+            SimpleIoc.Default.GetInstance<AccountViewModel>().ToMobileReg.Execute(null);
+        }
+
+        /// <summary>
+        /// "Forgot password" opens the reset by mobile.
+        /// </summary>
+        public void OnForgetPassword()
+        {
+            SimpleIoc.Default.GetInstance<AccountViewModel>().ToMobileForget.Execute(null);
         }
 
         #endregion

@@ -10,12 +10,18 @@
  * frame to the Main view.
  */
 using Business;
-using Business.Config;
+using Business.Bll;
 using Business.Entity;
 using Common;
 using Common.UIFrame.View;
 using CommonServiceLocator;
+using Core.Event.ToAccount;
+using Frame.Area.Account.View;
+using Frame.Service;
 using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.Ioc;
+using GalaSoft.MvvmLight.Messaging;
+using Task = System.Threading.Tasks.Task;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -235,7 +241,7 @@ namespace Frame.Area.Account.ViewModels
         /// <summary>
         /// Gates resending the code. StartCountdown sets it false at the start and true when the
         /// countdown ends. OnMobileChange and OnEmailChange also set it false for an empty account,
-        /// and for a valid account while in mobile mode.
+        /// and true for a valid account of the current mode.
         /// </summary>
         public bool CanSend
         {
@@ -263,6 +269,7 @@ namespace Frame.Area.Account.ViewModels
             {
                 Set(ref _mobile, value, "Mobile");
                 RaisePropertyChanged("MobileTip");
+                OnMobileChange();
             }
         }
         /// <summary>
@@ -275,6 +282,7 @@ namespace Frame.Area.Account.ViewModels
             {
                 Set(ref _email, value, "Email");
                 RaisePropertyChanged("MobileTip");
+                OnEmailChange();
             }
         }
 
@@ -478,7 +486,7 @@ namespace Frame.Area.Account.ViewModels
                 {
                     // Building a new ObservableCollection replaces the list the view binds to. The
                     // collection constructor throws ArgumentNullException if provinces is null.
-                    Province = new ObservableCollection<City>(value.provinces);
+                    Province = new ObservableCollection<City>(LoginBll.Instance.GetCity(value.Code) ?? new List<City>());
                     if (Province.Count >= 1)
                     {
 
@@ -768,11 +776,14 @@ namespace Frame.Area.Account.ViewModels
             // CanSend to true and empties CaptchText straight away.
             this.StartCountdown(0.0);
             this.CanRegist = true;
-            // Regions are cached in Session, so ConfigManager is read only when the cache is
+            // OnRegist requires the region and the invite code, so their areas are shown.
+            this.RegionShow = Visibility.Visible;
+            this.InviteShow = Visibility.Visible;
+            // Regions are cached in Session, so LoginBll is asked only when the cache is
             // empty. Later loads reuse the same collection instance.
             if (Session.GetRegion() == null)
             {
-                Regions = new ObservableCollection<Region>(ConfigManager.GetRegions());
+                Regions = new ObservableCollection<Region>(LoginBll.Instance.GetRegions() ?? new List<Region>());
                 Session.SetRegion(Regions);
             }
             else
@@ -781,26 +792,22 @@ namespace Frame.Area.Account.ViewModels
             }
             foreach (var item in Regions)
             {
-                LW.WriteLog($"item:{item}");
-                foreach (var item2 in item.provinces)
-                {
-                    LW.WriteLog($"item2:{item2}");
-                }
+                LW.WriteLog($"item:{item.Name}");
             }
             
             // The account rules depend on the mode. In email mode both Mobile rules pass, and in
             // mobile mode both Email rules pass, so only the active account field can fail. Each
             // list pairs an emptiness check with a FrameHelper format check.
-            base.ValidationRules.Add("Mobile", new List<ValidationRule>
+            base.ValidationRules["Mobile"] = new List<ValidationRule>
             {
                 new ValidationRule { Msg = string.Empty, Rule = () => !this.IsMobileReg || !string.IsNullOrEmpty(this.Mobile) },
                 new ValidationRule { Msg = string.Empty, Rule = delegate { return !this.IsMobileReg || FrameHelper.IsMobile(this.Mobile); } }
-            });
-            base.ValidationRules.Add("Email", new List<ValidationRule>
+            };
+            base.ValidationRules["Email"] = new List<ValidationRule>
             {
                 new ValidationRule { Msg = string.Empty, Rule = () => this.IsMobileReg || !string.IsNullOrEmpty(this.Email) }, 
                 new ValidationRule { Msg = string.Empty, Rule = delegate { return this.IsMobileReg || FrameHelper.IsEmail(this.Email); } }
-            });
+            };
             // Runs both change handlers on the current values. This clears the error flags and
             // sets CanSend to false for an empty account field.
             this.OnMobileChange();
@@ -818,6 +825,57 @@ namespace Frame.Area.Account.ViewModels
             {
                 (obj as IFrameService).SwitchView("Main", (s) => { NavBarShow = true; }, null);
             }
+        }
+
+        /// <summary>
+        /// The sign-in window opened: the code and passwords are empty.
+        /// </summary>
+        public void LoadInit()
+        {
+            Code = Password = Password2 = string.Empty;
+        }
+
+        /// <summary>What is typed in the mobile / e-mail field (carried over when switching form).</summary>
+        public string MobileText => Mobile;
+        public string EmailText => Email;
+
+        /// <summary>Legal terms version the tenant shows (sent with the consent).</summary>
+        public string TermsVersion { get; set; }
+
+        public RelayCommand ToEmailRegCmd => _toEmailRegCmd ??= new RelayCommand(() => Messenger.Default.Send(new ToEmailRegCmdEvent()));
+        public RelayCommand ToMobileRegCmd => _toMobileRegCmd ??= new RelayCommand(() => Messenger.Default.Send(new ToMoblieRegCmdEvent()));
+        private RelayCommand _toEmailRegCmd;
+        private RelayCommand _toMobileRegCmd;
+
+        /// <summary>The registration panel by mobile, with the given account filled in.</summary>
+        public object RegistMobile(string userName)
+        {
+            IsMobileReg = true;
+            IsEmailReg = false;
+            ViewLoaded();
+            MobileLoad(userName);
+            return new RegistView();
+        }
+
+        /// <summary>The registration panel by e-mail.</summary>
+        public object RegistEmail(string userName)
+        {
+            IsMobileReg = false;
+            IsEmailReg = true;
+            ViewLoaded();
+            EmailLoad(userName);
+            return new RegistEmail { DataContext = this };
+        }
+
+        /// <summary>
+        /// Logs in with the new account on the login panel.
+        /// </summary>
+        private void LoginWith(string userName, string password)
+        {
+            var vm = SimpleIoc.Default.GetInstance<LoginViewModel>();
+            vm.UserName = userName;
+            vm.Password = password;
+            vm.LoginCommand.Execute(null);
         }
 
         /// <summary>
@@ -843,7 +901,7 @@ namespace Frame.Area.Account.ViewModels
         {
             if (this.SelectedCity != null)
             {
-                this.County = new ObservableCollection<City>(this.SelectedCity.provinces);
+                this.County = new ObservableCollection<City>(LoginBll.Instance.GetCounty(this.SelectedCity.Code) ?? new List<City>());
                 if (this.County.Count >= 1)
                 {
                     this.SelectedCounty = this.County.FirstOrDefault();
@@ -864,7 +922,7 @@ namespace Frame.Area.Account.ViewModels
         {
             if (this.SelectedProvince != null)
             {
-                this.City = new ObservableCollection<City>(this.SelectedProvince.provinces);
+                this.City = new ObservableCollection<City>(LoginBll.Instance.GetCity(this.SelectedProvince.Code) ?? new List<City>());
                 if (this.City.Count >= 1)
                 {
                     this.SelectedCity = this.City.FirstOrDefault();
@@ -879,7 +937,7 @@ namespace Frame.Area.Account.ViewModels
         /// <summary>
         /// A non-empty number that FrameHelper rejects shows a tip (the first Mobile validation
         /// message, or a fixed fallback) and leaves CanSend alone. A valid number in mobile mode
-        /// sets CanSend to false, and so does an empty value. The error flags are cleared in every
+        /// sets CanSend to true (the code can be sent); an empty value sets it to false. The error flags are cleared in every
         /// case.
         /// </summary>
         private void OnMobileChange()
@@ -894,8 +952,7 @@ namespace Frame.Area.Account.ViewModels
                 {
                     if (this.IsMobileMode())
                     {
-                        this.CanSend = false;
-                        this.IsEmailMode();
+                        this.CanSend = true;
                     }
                 }
             }
@@ -907,9 +964,8 @@ namespace Frame.Area.Account.ViewModels
         }
 
         /// <summary>
-        /// Same steps as OnMobileChange, applied to Email with FrameHelper.IsEmail. The
-        /// valid-address branch also tests IsMobileMode, so in email mode a valid address leaves
-        /// CanSend unchanged.
+        /// Same steps as OnMobileChange, applied to Email with FrameHelper.IsEmail: a valid
+        /// address in email mode sets CanSend to true.
         /// </summary>
         private void OnEmailChange()
         {
@@ -921,10 +977,9 @@ namespace Frame.Area.Account.ViewModels
                 }
                 else
                 {
-                    if (this.IsMobileMode())
+                    if (this.IsEmailMode())
                     {
-                        this.CanSend = false;
-                        this.IsEmailMode();
+                        this.CanSend = true;
                     }
                 }
             }
@@ -955,8 +1010,13 @@ namespace Frame.Area.Account.ViewModels
                     return;
                 }
 
-                ApiResult<DateTime> apiResult = Business.ApiProxyFactory.GetInstance<AuthApiProxy>().SendRegCaptch(this.Mobile);
-                if (apiResult != null && apiResult.Success)
+                if (LoginBll.Instance.CheckMobileHasRegist(this.Mobile))
+                {
+                    TopTip.ShowTips("_MobileRegisted");
+                    return;
+                }
+                var apiResult = LoginBll.Instance.GetCaptcha(new CaptchaInput { Category = EnumCaptchaCategory.Mobile, To = this.Mobile });
+                if (!string.IsNullOrEmpty(apiResult))
                 {
                     // Only a successful result starts the 60-second countdown that blocks
                     // resending. A null or failed result leaves CanSend and CaptchText unchanged
@@ -977,13 +1037,15 @@ namespace Frame.Area.Account.ViewModels
                     TopTip.ShowTips(GetValidation("Email")?.Count > 0 ? GetValidation("Email")[0].Msg : "_EmailFormat");
                     return;
                 }
-                // Passes the address and type "reg" as named arguments. Unlike the mobile branch,
+                // Sends the code to the address. Unlike the mobile branch,
                 // a successful send also shows a confirmation tip.
-                var apiResult = Business.ApiProxyFactory.GetInstance<AuthApiProxy>().SendEmailRegCaptch(
-                    Email: Email,
-                    type: "reg"
-                );
-                if (apiResult != null && apiResult.Success)
+                if (LoginBll.Instance.CheckEmailHasRegist(Email))
+                {
+                    TopTip.ShowTips("_EmailRegisted");
+                    return;
+                }
+                var apiResult = LoginBll.Instance.GetCaptchaEmail(new CaptchaInput { Category = EnumCaptchaCategory.Email, To = Email });
+                if (!string.IsNullOrEmpty(apiResult))
                 {
                     this.StartCountdown(60.0);
                     TopTip.ShowTips("发送成功");
@@ -1067,10 +1129,7 @@ namespace Frame.Area.Account.ViewModels
                 return;
             }
             // 验证优惠码和密钥
-            var apiResult = Business.ApiProxyFactory.GetInstance<AuthApiProxy>().CheckCouponCode(
-                CouponCode,
-                CouponSecret
-                );
+            var apiResult = BusinessBll.Check(CouponCode);
             // A null result writes a line through LW and returns without a tip.
             if (apiResult == null)
             {
@@ -1229,33 +1288,38 @@ namespace Frame.Area.Account.ViewModels
 
             // Joins the names from province down with "|". For example, province "A", city "B" and
             // county "C" give "A|B|C".
-            string city = $"{SelectedProvince.name}|{SelectedCity.name}";
+            string city = $"{SelectedProvince.Name}|{SelectedCity.Name}";
             if (SelectedCounty != null)
             {
-                city = $"{city}|{SelectedCounty.name}";
+                city = $"{city}|{SelectedCounty.Name}";
             }
             LW.WriteLog($"");
-            // The account argument is Mobile in mobile mode and Email otherwise. ShopName and the
+            // The account is Mobile in mobile mode and Email otherwise. ShopName and the
             // coupon fields are sent as entered, so empty coupon fields go out as empty strings.
-            ApiResult<AuthResult> apiResult = Business.ApiProxyFactory.GetInstance<AuthApiProxy>().Regist(
-                city,
-                CompanyName, ShopName,
-                Code, Invite,
-                IsMobileReg ? Mobile : Email, Password,
-                shopadd, LinkMan,
-                CouponCode, CouponSecret
-            );
+            // The consent choices go out with the time they were given.
+            bool registered = LoginBll.Instance.AccountRegist(new RegistInput
+            {
+                Region = city, AreaCode = SelectedCounty.Code,
+                CustomerName = CompanyName, ShopName = ShopName,
+                Code = Code, Invite = Invite,
+                Mobile = IsMobileReg ? Mobile : null, Email = IsMobileReg ? null : Email, Password = Password,
+                Address = shopadd, Linkman = LinkMan,
+                CouponCode = CouponCode, CouponSecret = CouponSecret,
+                TermsAccepted = AcceptTermsAndPrivacyPolicy, TermsAcceptedAt = DateTime.Now, TermsVersion = TermsVersion,
+                MarketingOptIn = MarketingOptIn, MarketingOptInAt = MarketingOptIn ? DateTime.Now : (DateTime?)null
+            });
             // On success the current culture is re-applied through IChangeCultureServer when that
-            // lookup yields an instance, then the view switches to Main. A null or failed result
-            // keeps the form open and shows no tip from this method.
-            if (apiResult != null && apiResult.Success)
+            // lookup yields an instance, then the new account logs in (the login switches to Main,
+            // after the device check). A failed result keeps the form open and shows no tip here.
+            if (registered)
             {
                 object instance = ServiceLocator.Current.GetInstance(typeof(IChangeCultureServer));
                 if (instance != null)
                 {
                     ((IChangeCultureServer)instance).ChangeCulture(CultureInfo.CurrentCulture);
                 }
-                this.ToMain();
+                TestChange.RaiseTestEvent();
+                this.LoginWith(IsMobileReg ? Mobile : Email, Password);
             }
         }
 

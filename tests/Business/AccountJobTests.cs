@@ -1,0 +1,131 @@
+/*
+ * Account jobs through the Business layer's own Bll classes against the cloud API stand-in:
+ * sign-in (J2), unauthorised device (J5), registration (J3), password reset (J4), customer and
+ * balance (J7/J8), coupons (J9), points log (J10), log upload (J11), settings (J12).
+ */
+using System;
+using System.IO;
+using System.Linq;
+using Business;
+using Business.Bll;
+using Business.Entity;
+using Business.Entity.input;
+using Business.Entity.Log;
+using Common.Model;
+using Xunit;
+
+namespace Tests.Business
+{
+    [Collection("cloud")]
+    public class AccountJobTests
+    {
+        readonly CloudFixture f;
+        public AccountJobTests(CloudFixture f) => this.f = f;
+
+        [Fact] // J2
+        public void J2_LogIn_RefusesWrongPassword_ThenSignsIn()
+        {
+            f.Server.AuthoriseDevice("demo", global::Business.AppContext.Identifier);
+            var error = "";
+            Assert.False(LoginBll.Instance.LoginWithUserNameAndPassword("demo", "wrong", ref error));
+            Assert.Equal("21", error);
+            Assert.True(LoginBll.Instance.LoginWithUserNameAndPassword("demo", "demo123", ref error));
+            Assert.Equal(3, AppSession.Account.Token.Split('.').Length);
+            Assert.Equal("demo@example.com", AppSession.Account.User.Email);
+        }
+
+        [Fact] // J5
+        public void J5_UnauthorisedDevice_LogsInWithTheEmailedCode()
+        {
+            f.Server.FindAccount("shop2").Devices.Clear();
+            var error = "";
+            Assert.False(LoginBll.Instance.LoginWithUserNameAndPassword("shop2", "shop2pass", ref error));
+            Assert.Equal("30", error);
+            Assert.Equal("shop2@example.com", LoginBll.Instance.UnauthorizedDeviceCodeRequestEmail("shop2", "shop2pass"));
+            Core.Plugin.PluginContext.CheckCode = f.Server.LastCode("shop2@example.com");
+            try { Assert.True(LoginBll.Instance.LoginWithUserNameAndPassword("shop2", "shop2pass", ref error), error); }
+            finally { Core.Plugin.PluginContext.CheckCode = null; }
+        }
+
+        [Fact] // J3
+        public void J3_Register_ByEmailWithCodeRegionAndCoupon()
+        {
+            const string email = "new.shop@example.com";
+            Assert.False(LoginBll.Instance.CheckEmailHasRegist(email));
+            Assert.Contains(LoginBll.Instance.GetRegions(), r => r.Code == "CN");
+            var city = LoginBll.Instance.GetCity(LoginBll.Instance.GetProvince().First().Code).First();
+            Assert.Equal(10, BusinessBll.Check("CP1003").Data);
+            LoginBll.Instance.GetCaptchaEmail(new CaptchaInput { To = email });
+            var input = new RegistInput { Email = email, Password = "secret1", Region = city.Code, CouponCode = "CP1003", CouponSecret = "S3CR3", Code = "000000" };
+            Assert.False(LoginBll.Instance.AccountRegist(input));
+            input.Code = f.Server.LastCode(email);
+            Assert.True(LoginBll.Instance.AccountRegist(input));
+            Assert.True(LoginBll.Instance.CheckEmailHasRegist(email));
+            Assert.False(BusinessBll.Check("CP1003").Success);
+        }
+
+        [Fact] // J4
+        public void J4_ResetPassword_ByPhoneCode()
+        {
+            LoginBll.Instance.GetCaptcha(new CaptchaInput { To = "13800000003" });
+            var input = new FindPwdInput { Mobile = "13800000003", Code = f.Server.LastCode("13800000003"), Password = "remembered" };
+            Assert.True(LoginBll.Instance.UpdatePassword(input));
+            Assert.False(LoginBll.Instance.UpdatePassword(input)); // a code is used once
+            f.SignIn("lost", "remembered");
+        }
+
+        [Fact] // J7, J8
+        public void J8_CustomerInfoBalanceAndTenant()
+        {
+            f.SignIn();
+            var customer = CustomerBll.Instance.GetCustomerInfo();
+            Assert.Equal("Demo Film Studio", customer.name);
+            Assert.True(File.Exists(customer.CoverImagePath));
+            Assert.Equal(2, TenantBll.Instance.GetInfo().Regist);
+            // AccountBll.GetAccountBalance needs PresentationFramework (message box), absent under Mono:
+            // the balance's expiry is read through the customer record here.
+            f.Server.SetExpiry("demo", new DateTime(2024, 12, 31));
+            Assert.True(CustomerBll.Instance.GetCustomerInfo().IsExpire);
+        }
+
+        [Fact] // J9
+        public void J9_Coupon_RechargesOnceAndExtendsTheBalance()
+        {
+            f.SignIn();
+            f.Server.SetExpiry("demo", DateTime.Now.AddDays(-1));
+            var coupon = new RechargeCouponInput { No = "CP1002", Secret = "S3CR2" };
+            Assert.False(BusinessBll.Submit(new RechargeCouponInput { No = "CP1002", Secret = "bad" }).Success);
+            Assert.True(BusinessBll.Submit(coupon).Success);
+            Assert.True(BusinessBll.CustomerUsed("CP1002").Data);
+            Assert.False(BusinessBll.Submit(coupon).Success);
+            Assert.False(CustomerBll.Instance.GetCustomerInfo().IsExpire);
+        }
+
+        [Fact] // J10
+        public void J10_PointsLog_PagedWithStyleTags()
+        {
+            f.SignIn();
+            var page = AccountBll.Instance.GetAccountTransactionList(new Querying<TransactionQuery> { Page = 1, Size = 10, Query = new TransactionQuery { key = "opening" } });
+            var entry = Assert.Single(page.Data);
+            Assert.Equal("A", entry.StyleTag);
+            Assert.Equal(50m, entry.AreaChange);
+        }
+
+        [Fact] // J11
+        public void J11_UploadLog()
+        {
+            f.SignIn();
+            Assert.True(LogBll.Instance.UpLoadLog(new LogInput { UserName = "demo", message = "cut stopped" }));
+            Assert.Equal("cut stopped", (string)f.Server.Logs.Last()["body"]["message"]);
+        }
+
+        [Fact] // J12
+        public void J12_Settings_SaveInchAndReadItBack()
+        {
+            f.SignIn();
+            Assert.True(BasicApis.ConfigureSave(new ConfigureInput { Inch = 1 }));
+            Assert.Equal(1, BasicApis.ConfigureInfo().Inch);
+            Assert.Equal(1, BasicApis.SettingTenant().Configure.Inch);
+        }
+    }
+}

@@ -1,0 +1,54 @@
+// Sign-in window (J4, J6) against the cloud stand-in. LoginViewModel, RegistViewModel and
+// AccountViewModel hold WPF fields (ImageSource, Visibility, BitmapImage) that Mono cannot load, so
+// log in, register and device code (J2, J3, J5) are tested at LoginBll, the layer their commands
+// call (tests/Business); the reset panel (ForgetViewModel) and the language service run here as
+// the program joins them.
+using System.Globalization;
+using Business.Bll;
+using Business.Entity;
+using Frame.Area.Account.ViewModels;
+using Frame.Service;
+using LanguageResource;
+using Tests.Business;
+using Xunit;
+
+namespace Tests.Frame
+{
+    [Collection("cloud")]
+    public class SignInTests
+    {
+        readonly CloudFixture cloud;
+
+        public SignInTests(CloudFixture cloud)
+        {
+            this.cloud = cloud;
+        }
+
+        // J4: the e-mail reset panel gets a code to the address; a wrong code leaves the password as it was.
+        [Fact]
+        public void J4_Reset_ByEmail()
+        {
+            var vm = new ForgetViewModel();
+            vm.EmailLoad("shop2@example.com");
+            vm.CaptchCommand.Execute(null);
+            var sent = cloud.Server.LastCode("shop2@example.com");
+            Assert.NotNull(sent);
+            vm.Code = sent + "9";
+            vm.Password = vm.Password2 = "87654321";
+            vm.FindPwdCommand.Execute(null);
+            Assert.Equal("shop2pass", cloud.Server.FindAccount("shop2").Password);
+            Assert.True(LoginBll.Instance.UpdatePassword(new FindPwdInput { Email = "shop2@example.com", Code = sent, Password = "shop2pass" }));
+        }
+
+        // J6: switching the language switches the screen texts.
+        [Fact]
+        public void J6_Language_Switch()
+        {
+            var culture = new ChangeCultureServer();
+            culture.ChangeCulture(new CultureInfo("en-US"));
+            Assert.Equal("Log in", LanguageHelper.GetString("_Login"));
+            culture.ChangeCulture(new CultureInfo("zh-CN"));
+            Assert.Equal("登录", LanguageHelper.GetString("_Login"));
+        }
+    }
+}

@@ -123,6 +123,10 @@ namespace CanvasView
         public double ScaleXCache { get; set; } = 1;
         public double ScaleYCache { get; set; } = 1;
         /// <summary>
+        /// 编辑框缩放本轮廓用的控制（比例即 ScaleX/ScaleY）
+        /// </summary>
+        public ZoomControl Control => new ZoomControl(() => new Vector(ScaleX, ScaleY), v => { ScaleX = v.X; ScaleY = v.Y; });
+        /// <summary>
         /// 水平跨度
         /// </summary>
         public double SpanX => Points.Count == 0 ? 0 : Width;

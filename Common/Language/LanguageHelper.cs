@@ -1,6 +1,7 @@
 /*
  * Text lookup for the Frame screens. Texts are read from Language/<culture>.txt beside the
- * program (lines "key=text"); a key with no text comes back as the key itself. Culture is the
+ * program (lines "key=text"), zh-CN's where the culture has no file; a key with no text comes
+ * back as the key itself. Culture is the
  * language in use; setting it reloads the texts.
  */
 using System;
@@ -37,6 +38,8 @@ namespace LanguageResource
         {
             var result = new Dictionary<string, string>();
             var file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Language", value.Name + ".txt");
+            if (!File.Exists(file))
+                file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Language", "zh-CN.txt");
             if (!File.Exists(file))
                 return result;
             foreach (var line in File.ReadAllLines(file))

@@ -11,9 +11,6 @@ using Common.UIFrame.Control.List;
 using CanvasView.Design.Control;
 using CanvasView;
 using CanvasView.EditMudle;
-using CanvasView.Design.View;
-using CanvasView.ViewModel;
-using SKIN.BaseControl;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -115,7 +112,7 @@ namespace CanvasView.Design
         /// <summary>
         /// 当前绘图动作。
         /// </summary>
-        public static EditMode currentcommand = EditMode.MouseMode;
+        public static EditMode currentcommand = EditMode.Normal;
 
         public static bool EditingPoints = false;
       
@@ -159,17 +156,19 @@ namespace CanvasView.Design
         /// </summary>
         public static bool IsMouseDown;
         /// <summary>
-        /// 剪贴板历史记录
-        /// </summary>
-        private static string copydata;
-        /// <summary>
         /// 剪贴板内容
         /// </summary>
         public static string CopyData
         {
-            // A plain wrapper over copydata; nothing here reads or writes the system clipboard.
-            get { return copydata; }
-            set { copydata = value; }
+            // The text of LibryController's CopyCutData (UTF-8, as PastePolygon reads it); nothing
+            // here reads or writes the system clipboard.
+            get
+            {
+                var d = PolygonHelper.LibryController.Instance.CopyCutData;
+                var b = d as byte[] ?? (d as System.IO.MemoryStream)?.ToArray();
+                return b == null ? null : System.Text.Encoding.UTF8.GetString(b);
+            }
+            set { PolygonHelper.LibryController.Instance.CopyCutData = value == null ? null : System.Text.Encoding.UTF8.GetBytes(value); }
         }
 
 
@@ -238,7 +237,7 @@ namespace CanvasView.Design
 
         /// <summary>
         /// Reads and writes the public field currentcommand, so changes made through either are
-        /// seen by both; it starts as MouseMode.
+        /// seen by both; it starts as Normal.
         /// </summary>
         public static EditMode CurrentCommand { get => currentcommand; set => currentcommand = value; }
 

@@ -37,7 +37,11 @@ namespace CanvasView.EditMudle
         /// <summary>
         /// 右
         /// </summary>
-        Right
+        Right,
+        /// <summary>
+        /// 以中心为准（两边同时拉伸）
+        /// </summary>
+        Centre
     }
     public enum ZoomType : byte
     {
@@ -48,6 +52,14 @@ namespace CanvasView.EditMudle
         /// <summary>
         /// ByCent scales about the centre rather than a fixed corner.
         /// </summary>
-        ByCent
+        ByCent,
+        /// <summary>
+        /// Another name for ByCent (the edit frame's ZoomByCent).
+        /// </summary>
+        CentreMove = ByCent,
+        /// <summary>
+        /// Plain scale about the turning centre of the edit frame (Tools.RotateRect.Cent).
+        /// </summary>
+        Scale
     }
 }

@@ -42,7 +42,7 @@ namespace Frame
                 SimpleIoc.Default.GetInstance<IChangeCultureServer>().ChangeCulture(new CultureInfo(language));
 
             var frame = SimpleIoc.Default.GetInstance<FrameService>();
-            Messenger.Default.Register<AccountToDefaultEvent>(this, m => frame.SwitchView("Main", null, null));
+            Messenger.Default.Register<AccountToDefaultEvent>(this, m => frame.SwitchView("Main", null, null), keepTargetAlive: true);
             Messenger.Default.Register<ChildWindowToMainWindowEvent>(this, m =>
             {
                 if (m.Operation != ClientOperationEnum.Change_Language.GetDescription() || m.Data == null)
@@ -50,7 +50,7 @@ namespace Frame
                 var language = (KeyValuePair<string, string>)m.Data.GetType().GetProperty("language").GetValue(m.Data);
                 SimpleIoc.Default.GetInstance<IChangeCultureServer>().ChangeCulture(new CultureInfo(language.Key));
                 frame.SwitchView(frame.CurrentView, null, null);
-            });
+            }, keepTargetAlive: true);
             frame.SwitchView("LoginDefault", null, null);
         }
     }

@@ -17,5 +17,13 @@ namespace Frame.Area.Account.View
         {
             InitializeComponent();
         }
+
+        /// <summary>
+        /// The window is shown modeless, where IsCancel alone closes nothing.
+        /// </summary>
+        private void OnCancel(object sender, RoutedEventArgs e)
+        {
+            Close();
+        }
     }
 }

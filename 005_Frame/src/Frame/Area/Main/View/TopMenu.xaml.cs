@@ -1,6 +1,6 @@
 /*
  * The shell's title bar: user and balance (RefreshTitleText), recharge, settings, the language
- * menu and log out. Log out forgets the session (login, balance, user) and goes back to the
+ * menu and log out. Log out forgets the session (token, login, user, menu) and goes back to the
  * sign-in window.
  */
 using Business.Cache;
@@ -30,9 +30,8 @@ namespace Frame.Area.Main.View
 
         private void OnLogout(object sender, RoutedEventArgs e)
         {
-            AccountInfoCache.Instance.SetLoginInfo(null);
+            LoginManageDataCache.LoginOut();
             UserInfoCache.Instance.ModuleItems = null;
-            UserInfoCache.Instance.userInfo = null;
             ServiceLocator.Current.GetInstance<IFrameService>().SwitchView("LoginDefault", null, null);
         }
     }

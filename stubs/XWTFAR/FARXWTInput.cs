@@ -1,5 +1,6 @@
 /*
- * Input and output of the strip-cut command builder (Common.XWT.XWTFAR). Graphs are the strips,
+ * Stand-in (with XWTFAR.cs) for the Saga cutter's strip-cut library, which can't be had here:
+ * input and output of its command builder (Common.XWT.XWTFAR). Graphs are the strips,
  * keyed by strip index, each a set of strokes whose points expose X and Y; PolygonRect is the
  * drawing's box. Rdmegdl is the command text, Rdmegdf the same text ending with a return to zero.
  */

@@ -16,7 +16,7 @@ namespace Tests.Business
     {
         public Cloud Server { get; } = new Cloud();
 
-        public CloudFixture() => Server.Start(47580);
+        public CloudFixture() => Server.Start(new Uri(System.Configuration.ConfigurationManager.AppSettings["ApiHost"]).Port);
 
         public void Dispose() => Server.Stop();
 

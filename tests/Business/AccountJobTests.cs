@@ -8,6 +8,7 @@ using System.IO;
 using System.Linq;
 using Business;
 using Business.Bll;
+using Business.Cache;
 using Business.Entity;
 using Business.Entity.input;
 using Business.Entity.Log;
@@ -47,6 +48,19 @@ namespace Tests.Business
             finally { Core.Plugin.PluginContext.CheckCode = null; }
         }
 
+        [Fact] // J5: an account registered by phone (no e-mail) gets the device code on its phone
+        public void J5_UnauthorisedDevice_PhoneOnlyAccountGetsTheCodeByPhone()
+        {
+            const string mobile = "13900000077";
+            LoginBll.Instance.GetCaptcha(new CaptchaInput { To = mobile });
+            Assert.True(LoginBll.Instance.AccountRegist(new RegistInput { Mobile = mobile, Password = "phone1", Code = f.Server.LastCode(mobile) }));
+            Assert.Equal(mobile, LoginBll.Instance.UnauthorizedDeviceCodeRequestEmail(mobile, "phone1"));
+            Core.Plugin.PluginContext.CheckCode = f.Server.LastCode(mobile);
+            var error = "";
+            try { Assert.True(LoginBll.Instance.LoginWithUserNameAndPassword(mobile, "phone1", ref error), error); }
+            finally { Core.Plugin.PluginContext.CheckCode = null; }
+        }
+
         [Fact] // J3
         public void J3_Register_ByEmailWithCodeRegionAndCoupon()
         {
@@ -54,7 +68,9 @@ namespace Tests.Business
             Assert.False(LoginBll.Instance.CheckEmailHasRegist(email));
             Assert.Contains(LoginBll.Instance.GetRegions(), r => r.Code == "CN");
             var city = LoginBll.Instance.GetCity(LoginBll.Instance.GetProvince().First().Code).First();
-            Assert.Equal(10, BusinessBll.Check("CP1003").Data);
+            var check = BusinessBll.Check("CP1003");
+            Assert.Equal(10, check.Data);
+            Assert.NotEmpty(check.Msg); // the register panel shows it as the tip
             LoginBll.Instance.GetCaptchaEmail(new CaptchaInput { To = email });
             var input = new RegistInput { Email = email, Password = "secret1", Region = city.Code, CouponCode = "CP1003", CouponSecret = "S3CR3", Code = "000000" };
             Assert.False(LoginBll.Instance.AccountRegist(input));
@@ -109,6 +125,8 @@ namespace Tests.Business
             var entry = Assert.Single(page.Data);
             Assert.Equal("A", entry.StyleTag);
             Assert.Equal(50m, entry.AreaChange);
+            var range = new TransactionQuery { start = new DateTime(2024, 2, 1), end = new DateTime(2024, 12, 31) };
+            Assert.Equal("print P2024030100001", Assert.Single(AccountBll.Instance.GetAccountTransactionList(new Querying<TransactionQuery> { Page = 1, Size = 10, Query = range }).Data).descript);
         }
 
         [Fact] // J11
@@ -122,6 +140,8 @@ namespace Tests.Business
         [Fact] // J12
         public void J12_Settings_SaveInchAndReadItBack()
         {
+            LoginManageDataCache.LoginOut();
+            Assert.False(BasicApis.ConfigureSave(new ConfigureInput { Inch = 1 })); // behind sign-in
             f.SignIn();
             Assert.True(BasicApis.ConfigureSave(new ConfigureInput { Inch = 1 }));
             Assert.Equal(1, BasicApis.ConfigureInfo().Inch);

@@ -2,10 +2,14 @@
 // AccountViewModel hold WPF fields (ImageSource, Visibility, BitmapImage) that Mono cannot load, so
 // log in, register and device code (J2, J3, J5) are tested at LoginBll, the layer their commands
 // call (tests/Business); the reset panel (ForgetViewModel) and the language service run here as
-// the program joins them.
+// the program joins them; the shell's module menu (J7) from the module list it is built from.
 using System.Globalization;
+using System.Collections.Generic;
+using System.Linq;
+using Business;
 using Business.Bll;
 using Business.Entity;
+using Common.UIFrame.Flow;
 using Frame.Area.Account.ViewModels;
 using Frame.Service;
 using LanguageResource;
@@ -49,6 +53,19 @@ namespace Tests.Frame
             Assert.Equal("Log in", LanguageHelper.GetString("_Login"));
             culture.ChangeCulture(new CultureInfo("zh-CN"));
             Assert.Equal("登录", LanguageHelper.GetString("_Login"));
+        }
+
+        // J7: the shell keeps one menu entry per ParameterConvert, one per area, each shown in the language in use.
+        [Fact]
+        public void J7_ModuleMenu_OneEntryPerAreaInTheLanguage()
+        {
+            cloud.SignIn();
+            // UserInfoCache.LoadData's call (its failure message box needs PresentationFramework)
+            var items = Apis.BAS_Resource.GetJson<List<ModuleItemEx>>(null).Data;
+            Assert.Equal(new[] { "Home", "CarData", "UserData", "PrintData" }, items.Select(i => i.ParameterConvert));
+            Assert.Equal(items.Select(i => i.ModuleName), items.Select(i => i.ParameterConvert));
+            new ChangeCultureServer().ChangeCulture(new CultureInfo("zh-CN"));
+            Assert.Equal("车型数据", LanguageHelper.GetString(items[1].ToString()));
         }
     }
 }

@@ -1,8 +1,9 @@
 /*
  * One module of the program's menu, as the service's module list gives it: ModuleName picks the
- * area (Home, CarData, UserData, PrintData, ...), Title is the menu text, IsDefault marks the
- * module opened first, ShowInApplicationModule puts it in the main menu, ParameterConvert tells
- * modules of the same area apart. ModuleItems / Children hold sub-modules.
+ * area (Home, CarData, UserData, PrintData, ...) and is the language key of its menu text (the
+ * service's Title is not translated), IsDefault marks the module opened first,
+ * ShowInApplicationModule puts it in the main menu, ParameterConvert tells modules of the same
+ * area apart. ModuleItems / Children hold sub-modules.
  */
 using System.Collections.Generic;
 
@@ -26,6 +27,6 @@ namespace Common.UIFrame.Flow
 
         public List<ModuleItemEx> Children { get; set; } = new List<ModuleItemEx>();
 
-        public override string ToString() => string.IsNullOrEmpty(Title) ? ModuleName : Title;
+        public override string ToString() => ModuleName;
     }
 }

@@ -1,7 +1,8 @@
 /*
  * Stand-in for the product's cloud API, for tests and local runs: the account side. Sign-in with
- * device authorisation (an unknown device needs the code e-mailed to the account), verification
- * codes, registration, password reset, regions, settings, customer, balance (expiry), coupons.
+ * device authorisation (an unknown device needs the code sent to the account's e-mail or phone),
+ * verification codes, registration, password reset, regions, settings, customer, balance (expiry),
+ * coupons.
  */
 using Newtonsoft.Json.Linq;
 using System;
@@ -39,8 +40,9 @@ public partial class CloudServer
     {
         var a = FindAccount(r.S("UserName")) ?? throw new Fail("20", "no such account");
         if (a.Password != r.S("password")) throw new Fail("21", "wrong password");
-        Mail(a.Email, a.DeviceCode = rnd.Next(100000, 999999).ToString());
-        return a.Email; // where the code went; the code itself only reaches the mailbox
+        var to = string.IsNullOrEmpty(a.Email) ? a.Mobile : a.Email; // an account registered by phone gets it there
+        Mail(to, a.DeviceCode = rnd.Next(100000, 999999).ToString());
+        return to; // where the code went; the code itself only reaches the mailbox
     }
 
     object SendCode(Req r)
@@ -101,7 +103,7 @@ public partial class CloudServer
 
     JObject Cfg(Req r) => r.Acc?.Configure ?? (JObject)seed["Configure"];
 
-    /// <summary>Saves the settings sent as JSON in the query's data field (or as the body).</summary>
+    /// <summary>Saves the signed-in customer's settings sent as JSON in the query's data field (or as the body).</summary>
     object SaveCfg(Req r)
     {
         var input = r.O.HasValues ? r.O : Parse(r.Query["data"]) as JObject ?? throw new Fail("40", "nothing to save");

@@ -62,7 +62,7 @@ public partial class CloudServer
         Add(false, r => tenant, B + "tenant/info");
         Add(false, r => new JObject { ["Configure"] = Cfg(r), ["Links"] = seed["Links"] }, "/api/Business/SettingLoad");
         Add(false, Cfg, "/api/Business/ConfigureInfo");
-        Add(false, SaveCfg, "/api/Business/ConfigureSave");
+        Add(true, SaveCfg, "/api/Business/ConfigureSave");
         Add(false, r => seed["App"], B + "app/detail");
         Add(false, r => new JObject { ["Culture"] = "en", ["BrandCode"] = seed["App"]["code"], ["Version"] = seed["App"]["version"], ["Tenant"] = tenant["TenantId"] }, "/ac/Handler/appBaseInfoHandler");
         Add(true, r => seed["Modules"], B + "common/resource");

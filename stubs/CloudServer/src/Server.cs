@@ -181,7 +181,7 @@ public partial class CloudServer
             {
                 var data = route.run(req);
                 // The device base-info handler answers with the bare object.
-                return req.Path.StartsWith("/ac/") ? (JObject)data : Envelope(true, "0", "", data);
+                return req.Path.StartsWith("/ac/") ? (JObject)data : Envelope(true, "0", "success", data);
             }
             catch (Fail f) { return Envelope(false, f.Code, f.Message, null); }
         }
@@ -204,7 +204,7 @@ public partial class CloudServer
         names.Select(n => o?.Property(n, StringComparison.OrdinalIgnoreCase)?.Value).FirstOrDefault(v => v != null && v.Type != JTokenType.Null);
 
     public static string Str(JObject o, params string[] names) =>
-        Get(o, names) is JToken t ? (t.Type == JTokenType.String ? (string)t : t.ToString(Formatting.None)) : null;
+        Get(o, names) is JToken t ? (t.Type == JTokenType.String ? (string)t : t.ToString(Formatting.None).Trim('"')) : null; // dates as sent
 
     static decimal Num(JObject o, string name) =>
         decimal.TryParse(Str(o, name), NumberStyles.Any, CultureInfo.InvariantCulture, out var d) ? d : 0;

@@ -1,14 +1,13 @@
 /*
  * What the sign-in window asks before it lets the user log in: whether this version must be
- * updated first (the app detail from the service), its background pictures (Images/ beside the
- * program), the copyright line (appSettings Copyright) and whether a session is already held
- * (then the window goes straight on to the shell).
+ * updated first (the app detail from the service), its background pictures (none ship, so the
+ * window shows none), the copyright line (appSettings Copyright) and whether a session is already
+ * held (then the window goes straight on to the shell).
  */
 using Business.Bll;
 using Business.Cache;
 using Core.Kernel;
 using System;
-using System.IO;
 using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Media.Imaging;
@@ -40,9 +39,9 @@ namespace Frame.Service
             });
         }
 
-        public static Task<BitmapImage> GetLeftImg() => Task.FromResult(Image("login_left.png"));
+        public static Task<BitmapImage> GetLeftImg() => Task.FromResult<BitmapImage>(null);
 
-        public static Task<BitmapImage> GetRightImg() => Task.FromResult(Image("login_right.png"));
+        public static Task<BitmapImage> GetRightImg() => Task.FromResult<BitmapImage>(null);
 
         public static Task<string> GetCopyright() => Task.FromResult(CustomConfigurationManager.AppSettings["Copyright"] ?? string.Empty);
 
@@ -50,19 +49,5 @@ namespace Frame.Service
         /// True while a login of this run is still held (e.g. the window was opened again).
         /// </summary>
         public static Task<bool> GetAppMode() => Task.FromResult(AccountInfoCache.Instance.LoginInfo != null);
-
-        private static BitmapImage Image(string name)
-        {
-            var file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Images", name);
-            if (!File.Exists(file))
-                return null;
-            var image = new BitmapImage();
-            image.BeginInit();
-            image.CacheOption = BitmapCacheOption.OnLoad;
-            image.UriSource = new Uri(file);
-            image.EndInit();
-            image.Freeze();
-            return image;
-        }
     }
 }

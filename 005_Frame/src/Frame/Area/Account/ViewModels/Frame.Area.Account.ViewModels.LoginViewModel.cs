@@ -357,6 +357,9 @@ namespace Frame.Area.Account.ViewModels
             UserInfoCache.Instance.LoadData();
             AccountInfoCache.Instance.SetBalanceEntity();
             #endregion
+            // The balance query ends a refused session (the sign-in window stays).
+            if (null == AccountInfoCache.Instance.LoginInfo)
+                return;
 
             SaveKeepLogin();
             deviceWindow?.Close();
@@ -420,12 +423,13 @@ namespace Frame.Area.Account.ViewModels
         }
 
         /// <summary>
-        /// Logs in again with the device code (LoginBll sends it as checkCode).
+        /// Logs in again with the device code (LoginBll sends it as checkCode, for this login only).
         /// </summary>
         private void OnDeviceLogin()
         {
             Core.Plugin.PluginContext.CheckCode = DeviceCode;
             OnLoginProcess();
+            Core.Plugin.PluginContext.CheckCode = null;
         }
 
         #endregion

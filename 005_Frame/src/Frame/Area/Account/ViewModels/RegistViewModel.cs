@@ -776,15 +776,20 @@ namespace Frame.Area.Account.ViewModels
             // CanSend to true and empties CaptchText straight away.
             this.StartCountdown(0.0);
             this.CanRegist = true;
-            // OnRegist requires the region and the invite code, so their areas are shown.
-            this.RegionShow = Visibility.Visible;
-            this.InviteShow = Visibility.Visible;
-            // Regions are cached in Session, so LoginBll is asked only when the cache is
-            // empty. Later loads reuse the same collection instance.
+            // The tenant's switches (1 off, 2 on; region 2 required, 3 optional) and terms version.
+            tenant = TenantBll.Instance.GetInfo() ?? new TenantInfo();
+            TermsVersion = tenant.LegalTermsVersion;
+            this.RegionShow = tenant.Region == 2 || tenant.Region == 3 ? Visibility.Visible : Visibility.Collapsed;
+            this.InviteShow = tenant.Invite == 2 ? Visibility.Visible : Visibility.Collapsed;
+            this.CouponVis = tenant.Coupon == 2 ? Visibility.Visible : Visibility.Collapsed;
+            // Regions are cached in Session once LoginBll gives them, so it is asked only until
+            // then. Later loads reuse the same collection instance.
             if (Session.GetRegion() == null)
             {
-                Regions = new ObservableCollection<Region>(LoginBll.Instance.GetRegions() ?? new List<Region>());
-                Session.SetRegion(Regions);
+                var regions = LoginBll.Instance.GetRegions();
+                Regions = new ObservableCollection<Region>(regions ?? new List<Region>());
+                if (regions != null)
+                    Session.SetRegion(Regions);
             }
             else
             {
@@ -841,6 +846,7 @@ namespace Frame.Area.Account.ViewModels
 
         /// <summary>Legal terms version the tenant shows (sent with the consent).</summary>
         public string TermsVersion { get; set; }
+        private TenantInfo tenant = new TenantInfo();
 
         public RelayCommand ToEmailRegCmd => _toEmailRegCmd ??= new RelayCommand(() => Messenger.Default.Send(new ToEmailRegCmdEvent()));
         public RelayCommand ToMobileRegCmd => _toMobileRegCmd ??= new RelayCommand(() => Messenger.Default.Send(new ToMoblieRegCmdEvent()));
@@ -1148,7 +1154,8 @@ namespace Frame.Area.Account.ViewModels
         /// Checks every field up front so that all failing fields are flagged together. It then
         /// shows one tip for the first failure in this order: account, code, password, company,
         /// LinkMan, address, terms, region, invite. After that it checks that the passwords match
-        /// and that each region level is set. ShopName is not checked before sending.
+        /// and that each region level is set; region and invite only where the tenant requires them.
+        /// ShopName is not checked before sending.
         /// </summary>
         private void OnRegist()
         {
@@ -1160,9 +1167,9 @@ namespace Frame.Area.Account.ViewModels
             bool companyInvalid = string.IsNullOrEmpty(CompanyName);
             bool phoneInvalid = string.IsNullOrEmpty(LinkMan);
             bool addressInvalid = string.IsNullOrEmpty(ShopAdd);
-            bool regionInvalid = SelectedCounty == null;
-            bool areaInvalid = SelectedRegion == null;
-            bool inviteInvalid = string.IsNullOrEmpty(Invite);
+            bool regionInvalid = tenant.Region == 2 && SelectedCounty == null;
+            bool areaInvalid = tenant.Region == 2 && SelectedRegion == null;
+            bool inviteInvalid = tenant.Invite == 2 && string.IsNullOrEmpty(Invite);
             bool termsInvalid = !AcceptTermsAndPrivacyPolicy;
 
             // Pulses all flags from one lambda, so fields that pass are written as false and
@@ -1267,19 +1274,19 @@ namespace Frame.Area.Account.ViewModels
             }
 
             // Each region level has its own tip and pulses only RegionHasError.
-            if (SelectedProvince == null)
+            if (tenant.Region == 2 && SelectedProvince == null)
             {
                 TopTip.ShowTips(FrameLanguage.GetLanguage("_InputProvince"));
                 PulseValidationErrors(() => RegionHasError = true);
                 return;
             }
-            if (SelectedCity == null)
+            if (tenant.Region == 2 && SelectedCity == null)
             {
                 TopTip.ShowTips(FrameLanguage.GetLanguage("_InputCity"));
                 PulseValidationErrors(() => RegionHasError = true);
                 return;
             }
-            if (SelectedCounty == null)
+            if (tenant.Region == 2 && SelectedCounty == null)
             {
                 TopTip.ShowTips(FrameLanguage.GetLanguage("_InputCounty"));
                 PulseValidationErrors(() => RegionHasError = true);
@@ -1288,7 +1295,7 @@ namespace Frame.Area.Account.ViewModels
 
             // Joins the names from province down with "|". For example, province "A", city "B" and
             // county "C" give "A|B|C".
-            string city = $"{SelectedProvince.Name}|{SelectedCity.Name}";
+            string city = SelectedProvince == null ? null : $"{SelectedProvince.Name}|{SelectedCity?.Name}";
             if (SelectedCounty != null)
             {
                 city = $"{city}|{SelectedCounty.Name}";
@@ -1299,7 +1306,7 @@ namespace Frame.Area.Account.ViewModels
             // The consent choices go out with the time they were given.
             bool registered = LoginBll.Instance.AccountRegist(new RegistInput
             {
-                Region = city, AreaCode = SelectedCounty.Code,
+                Region = city, AreaCode = SelectedCounty?.Code,
                 CustomerName = CompanyName, ShopName = ShopName,
                 Code = Code, Invite = Invite,
                 Mobile = IsMobileReg ? Mobile : null, Email = IsMobileReg ? null : Email, Password = Password,

@@ -1,7 +1,8 @@
 /*
  * The shell's work area. It follows DefaultViewModel.SelectModuleItem and shows the view of the
  * selected module in AreaRegion: Areas maps a ModuleName to the function that builds that area's
- * view (the areas add themselves as they are joined); a module with no area yet shows its title.
+ * view (the areas add themselves as they are joined); a module with no area yet shows its name's
+ * language text.
  * IsBusy covers the area while a module is being switched.
  */
 using Common.UIFrame.Flow;
@@ -63,7 +64,7 @@ namespace Frame.Area.Main.View
             else if (item.ModuleName != null && Areas.TryGetValue(item.ModuleName, out build))
                 AreaRegion.Content = build(item);
             else
-                AreaRegion.Content = new TextBlock { Text = item.ToString(), FontSize = 20, HorizontalAlignment = HorizontalAlignment.Center, VerticalAlignment = VerticalAlignment.Center };
+                AreaRegion.Content = new TextBlock { Text = LanguageResource.LanguageHelper.GetString(item.ToString()), FontSize = 20, HorizontalAlignment = HorizontalAlignment.Center, VerticalAlignment = VerticalAlignment.Center };
         }
     }
 }

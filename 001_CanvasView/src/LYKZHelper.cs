@@ -6,6 +6,7 @@ using CanvasView.Shape3D;
 using Common.FARXWT;
 using System;
 using System.Runtime.InteropServices;
+using System.Text;
 
 namespace CanvasView
 {
@@ -31,13 +32,14 @@ namespace CanvasView
             {
                 var result = "";
 
-                // Pinning keeps the string from moving while native code reads it. C# char is two
-                // bytes, so the buffer holds UTF-16 text and Len counts characters.
-                fixed (Char* txt = content)
+                // The routine reads ANSI text, so it gets the text's bytes (NUL-ended) and their
+                // count, pinned while it reads them.
+                byte[] data = Encoding.Default.GetBytes(content + "\0");
+                fixed (byte* txt = data)
                 {
-                    int Len = content.Length;
+                    int Len = data.Length - 1;
 
-                    IntPtr p = LyDoCode(txt, &Len, dpix, dpiy, knifeoffset, closeoffset);
+                    IntPtr p = LyDoCode((Char*)txt, &Len, dpix, dpiy, knifeoffset, closeoffset);
                     // A null pointer from the native side becomes a null string.
                     result = Marshal.PtrToStringAnsi(p);
 

@@ -133,56 +133,28 @@ namespace CanvasView.CanvasLogic.EditMudle
                     }
                     else if(item.wallclass.WallAttribute.uniqueWallType == 0x2||item.wallclass.line_type == Line_Type.LC_GET_WEAK_ELETRIC_BOX)
                     {
-                        // Because zero is 0, the factor (zero - 1) / 2 is -0.5, so each vector is
-                        // half the edge from point i to the next. An edge from (0, 0) to (4, 0)
-                        // gives tox = 2.
-                        double zero = 0;
                         // Sign of the cross product of P0-P1 and P0-P2, which picks the way each
-                        // half-edge is turned by 90 degrees. For (0,0), (4,0), (4,2) it is
+                        // side is turned by 90 degrees so that vec[i] is the outward unit normal of
+                        // the side from point i to the next. For (0,0), (4,0), (4,2) it is
                         // (-4)(-2) - (-4)(0) = 8, so flag is true and vec becomes (toy, -tox).
-                        // Points 0 to 3 are read, with index 3 wrapping to 0.
                         bool flag = (item.Points[0].X - item.Points[1].X) * (item.Points[0].Y - item.Points[2].Y) - (item.Points[0].X - item.Points[2].X) * (item.Points[0].Y - item.Points[1].Y) > 0.0;
                         List<KPoint> vec = new List<KPoint>();
                         for (int i = 0; i < 4; i++)
                         {
-                            var tox = (item.Points[i].X - item.Points[i == 3 ? 0 : i + 1].X) * ((zero - 1) / 2);
-                            var toy = (item.Points[i].Y - item.Points[i == 3 ? 0 : i + 1].Y) * ((zero - 1) / 2);
+                            var len = item.Points[i].LengthTo(item.Points[i == 3 ? 0 : i + 1]);
+                            var tox = (item.Points[i].X - item.Points[i == 3 ? 0 : i + 1].X) / -len;
+                            var toy = (item.Points[i].Y - item.Points[i == 3 ? 0 : i + 1].Y) / -len;
                             vec.Add(!flag ? new KPoint(new Point(-toy, tox)) : new KPoint(new Point(toy, -tox)));
                         }
+                        // Corner i is where the two sides that meet at point i cross once each has
+                        // moved out by TestVal: a box (0,0)-(4,2) grown by 1 gives (-1,-1)-(5,3).
                         List<KPoint> points = new List<KPoint>();
                         for (int i = 0; i < 4; i++)
                         {
-                            var x1 = item.Points[i].X;
-                            var y1 = item.Points[i].Y;
-                            var x2 = item.Points[i].X + vec[i].X;
-                            var y2 = item.Points[i].Y + vec[i].Y;
-                            var x3 = item.Points[i == 3 ? 0 : i + 1].X + vec[i == 3 ? 0 : i + 1].X;
-                            var y3 = item.Points[i == 3 ? 0 : i + 1].Y + vec[i == 3 ? 0 : i + 1].Y;
-                            var x4 = item.Points[i == 3 ? 0 : i + 1].X;
-                            var y4 = item.Points[i == 3 ? 0 : i + 1].Y;
-                            // Each corner is where the line through point i along vec[i] meets the
-                            // line through the next point along its vec, found from slopes and
-                            // intercepts. Equal slopes mean parallel lines, and that corner is
-                            // skipped.
-                            var kb1 = ((y2 - y1) / (x2 - x1));
-                            var kb2 = ((y4 - y3) / (x4 - x3));
-                            if (kb1 == kb2)
-                            {
-                                continue;
-                            }
-                            var b1 = y1 - kb1 * x1;
-                            var b2 = y3 - kb2 * x3;
-                            var targetx = (b2 - b1) / (kb1 - kb2);
-                            var targety = kb1 * targetx + b1;
-                            points.Add(new KPoint(new Point(targetx, targety)));
+                            KPoint a = vec[i == 0 ? 3 : i - 1], b = vec[i];
+                            var k = TestVal / (1 + a.X * b.X + a.Y * b.Y);
+                            points.Add(new KPoint(new Point(item.Points[i].X + (a.X + b.X) * k, item.Points[i].Y + (a.Y + b.Y) * k)));
                         }
-                        // All four corners must exist here. The swaps leave them in the order
-                        // found at i = 1, 3, 0, 2.
-                        KPoint temp = points[0];
-                        points[0] = points[1];
-                        points[1] = points[3];
-                        points[3] = points[2];
-                        points[2] = temp;
                         lineList.Add(new PList<KPoint>(points));
                         // Unlike the 0x0 branch, this branch also replaces the polygon's own
                         // points.

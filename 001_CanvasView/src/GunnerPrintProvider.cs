@@ -91,12 +91,9 @@ namespace CanvasView
                     {
                         var g = grps.First(x => x.Key == i1);
 
-                        g.Select(x => x.Id).ToList().ForEach(i2 =>
+                        g.ToList().ForEach(graph =>
                         {
                             tfrag += 1;
-                            // The graph is looked up by Id across the whole group, so when two
-                            // graphs share an Id, both visits write the first one's points.
-                            var graph = c.First(x => x.Id == i2);                           
                             if(i != graph.Fragment)
                             {
                               //確保不是第一片才加原片

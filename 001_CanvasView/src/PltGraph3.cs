@@ -34,9 +34,10 @@ namespace CanvasView
         public bool IsClosed => Count > 1 && Math.Abs(this[0].X - this[Count - 1].X) < 1e-9 && Math.Abs(this[0].Y - this[Count - 1].Y) < 1e-9;
 
         /// <summary>
-        /// Lower-left corner of the stroke's box (smallest X and Y).
+        /// Origin of the coordinates the points are given in, (0,0) unless set; GraphCommand
+        /// measures the points from it.
         /// </summary>
-        public PltPoint3 Origin => Count == 0 ? new PltPoint3() : new PltPoint3(this.Min(p => p.X), this.Min(p => p.Y));
+        public PltPoint3 Origin { get; set; } = new PltPoint3();
 
         public IEnumerable<PltPoint3> GetPoints() { return this; }
 
@@ -55,7 +56,7 @@ namespace CanvasView
         {
             return new PltGraph3(this)
             {
-                Id = Id, Pid = Pid, Fragment = Fragment, Steps = Steps, SourceIndex = SourceIndex, AutoClose = AutoClose,
+                Id = Id, Pid = Pid, Fragment = Fragment, Steps = Steps, SourceIndex = SourceIndex, AutoClose = AutoClose, Origin = Origin,
                 BoundLeft = BoundLeft, BoundRight = BoundRight, BoundTop = BoundTop, BoundBottom = BoundBottom,
             };
         }

@@ -29,6 +29,17 @@ public sealed class Int32Value : NumericValue
     }
 
     /// <summary>
+    ///     保持される値を返します。
+    /// </summary>
+    /// <returns>
+    ///     保持される値。
+    /// </returns>
+    public override object Value()
+    {
+        return _value;
+    }
+
+    /// <summary>
     ///     このインスタンスの型コードを計算して返します。
     /// </summary>
     /// <returns>

@@ -19,6 +19,17 @@ public sealed partial class UInt32Value
     }
 
     /// <summary>
+    ///     保持される値を返します。
+    /// </summary>
+    /// <returns>
+    ///     保持される値。
+    /// </returns>
+    public override object Value()
+    {
+        return _value;
+    }
+
+    /// <summary>
     ///     値を System.Byte に変換します。
     /// </summary>
     /// <returns>

@@ -2,9 +2,9 @@
  * Stand-in for the pen-factory strip-cut library the Saga output calls (the vendor DLL can't be had
  * here). It writes plain HPGL: "IN;", then for each strip in key order and each stroke in it
  * "PU x,y;" to the first point and "PD x,y,...;" through the rest, then "PU;". Command keeps every
- * strip where it lies; CommandPad moves strip k back by k * SplitX so each strip starts at the
- * pad's left edge. Rdmegdf ends with "PU0,0;" (return to zero). Coordinates are rounded to whole
- * plotter units. The other settings are kept as given and not used.
+ * strip where it lies; CommandPad moves strip k back by k * SplitValue (the strip width) so each
+ * strip starts at the pad's left edge. Rdmegdf ends with "PU0,0;" (return to zero). Coordinates
+ * are rounded to whole plotter units. The other settings are kept as given and not used.
  */
 using Common.FARXWT;
 using System;
@@ -33,7 +33,7 @@ namespace Common.XWT
             var sb = new StringBuilder("IN;");
             foreach (var strip in input.Graphs.OrderBy(g => g.Key))
             {
-                var dx = pad ? -strip.Key * input.SplitX : 0;
+                var dx = pad ? -strip.Key * SplitValue : 0;
                 foreach (IEnumerable stroke in strip)
                 {
                     var pts = stroke.Cast<object>().Select(p => Tuple.Create(Read(p, "X") + dx, Read(p, "Y"))).ToList();

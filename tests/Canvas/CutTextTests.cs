@@ -48,19 +48,51 @@ namespace Tests.Canvas
             Assert.Equal(";:H A L0 ECN U U0,0;d0.00,0.00;d10.00,0.00;d10.00,5.00;@;", cmd);
         }
 
-        // J23: Gunner film text numbers the steps and marks a piece carried over from an earlier
-        // step with its original step.
+        // J23: Gunner film text numbers the steps, writes every piece once (two outlines of one
+        // pattern share an Id; an edge on a strip line goes to one strip) and marks a piece
+        // carried over from an earlier step with its original step.
         [Fact]
-        public void J23_GunnerFormat_WritesStepsAndCarriedPieces()
+        public void J23_GunnerFormat_WritesStepsAndEachPieceOnce()
         {
             var p = new GunnerPrintProvider();
-            var text = p.Format(p.Cut("PPP00000007,NAME a\r\nPP1P1)\r\nPP2 0,0\r\n150,0\r\n150,40\r\n0,40\r\n0,0\r\nPP2\r\n", 100));
-            var lines = text.Split('\n').Select(l => l.TrimEnd('\r')).ToList();
+            var text = p.Format(p.Cut("PPP00000007,NAME a\r\nPP1P1)\r\nPP2 0,0\r\n100,0\r\n100,150\r\n0,150\r\n0,0\r\nPP2\r\n" +
+                                      "PP1P1)\r\nPP2 200,0\r\n260,0\r\n230,60\r\n200,0\r\nPP2\r\n", 100));
 
-            Assert.Equal(new[] { "T", "VS", "(原片: ST: 1) (原片: FG: 1)", "(定位: ST: 1) (定位: FG: 1)", "VP", "YI0XI0YS" }, lines.Take(6));
-            Assert.Contains("(定位: ST: 2) (定位: FG: 1)", lines);
-            Assert.Contains(lines, l => l.StartsWith("(原片: ST: 1)") && l.EndsWith("Pid:7  Fragment:1"));
-            Assert.Equal("N", lines[lines.Count - 2]);
+            Assert.Equal("T|VS|(原片: ST: 1) (原片: FG: 1)|(定位: ST: 1) (定位: FG: 1)|VP|YI0XI0YS|YI100XI0YL|YI100XI150YS|YI0XI150Y|YI0XI0YL|" +
+                         "(原片: ST: 1) (原片: FG: 1)|(定位: ST: 2) (定位: FG: 1)|VP|(原片: ST: 1) (原片: FG: 1) Pid:7  Fragment:1|YI0XI0YS|YI0XI0Y|YI0XI150Y|YI0XI150YL|" +
+                         "(原片: ST: 2) (原片: FG: 0)|(定位: ST: 3) (定位: FG: 1)|VP|YI0XI0YS|YI60XI0Y|YI30XI60Y|YI0XI0YL|N|",
+                         text.Replace("\r", "").Replace("\n", "|"));
+        }
+
+        const string TwoOutlines = "IN;PU0,0;PD100,0,100,150,0,150,0,0;PU200,0;PD260,0,230,60,200,0;PU;";
+        const string SquareAt0 = ";:H A L0 ECN U U0,0;d0.00,0.00;d100.00,0.00;d100.00,150.00;d0.00,150.00;d0.00,0.00";
+        const string TriangleAt200 = "d200.00,0.00;d260.00,0.00;d230.00,60.00;d200.00,0.00;@;";
+
+        // J23: the TENETH page command writes the chosen pages where they lie; the strip width it
+        // hands on does not move them.
+        [Fact]
+        public void J23_TenethPageCommand_KeepsPagesWhereTheyLie()
+        {
+            var cmd = new TenethPrintProvider().Command(TwoOutlines, 100, 0, 1, 3);
+
+            Assert.Equal(SquareAt0 + ";@;;:H A L0 ECN U U0,0;" + TriangleAt200, cmd);
+        }
+
+        // J23: outlines written in one TENETH strip keep their own places.
+        [Fact]
+        public void J23_TenethStripCommand_KeepsEachOutlineWhereItLies()
+        {
+            Assert.Equal(SquareAt0 + ";" + TriangleAt200, new TenethPrintProvider().Command(TwoOutlines, 1000, 0));
+        }
+
+        // J23: Saga pad text moves each strip back by the strip width to the pad's left edge; the
+        // lead-in added to the split position does not move it further.
+        [Fact]
+        public void J23_SagaPadCut_StartsEachStripAtThePadEdge()
+        {
+            var text = CutHelper.SagaPadCut(TwoOutlines, 120, 0, 0, 1000, 50, 0, new System.Windows.Rect(), false);
+
+            Assert.Equal("IN;PU0,0;PD100,0,100,150,0,150,0,0;PU80,0;PD120,0;PU120,40;PD110,60,80,0;PU0,0;PD20,0,0,40;PU;", text);
         }
     }
 }

@@ -38,6 +38,12 @@ namespace Tests.IlValues
             Assert.Throws<OverflowException>(() => new A.Int64Holder(-1).Conv_ovf(typeof(uint), true));
         }
 
+        [Fact] // J27: Conv_ovf to a native int gives an IntPtr
+        public void ConvOvfToANativeIntGivesAnIntPtr()
+        {
+            Assert.Equal((object)new IntPtr(5), new A.UInt32Value(5).Conv_ovf(typeof(IntPtr), true));
+        }
+
         [Fact] // J27: Conv_ovf to a target it has no arm for throws ArgumentException
         public void ConvOvfRejectsAnUnsupportedTarget()
         {

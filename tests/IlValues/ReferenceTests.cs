@@ -4,6 +4,7 @@ using System;
 using System.Reflection;
 using Elf.Loader;
 using Xunit;
+using A = App.Values;
 using Il = IlRewriting;
 
 namespace Tests.IlValues
@@ -57,6 +58,14 @@ namespace Tests.IlValues
             Assert.Equal(typeof(int), r.Type());
             Assert.Throws<InvalidOperationException>(() => r.Value());
             Assert.Throws<InvalidOperationException>(() => r.SetValue(1));
+        }
+
+        [Fact] // J27: a reference to a number and the type-only references of App and Elf report a type
+        public void ReferencesReportTheirType()
+        {
+            Assert.Equal(typeof(uint), new Il.ChildValue(new Il.UInt32Value(1), 0).Type());
+            Assert.Equal(typeof(int), new A.ReadOnlyTypeValue(typeof(int)).Type());
+            Assert.Equal(typeof(string), new TypeReference(typeof(string)).Type());
         }
 
         [Fact] // J27: a boxed unmanaged pointer reads as its address, numerically and as void*

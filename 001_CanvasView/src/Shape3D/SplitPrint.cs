@@ -32,17 +32,17 @@ namespace CanvasView.Shape3D
 
         /// <summary>
         /// One command block per strip, in key order; func may replace a strip's strokes first.
-        /// A non-zero splitX/splitY is the origin the points are written against.
+        /// splitX and splitY are the column and band counts of GraphCommand's fragment overload,
+        /// which writes nothing yet; they do not move the points.
         /// </summary>
         public string Command(List<IGrouping<int, PltGraph3>> fragments, double splitX, double splitY, Func<List<PltGraph3>, List<PltGraph3>> func = null)
         {
             var sb = new StringBuilder();
-            var origin = splitX == 0 && splitY == 0 ? null : new PltPoint3(splitX, splitY);
             foreach (var f in fragments.OrderBy(f => f.Key))
             {
                 var graphs = f.ToList();
                 if (func != null) graphs = func(graphs);
-                if (graphs.Count > 0) sb.Append(GraphCommand.TenethBuilde(graphs, origin));
+                if (graphs.Count > 0) sb.Append(GraphCommand.TenethBuilde(graphs));
             }
             return sb.ToString();
         }
@@ -73,7 +73,8 @@ namespace CanvasView.Shape3D
         }
 
         /// <summary>
-        /// The runs of the stroke that lie within a &lt;= X &lt;= b.
+        /// The runs of the stroke that lie within a &lt;= X &lt;= b; an edge along X = b is left to
+        /// the next strip, so it is cut once.
         /// </summary>
         static List<PltGraph3> Clip(PltGraph3 g, double a, double b)
         {
@@ -90,7 +91,7 @@ namespace CanvasView.Shape3D
                 double lo = 0, hi = 1;
                 if (p.X == q.X)
                 {
-                    if (p.X < a || p.X > b) { cur = null; continue; }
+                    if (p.X < a || p.X >= b) { cur = null; continue; }
                 }
                 else
                 {

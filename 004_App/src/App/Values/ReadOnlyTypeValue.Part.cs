@@ -1,5 +1,6 @@
 /*
- * The other half of ReadOnlyTypeValue: the constructor that binds the Type.
+ * The other half of ReadOnlyTypeValue: the constructor that binds the Type, and Type, which
+ * reports it.
  */
 using System;
 
@@ -10,5 +11,10 @@ public sealed partial class ReadOnlyTypeValue
 	public ReadOnlyTypeValue(Type type)
 	{
 		this.type = type;
+	}
+
+	public override Type Type()
+	{
+		return type;
 	}
 }

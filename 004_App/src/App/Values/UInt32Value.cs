@@ -41,15 +41,15 @@ public sealed partial class UInt32Value : RuntimeValue
 	{
 		if (type == typeof(nint))
 		{
-			// In a 64-bit process every uint fits, so the number widens to ulong with no check.
+			// In a 64-bit process every uint fits, so the number widens to long with no check.
 			if (IntPtr.Size != 4)
 			{
-				return new UIntPtr(un ? ((ulong)number) : ((ulong)number));
+				return new IntPtr(un ? ((long)number) : ((long)number));
 			}
 			// When un is set, a number above int.MaxValue throws OverflowException; for example,
 			// 3000000000 throws, while 5 passes unchanged.
-			uint converted = un ? checked((uint)(int)number) : number;
-			return new UIntPtr(converted);
+			int converted = un ? checked((int)number) : (int)number;
+			return new IntPtr(converted);
 		}
 		if (type == typeof(nuint))
 		{

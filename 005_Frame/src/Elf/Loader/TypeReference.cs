@@ -1,5 +1,5 @@
 /*
- * Holds a Type; Clone makes a new holder for the same Type object.
+ * Holds a Type, which Type reports; Clone makes a new holder for the same Type object.
  */
 using System;
 
@@ -17,6 +17,11 @@ namespace Elf.Loader
 		public override Variable Clone()
 		{
 			return new TypeReference(this.referencedType);
+		}
+
+		public override Type Type()
+		{
+			return this.referencedType;
 		}
 	}
 }

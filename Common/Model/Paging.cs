@@ -1,6 +1,7 @@
 /*
  * One page of a paged reply: {"total":n,"page":p,"size":s,"list":[...]}. The Bll files read the
- * entries as list (print, photo and part pages) or as Data (the transaction page).
+ * entries as list (print, photo and part pages) or as Data (the transaction page); the pagers of
+ * the data areas count their pages from total.
  */
 using System.Collections.Generic;
 using Newtonsoft.Json;
@@ -10,6 +11,11 @@ namespace Common.Model
     public class Paging<T>
     {
         public List<T> list { get; set; }
+
+        /// <summary>
+        /// Number of entries on all pages.
+        /// </summary>
+        public int total { get; set; }
 
         [JsonIgnore]
         public List<T> Data { get => list; set => list = value; }

@@ -7,6 +7,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using Business.Cache;
 using Business.Entity;
@@ -118,6 +119,10 @@ namespace Business.Bll
         }
 
 
+        /// <summary>
+        /// As UserVersionBll.SeachEvveNorDataByDeviceV3: a refused download hands the first car to
+        /// payAction (the payment window) and returns null.
+        /// </summary>
         public List<CarDataInfo> DownloadCarDataByDeviceV3(List<CarDataView> inputs, Action<CarDataView> payAction = null)
         {
             Result<List<CarDataInfo>> result = Apis.CarData_AssetDownloadByDeviceV3.Post<List<CarDataInfo>>(inputs);
@@ -126,6 +131,7 @@ namespace Business.Bll
                 return result.Data;
             }
 
+            payAction?.Invoke(inputs.FirstOrDefault());
             return null;
         }
 

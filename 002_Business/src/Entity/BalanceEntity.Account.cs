@@ -42,6 +42,11 @@ namespace Business.Entity
 		[JsonProperty("ExpireAt")]
 		public DateTime ExpireTime { get; set; }
 
+		/// <summary>
+		/// Seconds before the same saved design may be opened for printing again (0: no limit).
+		/// </summary>
+		public double PrintLimitDuration { get; set; }
+
 		private string strParse(string key, string value)
 		{
 			switch (key)

@@ -82,9 +82,8 @@ namespace SKIN.BaseControl
         }
 
         /// <summary>
-        /// Setting it rebuilds the groups through OnGroupKeySelectorChanged. An empty key makes
-        /// UpdateGroupSource return early; otherwise the view's own filter keeps only items whose
-        /// Value starts with it.
+        /// Setting it rebuilds the groups through OnGroupKeySelectorChanged. With a key the view's
+        /// own filter keeps only items whose Value starts with it; without one it keeps all.
         /// </summary>
         public string GroupKey
         {
@@ -140,6 +139,8 @@ namespace SKIN.BaseControl
 
 
             }
+            // Items bound before the template was applied get their view now.
+            UpdateGroupSource();
         }
         protected override void OnItemsSourceChanged(IEnumerable oldValue, IEnumerable newValue)
         {
@@ -160,6 +161,7 @@ namespace SKIN.BaseControl
 
             // 必须调用基类实现
             base.OnItemsSourceChanged(oldValue, newValue);
+            OnDataArrived(newValue);
         }
 
         private void _combobox_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
@@ -279,7 +281,7 @@ namespace SKIN.BaseControl
 
         private void UpdateGroupSource()
         {
-            if (ItemsSource == null || string.IsNullOrEmpty(GroupKey)) return;
+            if (ItemsSource == null) return;
 
             // Cast throws on any item that is not a Node. The group query reads this snapshot
             // list.

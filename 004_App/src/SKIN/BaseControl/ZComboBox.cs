@@ -44,6 +44,14 @@ namespace SKIN.BaseControl
             DefaultStyleKeyProperty.OverrideMetadata(typeof(ZComboBox), metadata);
         }
 
+        /// <summary>
+        /// Reads the bound items again (the list the combo box drops down).
+        /// </summary>
+        public void ComboDataLoad()
+        {
+            GetBindingExpression(ItemsSourceProperty)?.UpdateTarget();
+        }
+
         public override void OnApplyTemplate()
         {
             base.OnApplyTemplate();

@@ -40,6 +40,7 @@ namespace Frame.Service
                 current = next;
                 CurrentView = viewName;
                 Application.Current.MainWindow = next;
+                Loader.Frm_Main = next as MainWindow;
                 next.Show();
                 old?.Close();
                 callback?.Invoke(next);

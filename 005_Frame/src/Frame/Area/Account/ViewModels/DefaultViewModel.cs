@@ -7,9 +7,10 @@
  * CanvasRecoveryReminderCmd on the UI thread. That command moves to the remote boot repair module
  * and shows the draft list, while the other commands open dialogs or processes or navigate to a
  * menu.
- * The menu comes from UserInfoCache.ModuleItems, the balance from AccountInfoCache. Parts behind
- * #if are not compiled yet: CARDATA_AREA / USERDATA_AREA / PRINTDATA_AREA / HOME_AREA /
- * SETTING_AREA / CANVAS_RECOVERY are brought in by the issues of those areas (J8-J19, J26);
+ * The menu comes from UserInfoCache.ModuleItems, the balance from AccountInfoCache; the data areas
+ * (CarData, UserData, PrintData) are shown by MainViewCtrl over the view models made here. Parts
+ * behind #if are not compiled yet: HOME_AREA / SETTING_AREA / CANVAS_RECOVERY are brought in by
+ * the issues of those areas (J8-J14, J26);
  * FOREIGN marks code of another product (diagnosis modules, skins, customer data) with no role here.
  */
 using Business;
@@ -20,16 +21,13 @@ using Business.Entity.Customer;
 using CanvasView.Recovery;
 #endif
 using Common.UIFrame.Flow;
-#if CARDATA_AREA
+using Frame.Area.CarData.View;
 using Frame.Area.CarData.ViewModels;
-#endif
 using Frame.Area.Main.View;
-#if PRINTDATA_AREA
+using Frame.Area.PrintData.View;
 using Frame.Area.PrintData.ViewModels;
-#endif
-#if USERDATA_AREA
+using Frame.Area.UserData.View;
 using Frame.Area.UserData.ViewModels;
-#endif
 using GalaSoft.MvvmLight.CommandWpf;
 using System;
 using System.Collections.Generic;
@@ -150,18 +148,12 @@ namespace Frame.Area.Account.ViewModels
         }
 
         private System.Windows.Threading.DispatcherTimer distimer;
-#if CARDATA_AREA
         private CarDataViewModel cardataviewmodel;
-        public CarDataViewModel CarListViewModel { get { return this.cardataviewmodel; } }
-#endif
-#if USERDATA_AREA
         private UserDataViewModel userdataviewmodel;
-        public UserDataViewModel UserDataViewModel { get { return this.userdataviewmodel; } }
-#endif
-#if PRINTDATA_AREA
         private PrintDataViewModel printdataviewmodel;
+        public CarDataViewModel CarListViewModel { get { return this.cardataviewmodel; } }
+        public UserDataViewModel UserDataViewModel { get { return this.userdataviewmodel; } }
         public PrintDataViewModel PrintDataViewModel { get { return this.printdataviewmodel; } }
-#endif
         private int nettype;
 
         public int NetType
@@ -246,15 +238,13 @@ namespace Frame.Area.Account.ViewModels
             mainviewctrl = new MainViewCtrl();
             leftMenu = new LeftMenu();
             topmenu = new TopMenu();
-#if USERDATA_AREA
             userdataviewmodel = new UserDataViewModel();
-#endif
-#if PRINTDATA_AREA
             printdataviewmodel = new PrintDataViewModel();
-#endif
-#if CARDATA_AREA
             cardataviewmodel = new CarDataViewModel();
-#endif
+            // The menu's data areas: each shows over its view model, which loads when the area is shown.
+            MainViewCtrl.Areas["CarData"] = m => { cardataviewmodel.ViewLoaded(); return new CarDataDefault { DataContext = cardataviewmodel }; };
+            MainViewCtrl.Areas["UserData"] = m => { userdataviewmodel.ViewLoaded(); return new UserDataDefaultView { DataContext = userdataviewmodel }; };
+            MainViewCtrl.Areas["PrintData"] = m => { printdataviewmodel.ViewLoaded(); return new PrintDataDefaultView { DataContext = printdataviewmodel }; };
 
             CreateModuleItems();
 

@@ -5,8 +5,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Business.Entity;
-using Business.Tool;
-using Business.ZMessageBox;
 
 namespace Frame.Area.CarData.View
 {

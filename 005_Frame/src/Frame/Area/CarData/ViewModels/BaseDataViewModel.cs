@@ -3,61 +3,29 @@
  * vehicle, module tabs and the selected tab, busy and submit flags, design views) and virtual
  * hooks that derived view models override. Selecting a module item runs SelectModuleItemChange
  * before the change is announced, and the close-canvas command forwards its tab parameter to
- * OnCloseCanvaCmd. Two static helpers fetch a data record from the server through a CarDataManager
- * built on Helper.GetHttp().
+ * OnCloseCanvaCmd. The first tab is the area's list; ShowDesign opens downloaded patterns in a
+ * tab of their own (the one place the design screen joins), GetData turns a downloaded pattern
+ * into the DataInfo the design screen takes.
  */
-using Business.Api;
-using Business.Entity;
-using CanvasView.Design;
-using CanvasView.Recovery;
-using Business.WBF;
-using Business.WBF.Constant;
-using Business.WBF.Manager.CarData;
-using Business.WF.Constant;
-using Business.WF.ErrorStatus;
-using Business.WF.Manager;
-using Core;
-using Core.Model;
+using Business.Entity.Car;
 using Common.Model;
-using Frame.Common.View;
-using Frame.Common.ViewModels;
-using Frame.Common.WebClient;
-using GalaSoft.MvvmLight.Ioc;
-using Lierda.WPFHelper;
-using Lierda.WPFHelper.WPFControl;
-using Common;
-using Common.Entities.Car;
-using Common.Manager;
 using Common.UIFrame.Flow;
-using Common.UIFrame.Manager;
-using Common.UIFrame.Modules;
 using Common.UIFrame.View;
-using Common.UIFrame.Work;
-using Common.Work;
-using Microsoft.Win32;
+using GalaSoft.MvvmLight.CommandWpf;
+using LanguageResource;
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.IO.Compression;
-using System.Net.Http;
-using System.Net.Http.Headers;
-using System.Security.Authentication;
-using LangRD.Wf;
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Documents;
+using System.Linq;
+using System.Text;
 using System.Windows.Input;
-using System.Windows.Forms;
-using Core.DataCache;
-using Core.Resources;
-using Frame.Common.Repository;
-using Frame.Common.Service;
-using Core.Service;
-using Business.WBF.Entity.CarData.Data;
-using Common.UIFrame.Tools;
-using LangRD.Wf.Modules;
-using Common.UIFrame.Manager.Tip;
-using Frame.Act;
-using CanvasView.Base;
+using System.Windows.Media.Imaging;
+#if DESIGN_SCREEN
+using CanvasView.Design;
+#endif
+#if CANVAS_RECOVERY
+using CanvasView.Recovery;
+#endif
 
 namespace Frame.Area.CarData.ViewModels
 {
@@ -93,6 +61,7 @@ namespace Frame.Area.CarData.ViewModels
             set { newarchiveid = value; }
         }
 
+#if DESIGN_SCREEN // the design screen, joined by its own issue
         List<DesignUserCtrl> _viewlist;
         /// <summary>
         /// Holds the design controls as a plain list with no notification, so replacing it or
@@ -103,6 +72,7 @@ namespace Frame.Area.CarData.ViewModels
             get { return this._viewlist; }
             set { _viewlist = value; }
         }
+#endif
 
         /// <summary>
         /// The signature matches a PropertyChangedEventHandler, so derived classes can attach it to
@@ -141,9 +111,13 @@ namespace Frame.Area.CarData.ViewModels
 
         ObservableCollection<ModuleItemCarInfoEx> _moduleitems;
 
+        /// <summary>
+        /// The first tab, selected at the start, shows the area's list.
+        /// </summary>
         void CreateModuleItems()
         {
-           
+            _moduleitems.Add(new ModuleItemCarInfoEx { Title = LanguageHelper.GetString("_DataList") });
+            _selectmoduleitem = _moduleitems[0];
         }
 
         /// <summary>
@@ -222,16 +196,73 @@ namespace Frame.Area.CarData.ViewModels
             get
             {
                 if (closecanvacmd == null)
-                    closecanvacmd = new DelegateCommand<ModuleItemCarInfoEx>(OnCloseCanvaCmd);
+                    closecanvacmd = new RelayCommand<ModuleItemCarInfoEx>(OnCloseCanvaCmd);
 
                 return closecanvacmd;
             }
         }
+        /// <summary>
+        /// Closes a pattern tab and goes back to the list when it was selected; the list tab stays.
+        /// </summary>
         public virtual void OnCloseCanvaCmd(ModuleItemCarInfoEx obj)
         {
-           
+            if (obj == null || obj == ModuleItems.FirstOrDefault())
+                return;
+            if (SelectModuleItem == obj)
+                SelectModuleItem = ModuleItems.FirstOrDefault();
+            if (ActivedModuleItem == obj)
+                ActivedModuleItem = null;
+            ModuleItems.Remove(obj);
         }
 
+        /// <summary>
+        /// Opens the patterns in the tab given (added to the tabs when new), which becomes the
+        /// active and selected tab.
+        /// </summary>
+        public virtual void ShowDesign(List<DataInfo> datas, ModuleItemCarInfoEx module)
+        {
+            ActivedModuleItem = module;
+            module.Datas = datas;
+            module.AddTime = DateTime.Now;
+            if (!ModuleItems.Contains(module))
+                ModuleItems.Add(module);
+            // The design screen joins here: module.View = a DesignUserCtrl showing ShowViewByDatas(datas).
+            SelectModuleItem = module;
+        }
+
+        /// <summary>
+        /// Opens downloaded pattern files in a new tab with the title given; reports on the tip
+        /// line when nothing came (the download was refused or failed).
+        /// </summary>
+        protected void Open(List<CarDataInfo> files, string title)
+        {
+            var datas = new List<DataInfo>();
+            foreach (var file in files ?? new List<CarDataInfo>())
+            {
+                DataInfo data = GetData(file.data);
+                if (data == null)
+                    continue;
+                data.FlowId = file.id;
+                datas.Add(data);
+            }
+            if (datas.Count == 0)
+            {
+                TopTip.ShowTips("_OpenFailed");
+                return;
+            }
+            ShowDesign(datas, new ModuleItemCarInfoEx { Title = title });
+        }
+
+        /// <summary>
+        /// The row image of a list: the picture at the address given, none without one.
+        /// </summary>
+        protected static BitmapImage LoadThumbnail(string url)
+        {
+            Uri uri;
+            return Uri.TryCreate(url, UriKind.Absolute, out uri) ? new BitmapImage(uri) : null;
+        }
+
+#if CANVAS_RECOVERY // draft recovery, joined by issue J26
         /// <summary>
         /// The base version opens nothing and reports false.
         /// </summary>
@@ -247,66 +278,36 @@ namespace Frame.Area.CarData.ViewModels
         {
             return null;
         }
+#endif
 
         /// <summary>
-        /// Sends base64 through a Business.WF CarDataManager and copies only DataContent and FlowId
-        /// from the returned entity into a new DataInfo; returns null when the response carries no
-        /// content.
+        /// A downloaded pattern (its text in base64) as the design screen takes it; null when the
+        /// download carries no content.
         /// </summary>
         public static DataInfo GetData(string base64)
         {
-            ResponseMessage response = new ResponseMessage();
-            IHttp http;
-
-            //api
-            http = Helper.GetHttp();
-
-            Business.WF.Manager.CarDataManager carDataManager = new Business.WF.Manager.CarDataManager(http);
-            bool result = carDataManager.GetDataInfo(base64, out response);
-
-            if (response.Content == null)
+            if (string.IsNullOrEmpty(base64))
                 return null;
-
-            Business.WF.Entity.CarData.DataInfo dataInfo = response.Content as Business.WF.Entity.CarData.DataInfo;
-            DataInfo d = new DataInfo();
-            d.DataContent = dataInfo.DataContent;
-            d.FlowId = dataInfo.FlowId;
-
-            return d;
+            return GetData2(Encoding.UTF8.GetString(Convert.FromBase64String(base64)));
         }
 
         /// <summary>
-        /// Passes content to GetDataInfo2 and returns the response content itself; the as-cast
-        /// yields null when the content is missing or is not a DataInfo.
+        /// A pattern given as its text; null when there is none.
         /// </summary>
         public static DataInfo GetData2(string content)
         {
-            ResponseMessage response = new ResponseMessage();
-            IHttp http;
-
-            //api
-            http = Helper.GetHttp();
-
-            CarDataManager carDataManager = new CarDataManager(http);
-            bool result = carDataManager.GetDataInfo2(content, out response);
-            if (response.Content == null)
+            if (string.IsNullOrEmpty(content))
                 return null;
-            DataInfo dataInfo = response.Content as DataInfo;
+            DataInfo dataInfo = new DataInfo { DataContent = content };
 
-            
             return dataInfo;
         }
 
         /// <summary>
-        /// Also runs SelectModuleItemChange when a change to SelectModuleItem is reported through
-        /// this override; other property names are ignored.
+        /// SelectModuleItemChange runs in the SelectModuleItem setter only, once per selection.
         /// </summary>
         protected override void PropertyChangedEx(string propertyName)
         {
-            if (propertyName == "SelectModuleItem")
-            {
-                SelectModuleItemChange();
-            }
         }
 
         public virtual void SelectModuleItemChange()

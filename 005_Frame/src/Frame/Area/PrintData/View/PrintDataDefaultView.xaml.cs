@@ -7,10 +7,8 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using VehicleInfo.UIEntity;
 using System.Windows.Forms;
 using System.Windows.Interop;
-using VehicleInfo;
 using LangRD;
 
 #endregion Using Directives

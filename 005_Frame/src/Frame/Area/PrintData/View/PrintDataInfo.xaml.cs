@@ -5,7 +5,6 @@
 
 using System.Windows;
 using System.Windows.Controls;
-using VehicleInfo.UIEntity;
 
 #endregion Using Directives
 namespace Frame.Area.PrintData.View

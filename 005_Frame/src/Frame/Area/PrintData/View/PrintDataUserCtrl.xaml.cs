@@ -4,10 +4,6 @@
  */
 #region Using Directives
 
-using SKIN.Helper;
-
-using VehicleInfo.UIEntity;
-
 using Common.UIFrame.View;
 using Common.UIFrame.Flow;
 

@@ -1,15 +1,19 @@
+/*
+ * My data area (UserDataDefaultView): the saved designs of the account, a page at a time
+ * (UserDataBll.GetUserDataViewList; setting CurrentPage loads that page), searched by key words
+ * and creation dates. A design opens in a design tab (GetUserDataDownLoad), or is deleted
+ * (UserDataRemove) with any tab it is open in. Parts under FOREIGN are another product's form
+ * modules (tyre check, wheel balancer, its tab and message services).
+ */
 #region Using Directives
 
 using Business;
+using Business.Bll;
+using Business.Cache;
 using Business.Entity;
-
-using CommonServiceLocator;
-
-using CanvasView.Design;
 
 using Common;
 using Common.Model;
-using Common.Services.I;
 using Common.UIFrame.Flow;
 using Common.UIFrame.View;
 
@@ -19,11 +23,11 @@ using GalaSoft.MvvmLight.Command;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-
-using VehicleInfo;
 #endregion Using Directives
 
 namespace Frame.Area.UserData.ViewModels
@@ -83,6 +87,16 @@ namespace Frame.Area.UserData.ViewModels
             this.ModuleItems.CollectionChanged += ModuleItems_CollectionChanged;
             this.CurModuleItem = this.ModuleItems.LastOrDefault();
         }
+
+        /// <summary>
+        /// The tab opened last.
+        /// </summary>
+        public ModuleItemCarInfoEx CurModuleItem { get; set; }
+
+        private void ModuleItems_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            this.CurModuleItem = this.ModuleItems.LastOrDefault();
+        }
         public int CurrentPage
         {
             get { return currentPage; }
@@ -132,6 +146,8 @@ namespace Frame.Area.UserData.ViewModels
 
         public void OnShowDescAction(UserDataView viewdata)
         {
+            if (viewdata == null)
+                return;
 #if DEBUG
 
 #else
@@ -140,16 +156,18 @@ namespace Frame.Area.UserData.ViewModels
             foreach (ModuleItemCarInfoEx item in this.ModuleItems)
             {
                 //根据car标题查找当前的值，根据匹配值查找出的条数将两边出现
-                if (item.Title.IndexOf(viewdata.CarTitle) != -1 && (DateTime.Now - Convert.ToDateTime(item.AddTime)).TotalSeconds < (this.BalanceEntity.PrintLimitDuration))
+                if (item.Title.IndexOf(viewdata.title) != -1 && (DateTime.Now - Convert.ToDateTime(item.AddTime)).TotalSeconds < (this.BalanceEntity.PrintLimitDuration))
                 {
 
-                    SystemHelper.Current.ShowMessageBox("打印限制时间中,请稍后再试", "警告", MessageType.Warning, new[] { MessageResult.OK });
+                    MessageService.Show("打印限制时间中,请稍后再试", "警告");
                     return;
                 }
             }
 
 
 #endif
+            this.Open(UserDataBll.Instance.GetUserDataDownLoad(new List<string> { viewdata.id }), viewdata.title);
+#if FOREIGN // form modules of another product: its print tab, tyre check and wheel balancer forms
             UiController.Instance.ShowModule(viewdata.CarTitle, viewdata.CarTitle, UiMoudleTypeEnum.Print);
             if (this.ActivedModuleItem == null)
             {
@@ -280,6 +298,7 @@ namespace Frame.Area.UserData.ViewModels
             }
             ActivedModuleItem.SkipRead = false;
             UiController.Instance.ShowView(viewdata.CarTitle);
+#endif
         }
         public ICommand SubmitCommond => submitcommond ?? (submitcommond = new RelayCommand(OnSubmitCommond));
         private void OnSubmitCommond()
@@ -289,12 +308,15 @@ namespace Frame.Area.UserData.ViewModels
 
         public void OnReset()
         {
+#if FOREIGN // form fields of another product
             if (this.Fields == null)
                 return;
             foreach (var field in this.Fields)
             {
                 field.SelectedText = string.Empty;
             }
+#endif
+            this.KeyWords = string.Empty;
             this.DateSt = DateTime.Parse(DateTime.Now.AddDays(-7).ToString("yyyy-MM-dd"));
             this.DateEd = DateTime.Parse(DateTime.Now.ToString("yyyy-MM-dd"));
         }
@@ -305,15 +327,19 @@ namespace Frame.Area.UserData.ViewModels
             {
 
                 //查找是否打开了将要被删除的tab
-                this.Logger.Info(String.Format("删除成功，当前user===============.{0}", obj.ID));
-                BaseResultEx<string> rest = GetIService<Common.Services.I.IHistoryDataService>().Delete(obj.ID);
-                if (rest.Status == BaseResultStatusEnum.Success)
+                Logger.Info(String.Format("删除成功，当前user===============.{0}", obj.id));
+                if (UserDataBll.Instance.UserDataRemove(new[] { obj.id }))
                 {
                     this.UserDataViewList.Remove(obj);
                     if (this.SelectDateView != null)
                     {
                         this.SelectDateView.Remove(obj);
                     }
+                    foreach (ModuleItemCarInfoEx item in this.ModuleItems.Where(m => m.Datas != null && m.Datas.Any(d => d.FlowId == obj.id)).ToList())
+                    {
+                        this.OnCloseCanvaCmd(item);
+                    }
+#if FOREIGN // tab items of another product
                     //string输入正则表达式
                     System.Text.RegularExpressions.Regex IntRegex = new System.Text.RegularExpressions.Regex("\\{CarLicense.*(System.*)*}");
                     foreach (MyTabItemModel item in SelectedObjs)
@@ -332,11 +358,12 @@ namespace Frame.Area.UserData.ViewModels
                             }
                         }
                     }
-                    this.Logger.Debug($"删除成功，当前user列表大小{this.UserDataViewList.Count}.................");
+#endif
+                    LogHelper.Debug($"删除成功，当前user列表大小{this.UserDataViewList.Count}.................");
                 }
                 else
                 {
-                    this.Logger.Info(String.Format("删除失败，当前====={0}", obj.ID));
+                    Logger.Info(String.Format("删除失败，当前====={0}", obj.id));
                 }
 
 
@@ -345,12 +372,37 @@ namespace Frame.Area.UserData.ViewModels
         }
         public void OnQuery()
         {
+            this.CurrentPage = 1;
         }
 
+        /// <summary>
+        /// Loads page CurrentPage; the end date counts as a whole day. Unset dates do not filter.
+        /// </summary>
         public void Query()
         {
+            Paging<UserDataView> page = UserDataBll.Instance.GetUserDataViewList(new Querying<UserDataQueryInput>
+            {
+                Page = this.CurrentPage,
+                Size = this.perPageSize,
+                Query = new UserDataQueryInput
+                {
+                    key = this.KeyWords,
+                    start = this.DateSt == default(DateTime) ? null : this.DateSt.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture),
+                    end = this.DateEd == default(DateTime) ? null : this.DateEd.ToString("yyyy-MM-dd 23:59:59", CultureInfo.InvariantCulture)
+                }
+            });
+            if (page == null)
+                return;
+            foreach (UserDataView data in page.list ?? new List<UserDataView>())
+            {
+                data.ThumbnailEx = LoadThumbnail(data.thumbnail);
+            }
+            this.UserDataViewList = new ObservableCollection<UserDataView>(page.list ?? new List<UserDataView>());
+            this.SelectDateView = this.UserDataViewList;
+            this.TotalPageCount = (page.total + this.perPageSize - 1) / this.perPageSize;
         }
 
+#if FOREIGN // the canvas tab and form designer of another product; ShowDesign opens a design here
         /// <summary>
         /// 生成页面
         /// </summary>
@@ -427,29 +479,42 @@ namespace Frame.Area.UserData.ViewModels
             module.Area.Published = false;
             return true;
         }
+#endif
 
+        /// <summary>
+        /// A new page is loaded when CurrentPage is set; the page count the query sets loads nothing.
+        /// </summary>
         protected override void PropertyChangedEx(string propertyName)
         {
-            if (new string[] { nameof(this.TotalPageCount), nameof(this.CurrentPage) }.Contains(propertyName))
+            if (propertyName == nameof(this.CurrentPage))
             {
                 this.Query();
             }
         }
         public override void OnCloseCanvaCmd(ModuleItemCarInfoEx obj)
         {
+#if FOREIGN // the print tab of another product
             ModuleItemCarInfoEx module = this.ModuleItems.Where(k => k.ItemType == ModuleTypeEum.Print).FirstOrDefault();
             if (module == null)
                 return;
             module.Area = new CarInfoArea();
             module.Area.Published = false;
             this.UiController.ShowModule(module);
+#endif
+            base.OnCloseCanvaCmd(obj);
         }
         public override void SelectModuleItemChange()
         {
         }
 
+        /// <summary>
+        /// Each time the area is shown: the balance's limits are taken, the search starts at its
+        /// reset state the first time, and the current page is loaded again.
+        /// </summary>
         public override void ViewLoaded()
         {
+            base.ViewLoaded();
+#if FOREIGN // query messages of another product
             if (this.DataContext != null)
             {
                 return;
@@ -461,8 +526,14 @@ namespace Frame.Area.UserData.ViewModels
             }
             GalaSoft.MvvmLight.Messaging.Messenger.Default.Register<QueryGrid>(this, ModuleTypeEum.Print.ToString(), OnPrintQueryGrid);
             GalaSoft.MvvmLight.Messaging.Messenger.Default.Register<QueryGrid>(this, "UserDataViewModel", OnMergeQueryGrid);
+#endif
+            this.BalanceEntity = AccountInfoCache.Instance.BalanceEntity ?? this.BalanceEntity ?? new BalanceEntity();
+            if (this.DateEd == default(DateTime))
+                this.OnReset();
+            this.CurrentPage = Math.Max(this.CurrentPage, 1);
             this.SelectDateView = this.UserDataViewList;
         }
+#if FOREIGN // query messages of another product
         private void OnModuleQueryGrid(QueryGrid query)
         {
             this.SelectDateView = LogPage.GetGridSource(this.UiController.ChangeActivedMenuTabItem, 1000, new DateTime(), DateTime.Now.AddDays(-2), DateTime.Now.AddDays(-5));
@@ -491,6 +562,7 @@ namespace Frame.Area.UserData.ViewModels
                 this.UserDataViewList = this.SelectDateView;
             }
         }
+#endif
 
     }
 }

@@ -11,5 +11,10 @@ namespace Business
         /// 英寸数
         /// </summary>
         public int Inch { get; set; }
+
+        /// <summary>
+        /// 语言 (culture name, e.g. zh-CN)
+        /// </summary>
+        public string CountryCode { get; set; }
     }
 }

@@ -1,6 +1,6 @@
 /*
  * The client's log. Every entry is appended as one line to a file per day under the user's
- * local application folder (FilmDesigner\Log\yyyyMMdd.log). LogHelper, Logger and WriteLog are
+ * local application folder (FilmDesigner\Logs\yyyyMMdd.log). LogHelper, Logger and WriteLog are
  * the names the parts write through; all of them land in the same file. Writing never throws.
  */
 using System;
@@ -15,7 +15,7 @@ namespace Common
         /// <summary>
         /// Folder of the log files.
         /// </summary>
-        public static string LogDirectory { get; set; } = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "FilmDesigner", "Log");
+        public static string LogDirectory { get; set; } = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "FilmDesigner", "Logs");
 
         public static void Debug(string message)
         {

@@ -9,6 +9,12 @@ namespace Common.Model
 {
     public class Paging<T>
     {
+        public int total { get; set; }
+
+        public int page { get; set; }
+
+        public int size { get; set; }
+
         public List<T> list { get; set; }
 
         [JsonIgnore]

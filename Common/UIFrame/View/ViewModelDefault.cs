@@ -41,6 +41,11 @@ namespace Common.UIFrame.View
         public Action<object> CloseAction { get; set; }
 
         /// <summary>
+        /// The page navigation of the shell's work area.
+        /// </summary>
+        public NavigationService NavigationService => NavigationService.Current;
+
+        /// <summary>
         /// Called by BaseWindow when its window has loaded. The rules are set once.
         /// </summary>
         public virtual void ViewLoaded()
@@ -100,11 +105,26 @@ namespace Common.UIFrame.View
         /// </summary>
         public void DispatcherUiAction(Action action)
         {
+            try
+            {
+                if (InvokeOnUiThread(action))
+                    return;
+            }
+            catch (System.IO.FileNotFoundException)
+            {
+                // no WPF in this runtime (tests under Mono)
+            }
+            action();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static bool InvokeOnUiThread(Action action)
+        {
             var dispatcher = System.Windows.Application.Current?.Dispatcher;
             if (dispatcher == null || dispatcher.CheckAccess())
-                action();
-            else
-                dispatcher.Invoke(action);
+                return false;
+            dispatcher.Invoke(action);
+            return true;
         }
     }
 }

@@ -68,6 +68,7 @@ public partial class CloudServer
         Add(true, r => seed["Modules"], B + "common/resource");
         Add(true, r => new JObject { ["Name"] = r.Acc.Customer["name"], ["CompanyId"] = r.Acc.CustomerId.ToString() }, B + "common/customer");
         Add(true, r => { Logs.Add(Kept(r)); return true; }, B + "log/save");
+        Add(true, r => { Uploads[r.S("name") ?? throw new Fail("40", "no name")] = Convert.FromBase64String(r.S("data")); return r.S("name"); }, "/asset/upload");
         // customer, balance, transactions, coupons
         Add(true, CustomerDetail, U + "customer/detail");
         Add(true, Resource, U + "customer/download");

@@ -79,6 +79,8 @@ public partial class CloudServer
     public Dictionary<string, string> SentCodes { get; } = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
     /// <summary>Uploaded logs; pushed notices and registered hashes.</summary>
     public readonly List<JObject> Logs = new List<JObject>(), Pushes = new List<JObject>();
+    /// <summary>Files sent to /asset/upload (the log zips), by name.</summary>
+    public Dictionary<string, byte[]> Uploads { get; } = new Dictionary<string, byte[]>();
 
     public static void Main(string[] args)
     {
@@ -149,11 +151,20 @@ public partial class CloudServer
                 bytes = File.Exists(file) ? File.ReadAllBytes(file) : new byte[0];
                 ctx.Response.ContentType = "image/png";
             }
+            else if (seed["Links"].Any(l => Eq((string)l["Address"], path)))
+            {
+                // The settings' web pages (pay, help) are plain pages: nothing is charged and nothing is marked paid here.
+                bytes = Encoding.UTF8.GetBytes("<html><body><h3>" + WebUtility.HtmlEncode(path + rq.Url.Query) + "</h3><p>Cloud stand-in page: nothing is charged here.</p></body></html>");
+                ctx.Response.ContentType = "text/html; charset=utf-8";
+            }
             else
             {
-                string text;
-                using (var sr = new StreamReader(rq.InputStream, Encoding.UTF8)) text = sr.ReadToEnd();
-                var req = new Req { Path = path, Query = HttpUtility.ParseQueryString(rq.Url.Query), Body = Parse(text) ?? new JObject() };
+                var body = new MemoryStream();
+                rq.InputStream.CopyTo(body);
+                // An uploaded file (the log zip) comes as the raw body; it is kept as Base64 under "data".
+                var upload = path.Equals("/asset/upload", StringComparison.OrdinalIgnoreCase);
+                var req = new Req { Path = path, Query = HttpUtility.ParseQueryString(rq.Url.Query),
+                    Body = upload ? new JObject { ["data"] = Convert.ToBase64String(body.ToArray()) } : Parse(Encoding.UTF8.GetString(body.ToArray())) ?? new JObject() };
                 bytes = Encoding.UTF8.GetBytes(Handle(req, rq.Headers).ToString(Formatting.None));
                 ctx.Response.ContentType = "application/json; charset=utf-8";
             }

@@ -2,10 +2,12 @@
  * Backs an image browser view: ImgViewerViewModel holds the image list, the selected item, a
  * loading flag and a bitmap, and raises a change notification on each set. ViewLoaded must run
  * before Source, because it creates the collection that Source clears and refills before selecting
- * the first item. ImgViewModel describes one image by type, hash, address and raw bytes.
+ * the first item. Change moves the selection by a number of images, round the list, and shows the
+ * selected image in ImageBit. ImgViewModel describes one image by type, hash, address and raw bytes.
  */
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Windows.Media.Imaging;
 using Common.UIFrame.View;
 
@@ -89,7 +91,29 @@ namespace Frame.Plugin.ViewModel
 
         public void Change(int width)
         {
-            
+            if (ImageSource == null || ImageSource.Count == 0)
+                return;
+            // -1 from the first image goes to the last one, +1 from the last to the first.
+            int index = ((ImageSource.IndexOf(ImageSelected) + width) % ImageSource.Count + ImageSource.Count) % ImageSource.Count;
+            ImageSelected = ImageSource[index];
+            try
+            {
+                var bitmap = new BitmapImage();
+                bitmap.BeginInit();
+                bitmap.CacheOption = BitmapCacheOption.OnLoad;
+                if (ImageSelected.Data != null)
+                    bitmap.StreamSource = new MemoryStream(ImageSelected.Data);
+                else
+                    bitmap.UriSource = new Uri(ImageSelected.Url);
+                bitmap.EndInit();
+                ImageBit = bitmap;
+            }
+            catch (Exception)
+            {
+                // bytes or an address that hold no image show none
+                ImageBit = null;
+            }
+            Loading = false;
         }
 
         public override void ViewLoaded()

@@ -7,10 +7,12 @@
  * CanvasRecoveryReminderCmd on the UI thread. That command moves to the remote boot repair module
  * and shows the draft list, while the other commands open dialogs or processes or navigate to a
  * menu.
- * The menu comes from UserInfoCache.ModuleItems, the balance from AccountInfoCache. Parts behind
- * #if are not compiled yet: CARDATA_AREA / USERDATA_AREA / PRINTDATA_AREA / HOME_AREA /
- * SETTING_AREA / CANVAS_RECOVERY are brought in by the issues of those areas (J8-J19, J26);
- * FOREIGN marks code of another product (diagnosis modules, skins, customer data) with no role here.
+ * The menu comes from UserInfoCache.ModuleItems, the balance from AccountInfoCache. The user info,
+ * points log and log upload pages open in the work area (NavigationService), the settings window
+ * and the recharge web page (the settings' pay link) as windows. Parts behind #if are not compiled
+ * yet: CARDATA_AREA / USERDATA_AREA / PRINTDATA_AREA / CANVAS_RECOVERY are brought in by the issues
+ * of those areas (J15-J19, J26); FOREIGN marks code of another product (diagnosis modules, skins,
+ * customer data) with no role here.
  */
 using Business;
 using Business.Cache;
@@ -714,10 +716,14 @@ namespace Frame.Area.Account.ViewModels
 
 
         /// <summary>
-        /// 充值
+        /// 充值: the pay page the settings name, in the web page window.
         /// </summary>
         private void OnRecharge()
         {
+            ReChargeUrl = Plugin.ViewModel.WebViewerViewModel.LinkAddress("pay");
+            var viewer = new Plugin.View.WebViewer { DataContext = new Plugin.ViewModel.WebViewerViewModel() };
+            viewer.Owner = Application.Current.MainWindow;
+            viewer.Show(ReChargeUrl);
         }
 
 
@@ -783,13 +789,12 @@ namespace Frame.Area.Account.ViewModels
         }
 
         /// <summary>
-        /// The pay log dialog opens only when the users table connection check passes and a user
-        /// record can be created; that record only decides whether the dialog opens and is not
-        /// passed to it.
+        /// The points log page opens in the work area, over the module shown.
         /// </summary>
         private void OnPayLogInfoCmd()
         {
-#if HOME_AREA // account log (Home area), joined by issue J10
+            NavigationService.PushModal(new Home.View.AccountLogList());
+#if FOREIGN // pay log dialog over the users table of another product
             if (dataBaseAccess.IsOpenConnect(cls_DataBaseID.TableUsers, Call.connectstr))
             {
                 Frame.Area.Account.Views.PayLog.PayLog cPayLog = new Frame.Area.Account.Views.PayLog.PayLog();
@@ -817,6 +822,7 @@ namespace Frame.Area.Account.ViewModels
 
         private void OnUpLoad()
         {
+            NavigationService.PushModal(new Home.View.UpLoadLog());
         }
 
 #if CANVAS_RECOVERY // draft recovery, joined by issue J26
@@ -881,12 +887,12 @@ namespace Frame.Area.Account.ViewModels
         }
 
         /// <summary>
-        /// Like OnPayLogInfoCmd, but the created user record is also cast to UserObj and handed to
-        /// the dialog.
+        /// Like OnPayLogInfoCmd, with the user info page (the Home module's page).
         /// </summary>
         private void OnCustomerInfoCmd()
         {
-#if HOME_AREA // user info (Home area), joined by issue J8
+            NavigationService.PushModal(new Home.View.UserInfo());
+#if FOREIGN // customer info dialog over the users table of another product
             if (dataBaseAccess.IsOpenConnect(cls_DataBaseID.TableUsers, Call.connectstr))
             {
                 Frame.Area.Account.Views.CustomerInfo.CustomerInfo cCustomerInfo = new Frame.Area.Account.Views.CustomerInfo.CustomerInfo();
@@ -906,13 +912,16 @@ namespace Frame.Area.Account.ViewModels
 
 
         /// <summary>
-        /// Does nothing when the area has no current module. Otherwise the skin dialog runs from a
-        /// Background-priority callback inside a nested frame, and OnSetting does not return until
-        /// the callback ends that frame.
+        /// Opens the settings window (language and print unit) over the shell; its close button
+        /// closes it.
         /// </summary>
         public void OnSetting()
         {
-#if SETTING_AREA // settings, joined by issue J12
+            var setting = new Setting.ViewModels.IndexViewModel();
+            var window = new Setting.View.Index { DataContext = setting, Owner = Application.Current.MainWindow };
+            setting.CloseAction = o => window.Close();
+            window.ShowDialog();
+#if FOREIGN // skin dialog of another product
             if (VMContentControl.AreaSelectModuleItem == null)
                 return;
 

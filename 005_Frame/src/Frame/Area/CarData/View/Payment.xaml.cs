@@ -1,7 +1,9 @@
 /*
- * Code-behind for the payment window, which derives from BaseWindow and only loads its XAML.
+ * Code-behind for the payment window, which derives from BaseWindow: its web page shows the view
+ * model's PayUrl, and again whenever PayUrl changes.
  */
 using Common.UIFrame.View;
+using Frame.Area.CarData.ViewModels;
 
 namespace Frame.Area.CarData.View
 {
@@ -13,6 +15,18 @@ namespace Frame.Area.CarData.View
         public Payment()
         {
             InitializeComponent();
+            DataContextChanged += (s, e) =>
+            {
+                if (e.NewValue is PaymentViewModel vm)
+                {
+                    webPage.Navigate(vm.PayUrl);
+                    vm.PropertyChanged += (o, a) =>
+                    {
+                        if (a.PropertyName == nameof(PaymentViewModel.PayUrl))
+                            webPage.Navigate(vm.PayUrl);
+                    };
+                }
+            };
         }
     }
 }

@@ -1,24 +1,13 @@
 /*
  * Holds the payment page state for the vehicle data screens. It exposes a bound PayUrl, a flag
- * telling whether the pay address differs from the built-in one, and two entry points that pass a
- * non-null data object on to the matching parameter setup.
+ * telling whether the settings name a pay page, and two entry points that pass a non-null data
+ * object on to the matching parameter setup: the pay page (settings link "pay") asked for that car
+ * file or user version. Paying happens on that page; nothing here marks a purchase paid.
  */
 using Business.Entity;
-using Business.Entity.MergePay;
 using Business.Entity.UserVersionData;
-using Business.Impl.CarConfigService;
-using Business.Impl.Login;
-using Common.UIFrame.PageModel;
-using Common.UIFrame.PageModel.OperationMode;
-using Core.Extensions;
-using Frame.Service;
-using GalaSoft.MvvmLight.CommandWpf;
-using LangRD.CarData;
-using ZenbeVo.Common.PayUrlCustom;
-using ZenbeVo.Connect;
-using ZenbeVo.Security;
-using Message = ZenbeVo.Connect.Message;
-using PMessage = ZenbeVo.Sdp2021.Shared.Message;
+using Frame.Plugin.ViewModel;
+using System;
 
 namespace Frame.Area.CarData.ViewModels
 {
@@ -52,11 +41,9 @@ namespace Frame.Area.CarData.ViewModels
         }
 
         /// <summary>
-        /// True whenever the address from SdpMessenger.GetPayUrl differs from PayConstants.PayUrl;
-        /// string.Equals here is ordinal and case-sensitive, so a differently cased address counts
-        /// as custom.
+        /// True whenever the tenant's settings name a pay page (link "pay").
         /// </summary>
-        public bool CustomHomePage => !SdpMessenger.GetPayUrl().Equals(PayConstants.PayUrl);
+        public bool CustomHomePage => WebViewerViewModel.LinkAddress("pay") != null;
 
         /// <summary>
         /// 设置d车页面支付所需的参数
@@ -81,6 +68,31 @@ namespace Frame.Area.CarData.ViewModels
                 return;
             }
             SetParameterEvvenor(data);
+        }
+
+        /// <summary>
+        /// The pay page for a car file of the catalogue (its file id and title).
+        /// </summary>
+        private void SetParameterDcar(CarDataView data)
+        {
+            PayUrl = PayPage("file", data.fileid, data.CarTitle ?? data.Name);
+        }
+
+        /// <summary>
+        /// The pay page for another customer's user version (its id and title).
+        /// </summary>
+        private void SetParameterEvvenor(UserVersionData data)
+        {
+            PayUrl = PayPage("evvenor", data.ucarid, data.title);
+        }
+
+        private static string PayPage(string type, string id, string name)
+        {
+            var page = WebViewerViewModel.LinkAddress("pay");
+            if (page == null)
+                return null;
+            return page + (page.Contains("?") ? "&" : "?") + "type=" + type
+                + "&id=" + Uri.EscapeDataString(id ?? "") + "&name=" + Uri.EscapeDataString(name ?? "");
         }
     }
 }

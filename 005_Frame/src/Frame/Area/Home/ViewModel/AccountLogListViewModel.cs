@@ -1,22 +1,22 @@
 /*
  * Shows the signed-in user's points history one page at a time, next to their name and balance.
  * The constructor fetches the first page. Every accepted change of CurrentPage fetches that page
- * through LoadLogList, which replaces AccountLogList and writes back the total page count and the
- * page number the server returned. ViewLoaded fills the name and balance from the shared C_User
- * session, and CloseCmd returns to the previous view.
+ * through LoadLogList (AccountBll.GetAccountTransactionList), which replaces AccountLogList and
+ * writes back the total page count and the page number the server returned. ViewLoaded fills the
+ * name and balance from the shared session, and CloseCmd returns to the previous view.
  */
+using Business;
+using Business.Bll;
+using Business.Cache;
 using Business.Entity;
+using Business.Entity.input;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
+using Common.Model;
 using Common.UIFrame.View;
-using Business.HttpRequest;
-using Business.Tool;
 using Business.ZMessageBox;
+using GalaSoft.MvvmLight.Command;
 using System;
-using System.Windows;
-using Common.Base;
-using Common.Utility;
-using System.Security.Cryptography;
 
 namespace Frame.Area.Home.ViewModel
 {
@@ -141,8 +141,8 @@ namespace Frame.Area.Home.ViewModel
         /// </summary>
         public override void ViewLoaded()
         {
-            this.Username = C_User.Instance.User.UserName;
-            this.BalanceEntity = C_User.Instance.Balance;
+            this.Username = AppSession.Account.UserName;
+            this.BalanceEntity = AccountInfoCache.Instance.BalanceEntity;
             base.ViewLoaded();
         }
 
@@ -175,32 +175,34 @@ namespace Frame.Area.Home.ViewModel
                 // The loading overlay covers the whole request; the finally block stops it whether
                 // the call succeeds, fails or throws.
                 Common.UIFrame.Control.LoadingApi.ShowLoading("");
-                HttpV1Log v1api = new HttpV1Log();
-                v1api.Username = C_User.Instance.User.UserName;
-                v1api.PageSize = this.perPageSize;
-                v1api.CurrentPage = this.currentPage;
-                Result<AccountLogKeyItem> resulttoken = new ResultHttpRequest<AccountLogKeyItem>().HttpPostRequest(v1api.GetRequestUrl(), v1api.GetPostData());
-                if (resulttoken.IsSuccess)
+                Querying<TransactionQuery> v1api = new Querying<TransactionQuery> { Query = new TransactionQuery() };
+                v1api.Size = this.perPageSize;
+                v1api.Page = this.currentPage;
+                Paging<TransactionEntity> resulttoken = AccountBll.Instance.GetAccountTransactionList(v1api);
+                if (resulttoken != null && resulttoken.total > 0)
                 {
                     //解析数据
-                    this.AccountLogList = resulttoken.ResultData.LogList;
+                    this.AccountLogList = new ObservableCollection<TransactionEntity>(resulttoken.Data);
                     // TotalPageCount is assigned before CurrentPage because the CurrentPage setter
                     // checks the value against the total. The setter reloads only on a changed
                     // value, so writing back the page just requested sends no second request.
-                    this.TotalPageCount = resulttoken.ResultData.TotalPage;
-                    this.CurrentPage = resulttoken.ResultData.Page;
+                    this.TotalPageCount = (resulttoken.total + this.perPageSize - 1) / this.perPageSize;
+                    this.CurrentPage = resulttoken.page;
                 }
                 else
                 {
-                    //如果不是充值用户
-                    if (resulttoken.MessageCode == 9034)
+                    //如果不是充值用户 (no points log)
+                    if (resulttoken != null)
                     {
                         this.AccountLogList.Clear();
-                        this.CurrentPage = 0;
+                        // The setter refuses 0, so the page is reset here, with the total.
+                        this.TotalPageCount = 0;
+                        this.currentPage = 0;
+                        FirePropertyChanged(() => this.CurrentPage);
 
                         return;
                     }
-                    ZMessageBox.Confirm("温馨提示", resulttoken.Message, ZMessageBoxStyle.RedButton);
+                    ZMessageBox.Confirm("温馨提示", "获取积分日志失败", ZMessageBoxStyle.RedButton);
                 }
             }
             catch (Exception)

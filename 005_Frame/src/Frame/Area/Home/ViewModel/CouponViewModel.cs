@@ -1,16 +1,17 @@
 /*
  * Collects a coupon number and an optional password and activates the coupon for the signed-in
  * user. The labels and format hints are fixed strings exposed as bindable properties. ActiveCmd
- * validates the number and sends one activation request with the current user's name; on success
- * it shows a confirmation and navigates back. CodeCmd only navigates back.
+ * validates the number and sends one recharge request (BusinessBll.Submit) for the signed-in
+ * customer; on success it shows a confirmation and navigates back. CodeCmd only navigates back.
  */
-using Business.Entity;
+using Business;
+using Business.Bll;
+using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Input;
 using Common.UIFrame.View;
-using Business.HttpRequest;
-using Business.Tool;
 using Business.ZMessageBox;
+using GalaSoft.MvvmLight.Command;
 namespace Frame.Area.Home.ViewModel
 {
     public class CouponViewModel : ViewModelDefault
@@ -174,7 +175,7 @@ namespace Frame.Area.Home.ViewModel
 
         /// <summary>
         /// Checks run in order and stop at the first failure: an empty number first, then the
-        /// RegularItem.IsMatchName pattern. Each failure shows its own message box, and no request
+        /// number pattern (letters and digits). Each failure shows its own message box, and no request
         /// is sent.
         /// </summary>
         private void OnActiveCmd()
@@ -185,7 +186,7 @@ namespace Frame.Area.Home.ViewModel
                 ZMessageBox.Confirm("温馨提示", "优惠券卡号不能为空！", ZMessageBoxStyle.RedButton);
                 return;
             }
-            if (!RegularItem.IsMatchName(this.Code))
+            if (!Regex.IsMatch(this.Code, "^[0-9A-Za-z]+$"))
             {
                 ZMessageBox.Confirm("温馨提示", "请输入正确的优惠券卡号！", ZMessageBoxStyle.RedButton);
                 return;
@@ -193,24 +194,24 @@ namespace Frame.Area.Home.ViewModel
 
 
             // 激活优惠券
-            HttpV1ActiveCoupon v1api = new HttpV1ActiveCoupon();
-            v1api.KeyCode = this.Code;
+            RechargeCouponInput v1api = new RechargeCouponInput();
+            v1api.No = this.Code;
             // Secret is sent only while the password area is visible; otherwise an empty password
             // goes out, so a hidden leftover value is never submitted.
             if (this.SecretVis == Visibility.Visible)
             {
-                v1api.SecretCode = this.Secret;
+                v1api.Secret = this.Secret;
             }
             else
             {
-                v1api.SecretCode = "";
+                v1api.Secret = "";
             }
-            // C_User.Instance.User must be set here; its UserName identifies the account the
-            // coupon is activated for.
-            v1api.Username = C_User.Instance.User.UserName;
+            // The signed-in customer is the account the coupon is activated for.
+            v1api.CustomerId = UserManage.Instance.CustomerId;
+            v1api.TenantId = AppManage.Instance.TenantId;
             // Success is decided by Result.IsSuccess. On failure the server's own Message is shown
             // and the view stays open, so the user can correct the input and try again.
-            Result<Key> resultstr = new ResultHttpRequest<Key>().HttpPostRequest(v1api.GetRequestUrl(), v1api.GetPostData());
+            var resultstr = BusinessBll.Submit(v1api);
             if (resultstr.IsSuccess)
             {
                 ZMessageBox.Confirm("激活优惠券成功", "已成功激活优惠券，现在可使用微详查APP进行积分充值或查询服务！", ZMessageBoxStyle.RedButton);

@@ -1,23 +1,29 @@
 /*
- * Packs the local debug logs into a zip and sends it to an FTP server while showing progress on
- * screen. OnSubmit first checks that the configured debug file exists, then builds an
- * UpLoadLogEntity and a unique zip name and zips the trace folder on a worker task. Back on the UI
- * thread, it starts a second, cancellable task that calls UpLoadFile. UpLoadFile passes three
+ * Packs the local logs into a zip and sends it to the cloud's file endpoint while showing progress
+ * on screen. OnSubmit first checks that today's log file exists, then builds the log record
+ * (LogInput) and a unique zip name and zips the logs of the client's folder on a worker task. Back
+ * on the UI thread, it starts a second, cancellable task that calls UpLoadFile and, once the file
+ * is taken, records the upload with LogBll.UpLoadLog and navigates back. UpLoadFile passes three
  * callbacks to FTPMgr.Upload that update SizeDesc, NowValue and Speed through DispatcherUiAction
- * and swap the loading overlay text. When the upload task ends, the overlay is stopped and the
- * view navigates back.
+ * and swap the loading overlay text. A failed zip or upload stops the overlay and stays on the
+ * view with its message.
  */
-using Business.Tool;
+using Business;
+using Business.Entity.Log;
+using Common.Http;
 using Business.ZMessageBox;
+using Common;
 using Common.UIFrame.View;
+using Core.Security.Cryptography;
+using GalaSoft.MvvmLight.Command;
 using System;
 using System.IO;
+using System.IO.Compression;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using System.Linq;
 using System.Windows;
-using Common.Base;
-using Common.Utility;
 
 namespace Frame.Area.Home.ViewModel
 {
@@ -180,71 +186,62 @@ namespace Frame.Area.Home.ViewModel
         // 提交
         private void OnSubmit()
         {
-            // Only the configured debug file's existence is checked; what gets zipped is the whole
-            // trace folder it lives in.
-            string debugPath = Config.Instance.GetLoginConfig().TraceInfoPath;
-            string debugName = Path.Combine(debugPath, Config.Instance.GetLoginConfig().DeubgTXT);
+            // Only today's log file's existence is checked; what gets zipped is every log in the
+            // client's folder the log folder lives in.
+            string debugPath = Path.GetDirectoryName(LogHelper.LogDirectory);
+            string debugName = Path.Combine(LogHelper.LogDirectory, DateTime.Now.ToString("yyyyMMdd") + ".log");
             if (!File.Exists(debugName))
             {
                 Message = "没有选中要反馈的日志文件！";
                 return;
             }
-            UpLoadLogEntity upentity = new UpLoadLogEntity();
-            upentity.Message = Message;
+            LogInput upentity = new LogInput();
+            upentity.message = Message;
             // When no session user is set, an empty name is used, so the entity and hash can still
             // be built.
-            upentity.UserName = C_User.Instance.User == null ? "" : C_User.Instance.User.UserName;
-            upentity.Computer = Environment.MachineName;
-            upentity.Finsh = false;
-            upentity.PreData = Config.Instance.GetLoginConfig().PreData;
+            upentity.UserName = AppSession.Account.UserName ?? "";
+            upentity.device = Environment.MachineName;
+            upentity.version = Frame.Service.AppVersionService.CurrentVersion;
             //获得压缩文件
-            string hashCode = EncodeUtility.GetMD5(Message + upentity.UserName + upentity.Computer + DateTime.Now + DateTime.Now.Millisecond);
-            hashCode = upentity.PreData == "" ? hashCode : upentity.PreData + "/" + hashCode;
-            upentity.DebuginfoEx = hashCode;
-            string path = Config.Instance.GetLoginConfig().SMBPath;
-            // The zip is written to the configured SMB folder as "debugInfoEx_" + hash + ".zip",
+            string hashCode = Hashing.MD5(Message + upentity.UserName + upentity.device + DateTime.Now + DateTime.Now.Millisecond);
+            upentity.no = hashCode;
+            string path = Path.Combine(debugPath, "Upload");
+            // The zip is written to the client's Upload folder as "debugInfoEx_" + hash + ".zip",
             // and the same path and name are reused for the upload.
             string smbname = "debugInfoEx_" + hashCode + ".zip";
-            using (FileUtility.SetCulture("zh-CN"))
             {
                 var task = Task.Run(() =>
                 {
                     try
                     {
                         // Zips debugPath into path under smbname, keeping only entries whose path
-                        // contains "logs" or "Logs". A false result ends the task quietly; a
-                        // thrown exception is logged first and then ends it.
-                        if (!FileService.ZipDirectory(debugPath, path, smbname, "", x => x.Contains("logs") || x.Contains("Logs"), false, ""))
-                        {
-                            return;
-                        }
+                        // contains "logs" or "Logs". A zip with no entry, or a thrown exception
+                        // (logged first), ends the task with false.
+                        Directory.CreateDirectory(path);
+                        var files = Directory.GetFiles(debugPath, "*", SearchOption.AllDirectories)
+                            .Select(f => f.Substring(debugPath.Length + 1)).Where(x => x.Contains("logs") || x.Contains("Logs")).ToList();
+                        using (var zip = ZipFile.Open(Path.Combine(path, smbname), ZipArchiveMode.Create))
+                            files.ForEach(x => zip.CreateEntryFromFile(Path.Combine(debugPath, x), x.Replace('\\', '/')));
+                        return files.Count > 0;
                     }
                     catch (Exception ex)
                     {
-                        MDebug.WriteException("Debug日志压缩文件异常：" + ex);
-                        return;
+                        LogHelper.Error("Debug日志压缩文件异常：", ex);
+                        return false;
                     }
                 });
-                RUN<UpLoadLogEntity> result = new RUN<UpLoadLogEntity>();
-                result.data = upentity;
                 Common.UIFrame.Control.LoadingApi.ShowLoading("Waiting...");
                 // The continuation runs on a pool thread, so all overlay and message-box work is
-                // packed into result.process and handed to DispatcherUiAction to run on the UI
-                // thread.
-                task.ContinueWith(delegate (Task R)
+                // handed to DispatcherUiAction to run on the UI thread.
+                task.ContinueWith(delegate (Task<bool> R)
                 {
-                    result.process = delegate ()
+                    base.DispatcherUiAction(delegate ()
                     {
                         Common.UIFrame.Control.LoadingApi.StopLoading();
-                        // R.Exception is set only by an exception that escapes the zip task. In
-                        // that case, each inner exception is logged, one generic message is shown
-                        // and no upload starts.
-                        if (R.Exception != null)
+                        // A zip that failed (or holds no log) is not uploaded: one generic message
+                        // is shown and no upload starts.
+                        if (!R.Result)
                         {
-                            foreach (Exception current in R.Exception.InnerExceptions)
-                            {
-                                MDebug.WriteException(current);
-                            }
                             ZMessageBox.Confirm("温馨提示", "遇到未知问题，请重试！", ZMessageBoxStyle.RedButton);
                         }
                         else
@@ -252,31 +249,31 @@ namespace Frame.Area.Home.ViewModel
                             // The same token source is given to the overlay, which is shown with
                             // "0%", and to Task.Run, so the upload task and the overlay share one
                             // cancellation token.
-                            CancelTokenSource source = new CancelTokenSource();
-                            source.tokenSource = new System.Threading.CancellationTokenSource();
+                            CancellationTokenSource source = new CancellationTokenSource();
                             Common.UIFrame.Control.LoadingApi.ShowLoading("0%", source, true);
                             Task.Run(() =>
                             {
                                 try
                                 {
                                     // 上传
-                                    if (!this.UpLoadFile(Config.Instance.GetLoginConfig().FTPPath, path + "/" + smbname, smbname))
+                                    if (!this.UpLoadFile(Apis.GetUrl(Apis.upload), Path.Combine(path, smbname), smbname))
                                     {
                                         this.Message = "FTP：上传文件失败，请重新上传！";
                                         return;
                                     }
                                     else
                                     {
-                                        MDebug.WriteDebug("FTP：上传文件成功！" + path + "/" + smbname);
-                                        // After a successful upload, the shared token is cancelled
-                                        // as well; the finally block then stops the overlay and
-                                        // goes back.
-                                        source.tokenSource.Cancel();
-                                    }                
+                                        LogHelper.Debug("FTP：上传文件成功！" + path + "/" + smbname);
+                                        // The upload is recorded with its zip's hash; the shared
+                                        // token is cancelled as well and the view goes back.
+                                        Business.Bll.LogBll.Instance.UpLoadLog(upentity);
+                                        source.Cancel();
+                                        NavigationService.GoBack();
+                                    }
                                 }
                                 catch (Exception ex)
                                 {
-                                    source.tokenSource.Cancel();
+                                    source.Cancel();
                                     // A TaskCanceledException ends quietly with no message box.
                                     // Other exceptions are logged and reported before the finally
                                     // block runs.
@@ -284,25 +281,23 @@ namespace Frame.Area.Home.ViewModel
                                     {
                                         return;
                                     }
-                                    MDebug.WriteException("上传压缩文件异常：" + ex);
+                                    LogHelper.Error("上传压缩文件异常：", ex);
                                     ZMessageBox.Confirm("温馨提示", "遇到未知问题，请重试！", ZMessageBoxStyle.RedButton);
                                     return;
                                 }
                                 finally
                                 {
                                     Common.UIFrame.Control.LoadingApi.StopLoading();
-                                    NavigationService.GoBack();
                                 }
-                            }, source.tokenSource.Token);
+                            }, source.Token);
                         }
-                    };
-                    base.DispatcherUiAction(result.process);
+                    });
                 });
             }
         }
 
         /// <summary>
-        /// Returns FTPMgr.Upload's result: address is the FTP target, saveName the remote name and
+        /// Returns FTPMgr.Upload's result: address is the upload endpoint, saveName the remote name and
         /// fileNamePath the local zip. Each callback restarts the loading overlay with new text and
         /// sends property changes to the UI thread.
         /// </summary>
@@ -332,11 +327,10 @@ namespace Frame.Area.Home.ViewModel
                 base.DispatcherUiAction(() => this.NowValue = (int)((length * 100.0) / ((double)fileLength)));
             }, delegate (long offset)
             {
-                //上传速度
-                double second = 0.0;
+                //上传速度 (bytes a second)
                 Common.UIFrame.Control.LoadingApi.StopLoading();
                 Common.UIFrame.Control.LoadingApi.ShowLoading("0%");
-                base.DispatcherUiAction(() => this.Speed = FileService.GetRate(offset, ref second));
+                base.DispatcherUiAction(() => this.Speed = (offset / 1024.0).ToString("N1") + " KB/s");
             });
         }
 

@@ -1,18 +1,23 @@
 /*
  * Shows the signed-in user's profile, group, version, campaign and balance, and opens coupon
- * activation. ViewLoaded copies group and version from the C_User session, then calls LoadCustomer
- * and LoadBalance one after the other. Each of these sends one request and fills bindable
- * properties from the result. A 401 from the profile request closes the main window and returns to
- * login. CouponCmd pushes the coupon screen as a modal page, and CloseCmd navigates back.
+ * activation. ViewLoaded copies group and version from the session, then calls LoadCustomer
+ * (CustomerBll) and LoadBalance (AccountBll, through the session's balance) one after the other,
+ * and fills bindable properties from the results. A session the server has ended (AccountBll logs
+ * it out) returns to login. CouponCmd pushes the coupon screen as a modal page, and CloseCmd
+ * navigates back.
  */
+using Business;
+using Business.Bll;
+using Business.Cache;
 using Business.Entity;
 using System;
 using System.Windows;
 using System.Windows.Input;
 using Common.UIFrame.View;
-using Business.HttpRequest;
-using Business.Tool;
 using Business.ZMessageBox;
+using Frame.Area.Home.View;
+using Frame.Service;
+using GalaSoft.MvvmLight.Command;
 
 namespace Frame.Area.Home.ViewModel
 {
@@ -211,10 +216,10 @@ namespace Frame.Area.Home.ViewModel
 
         public override void ViewLoaded()
         {
-            GroupName = C_User.Instance.User.GroupName;
-            Version = C_User.Instance.User.VersionCode;
-            // The profile loads before the balance. If the profile request returns 401, the
-            // balance request is still attempted afterwards, because LoadCustomer only returns.
+            GroupName = CustomerInfoCache.Instance.CustomerInfoEntity?.group?.Name;
+            Version = AppVersionService.CurrentVersion;
+            // The profile loads before the balance; a failed profile leaves the fields empty and
+            // the balance request is still made.
             LoadCustomer();
             LoadBalance();
             base.ViewLoaded();
@@ -224,47 +229,32 @@ namespace Frame.Area.Home.ViewModel
         {
             try
             {
-                HttpV1CustomerInfo v1api = new HttpV1CustomerInfo();
-                v1api.Username = C_User.Instance.User.UserName;
-                Result<CustomerInfo> resultstr = new ResultHttpRequest<CustomerInfo>().HttpPostRequest(v1api.GetRequestUrl(), v1api.GetPostData());
-                if (resultstr.IsSuccess)
+                CustomerInfoEntity resultstr = CustomerBll.Instance.GetCustomerInfo();
+                if (resultstr != null)
                 {
-                    CustomerName = resultstr.ResultData.CustomerName;
-                    LinkMan = resultstr.ResultData.Linkman;
-                    // UserName is taken from the request, not the response, so on success it
-                    // always equals the session user name.
-                    UserName = v1api.Username;
-                    CompanyName = resultstr.ResultData.CompanyName;
-                    ShopName = resultstr.ResultData.ShopName;
-                    ShopAdd = resultstr.ResultData.ShopAddr;
-                    // Status is compared case-insensitively with "true". Any other value,
-                    // including null, stops here and leaves the campaign row as it was, which is
-                    // collapsed on first load.
-                    if (!string.Equals(resultstr.ResultData.Status, "true", StringComparison.OrdinalIgnoreCase))
+                    // The customer is the company the account belongs to.
+                    CustomerName = resultstr.name;
+                    LinkMan = resultstr.linkman;
+                    // UserName is the session's, the name the account signed in with.
+                    UserName = AppSession.Account.UserName;
+                    CompanyName = resultstr.name;
+                    ShopName = resultstr.shopName;
+                    ShopAdd = resultstr.address;
+                    // Only an account in a campaign goes on; otherwise the campaign row stays as it
+                    // was, which is collapsed on first load.
+                    if (!resultstr.IsCampaign)
                     {
                         return;
                     }
-                    // An empty or missing campaign name hides the row; otherwise the name is shown
+                    // An empty or missing product name hides the row; otherwise the name is shown
                     // and the row is made visible.
-                    if (string.IsNullOrEmpty(resultstr.ResultData.CampaignName))
+                    if (string.IsNullOrEmpty(resultstr.Product))
                     {
                         IsCampaignVis = Visibility.Collapsed;
                         return;
                     }
-                    CampaignName = resultstr.ResultData.CampaignName;
+                    CampaignName = resultstr.Product;
                     IsCampaignVis = Visibility.Visible;
-                }
-                else
-                {
-                    // Only code 401 is handled: the main window is closed, the login view is
-                    // opened, and then the server message is shown. Any other failure leaves the
-                    // fields empty and shows no message.
-                    if (resultstr.MessageCode == 401)
-                    {
-                        Loader.Frm_Main.Close();
-                        NavigationService.NavigateTo("LoginDefault");
-                        ZMessageBox.Confirm("温馨提示", resultstr.Message, ZMessageBoxStyle.RedButton);
-                    }
                 }
             }
             catch (Exception)
@@ -279,18 +269,25 @@ namespace Frame.Area.Home.ViewModel
         {
             try
             {
-                HttpV1Balance v1api = new HttpV1Balance();
-                v1api.Username = C_User.Instance.User.UserName;
-                Result<BalanceEntity> resultstr = new ResultHttpRequest<BalanceEntity>().HttpPostRequest(v1api.GetRequestUrl(), v1api.GetPostData());
-                if (resultstr.IsSuccess)
+                // The session's balance is asked for again (AccountBll.GetAccountBalance), so the
+                // shell and the account log see the new one too.
+                AccountInfoCache.Instance.SetBalanceEntity();
+                if (AccountInfoCache.Instance.BalanceEntity != null)
                 {
                     // On success the whole BalanceEntity is replaced, so bindings read every
                     // balance field from the new object.
-                    BalanceEntity = resultstr.ResultData;
+                    BalanceEntity = AccountInfoCache.Instance.BalanceEntity;
                     return;
                 }
-                // A failed response only collapses IsAlyVis and keeps the previous BalanceEntity;
-                // unlike the exception path, no message is shown.
+                // A session the server has ended was logged out by AccountBll, which showed the
+                // server's message: the sign-in window is opened (it closes the main window).
+                if (AppSession.Account.Token == null)
+                {
+                    NavigationService.NavigateTo("LoginDefault");
+                    return;
+                }
+                // Any other failed response only collapses IsAlyVis and keeps the previous
+                // BalanceEntity; AccountBll has shown its message.
                 IsAlyVis = Visibility.Collapsed;
             }
             catch (Exception)
@@ -340,9 +337,9 @@ namespace Frame.Area.Home.ViewModel
 
         private void OnCouponCmd()
         {
-            // The coupon screen is pushed as a modal page on the main window's navigation, so this
+            // The coupon screen is pushed as a modal page on the work area's navigation, so this
             // view stays underneath and can be returned to.
-            Loader.Frm_Main.navigation.PushModal(new CouponActiveDefault());
+            NavigationService.PushModal(new CouponActiveDefault());
         }
     }
 }

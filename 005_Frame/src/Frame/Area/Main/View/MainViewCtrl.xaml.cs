@@ -2,9 +2,13 @@
  * The shell's work area. It follows DefaultViewModel.SelectModuleItem and shows the view of the
  * selected module in AreaRegion: Areas maps a ModuleName to the function that builds that area's
  * view (the areas add themselves as they are joined); a module with no area yet shows its title.
- * IsBusy covers the area while a module is being switched.
+ * The area is also the host of the page navigation (NavigationService: pages pushed over a module's
+ * view and back). IsBusy covers the area while a module is being switched or a page loads
+ * (LoadingApi).
  */
+using Common.UIFrame.Control;
 using Common.UIFrame.Flow;
+using Common.UIFrame.View;
 using Frame.Area.Account.ViewModels;
 using System;
 using System.Collections.Generic;
@@ -22,10 +26,17 @@ namespace Frame.Area.Main.View
         /// <summary>ModuleName → builds the view shown for that module.</summary>
         public static Dictionary<string, Func<ModuleItemEx, object>> Areas { get; } = new Dictionary<string, Func<ModuleItemEx, object>>();
 
+        static MainViewCtrl()
+        {
+            Areas["Home"] = item => new Home.View.UserInfo();
+        }
+
         public MainViewCtrl()
         {
             InitializeComponent();
             DataContextChanged += OnDataContextChanged;
+            NavigationService.Current.Host = page => Dispatcher.Invoke(() => AreaRegion.Content = page);
+            LoadingApi.Changed += text => Dispatcher.BeginInvoke(new Action(() => IsBusy = text != null));
         }
 
         public bool IsBusy
@@ -64,6 +75,7 @@ namespace Frame.Area.Main.View
                 AreaRegion.Content = build(item);
             else
                 AreaRegion.Content = new TextBlock { Text = item.ToString(), FontSize = 20, HorizontalAlignment = HorizontalAlignment.Center, VerticalAlignment = VerticalAlignment.Center };
+            NavigationService.Current.Reset(AreaRegion.Content);
         }
     }
 }

@@ -1,7 +1,7 @@
 /*
- * The shell's title bar: user and balance (RefreshTitleText), recharge, settings, the language
- * menu and log out. Log out forgets the session (token, login, user, menu) and goes back to the
- * sign-in window.
+ * The shell's title bar: user and balance (RefreshTitleText), user info, points log, log upload,
+ * recharge, settings, the language menu and log out. Log out forgets the session (token, login,
+ * user, menu) and goes back to the sign-in window.
  */
 using Business.Cache;
 using Common.UIFrame.View;

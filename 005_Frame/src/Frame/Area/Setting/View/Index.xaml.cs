@@ -1,6 +1,6 @@
 /*
- * Code-behind for the settings window, a BaseWindow whose markup holds only a ZComboBox named
- * cbBrand; the constructor just loads that markup.
+ * Code-behind for the settings window, a BaseWindow with the language (cbBrand) and print unit
+ * pickers and the default, reset, save and close buttons; the constructor just loads that markup.
  */
 #region Using Directives
 
@@ -9,13 +9,10 @@ using SKIN.BaseControl;
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using VehicleInfo.UIEntity;
 using Common;
-using Lierda.WPFHelper;
 using Common.UIFrame.View;
 using Business.Entity;
 using Business;
-using Business.Setting;
 #endregion Using Directives
 
 namespace Frame.Area.Setting.View

@@ -1,22 +1,25 @@
 /*
- * Holds the language and print option chosen in the settings window and saves them through
- * ISettingService. Current values come from UserSetting.Instance.ConfigureOutput at construction,
- * on ViewLoaded and on reset, while the default command picks OPTION_CN and print key 1. GetSource
- * rebuilds the print option list on every read of InchSource, and that list depends on the
- * selected Language, so Language is always assigned before Inch. Saving validates both choices,
- * then runs the change on a background task and reports only failures.
+ * Holds the language and print option (millimetre or inch) chosen in the settings window and saves
+ * them on the server (BasicApis.ConfigureSave). Current values come from BasicApis.ConfigureInfo at
+ * construction, on ViewLoaded and on reset, while the default command picks zh-CN and print key 1.
+ * The languages are the program's (UILangRD.Language); GetSource builds the print option list on
+ * every read of InchSource, so Language is always assigned before Inch. Saving checks both
+ * choices, then runs the save on a background task, applies a saved choice (appSettings INCH,
+ * which SettingManage reads; a new language through ChildWindowToMainWindowEvent, as the language
+ * menu does) and reports only failures.
  */
 #region Using Directives
 
 using Business;
-using Business.Entity;
-using Business.Setting;
 
-using Common.Model;
-using Common.Services.I;
-using Frame.Area.Setting.View;
+using Common;
+using Core.Event.ToMain;
+using Core.Extensions;
+using Core.Kernel;
+using LanguageResource;
 
 using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.Messaging;
 
 using System;
 using System.Collections.Generic;
@@ -53,8 +56,7 @@ namespace Frame.Area.Setting.ViewModels
         }
 
         /// <summary>
-        /// Backing list returned by GetSource; it keeps the last built options when no area or
-        /// print matches the selected language.
+        /// Backing list returned by GetSource.
         /// </summary>
         private List<KeyValuePair<int, string>> _inchSource = new List<KeyValuePair<int, string>>();
         /// <summary>
@@ -68,8 +70,8 @@ namespace Frame.Area.Setting.ViewModels
         {
             get
             {
-                // Returns null while SettingOutput is null.
-                return this.SettingOutput == null ? null : this.SettingOutput.Areas;
+                // The languages the program has texts for (culture name, shown name).
+                return UILangRD.Language.CountryEnum();
             }
         }
         private KeyValuePair<int, string> _inch;
@@ -100,10 +102,10 @@ namespace Frame.Area.Setting.ViewModels
         {
             get
             {
-                // Looked up once through lierda.GetString and cached, so later reads keep the
-                // first text.
+                // Looked up once through LanguageHelper.GetString and cached, so later reads keep
+                // the first text.
                 if (_languageLabel == null)
-                { _languageLabel = lierda.GetString("Language"); }
+                { _languageLabel = LanguageHelper.GetString("_Language"); }
                 return _languageLabel;
             }
         }
@@ -173,41 +175,42 @@ namespace Frame.Area.Setting.ViewModels
 
         private void OnSaveCmd()
         {
-            // Base validation runs first; the checks below then throw InfoCheckFailException
-            // carrying the offending value and a localized message.
-            this.FormValidCheck(false);
-
+            // The checks below show a localized message and save nothing.
             // Keys of 0 or below are rejected, including an Inch never assigned, since a default
             // KeyValuePair has Key 0; likewise an unassigned Language has a null Key.
             if (this.Inch.Key <= 0)
-            { throw new InfoCheckFailException(this.Inch, lierda.GetString("PrintInVal")); }
+            { MessageService.Show(LanguageHelper.GetString("PrintInVal")); return; }
 
             if (this.Language.Key == null)
-            { throw new InfoCheckFailException(this.Language, lierda.GetString("LangInVal")); }
+            { MessageService.Show(LanguageHelper.GetString("LangInVal")); return; }
 
-            SettingInput input = new SettingInput();
+            ConfigureInput input = new ConfigureInput();
             input.CountryCode = this.Language.Key;
-            input.TranInch = this.Inch.Key;
+            input.Inch = this.Inch.Key;
+            var language = this.Language;
 
             // Runs the setting change off the calling thread, so the command returns before the
             // save finishes.
-            var task = System.Threading.Tasks.Task.Run(() => this.GetIService<ISettingService>().RunChangeSetting(input));
+            var task = System.Threading.Tasks.Task.Run(() => BasicApis.ConfigureSave(input));
             task.ContinueWith(t =>
             {
-                // The continuation shows an error box when the service call threw, a warning with
-                // the result text and exception message when it returned a non-success status, and
-                // nothing on success.
+                // The continuation shows an error box when the save threw, a warning when the
+                // server refused it, and applies the choices on success.
                 if (t.IsFaulted)
                 {
-                    SystemHelper.Current.ShowMessageBox(t.Exception.GetExMessage(), "保存设置异常", MessageType.Error, new[] { MessageResult.OK });
+                    MessageService.Show(t.Exception.GetBaseException().Message, "保存设置异常");
                 }
                 else
                 {
-                    var saveRlt = t.Result;
-                    if (saveRlt.Status != BaseResultStatusEnum.Success)
+                    if (!t.Result)
                     {
-                        SystemHelper.Current.ShowMessageBox(saveRlt.Text + saveRlt.Ex.Message, lierda.GetString("Warning"), MessageType.Warning, new MessageResult[] { MessageResult.OK });
-
+                        MessageService.Show(LanguageHelper.GetString("com.tip.operation.fail"), LanguageHelper.GetString("Warning"));
+                        return;
+                    }
+                    CustomConfigurationManager.Save("INCH", input.Inch.ToString());
+                    if (language.Key != LanguageHelper.Culture.Name)
+                    {
+                        this.DispatcherUiAction(() => Messenger.Default.Send(new ChildWindowToMainWindowEvent(this, ClientOperationEnum.Change_Language.GetDescription(), new { language })));
                     }
                 }
             });
@@ -231,16 +234,9 @@ namespace Frame.Area.Setting.ViewModels
         /// </summary>
         private void OnCloseCmd()
         {
-            // Close returns to the current module if there is one, otherwise to the module home
-            // selection.
-            if (this.CurModuleItem != null)
-            {
-                this.UiController.ShowModule(this.CurModuleItem);
-            }
-            else
-            {
-                this.UiController.ShowModuleHomeSelect();
-            }
+            // Close returns to the module shown under the settings window: the window's opener
+            // puts its closing in CloseAction.
+            this.CloseAction?.Invoke(this);
         }
 
         #endregion
@@ -252,13 +248,12 @@ namespace Frame.Area.Setting.ViewModels
         /// </summary>
         private void LoadConfigure()
         {
-            Business.ConfigureOutput configure = Business.UserSetting.Instance.ConfigureOutput;
+            Business.ConfigureOutput configure = BasicApis.ConfigureInfo() ?? new ConfigureOutput();
 
-            // Language is set first because InchSource filters print options by the selected
-            // language key; for example, once CountryCode matches an area, Inch is searched by
-            // TranInch among that area's print methods.
-            this.Language = this.LanguageSource.Where(it => it.Key == configure.CountryCode).FirstOrDefaultEx();
-            this.Inch = this.InchSource.Where(it => it.Key == configure.TranInch).FirstOrDefaultEx();
+            // Language is set first, then Inch is searched by the saved Inch among the print
+            // options; a saved value with no option leaves the choice empty.
+            this.Language = this.LanguageSource.Where(it => it.Key == configure.CountryCode).FirstOrDefault();
+            this.Inch = this.InchSource.Where(it => it.Key == configure.Inch).FirstOrDefault();
         }
         /// <summary>
         /// 加载默认设置
@@ -267,10 +262,10 @@ namespace Frame.Area.Setting.ViewModels
         {
 
             //操作默认值
-            this.Language = this.LanguageSource.Where(it => it.Key == CheckMachineHelper.Setting.CMSetting.Instance.OPTION_CN).FirstOrDefaultEx();
-            // Same order as LoadConfigure: language OPTION_CN first, then the print option whose
-            // key is 1 within that language's list.
-            this.Inch = this.InchSource.Where(it => it.Key == 1).FirstOrDefaultEx();
+            this.Language = this.LanguageSource.Where(it => it.Key == "zh-CN").FirstOrDefault();
+            // Same order as LoadConfigure: language zh-CN first, then the print option whose
+            // key is 1.
+            this.Inch = this.InchSource.Where(it => it.Key == 1).FirstOrDefault();
         }
         /// <summary>
         /// 获取打印选项集合
@@ -278,27 +273,13 @@ namespace Frame.Area.Setting.ViewModels
         /// <returns></returns>
         private List<KeyValuePair<int, string>> GetSource()
         {
-            // Every read of InchSource calls the setting service again here, so each binding
-            // refresh fetches the settings anew.
-            SettingOutput tenantSetting = this.GetIService<Common.Services.I.ISettingService>().Get().Data;
-
-            lierda.UIService.DB.Setting.Area area = tenantSetting.Areas.Where(it => it.Key == Language.Key).FirstOrDefaultEx();
-            if (area == null)
-                return this._inchSource;
-
-            // Only prints with TemplateType 2 supply the options; a missing area or print leaves
-            // the previous list in place.
-            lierda.UIService.DB.Setting.Print print = area.Prints.Where(it => it.TemplateType == 2).FirstOrDefaultEx();
-            if (print == null)
-                return this._inchSource;
-
-            // Clearing empties the old list instance before a new one replaces it, so a list
-            // handed out by an earlier read becomes empty.
-            this._inchSource.Clear();
-
-            // Each print method becomes a pair of its Id as key and its Name as text, and that key
-            // is what OnSaveCmd stores as TranInch.
-            this._inchSource = print.PrintMethods.Select(it => new KeyValuePair<int, string>(it.Id, it.Name)).ToList();
+            // Each option is a pair of its key and its text (in the selected language's texts),
+            // and that key is what OnSaveCmd stores as Inch: 1 millimetre, 2 inch.
+            this._inchSource = new List<KeyValuePair<int, string>>
+            {
+                new KeyValuePair<int, string>(1, LanguageHelper.GetString("_Millimetre")),
+                new KeyValuePair<int, string>(2, LanguageHelper.GetString("_Inch"))
+            };
 
             return this._inchSource;
         }

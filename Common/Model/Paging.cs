@@ -10,12 +10,13 @@ namespace Common.Model
 {
     public class Paging<T>
     {
-        public List<T> list { get; set; }
-
-        /// <summary>
-        /// Number of entries on all pages.
-        /// </summary>
         public int total { get; set; }
+
+        public int page { get; set; }
+
+        public int size { get; set; }
+
+        public List<T> list { get; set; }
 
         [JsonIgnore]
         public List<T> Data { get => list; set => list = value; }

@@ -12,6 +12,7 @@ using Business.Entity;
 using Business.Entity.Comment.input;
 using Business.Entity.Comment.output;
 using Business.Entity.UserVersionData;
+using Frame.Area.CarData.View;
 using Common.Base;
 using Common.Model;
 using GalaSoft.MvvmLight.CommandWpf;
@@ -240,7 +241,9 @@ namespace Frame.Area.CarData.ViewModels
 
         private void OpenPayment(CarDataView car)
         {
-            // Payment (issue 8): var vm = new PaymentViewModel(); vm.SetDcar(car); new Payment { DataContext = vm }.ShowDialog();
+            var vm = new PaymentViewModel();
+            vm.SetDcar(car);
+            new Payment { DataContext = vm }.ShowDialog();
         }
 
         private void LoadComments()
@@ -307,7 +310,9 @@ namespace Frame.Area.CarData.ViewModels
 
         private void OpenPayment(UserVersionData version)
         {
-            // Payment (issue 8): var vm = new PaymentViewModel(); vm.SetEvvenor(version); new Payment { DataContext = vm }.ShowDialog();
+            var vm = new PaymentViewModel();
+            vm.SetEvvenor(version);
+            new Payment { DataContext = vm }.ShowDialog();
         }
     }
 }

@@ -604,6 +604,19 @@ namespace CanvasView
         /// </summary>
         public void UpdateStyle()
         {
+            // In fixed-view mode the offset comes from mapping the data point (0,
+            // SendControl.CanH) to window coordinates. Otherwise it is (0, BHeight) of the host
+            // view. A change here re-enters UpdateStyle once through the Offset setter; the
+            // offset is taken first, so the geometry below is drawn with it.
+            if (View != null && View.Settings != null && View.Settings.IsFixed)
+            {
+                Offset = View.Data2Win(0, SendControl.CanH);
+            }
+            else
+            {
+                if (View != null)
+                    Offset = new Point(0, View.BHeight);
+            }
             // Draws one figure from the points' SystemPreViewValue. It is closed or left open
             // according to IsClosed and is always filled. With fewer than two points the geometry
             // stays empty.
@@ -625,19 +638,10 @@ namespace CanvasView
                 }
             }
             ShowPoints = true;
-            // In fixed-view mode the offset comes from mapping the data point (0,
-            // SendControl.CanH) to window coordinates. Otherwise it is (0, BHeight) of the host
-            // view. A change here re-enters UpdateStyle once through the Offset setter.
-            if (View != null && View.Settings != null && View.Settings.IsFixed)
-            {
-                Offset = View.Data2Win(0, SendControl.CanH);
-            }
-            else
-            {
-                if (View != null)
-                    Offset = new Point(0, View.BHeight);
-            }
             _polygonGeometry = geometry;
+            // The shape is drawn from the new geometry at the next layout pass.
+            InvalidateMeasure();
+            InvalidateVisual();
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 /*
  * Text lookup for the Frame screens. Texts are read from Language/<culture>.txt beside the
- * program (lines "key=text"), zh-CN's where the culture has no file; a key with no text comes
+ * program and the parts' Language/<part>.<culture>.txt (lines "key=text"), zh-CN's where the
+ * culture has no file; a key with no text comes
  * back as the key itself. Culture is the
  * language in use; setting it reloads the texts.
  */
@@ -8,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 
 namespace LanguageResource
 {
@@ -37,12 +39,14 @@ namespace LanguageResource
         private static Dictionary<string, string> Load(CultureInfo value)
         {
             var result = new Dictionary<string, string>();
-            var file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Language", value.Name + ".txt");
-            if (!File.Exists(file))
-                file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Language", "zh-CN.txt");
-            if (!File.Exists(file))
+            var dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Language");
+            if (!Directory.Exists(dir))
                 return result;
-            foreach (var line in File.ReadAllLines(file))
+            // <culture>.txt and the parts' own <part>.<culture>.txt (CanvasView.zh-CN.txt, ...)
+            var files = Directory.GetFiles(dir, "*" + value.Name + ".txt");
+            if (files.Length == 0)
+                files = Directory.GetFiles(dir, "*zh-CN.txt");
+            foreach (var line in files.SelectMany(File.ReadAllLines))
             {
                 var i = line.IndexOf('=');
                 if (i > 0)

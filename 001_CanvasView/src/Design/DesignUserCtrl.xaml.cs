@@ -6,6 +6,9 @@
  * captures. RestoreRecoveryDraft and ConfirmCloseWithRecovery use the same session to reload a
  * draft or decide whether a close may go ahead. The rest opens vehicle data, keeps the recent-file
  * list, and holds polygon helpers for union, intersection, exclusion and containment tests.
+ * Draft recovery (CANVAS_RECOVERY, issue 13) and the cutting button (CANVAS_CUTTING, issue 11) are
+ * joined by their own jobs. The mouse on the canvas goes to the view model's tools, and the setting
+ * dialogs (panel, rectangle size, arc, move unit, equal-distance copy) hand their values to it.
  */
 using CanvasView.EditMudle;
 using CanvasView.Input;
@@ -26,7 +29,11 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using System.Windows.Threading;
+using CanvasView.Design.Control;
+using CanvasView.Design.View;
+#if CANVAS_RECOVERY
 using CanvasView.Recovery;
+#endif
 
 namespace CanvasView.Design
 {
@@ -41,6 +48,7 @@ namespace CanvasView.Design
         {
             get { return _vm; }
         }
+#if CANVAS_RECOVERY
         /// <summary>
         /// Created only in SubscribeRecoveryViewModel, and only when the tracked view model
         /// changes. While it is null, capturing and clearing do nothing.
@@ -70,6 +78,7 @@ namespace CanvasView.Design
         /// whether a fresh recovery session is needed.
         /// </summary>
         private DesignViewModel recoveryViewModel;
+#endif
         /// <summary>
         /// The change callback only forwards to the instance method. Captures check IsWork when
         /// they run, so turning it off stops new drafts but leaves timers running.
@@ -160,7 +169,7 @@ namespace CanvasView.Design
                 {
                     if (menuItemHidden)
                     {
-                        if (DateTime.Now.Millisecond - this.moduleItem.LongMS >= 500)
+                        if (Environment.TickCount - this.moduleItem.LongMS >= 500)
                         {
                             menuItemHidden = false;
                             foreach (var item in this.menu5.Items)
@@ -202,7 +211,7 @@ namespace CanvasView.Design
         /// </summary>
         private void MenuDelayElapsed(object timerSender, EventArgs timerArgs)
         {
-            this.moduleItem.LongMS = DateTime.Now.Millisecond;
+            this.moduleItem.LongMS = Environment.TickCount;
         }
         /// <summary>
         /// The setter also copies the item's FileName into the public field. That name is what
@@ -244,7 +253,9 @@ namespace CanvasView.Design
             if (this.isFirst)
             {
                 var lastws = new System.Drawing.Size((int)(this.ActualWidth + 200), (int)this.ActualHeight);
+#if CANVAS_RECOVERY
                 this.StartRecoveryTracking();
+#endif
                 this.vm.Loaded(lastws);
                 this.isFirst = false;
             }
@@ -261,6 +272,7 @@ namespace CanvasView.Design
         /// </summary>
         private void DesignUserCtrl_Unloaded(object sender, RoutedEventArgs e)
         {
+#if CANVAS_RECOVERY
             if (this.recoveryTimer != null) { this.recoveryTimer.Stop(); this.recoveryTimer = null; }
             if (this.recoveryDebounceTimer != null) { this.recoveryDebounceTimer.Stop(); this.recoveryDebounceTimer = null; }
             if (this.recoveryViewModel != null)
@@ -268,7 +280,9 @@ namespace CanvasView.Design
                 this.recoveryViewModel.SaveSucceeded -= this.RecoveryViewModel_SaveSucceeded;
                 this.recoveryViewModel = null;
             }
+#endif
         }
+#if CANVAS_RECOVERY
 
         /// <summary>
         /// Subscribes to the view model first, so that a session exists before either timer can
@@ -577,6 +591,7 @@ namespace CanvasView.Design
                 this.recoverySession.ClearSuccessful();
             return true;
         }
+#endif
 
         /// <summary>
         /// Routes the dependency-property callback to the instance overload.
@@ -638,30 +653,30 @@ namespace CanvasView.Design
                 else
                 {
                     string newName = this.vm.EditedCommand.FileName;
-                    int k = 0;
+                    bool known = false;
                     if (VMSettingInfo.vinfo.RecentFileList == null)
                         VMSettingInfo.vinfo.RecentFileList = new System.Collections.ObjectModel.ObservableCollection<string>();
                     // Walks a snapshot, so entries can be removed while iterating. Missing files
-                    // are dropped and do not advance k. The walk stops at the first entry
-                    // containing "?" plus the new name. Only when the eighth surviving entry (k
-                    // equals 7) is reached without a match is that entry replaced by
-                    // "<folder>?name" at the front, and the settings written.
+                    // are dropped ("<folder>?name" entries name a pattern, not a file). The walk
+                    // stops at the first entry containing "?" plus the new name. A name not in the
+                    // list goes to its front as "<folder>?name", the list keeps eight entries, and
+                    // the settings are written.
                     foreach (string file in VMSettingInfo.vinfo.RecentFileList.ToList())
                     {
-                        if (File.Exists(file) == false) { VMSettingInfo.vinfo.RecentFileList.Remove(file); continue; }
+                        if (!file.StartsWith("<") && File.Exists(file) == false) { VMSettingInfo.vinfo.RecentFileList.Remove(file); continue; }
                         if (file.IndexOf("?" + newName, 0, StringComparison.OrdinalIgnoreCase) != -1)
                         {
+                            known = true;
                             break;
                         }
-                        else if (k == 7)
-                        {
-                            VMSettingInfo.vinfo.RecentFileList.Remove(file);
-                            VMSettingInfo.vinfo.RecentFileList.Insert(0,
-                               @"<" + VMSettingInfo.vinfo.CFolderPath + @">?" + newName);
-                            VMSettingVehicleInfo.writeFile();
-                            break;
-                        }
-                        k++;
+                    }
+                    if (!known)
+                    {
+                        VMSettingInfo.vinfo.RecentFileList.Insert(0,
+                           @"<" + VMSettingInfo.vinfo.CFolderPath + @">?" + newName);
+                        while (VMSettingInfo.vinfo.RecentFileList.Count > 8)
+                            VMSettingInfo.vinfo.RecentFileList.RemoveAt(8);
+                        VMSettingVehicleInfo.writeFile();
                     }
                     // Names that isSE5 accepts are removed from the recent list again in their
                     // "<folder>?name" form.
@@ -805,6 +820,7 @@ namespace CanvasView.Design
         /// </summary>
         private void ShadowBT_Click(object sender, RoutedEventArgs e)
         {
+#if FOREIGN // photo-layer controls of another product (GroupImageControl); vm.Image is the picture here
             var c = this.view.Children as UIElementCollection;
             for (int i = 0; i < c.Count; i++)
             {
@@ -814,6 +830,7 @@ namespace CanvasView.Design
                     this.Refresh(((GroupImageControl)uc).CImage, false);
                 }
             }
+#endif
         }
         private void ShadowDeleteBT_Click(object sender, RoutedEventArgs e)
         {
@@ -859,8 +876,16 @@ namespace CanvasView.Design
             this.vm.DrawTextCommand.ExeCute();
         }
 
+        /// <summary>
+        /// Adds the arc shape the arc dialog sets up.
+        /// </summary>
         private void AddBt_Click(object sender, RoutedEventArgs e)
         {
+            var win = new SettingArcWin { Owner = Window.GetWindow(this) };
+            var arc = (SettingArcViewModel)win.DataContext;
+            arc.Radius = Math.Round(this.vm.ToUnit(arc.Radius), 2);
+            if (win.ShowDialog() == true)
+                this.vm.AddArc(arc.TypeSelected.Value, this.vm.FromUnit(arc.Radius), arc.Segments);
         }
 
         private void escMouseBT_Click(object sender, RoutedEventArgs e)
@@ -875,6 +900,7 @@ namespace CanvasView.Design
         /// </summary>
         private void ExpBT_Click(object sender, RoutedEventArgs e)
         {
+#if CANVAS_CUTTING // cutting (J23), joined by issue 11
 
             SelectMode mode = (SelectMode)((GroupItem)VMSettingInfo.vinfo.ModeList[((GroupItem)VMSettingInfo.vinfo.ModeList[0]).Index]).Index;
             if (mode == SelectMode.Select) FromOne_Click(null, null);
@@ -909,6 +935,7 @@ namespace CanvasView.Design
             // The cutting command always runs with its read flag off, whatever happened above.
             this.vm.CuttingCommand.IsReadCommandEnabled = false;
             this.vm.CuttingCommand.ExeCute();
+#endif
         }
 
         /// <summary>
@@ -917,16 +944,20 @@ namespace CanvasView.Design
         /// </summary>
         private void ExpBT_ClickBack(object sender, RoutedEventArgs e)
         {
+#if CANVAS_CUTTING // cutting (J23), joined by issue 11
             SelectMode mode = (SelectMode)((GroupItem)VMSettingInfo.vinfo.ModeList[((GroupItem)VMSettingInfo.vinfo.ModeList[0]).Index]).Index;
             if (mode == SelectMode.Select) FromOne_Click(null, null);
             this.vm.CuttingCommand.IsReadCommandEnabled = false;
             this.vm.CuttingCommand.ExeCute();
+#endif
         }
 
         private void expbtCenter(double moveval, List<PList<KPoint>> linelist)
         {
         }
 
+#if FOREIGN // outline helpers over another product's polygon library (Geometry, MultipleBasePolygon,
+           // NCut/ClientLines, VehicleInfo.CarInfoEx); PathExtensions does these operations here
         /// <summary>
         /// Returns the index of the first point where the running path length reaches vl, or 0 if
         /// it never does. Example: points 10 apart with vl 25 give running lengths 0, 10, 20 and
@@ -955,6 +986,7 @@ namespace CanvasView.Design
             }
             return 0;
         }
+#endif
 
         private void UndoBT_Click(object sender, RoutedEventArgs e)
         {
@@ -1016,8 +1048,22 @@ namespace CanvasView.Design
             this.vm.MoveLeftButtomCommand.ExeCute();
         }
 
+        /// <summary>
+        /// Sets the selection's width and height in the rectangle-size dialog.
+        /// </summary>
         private void zoomBT_Click(object sender, RoutedEventArgs e)
         {
+            var sel = this.vm.Selected;
+            if (sel.Count == 0) return;
+            var win = new SettingRectSize { Owner = Window.GetWindow(this) };
+            var size = (SettingRectSizeViewModel)win.DataContext;
+            size.Unit = this.vm.UnitName;
+            size.ReloadWidth = Math.Round(this.vm.ToUnit(sel.Max(p => p.Right) - sel.Min(p => p.X)), 2);
+            size.ReloadHeight = Math.Round(this.vm.ToUnit(sel.Max(p => p.Bottom) - sel.Min(p => p.Y)), 2);
+            size.SetValue(size.ReloadWidth, size.ReloadHeight);
+            if (size.ReloadWidth > 0) size.Ratio = size.ReloadHeight / size.ReloadWidth;
+            if (win.ShowDialog() == true)
+                this.vm.ResizeSelection(this.vm.FromUnit(size.GetWidth()), this.vm.FromUnit(size.GetHeight()));
         }
 
         private void IntersectBT_Click(object sender, RoutedEventArgs e)
@@ -1037,6 +1083,7 @@ namespace CanvasView.Design
 
         private void Exclude2BT_Click(object sender, RoutedEventArgs e)
         {
+            this.vm.ExcludeCommand.Console(true);
         }
 
         private void XorBT_Click(object sender, RoutedEventArgs e)
@@ -1049,9 +1096,25 @@ namespace CanvasView.Design
             this.vm.PolygonClose.Console(null);
         }
 
+        /// <summary>
+        /// Equal-distance copy or move of the selection (ExpandForm), through radius compensation.
+        /// </summary>
         private void RadiusCompensation_Click(object sender, RoutedEventArgs e)
         {
+            if (this.vm.Selected.Count == 0) return;
+            var win = new ExpandForm { Owner = Window.GetWindow(this), InchEnable = this.vm.InchEnable, ExpVal = this.expandValue };
+            if (win.ShowDialog() != true) return;
+            this.expandValue = win.ExpVal;
+            var join = win.ExpandType == 1 ? JoinType.Miter : win.ExpandType == 2 ? JoinType.Square : JoinType.Round;
+            this.vm.Offset(win.ExpVal, join, win.IsCopy);
         }
+        /// <summary>
+        /// 等距复制/平移的距离（毫米），下次打开时预设
+        /// </summary>
+        private double expandValue = 2;
+
+#if FOREIGN // outline operations over another product's polygon library (MultipleBasePolygon,
+           // Geometry, NCut/ClientLines, VehicleInfo.CarInfoEx); PathExtensions does them here
 
         /// <summary>
         /// Takes only polygons that are not cuts, and needs at least two. Each path is closed by
@@ -1337,12 +1400,15 @@ namespace CanvasView.Design
             }
             return this.moduleItem.IsClosed == true;
         }
+#endif
 
         /// <summary>
         /// After opening, the view's Children is swapped for an empty collection while the
         /// Y-mirroring action runs to completion on the controls. The original children are then
         /// put back, so anything the action added to Children is dropped.
         /// </summary>
+#if FOREIGN // mode actions of another design (IEndAction, BuildMode, a swappable Children);
+           // OpenNewCar and MirroringYCommand do this here
         public void OpenNewCarback(List<DataInfo> dataList)
         {
             OpenNewCar(dataList);
@@ -1355,6 +1421,7 @@ namespace CanvasView.Design
             emaction.ActionFinished();
             this.view.Children = tempv;
         }
+#endif
         /// <summary>
         /// Reports the view's painting flag. OpenNewCar keeps it false while data is formatted and
         /// leaves it false when the data is rejected.
@@ -1396,35 +1463,101 @@ namespace CanvasView.Design
         {
         }
 
+        /// <summary>
+        /// A left press on the canvas goes to the tool in use (presses on the edit frame's handles
+        /// stay with the frame); the canvas keeps the mouse while a drag lasts, and the move-unit
+        /// box takes the keys, so the arrows nudge the selection.
+        /// </summary>
         private void viewbord_PreviewMouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
+            if (e.ChangedButton != MouseButton.Left || this.editRect.IsAncestorOf(e.OriginalSource as DependencyObject))
+                return;
+            this.vm.MouseDown(e.GetPosition(this.view), e.ClickCount, Keyboard.IsKeyDown(Key.LeftShift) || Keyboard.IsKeyDown(Key.RightShift));
+            if (this.vm.Dragging) this.view.CaptureMouse();
+            Keyboard.Focus(this.txtUnit);
+            e.Handled = true;
         }
 
         private void outsidewrapper_PreviewMouseMove(object sender, System.Windows.Input.MouseEventArgs e)
         {
+            this.vm.MouseMove(e.GetPosition(this.view));
         }
 
         private void outside_PreviewMouseUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
+            if (e.ChangedButton != MouseButton.Left) return;
+            this.vm.MouseUp(e.GetPosition(this.view));
+            if (Mouse.Captured != null) Mouse.Capture(null);
+            this.vm.HScrollOffset = this.outside.HorizontalOffset;
+            this.vm.VScrollOffset = this.outside.VerticalOffset;
         }
 
+        /// <summary>
+        /// Ctrl and the wheel zoom the canvas; the wheel alone scrolls it.
+        /// </summary>
         private void outside_PreviewMouseWheel(object sender, MouseWheelEventArgs e)
         {
-        }
-        private void SettingPanel_Click(object sender, RoutedEventArgs e)
-        {
+            if ((Keyboard.Modifiers & ModifierKeys.Control) == 0) return;
+            this.vm.MouseWheel(e.Delta);
+            e.Handled = true;
         }
 
+        /// <summary>
+        /// Sets the panel (the drawing area) in the panel dialog.
+        /// </summary>
+        private void SettingPanel_Click(object sender, RoutedEventArgs e)
+        {
+            var win = new SettingPanelWin { Owner = Window.GetWindow(this) };
+            var panel = (SettingPanelViewModel)win.DataContext;
+            panel.Unit = this.vm.UnitName;
+            panel.MaxWidth = Math.Round(this.vm.ToUnit(DesignViewModel.MaxPanel), 2);
+            panel.MaxHeigh = panel.MaxWidth;
+            panel.SetValue(this.vm.ToUnit(this.vm.PanelWidth), this.vm.ToUnit(this.vm.PanelHeight));
+            if (win.ShowDialog() == true)
+                this.vm.SetPanel(this.vm.FromUnit(panel.GetWidth()), this.vm.FromUnit(panel.GetHeight()));
+        }
+
+        /// <summary>
+        /// Enter applies the zoom typed in the zoom box.
+        /// </summary>
         private void ZComboBox_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
+            if (e.Key == Key.Enter)
+                this.vm.ApplyZoomText(((ComboBox)sender).Text);
         }
 
         private void UserControl_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
+            Keyboard.Focus(this.txtUnit);
         }
 
+        /// <summary>
+        /// In the move-unit box the arrows nudge the selection a unit and Enter opens the move-unit
+        /// dialog.
+        /// </summary>
         private void txtUnit_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
+            int x = e.Key == Key.Left ? -1 : e.Key == Key.Right ? 1 : 0, y = e.Key == Key.Down ? -1 : e.Key == Key.Up ? 1 : 0;
+            if (x != 0 || y != 0)
+            {
+                this.vm.NudgeSelection(x, y);
+                e.Handled = true;
+            }
+            else if (e.Key == Key.Enter)
+            {
+                var win = new SettingMoveUnitWin(Math.Round(this.vm.ToUnit(this.vm.MoveUnit), 2).ToString()) { Owner = Window.GetWindow(this) };
+                if (win.ShowDialog() != true) return;
+                this.vm.MoveUnit = this.vm.FromUnit(win.MoveUnit);
+                this.txtUnit.Text = win.MoveUnit.ToString();
+            }
+        }
+
+        /// <summary>
+        /// The panel size in 0.01 mm.
+        /// </summary>
+        private void ChangeSize(System.Drawing.Size size)
+        {
+            this.vm.ChangeSize(size);
         }
 
         private void btnCarModelInfo_Click(object sender, RoutedEventArgs e)

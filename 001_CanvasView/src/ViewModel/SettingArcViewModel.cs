@@ -1,7 +1,8 @@
 /*
  * Backs an arc-settings dialog: it holds the radius, segment count and a list of five arc types,
  * and keeps one type marked as selected. SelectedCmd receives the clicked ArcOption, clears the
- * Selected flag on the other options and records the clicked one in TypeSelected.
+ * Selected flag on the other options and records the clicked one in TypeSelected. ConfirmCmd
+ * closes with OK when a type is chosen, the radius is positive and there is at least one segment.
  */
 using Common.UIFrame.View;
 using GalaSoft.MvvmLight;
@@ -90,7 +91,8 @@ namespace CanvasView.ViewModel
 
         private void HandleConfirm()
         {
-            return;
+            if (TypeSelected != null && Radius > 0 && Segments > 0)
+                Close(true);
         }
 
         /// <summary>

@@ -2,6 +2,8 @@
  * Holds a panel's size as text for two-way editing, plus maximum sizes and a unit label for the
  * view. SetValue writes numbers into the text properties and GetWidth or GetHeight parse them
  * back, both with the current culture, so text written by SetValue reads back the same way.
+ * Confirm closes with OK when both sizes are positive and within MaxWidth and MaxHeigh (a maximum
+ * of 0 or less sets no limit).
  */
 using Common.UIFrame.View;
 using System;
@@ -47,10 +49,6 @@ namespace CanvasView.ViewModel
             }
         }
 
-        /// <summary>
-        /// Only stored and announced; nothing in this class compares the panel size against
-        /// MaxWidth or MaxHeigh.
-        /// </summary>
         private double _maxWidth;
         public double MaxWidth
         {
@@ -135,8 +133,9 @@ namespace CanvasView.ViewModel
         }
         private void OnConfirm()
         {
-           
-            return;
+            double w = GetWidth(), h = GetHeight();
+            if (w > 0 && h > 0 && (MaxWidth <= 0 || w <= MaxWidth) && (MaxHeigh <= 0 || h <= MaxHeigh))
+                Close(true);
         }
         public SettingPanelViewModel()
         {

@@ -3,7 +3,8 @@
  * OnRatioChange treats as height divided by width. Turning IsRatio on or setting Ratio runs
  * OnRatioChange, which keeps the shorter side and recomputes the other from Ratio. Edits to
  * WidthStr or HeightStr reach PropertyChangedEx, which derives a new Ratio from them and so
- * triggers OnRatioChange again. The _updatingRatioSize flag marks writes made by the code itself
+ * triggers OnRatioChange again. Confirm closes with OK when both sides are positive numbers;
+ * reload puts back the size the dialog opened with. The _updatingRatioSize flag marks writes made by the code itself
  * so PropertyChangedEx ignores them, and the ratio base fields keep the last known size that
  * recomputation starts from.
  */
@@ -176,7 +177,8 @@ namespace CanvasView.ViewModel
         }
         private void OnConfirm()
         {
-            return;
+            if (GetWidth() > 0 && GetHeight() > 0)
+                Close(true);
         }
         private ICommand reloaddatacmd;
         public ICommand ReloadDataCmd
@@ -193,14 +195,14 @@ namespace CanvasView.ViewModel
 
         private void OnReload()
         {
-            
-            return;
+            SetValue(ReloadWidth, ReloadHeight);
+            if (ReloadWidth > 0)
+                Ratio = ReloadHeight / ReloadWidth;
         }
         /// <summary>
-        /// Turns a user edit into a new Ratio: a width edit gives height/width and a height edit
-        /// gives width/height. Example with height 10: changing width from 20 to 40 gives 10/40 =
-        /// 0.25, then OnRatioChange keeps height 10 and writes width 10/0.25 = 40, so the text
-        /// stays as typed. Differences under 0.0000001 are dropped, which stops the Ratio setter
+        /// Turns a user edit into a new Ratio, height/width as OnRatioChange reads it. Example with
+        /// height 10: changing width from 20 to 40 gives 10/40 = 0.25, then OnRatioChange keeps
+        /// height 10 and writes width 10/0.25 = 40, so the text stays as typed. Differences under 0.0000001 are dropped, which stops the Ratio setter
         /// from looping back here.
         /// </summary>
         protected override void PropertyChangedEx(string propertyName)
@@ -229,7 +231,7 @@ namespace CanvasView.ViewModel
                 return;
             }
 
-            double nextRatio = propertyName == nameof(WidthStr) ? height / width : width / height;
+            double nextRatio = height / width;
             if (Math.Abs(nextRatio - Ratio) < 0.0000001)
             {
                 return;

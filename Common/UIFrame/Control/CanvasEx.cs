@@ -3,7 +3,8 @@
  * origin X, Y (metres) and window height BHeight, the display scale, the knife id written into the
  * cutter header, flags the outlines raise when their overlap or look changes, and the frame hooks
  * they call after a move or a closed-state change. Data2Win maps data (millimetre) coordinates to
- * window coordinates, with window Y growing downward from the bottom edge BHeight.
+ * window coordinates, with window Y growing downward from the bottom edge BHeight. EditRect is the
+ * selection frame drawn on the canvas; isPainting is off while a pattern is being loaded.
  */
 using System;
 using System.Windows;
@@ -41,6 +42,14 @@ namespace Common.UIFrame.Control
         /// 刀号
         /// </summary>
         public int knifeid { get; set; } = 1;
+        /// <summary>
+        /// 选择编辑框
+        /// </summary>
+        public UserControl EditRect { get; set; }
+        /// <summary>
+        /// 是否绘制（载入图纸时关闭，画布不接受鼠标编辑）
+        /// </summary>
+        public bool isPainting { get; set; } = true;
 
         public Point Data2Win(double x, double y)
         {

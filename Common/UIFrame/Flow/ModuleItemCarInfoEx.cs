@@ -6,5 +6,19 @@ namespace Common.UIFrame.Flow
 {
     public class ModuleItemCarInfoEx : ModuleItemEx
     {
+        /// <summary>
+        /// 打开的图纸名（画布的文件名）
+        /// </summary>
+        public string FileName { get; set; }
+
+        /// <summary>
+        /// 画布菜单隐藏项的时间戳（毫秒部分）
+        /// </summary>
+        public int LongMS { get; set; }
+
+        /// <summary>
+        /// 图纸来源的记录（车型数据、我的数据或打印记录的行）
+        /// </summary>
+        public object Record { get; set; }
     }
 }

@@ -2,7 +2,8 @@
  * Base of the Frame view models. It adds to MvvmLight's ViewModelBase the load/unload hooks that
  * BaseWindow calls, a PropertyChangedEx hook raised after every change notification, the
  * field-keyed validation rules (GetValidation returns the rules of a field that fail now), and the
- * view settings the frame reads (title, close behaviour, navigation bar).
+ * view settings the frame reads (title, close behaviour, navigation bar). Close asks the window
+ * showing the view model to close (BaseWindow does, with the result as its DialogResult).
  */
 using GalaSoft.MvvmLight;
 using System;
@@ -39,6 +40,21 @@ namespace Common.UIFrame.View
         /// Run by the frame when the view is closed; the argument is the closing view.
         /// </summary>
         public Action<object> CloseAction { get; set; }
+
+        /// <summary>
+        /// Raised by Close with the dialog result (null: none).
+        /// </summary>
+        public event Action<bool?> CloseRequested;
+
+        public void Close()
+        {
+            CloseRequested?.Invoke(null);
+        }
+
+        public void Close(bool result)
+        {
+            CloseRequested?.Invoke(result);
+        }
 
         /// <summary>
         /// Called by BaseWindow when its window has loaded. The rules are set once.

@@ -342,6 +342,14 @@ namespace CanvasView.Design.Control {
             sourcerec = Tools.SetRotateRect(Polygons);
         }
         /// <summary>
+        /// Drops the selection and the image and hides the frame.
+        /// </summary>
+        public void ClearEditControls_FunctionArea() {
+            SetPolygons(new PList<KPolygon>());
+            this.SelectedImage = null;
+            this.Visibility = Visibility.Collapsed;
+        }
+        /// <summary>
         /// Setting RotateAngle to 0 still goes through parent compensation, leaving the stored
         /// angle at minus the parent's rotation.
         /// </summary>

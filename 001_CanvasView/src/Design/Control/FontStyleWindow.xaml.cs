@@ -1,6 +1,6 @@
 /*
  * Dialog that collects the text, a font family and a size, checks them when OK is pressed, and
- * leaves the result in Font before closing.
+ * leaves the result in InputText and Font, closing with DialogResult true.
  */
 using System.CodeDom.Compiler;
 using System.Text.RegularExpressions;
@@ -41,7 +41,8 @@ namespace CanvasView.Design.Control {
             }
             // The family name is the Source string of the selected system font.
             this.Font = new System.Drawing.Font(this.CBFonts.SelectedValue as string, size);
-            this.Close();
+            this.InputText = this.InputText1.Text;
+            this.DialogResult = true;
         }
     }
 }

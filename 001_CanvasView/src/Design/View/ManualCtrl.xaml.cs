@@ -1,16 +1,14 @@
 /*
  * Holds an empty manual-control user control and the small setting dialogs. SettingMoveUnitWin
- * shows the given move unit and closes on OK only when the text is a number from 0.1 to 50. It
- * reports empty input in a separate dialog and other errors in its own red text line. The arc,
- * panel and rectangle-size dialogs close when their button is pressed.
+ * shows the given move unit and closes on OK (DialogResult true, the value in MoveUnit) only when
+ * the text is a number from 0.1 to 50. It reports empty input in a separate dialog and other
+ * errors in its own red text line. The arc, panel and rectangle-size dialogs close with their
+ * view model's confirm command (their OK) and without a result on their cancel button.
  */
 using CanvasView.ViewModel;
-using Common.BLL;
 using Common.UIFrame.Flow;
 using Common.UIFrame.View;
 using Common.UIFrame.Windows;
-using ZENRITEC.Common.BLL;
-using ZENRITEC.Common.CommonDef.Constrant;
 using LangRD;
 using System;
 using System.Windows;
@@ -36,6 +34,11 @@ namespace CanvasView.Design.View
     /// </summary>
     public partial class SettingMoveUnitWin : BaseWindow
     {
+        /// <summary>
+        /// 确定的移动单位
+        /// </summary>
+        public double MoveUnit;
+
         public SettingMoveUnitWin(string moveUnit)
         {
             InitializeComponent();
@@ -64,7 +67,7 @@ namespace CanvasView.Design.View
                 if (!yes)
                 {
                     txterrorinfo.Visibility = Visibility.Visible;
-                    txterrorinfo.Text = "t_099"; //输入格式错误
+                    txterrorinfo.Text = LangResource.Instance.TransString("t_099"); //输入格式错误
                     return;
                 }
                 else if (value < 0.1 || value > 50)
@@ -73,8 +76,9 @@ namespace CanvasView.Design.View
                     txterrorinfo.Text = "移动单位允许范围0.1～50"; //超出允许范围
                     return;
                 }
+                this.MoveUnit = value;
             }
-            this.Close();
+            this.DialogResult = true;
 
         }
         /// <summary>

@@ -1,0 +1,117 @@
+// Design screen (J20-J22). DesignUserCtrl, DesignViewModel and the dialog windows hold KPolygon and
+// WPF members that Mono cannot load, so the setting dialogs run here through their view models the
+// way the screen's handlers drive them (values in, confirm, the value read back), and the screen's
+// texts through its lookup; drawing and editing on the canvas are followed through the code.
+using System;
+using System.Globalization;
+using System.Windows.Input;
+using CanvasView.ViewModel;
+using Common.UIFrame.View;
+using LanguageResource;
+using Xunit;
+
+namespace Tests.Canvas
+{
+    public class DesignScreenTests
+    {
+        /// <summary>
+        /// Runs a dialog's confirm: the result it closed with, or null when it stayed open.
+        /// </summary>
+        static bool? Confirm(ViewModelDefault vm, ICommand cmd)
+        {
+            bool? result = null;
+            Action<bool?> closed = r => result = r;
+            vm.CloseRequested += closed;
+            cmd.Execute(null);
+            vm.CloseRequested -= closed;
+            return result;
+        }
+
+        // J22: rectangle size with the ratio locked: a typed side stays as typed and the ratio
+        // (height/width) follows it, either side; a new ratio keeps the shorter side.
+        [Fact]
+        public void J22_RectSize_RatioFollowsEitherSide()
+        {
+            var vm = new SettingRectSizeViewModel { ReloadWidth = 40, ReloadHeight = 10 };
+            vm.SetValue(40, 10);
+            vm.Ratio = 0.25;
+            vm.IsRatio = true;
+
+            vm.HeightStr = "20";
+            Assert.Equal(("40", "20"), (vm.WidthStr, vm.HeightStr));
+            Assert.Equal(0.5, vm.Ratio, 6);
+
+            vm.WidthStr = "80";
+            Assert.Equal(("80", "20"), (vm.WidthStr, vm.HeightStr));
+            Assert.Equal(0.25, vm.Ratio, 6);
+
+            vm.Ratio = 1;
+            Assert.Equal(("20", "20"), (vm.WidthStr, vm.HeightStr));
+        }
+
+        // J22: confirm closes the size dialog with OK only for two positive sizes; reload puts back
+        // the size it opened with.
+        [Fact]
+        public void J22_RectSize_ConfirmAndReload()
+        {
+            var vm = new SettingRectSizeViewModel { ReloadWidth = 40, ReloadHeight = 10 };
+            vm.SetValue(40, 10);
+            vm.WidthStr = "x";
+            Assert.Null(Confirm(vm, vm.ConfirmCmd));
+            vm.HeightStr = "0";
+            vm.WidthStr = "5";
+            Assert.Null(Confirm(vm, vm.ConfirmCmd));
+
+            vm.ReloadDataCmd.Execute(null);
+            Assert.True(Confirm(vm, vm.ConfirmCmd));
+            Assert.Equal((40.0, 10.0), (vm.GetWidth(), vm.GetHeight()));
+        }
+
+        // J22: the panel dialog keeps sizes above its maximum or not positive from the canvas.
+        [Fact]
+        public void J22_Panel_Ranges()
+        {
+            var vm = new SettingPanelViewModel { MaxWidth = 5000, MaxHeigh = 5000 };
+            vm.SetValue(6000, 1000);
+            Assert.Null(Confirm(vm, vm.ConfirmCmd));
+            vm.SetValue(1200, 0);
+            Assert.Null(Confirm(vm, vm.ConfirmCmd));
+            vm.SetValue(1520, 5000);
+            Assert.True(Confirm(vm, vm.ConfirmCmd));
+            Assert.Equal((1520.0, 5000.0), (vm.GetWidth(), vm.GetHeight()));
+        }
+
+        // J22: the arc type picked is the one confirmed; a radius of 0 keeps the dialog open.
+        [Fact]
+        public void J22_Arc_TypeAndRadius()
+        {
+            var vm = new SettingArcViewModel();
+            var sector = vm.TypeOptions[1];
+            vm.SelectedCmd.Execute(sector);
+            Assert.Same(sector, vm.TypeSelected);
+            Assert.False(vm.TypeOptions[0].Selected);
+
+            vm.Radius = 0;
+            Assert.Null(Confirm(vm, vm.ConfirmCmd));
+            vm.Radius = 25;
+            Assert.True(Confirm(vm, vm.ConfirmCmd));
+        }
+    }
+
+    // J20: the screen's texts come from its own language file, beside the Frame's, in the language
+    // in use (the language tests switch it, so these run in their collection).
+    [Collection("cloud")]
+    public class DesignScreenTextTests
+    {
+        [Fact]
+        public void J20_ScreenTexts_FromTheCanvasFile()
+        {
+            LanguageHelper.Culture = new CultureInfo("en-US");
+            Assert.Equal("Copy", CanvasView.LangRD.R_CanvasView("canvasview12"));
+            Assert.Equal("Log in", LanguageHelper.GetString("_Login"));
+            LanguageHelper.Culture = new CultureInfo("zh-CN");
+            Assert.Equal("复制", CanvasView.LangRD.R_CanvasView("canvasview12"));
+            Assert.Equal("折线", CanvasView.LangRD.R_CanvasView("canvasview39"));
+        }
+    }
+}

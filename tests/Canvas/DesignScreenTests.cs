@@ -98,6 +98,26 @@ namespace Tests.Canvas
         }
     }
 
+    public class DesignSettingTests
+    {
+        // J20: the screen's own settings (recent patterns, the view an open left) are written and
+        // read back.
+        [Fact]
+        public void J20_Settings_WrittenAndReadBack()
+        {
+            VMSettingVehicleInfo.FilePath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName());
+            VMSettingInfo.vinfo.RecentFileList.Insert(0, "<>?door");
+            VMSettingInfo.vinfo.CarSize = new System.Drawing.Size(110000, 70000);
+            VMSettingInfo.vinfo.UserViews[0] = "0,0,1100,700";
+            VMSettingVehicleInfo.writeFile();
+            VMSettingInfo.vinfo = null;
+            Assert.Equal("<>?door", VMSettingInfo.vinfo.RecentFileList[0]);
+            Assert.Equal(70000, VMSettingInfo.vinfo.CarSize.Height);
+            Assert.Equal("0,0,1100,700", VMSettingInfo.vinfo.UserViews[0]);
+            System.IO.File.Delete(VMSettingVehicleInfo.FilePath);
+        }
+    }
+
     // J20: the screen's texts come from its own language file, beside the Frame's, in the language
     // in use (the language tests switch it, so these run in their collection).
     [Collection("cloud")]

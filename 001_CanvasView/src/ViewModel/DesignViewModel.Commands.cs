@@ -259,7 +259,7 @@ namespace CanvasView.ViewModel
         /// </summary>
         public void AddArc(string type, double radius, int segments)
         {
-            var v = Views;
+            var v = VisibleArea;
             var c = Viewport.Width > 200 ? new Point(v.X + v.Width / 2, PanelHeight - v.Y - v.Height / 2) : new Point(PanelWidth / 2, PanelHeight / 2);
             Func<double, double, double, List<KPoint>> arc = (r, from, to) => Enumerable.Range(0, segments + 1)
                 .Select(i => from + (to - from) * i / segments)

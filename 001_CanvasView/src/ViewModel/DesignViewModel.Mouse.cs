@@ -92,9 +92,14 @@ namespace CanvasView.ViewModel
                     FinishLine();
                     return;
                 }
+                if (clickCount == 2)
+                {
+                    FinishLine();
+                    return;
+                }
                 linePoints.Add(m);
                 var need = LineMode == MouseEditMode.SEditMode ? 2 : LineMode == MouseEditMode.QBezierMode ? 3 : 0;
-                if (clickCount == 2 || linePoints.Count == need) FinishLine();
+                if (linePoints.Count == need) FinishLine();
                 else ShowPreview(LineOutline(m));
             }
             else if (mode == EditMode.DrawText)

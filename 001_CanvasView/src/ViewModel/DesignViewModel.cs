@@ -16,6 +16,7 @@ using Common.UIFrame.Control.List;
 using Common.UIFrame.View;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows;
@@ -214,9 +215,14 @@ namespace CanvasView.ViewModel
         public DesignViewModel getView() { return this; }
 
         /// <summary>
-        /// 可见区域（毫米）
+        /// 可见区域（毫米，"x,y,宽,高"）
         /// </summary>
-        public Rect Views
+        public string Views
+        {
+            get { return VisibleArea.ToString(CultureInfo.InvariantCulture); }
+        }
+
+        private Rect VisibleArea
         {
             get { return new Rect(HScrollOffset / scale, VScrollOffset / scale, Math.Max(0, Viewport.Width - 200) / scale, Viewport.Height / scale); }
         }

@@ -9,7 +9,6 @@
 using System;
 using System.Collections.ObjectModel;
 using System.IO;
-using System.Windows;
 using System.Xml.Serialization;
 
 namespace CanvasView.ViewModel
@@ -33,9 +32,9 @@ namespace CanvasView.ViewModel
         public double UserHScrollOffset { get; set; }
         public double UserVScrollOffset { get; set; }
         /// <summary>
-        /// 用户视图：可见区域（毫米）
+        /// 用户视图：可见区域（毫米，"x,y,宽,高"）
         /// </summary>
-        public Rect[] UserViews { get; set; } = new Rect[1];
+        public string[] UserViews { get; set; } = new string[1];
         public string vCarViews { get; set; }
         public string xCarViews { get; set; }
     }

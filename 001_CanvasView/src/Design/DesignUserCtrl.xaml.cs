@@ -625,9 +625,10 @@ namespace CanvasView.Design
             }
         }
         /// <summary>
-        /// The first DataInfo sets the canvas size, in units of 0.01 (values divided by 0.01 and
-        /// truncated), with the longer side always as width. Example: width 3 and length 5 give
-        /// 300×500, so ChangeSize gets 500×300. Nothing happens for an empty list.
+        /// The first DataInfo sets the canvas size, in units of 0.01 mm (Info_Width and
+        /// Info_Length in mm divided by 0.01 and truncated), with the longer side always as width.
+        /// Example: width 3 and length 5 give 300×500, so ChangeSize gets 500×300; sizes of 0 leave
+        /// it to the outlines. Nothing happens for an empty list.
         /// </summary>
         public void ShowViewByDatas(List<DataInfo> datas)
         {

@@ -202,7 +202,7 @@ namespace CanvasView.ViewModel
         #region 编辑框手柄
         private void BeginHandleDrag(Drag kind)
         {
-            if (Selected.Count == 0) return;
+            if (Selected.Count == 0 || Mouse.LeftButton != MouseButtonState.Pressed) return;
             drag = kind;
             handleRect = editRect.SourceRect;
             dragStart = Mouse.GetPosition(canvasView);

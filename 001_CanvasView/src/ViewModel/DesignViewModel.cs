@@ -194,7 +194,7 @@ namespace CanvasView.ViewModel
         /// <summary>
         /// 设置值是否以英寸显示
         /// </summary>
-        public bool InchEnable { get; set; } = System.Configuration.ConfigurationManager.AppSettings["INCHENABLE"] == "true";
+        public bool InchEnable { get; set; } = string.Equals(System.Configuration.ConfigurationManager.AppSettings["INCHENABLE"], "true", StringComparison.OrdinalIgnoreCase);
 
         /// <summary>
         /// 面板最大尺寸（毫米）

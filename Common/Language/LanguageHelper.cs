@@ -43,7 +43,7 @@ namespace LanguageResource
             if (!Directory.Exists(dir))
                 return result;
             // <culture>.txt and the parts' own <part>.<culture>.txt (CanvasView.zh-CN.txt, ...)
-            var files = Directory.GetFiles(dir, "*" + value.Name + ".txt");
+            var files = value.Name.Length == 0 ? new string[0] : Directory.GetFiles(dir, "*" + value.Name + ".txt");
             if (files.Length == 0)
                 files = Directory.GetFiles(dir, "*zh-CN.txt");
             foreach (var line in files.SelectMany(File.ReadAllLines))

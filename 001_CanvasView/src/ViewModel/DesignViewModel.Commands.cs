@@ -238,7 +238,8 @@ namespace CanvasView.ViewModel
         }
 
         /// <summary>
-        /// Stretches the selection to width x height mm, keeping its left and lower sides.
+        /// Stretches the selection by the factors that bring its box to width x height mm; each
+        /// outline keeps its own left and lower sides (TensilePolygon).
         /// </summary>
         public void ResizeSelection(double width, double height)
         {

@@ -257,6 +257,8 @@ namespace CanvasView.Design
             var offsetResult = result(resultPath.First().Select(it => new KPoint(it.x, it.y)), Dratetra.BLACK);
 
             var roundPolygon = new KPolygon(Dratetra.BLACK, offsetResult.OrderBy(g => g.Y).FirstOrDefault());
+            // An offset ring is closed; its points do not repeat the first one, so say so.
+            roundPolygon.IsClosed = true;
             // The original and the new polygon point at each other through RelatedPolygon, so the
             // link runs both ways.
             roundPolygon.RelatedPolygon = polygon;

@@ -307,15 +307,16 @@ namespace CanvasView.ViewModel
         }
 
         /// <summary>
-        /// The command that fits the panel into the control (once the control has a size).
+        /// The command that fits the panel into the control's drawing area (once the control has a
+        /// size; the toolbars, the status bar, the margins and the scroll bars take their part).
         /// </summary>
         public VMCommand EditArta()
         {
             return new VMCommand(o =>
             {
-                if (Viewport.Width <= 200 || Viewport.Height <= 0 || PanelWidth <= 0 || PanelHeight <= 0)
+                if (Viewport.Width <= 260 || Viewport.Height <= 130 || PanelWidth <= 0 || PanelHeight <= 0)
                     return;
-                Scale = Math.Min((Viewport.Width - 240) / PanelWidth, (Viewport.Height - 40) / PanelHeight);
+                Scale = Math.Min((Viewport.Width - 260) / PanelWidth, (Viewport.Height - 130) / PanelHeight);
             });
         }
 

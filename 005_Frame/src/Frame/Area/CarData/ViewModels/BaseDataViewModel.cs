@@ -3,8 +3,8 @@
  * vehicle, module tabs and the selected tab, busy and submit flags, design views) and virtual
  * hooks that derived view models override. Selecting a module item runs SelectModuleItemChange
  * before the change is announced, and the close-canvas command forwards its tab parameter to
- * OnCloseCanvaCmd. The first tab is the area's list; ShowDesign opens downloaded patterns in a
- * tab of their own (the one place the design screen joins), GetData turns a downloaded pattern
+ * OnCloseCanvaCmd. The first tab is the area's list; ShowDesign opens downloaded patterns on a
+ * design screen (DesignUserCtrl) in a tab of their own, GetData turns a downloaded pattern
  * into the DataInfo the design screen takes.
  */
 using Business.Entity.Car;
@@ -20,9 +20,7 @@ using System.Linq;
 using System.Text;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
-#if DESIGN_SCREEN
 using CanvasView.Design;
-#endif
 #if CANVAS_RECOVERY
 using CanvasView.Recovery;
 #endif
@@ -61,8 +59,7 @@ namespace Frame.Area.CarData.ViewModels
             set { newarchiveid = value; }
         }
 
-#if DESIGN_SCREEN // the design screen, joined by its own issue
-        List<DesignUserCtrl> _viewlist;
+        List<DesignUserCtrl> _viewlist = new List<DesignUserCtrl>();
         /// <summary>
         /// Holds the design controls as a plain list with no notification, so replacing it or
         /// changing its contents does not refresh bindings.
@@ -72,7 +69,6 @@ namespace Frame.Area.CarData.ViewModels
             get { return this._viewlist; }
             set { _viewlist = value; }
         }
-#endif
 
         /// <summary>
         /// The signature matches a PropertyChangedEventHandler, so derived classes can attach it to
@@ -157,6 +153,9 @@ namespace Frame.Area.CarData.ViewModels
                 _selectmoduleitem = value;
 
                 SelectModuleItemChange();
+                // Only the design screen of the selected tab works (captures its drafts).
+                foreach (DesignUserCtrl design in ViewList)
+                    design.IsWork = design.ModuleItem == value;
 
                 OnPropertyChanged();
             }
@@ -212,6 +211,7 @@ namespace Frame.Area.CarData.ViewModels
                 SelectModuleItem = ModuleItems.FirstOrDefault();
             if (ActivedModuleItem == obj)
                 ActivedModuleItem = null;
+            ViewList.Remove(obj.View as DesignUserCtrl);
             ModuleItems.Remove(obj);
         }
 
@@ -224,9 +224,16 @@ namespace Frame.Area.CarData.ViewModels
             ActivedModuleItem = module;
             module.Datas = datas;
             module.AddTime = DateTime.Now;
+            module.FileName = module.FileName ?? module.Title;
             if (!ModuleItems.Contains(module))
                 ModuleItems.Add(module);
-            // The design screen joins here: module.View = a DesignUserCtrl showing ShowViewByDatas(datas).
+            var design = module.View as DesignUserCtrl;
+            if (design == null)
+            {
+                module.View = design = new DesignUserCtrl { ModuleItem = module };
+                ViewList.Add(design);
+            }
+            design.ShowViewByDatas(datas);
             SelectModuleItem = module;
         }
 

@@ -1,16 +1,16 @@
 /*
  * Stand-in for Nesting.dll, the true-shape nesting engine declared in
- * ViewModel/AutolayoutNesting.cs. This one packs bounding boxes on shelves: plt is the pattern
- * text (ANSI, NUL-terminated; "PP1P1)" opens an outline, "x,y" lines give its points, as
- * PltHelper3.GetGraphs reads it); outlines go tallest first into rows across the roll width
- * panel_w (x), entity_space apart, a row starting below the tallest box of the one before; one
- * wider than the roll is turned a quarter. With a sheet length panel_h above 0 a row that would
- * leave the sheet starts the next sheet, panel_space further on. The callback gets the length
- * used along the roll (y) and the outlines moved to their places, in their input order, as
- * pattern text. threadcount and time_second are not needed by shelf packing. Nesting runs on the
- * caller's thread: it returns 0 when it has reported, 1 when StopNesting stopped it (nothing is
- * reported), -1 while another run is going, -2 with no outline or no roll width, -3 when an
- * outline fits neither way.
+ * ViewModel/AutolayoutNesting.cs. This one packs bounding boxes on shelves: plt is the pattern text
+ * (ANSI, NUL-terminated; "PP1" then "P1" opens an outline, "x,y" lines give its points, as
+ * PltHelper3.GetGraphs reads it, or "P<n>) x,y," lines, as PltHelper3.GetContent writes it);
+ * outlines go tallest first into rows across the roll width panel_w (x), entity_space apart, a row
+ * starting below the tallest box of the one before; one wider than the roll is turned a quarter.
+ * With a sheet length panel_h above 0 a row that would leave the sheet starts the next sheet,
+ * panel_space further on. The callback gets the length used along the roll (y) and the outlines
+ * moved to their places, in their input order, as pattern text. threadcount and time_second are not
+ * needed by shelf packing. Nesting runs on the caller's thread: it returns 0 when it has reported,
+ * 1 when StopNesting stopped it (nothing is reported), -1 while another run is going, -2 with no
+ * outline or no roll width, -3 when an outline fits neither way.
  */
 #include <locale.h>
 #include <math.h>
@@ -72,13 +72,16 @@ static int read_shapes(const char* text, Shape** out)
             shapes = realloc(shapes, ++count * sizeof(Shape));
             memset(&shapes[count - 1], 0, sizeof(Shape));
         }
-        else if (count)
+        if (count)
             for (const char* l = p; l < p + len; l += strspn(l, "\r\n"))
             {
                 size_t line = strcspn(l, "\r\n");
+                /* a numbered point "P<n>) x,y," */
+                const char* q = l + (*l == 'P' ? 1 + strspn(l + 1, "0123456789") : 0);
+                q = q > l + 1 && *q == ')' ? q + 1 : l;
                 double x, y;
                 int used = 0;
-                if (line && sscanf(l, " %lf ,%lf%n", &x, &y, &used) == 2 && (size_t)used <= line && l + used <= p + len)
+                if (line && sscanf(q, " %lf ,%lf%n", &x, &y, &used) == 2 && q + used <= l + line && q + used <= p + len)
                 {
                     Shape* s = &shapes[count - 1];
                     if (s->n == s->cap) s->xy = realloc(s->xy, (s->cap = s->cap * 2 + 16) * 2 * sizeof(double));

@@ -1586,6 +1586,7 @@ namespace CanvasView.Design
 
         private void btnAutoLayout_Click(object sender, RoutedEventArgs e)
         {
+            new AutolayoutWin(this.view, this.vm) { Owner = Window.GetWindow(this) }.ShowDialog();
         }
     }
 }

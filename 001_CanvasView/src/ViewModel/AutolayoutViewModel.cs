@@ -1,19 +1,21 @@
 /*
  * Nests the canvas graphics onto a paper roll chosen in a bound window, using user settings for
  * height, gap, rotation, split size and run time. OnSubmit first fetches the balance through
- * ServiceEntity and starts StartLocalNesting only when a non-expired balance comes back.
- * StartLocalNesting reads the settings on the calling thread, then runs the EngineUE4SDK1 engine
- * on a worker delegate and hands its plot text back to the canvas through DispatcherHelper.
+ * AccountInfoCache and starts StartLocalNesting only when a non-expired balance comes back.
+ * StartLocalNesting reads the settings on the calling thread, then runs Nesting.dll
+ * (AutolayoutNesting) on a worker delegate and hands its plot text back to the canvas through
+ * DispatcherUiAction.
  * ProgressStart, ProgressEnd and ProgressStop together switch the window between its idle and
  * running states. Every length shown to the user passes through GetMeterValue, so it is in metres
  * or inches, never millimetres.
  */
 using Business;
+using Business.Cache;
 using Business.Entity;
 using Clipper2Lib;
 using Common;
 using Common.Model;
-using CanvasView.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using CanvasView.Design;
 using CanvasView.Design.View;
 using CanvasView.Model;
@@ -33,6 +35,8 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using FormsTextBox = System.Windows.Controls.TextBox;
 using Common.UIFrame.View;
+using Common.UIFrame.Control;
+using System.Runtime.InteropServices;
 
 namespace CanvasView.ViewModel
 {
@@ -115,7 +119,7 @@ namespace CanvasView.ViewModel
         private string _stepSizeValue;
         /// <summary>
         /// Holds the value in display units (metres or inches) as returned by GetMeterValue. For
-        /// example, the default of 2200 in metre mode becomes 2.2005.
+        /// example, the default of 2200 in metre mode becomes 2.2.
         /// </summary>
         private double _height;
         private double _gap;
@@ -134,7 +138,7 @@ namespace CanvasView.ViewModel
         private int _splitText;
         private Visibility _engineVisibility;
         private string _alyTip;
-        private List<PltGraph> _srcGraph;
+        private List<PltGraph3> _srcGraph;
         private BitmapImage _srcImg;
         private float _srcLen;
         private float _srcArea;
@@ -164,12 +168,11 @@ namespace CanvasView.ViewModel
         private ObservableCollection<PaperDefineItem> paperdefineitemlist = new ObservableCollection<PaperDefineItem>();
         private PaperDefineItem selectpaperdefine;
         /// <summary>
-        /// Passed by ref to GetBalanceInfo, so the service call can change this field directly as
-        /// well as return a value that goes through the Balance setter.
+        /// The account's balance (AccountInfoCache), set through the Balance setter.
         /// </summary>
         private BalanceEntity _balance;
         /// <summary>
-        /// 0 on a zh-CN culture and 1 otherwise. It picks the engine time (30 or 600) in
+        /// 0 on a zh-CN culture and 1 otherwise. It picks the Custom engine time (30 or 600) in
         /// StartLocalNesting and the default message in ProgressStop.
         /// </summary>
         private int _engineCheck;
@@ -191,44 +194,44 @@ namespace CanvasView.ViewModel
             _canvas = canvas;
             _dvm = dvm;
             // Six preset rolls that differ only in Height; all of them share a Feed of 1000.
-            paperdefineitemlist.Add(new PaperDefineItem() { Height = 1.8F, Feed = 1000, Name = "1" });
-            paperdefineitemlist.Add(new PaperDefineItem() { Height = 2.16F, Feed = 1000, Name = "2" });
-            paperdefineitemlist.Add(new PaperDefineItem() { Height = 2.4F, Feed = 1000, Name = "3" });
-            paperdefineitemlist.Add(new PaperDefineItem() { Height = 2.8F, Feed = 1000, Name = "4" });
-            paperdefineitemlist.Add(new PaperDefineItem() { Height = 3.04F, Feed = 1000, Name = "5" });
-            paperdefineitemlist.Add(new PaperDefineItem() { Height = 3.2F, Feed = 1000, Name = "6" });
+            paperdefineitemlist.Add(new PaperDefineItem() { Height = 1.8F, Width = 1000, PaperDefine = "1" });
+            paperdefineitemlist.Add(new PaperDefineItem() { Height = 2.16F, Width = 1000, PaperDefine = "2" });
+            paperdefineitemlist.Add(new PaperDefineItem() { Height = 2.4F, Width = 1000, PaperDefine = "3" });
+            paperdefineitemlist.Add(new PaperDefineItem() { Height = 2.8F, Width = 1000, PaperDefine = "4" });
+            paperdefineitemlist.Add(new PaperDefineItem() { Height = 3.04F, Width = 1000, PaperDefine = "5" });
+            paperdefineitemlist.Add(new PaperDefineItem() { Height = 3.2F, Width = 1000, PaperDefine = "6" });
             // Each label format gets the unit symbol from GetMeterSymbol: "M" in metre mode,
             // otherwise "IN".
-            HeightLabel = string.Format(Resx.lang.AlyHeight, GetMeterSymbol());
-            SplitLabel = string.Format(Resx.lang.PaperDefine, GetMeterSymbol());
-            GapLabel = string.Format(Resx.lang.AlyGap, GetMeterSymbol());
+            HeightLabel = string.Format(LangRD.R_CanvasView("AlyHeight"), GetMeterSymbol());
+            SplitLabel = string.Format(LangRD.R_CanvasView("PaperDefine"), GetMeterSymbol());
+            GapLabel = string.Format(LangRD.R_CanvasView("AlyGap"), GetMeterSymbol());
             NumberFormatString = GetMeterFormat(0);
             StepSizeValue = GetMeterValue(20).ToString();
             StepSplitMinValue = GetMeterValue(1.8);
-            // Millimetre inputs are converted to display units. Gap(20) gives 0.0205 in metre
-            // mode, and the step size string is "0.0205".
+            // Millimetre inputs are converted to display units. Gap(20) gives 0.02 in metre
+            // mode, and the step size string is "0.02".
             Height = GetMeterValue(2.2 * 1000);
             Gap = GetMeterValue(20);
             ObservableCollection<KeyValuePair<double, string>> source = new ObservableCollection<KeyValuePair<double, string>>();
             // Keys are minutes: a day is 1440, then 10 and 30. The -1 key marks Custom and is not
             // a duration.
-            source.Add(new KeyValuePair<double, string>(TimeSpan.FromDays(1).TotalMinutes, Resx.lang.Day));
-            source.Add(new KeyValuePair<double, string>(TimeSpan.FromMinutes(10).TotalMinutes, Resx.lang.Minute10));
-            source.Add(new KeyValuePair<double, string>(TimeSpan.FromMinutes(30).TotalMinutes, Resx.lang.Minute30));
-            source.Add(new KeyValuePair<double, string>(-1.0, Resx.lang.Custom));
+            source.Add(new KeyValuePair<double, string>(TimeSpan.FromDays(1).TotalMinutes, LangRD.R_CanvasView("Day")));
+            source.Add(new KeyValuePair<double, string>(TimeSpan.FromMinutes(10).TotalMinutes, LangRD.R_CanvasView("Minute10")));
+            source.Add(new KeyValuePair<double, string>(TimeSpan.FromMinutes(30).TotalMinutes, LangRD.R_CanvasView("Minute30")));
+            source.Add(new KeyValuePair<double, string>(-1.0, LangRD.R_CanvasView("Custom")));
             TimeDropdown = source;
             ObservableCollection<KeyValuePair<int, string>> source2 = new ObservableCollection<KeyValuePair<int, string>>();
-            source2.Add(new KeyValuePair<int, string>(1, Resx.lang.RotateGraph + "1" + Resx.lang.ClockWiseTimes));
-            source2.Add(new KeyValuePair<int, string>(2, Resx.lang.RotateGraph + "2" + Resx.lang.ClockWiseTimes));
-            source2.Add(new KeyValuePair<int, string>(3, Resx.lang.RotateGraph + "3" + Resx.lang.ClockWiseTimes));
-            source2.Add(new KeyValuePair<int, string>(4, Resx.lang.RotateGraph + "4" + Resx.lang.ClockWiseTimes));
+            source2.Add(new KeyValuePair<int, string>(1, LangRD.R_CanvasView("RotateGraph") + "1" + LangRD.R_CanvasView("ClockWiseTimes")));
+            source2.Add(new KeyValuePair<int, string>(2, LangRD.R_CanvasView("RotateGraph") + "2" + LangRD.R_CanvasView("ClockWiseTimes")));
+            source2.Add(new KeyValuePair<int, string>(3, LangRD.R_CanvasView("RotateGraph") + "3" + LangRD.R_CanvasView("ClockWiseTimes")));
+            source2.Add(new KeyValuePair<int, string>(4, LangRD.R_CanvasView("RotateGraph") + "4" + LangRD.R_CanvasView("ClockWiseTimes")));
             RotDropdown = source2;
             SplitVisibility = Visibility.Visible;
             ObservableCollection<KeyValuePair<int, string>> splitDropdown = new ObservableCollection<KeyValuePair<int, string>>();
-            splitDropdown.Add(new KeyValuePair<int, string>(5000, Resx.lang.DivideGraph + "5000 " + Resx.lang.DivideConstraint));
-            splitDropdown.Add(new KeyValuePair<int, string>(7000, Resx.lang.DivideGraph + "7000 " + Resx.lang.DivideConstraint));
-            splitDropdown.Add(new KeyValuePair<int, string>(10000, Resx.lang.DivideGraph + "10000 " + Resx.lang.DivideConstraint));
-            splitDropdown.Add(new KeyValuePair<int, string>(-1, Resx.lang.Custom));
+            splitDropdown.Add(new KeyValuePair<int, string>(5000, LangRD.R_CanvasView("DivideGraph") + "5000 " + LangRD.R_CanvasView("DivideConstraint")));
+            splitDropdown.Add(new KeyValuePair<int, string>(7000, LangRD.R_CanvasView("DivideGraph") + "7000 " + LangRD.R_CanvasView("DivideConstraint")));
+            splitDropdown.Add(new KeyValuePair<int, string>(10000, LangRD.R_CanvasView("DivideGraph") + "10000 " + LangRD.R_CanvasView("DivideConstraint")));
+            splitDropdown.Add(new KeyValuePair<int, string>(-1, LangRD.R_CanvasView("Custom")));
             SplitDropdown = splitDropdown;
             // Defaults are the 10-minute time, 4 rotations and the 10000 split. FirstOrDefault on
             // a KeyValuePair list returns the default pair (key 0, null text) if no key matches,
@@ -258,7 +261,7 @@ namespace CanvasView.ViewModel
             _submitCmd = new RelayCommand(OnSubmit, CanSubmit);
             _stopCmd = new RelayCommand(OnStopCmd);
             _useCmd = new RelayCommand(OnUse);
-            _lostFocusCmd = new RelayCommand(delegate (object x)
+            _lostFocusCmd = new RelayCommand<object>(delegate (object x)
             {
                 FormsTextBox formsTextBox = x as FormsTextBox;
                 if (formsTextBox != null)
@@ -317,7 +320,7 @@ namespace CanvasView.ViewModel
                 else
                 {
                     // The amount always shows two decimals; for example, 12.5 is shown as "12.50".
-                    var str = string.Format(Resx.lang.AlyBalanceLimitDescript, Balance.Balance.ToString("0.00"));
+                    var str = string.Format(LangRD.R_CanvasView("AlyBalanceLimitDescript"), Balance.Balance.ToString("0.00"));
                     return str;
                 }
             }
@@ -333,7 +336,7 @@ namespace CanvasView.ViewModel
                 }
                 else
                 {
-                    var str = string.Format(Resx.lang.AlyBalanceUnLimitDescript, Balance.ExpireTime.ToString());
+                    var str = string.Format(LangRD.R_CanvasView("AlyBalanceUnLimitDescript"), Balance.ExpireTime.ToString());
                     return str;
                 }
             }
@@ -376,7 +379,7 @@ namespace CanvasView.ViewModel
         }
 
         /// <summary>
-        /// Bound to the height input in display units. StartLocalNesting does not read it.
+        /// Bound to the height input in display units; StartLocalNesting takes it as the sheet width.
         /// </summary>
         public double Height
         {
@@ -573,58 +576,68 @@ namespace CanvasView.ViewModel
         }
         /// <summary>
         /// Does nothing when the canvas is empty, and then leaves IsRuning as OnSubmit set it.
-        /// Otherwise it registers the engine callback, copies the settings into locals, puts the
-        /// window into the running state and runs the engine call on a worker delegate.
+        /// Otherwise it copies the settings into locals, puts the window into the running state
+        /// and runs the engine call on a worker delegate.
         /// </summary>
         private void StartLocalNesting()
         {
-            if (_canvas.Entitys.Count <= 0)
+            if (_dvm.CopyList.Count <= 0)
             {
                 return;
             }
-            // The library options and the OnNesting callback are set before the worker starts, so
-            // the engine is configured before CheckInitialize runs.
-            EngineUE4SDK1.LibraryLoad.Instance.SetChildResourceIsDownLoad(true);
-            EngineUE4SDK1.LibraryLoad.Instance.Option(true);
-            EngineUE4SDK1.HiQZXEC.Instance.OnNesting = MY_NESTING_RESULT_CALLBACK;
+            // The canvas outlines (InputInitialize) go to Nesting.dll as pattern text; the placed
+            // outlines come back through MY_NESTING_RESULT_CALLBACK, kept referenced for the run.
+            AutolayoutNesting.NESTING_RESULT_CALLBACK callback = MY_NESTING_RESULT_CALLBACK;
             // The bound values are copied here, on the calling thread, so the worker uses a fixed
-            // snapshot even if the user changes a control during the run. The selected time,
-            // rotation and split keys go to CalNesting_PaperDefine in its width, height and
-            // panel_space positions.
-            double width = TimeSelected.Key;
-            double height = RotSelected.Key;
-            double panel_space = SplitSelected.Key;
-            double gap = Gap;
+            // snapshot even if the user changes a control during the run. In millimetres: the
+            // roll's height is the sheet width; a sheet is as long as the split choice (Custom:
+            // the chosen paper, in metres; none: one sheet); sheets and outlines lie Gap apart.
+            // Nesting.dll takes no rotation count.
+            double width = Height / GetMeterValue(1);
+            double height = SplitSelected.Key > 0 ? SplitSelected.Key : (SelectPaperDefine?.Height ?? 0) * 1000;
+            double gap = Gap / GetMeterValue(1);
+            double panel_space = gap;
             int threadcount = SplitText;
-            // The engine time depends only on EngineCheck; TimeSelected is not used for it.
-            int time = EngineCheck == 0 ? 30 : 600;
+            // The chosen time in seconds; Custom keeps the engine time of EngineCheck.
+            int time = TimeSelected.Key > 0 ? (int)(TimeSelected.Key * 60) : EngineCheck == 0 ? 30 : 600;
+            IntPtr plt = Marshal.StringToHGlobalAnsi(PltHelper3.GetContent(_srcGraph));
             // The window is disabled before the worker starts, so no input reaches the view model
             // while the engine runs. BeginInvoke on the Action delegate runs the body on a
             // thread-pool thread and returns at once.
             ProgressStart();
             ((Action)delegate
             {
-                // If the library does not initialize, the else branch still calls ProgressEnd so
-                // the window is enabled again.
-                if (EngineUE4SDK1.LibraryLoad.Instance.CheckInitialize())
+                int result;
+                string error = null;
+                try
                 {
-                    string plt = EngineUE4SDK1.HiQZXEC.Instance.CalNesting_PaperDefine(time, (float)width, (float)height, (float)panel_space, (float)gap, threadcount, null, null);
-                    // The plot text is handed to DispatcherHelper rather than applied on the
-                    // worker thread, because the canvas and the bound properties belong to the
-                    // window.
-                    base.DispatcherHelper(delegate
-                    {
-                        _canvas.Start(new PltGraph(plt));
-                        ProgressEnd(0, isSuccessEnd: true);
-                    });
+                    result = AutolayoutNesting.Nesting(plt, width, height, panel_space, gap, callback, threadcount, time);
                 }
-                else
+                catch (Exception ex) // the library is missing or does not load
                 {
-                    base.DispatcherHelper(delegate
-                    {
-                        ProgressEnd(0, isSuccessEnd: true);
-                    });
+                    result = -1;
+                    error = ex.Message;
                 }
+                finally
+                {
+                    Marshal.FreeHGlobal(plt);
+                    GC.KeepAlive(callback);
+                }
+                // The result is handed to DispatcherUiAction rather than applied on the worker
+                // thread, because the canvas and the bound properties belong to the window. Only a
+                // finished run (0) is placed and counted; a stopped or failed one says so.
+                DispatcherUiAction(delegate
+                {
+                    if (result == 0)
+                    {
+                        _dvm.Fomart(new List<DataInfo> { new DataInfo { DataContent = Balance.TgtPlt } });
+                        ProgressEnd(0, isSuccessEnd: true);
+                    }
+                    else
+                    {
+                        ProgressStop(result == 1 ? LangRD.R_CanvasView("AutoLayout_User_Cancel") : string.Format(LangRD.R_CanvasView("ExceedMaximumTask"), error ?? result.ToString()));
+                    }
+                });
             }).BeginInvoke(null, null);
         }
 
@@ -644,34 +657,55 @@ namespace CanvasView.ViewModel
                 StartLocalNesting();
             } else
             {
-                // ProgressStop at the end clears IsRuning and restores the buttons. With no
-                // message given, it sets Message according to EngineCheck.
-                DispatcherHelper(ProgressStart);
-                ServiceEntity localObject = new ServiceEntity();
-                Balance = localObject.GetBalanceInfo(ref _balance);
-                DispatcherHelper(delegate
+                // ProgressStop at the end clears IsRuning, restores the buttons and says why
+                // nothing was laid out.
+                DispatcherUiAction(ProgressStart);
+                AccountInfoCache.Instance.SetBalanceEntity();
+                Balance = AccountInfoCache.Instance.BalanceEntity;
+                DispatcherUiAction(delegate
                 {
-                    ProgressStop();
+                    ProgressStop(LangRD.R_CanvasView("AlyBalanceExpired"));
                 });
             }
         }
 
         /// <summary>
-        /// Clears IsRuning at once so the submit command becomes available again, then ends the run
-        /// with the user-cancel message.
+        /// Clears IsRuning at once so the submit command becomes available again, stops the
+        /// engine, then ends the run with the user-cancel message.
         /// </summary>
         private void OnStopCmd()
         {
             IsRuning = false;
-            base.DispatcherHelper(delegate
+            AutolayoutNesting.StopNesting();
+            DispatcherUiAction(delegate
             {
-                ProgressStop(Resx.lang.AutoLayout_User_Cancel);
+                ProgressStop(LangRD.R_CanvasView("AutoLayout_User_Cancel"));
             });
         }
 
+        /// <summary>
+        /// The engine's result: the placed outlines as pattern text, kept as the balance's target.
+        /// </summary>
         private void MY_NESTING_RESULT_CALLBACK(double len, string plt)
         {
+            Balance.TgtPlt = plt;
+        }
 
+        /// <summary>
+        /// The nesting input: the canvas outlines as plot graphs (millimetres).
+        /// </summary>
+        private void InputInitialize()
+        {
+            _srcGraph = _dvm.CopyList.Select(p => new PltGraph3(p.Points.Select(k => new PltPoint3(k.X, k.Y)))).ToList();
+        }
+
+        /// <summary>
+        /// The window closes: a run still going is stopped.
+        /// </summary>
+        public void Clear()
+        {
+            if (IsRuning)
+                OnStopCmd();
         }
 
         /// <summary>
@@ -679,7 +713,7 @@ namespace CanvasView.ViewModel
         /// </summary>
         private void OnUse()
         {
-            base.DispatcherHelper(delegate
+            DispatcherUiAction(delegate
             {
                 ProgressEnd(0);
             });
@@ -687,10 +721,8 @@ namespace CanvasView.ViewModel
 
         private void Initialize()
         {
-            PltGraph pltGraph = new PltGraph();
-            pltGraph.Init(_balance.TgtPlt, false);
-            _canvas.Start(pltGraph);
-            base.DispatcherHelper(delegate
+            _dvm.Fomart(new List<DataInfo> { new DataInfo { DataContent = _balance.TgtPlt } });
+            DispatcherUiAction(delegate
             {
                 ProgressEnd(0);
             });
@@ -723,12 +755,12 @@ namespace CanvasView.ViewModel
                 // Reached only from StartLocalNesting, which OnSubmit calls after checking that
                 // Balance is not null.
                 this.Balance.AutoLayoutCount++;
-                base.DispatcherHelper(delegate
+                DispatcherUiAction(delegate
                 {
                     // With errors at 0, which is what every call here passes, the plain success
                     // text is chosen. A positive count would be formatted into
                     // AutoLayout_PlainOver.
-                    string msg = errors <= 0 ? Resx.lang.AutoLayout_Success : string.Format(Resx.lang.AutoLayout_PlainOver, errors);
+                    string msg = errors <= 0 ? LangRD.R_CanvasView("AutoLayout_Success") : string.Format(LangRD.R_CanvasView("AutoLayout_PlainOver"), errors);
                     ProgressStop(msg);
                 });
             }
@@ -754,7 +786,7 @@ namespace CanvasView.ViewModel
             }
             catch (Exception ex)
             {
-                _messageBox.Warning(string.Format(Resx.lang.ExceedMaximumTask, ex.Message));
+                MessageService.Show(string.Format(LangRD.R_CanvasView("ExceedMaximumTask"), ex.Message));
             }
             finally
             {
@@ -770,11 +802,11 @@ namespace CanvasView.ViewModel
                 }
                 else if (EngineCheck == 1)
                 {
-                    Message = string.Format(Resx.lang.CiteGraphLink, TargetPlt);
+                    Message = string.Format(LangRD.R_CanvasView("CiteGraphLink"), TargetPlt);
                 }
                 else
                 {
-                    Message = Resx.lang.AutoLayout_Success;
+                    Message = LangRD.R_CanvasView("AutoLayout_Success");
                 }
             }
         }
@@ -802,7 +834,7 @@ namespace CanvasView.ViewModel
         /// </summary>
         private bool CanSubmit()
         {
-            return _canvas.Entitys.Count > 0 && !IsRuning;
+            return _dvm.CopyList.Count > 0 && !IsRuning;
         }
 
         private bool IsEmpty(DateTime? dateTime)
@@ -816,8 +848,8 @@ namespace CanvasView.ViewModel
         /// </summary>
         private void LoadBalance()
         {
-            ServiceEntity serviceEntity = new ServiceEntity();
-            Balance = serviceEntity.GetBalanceInfo(ref _balance);
+            AccountInfoCache.Instance.SetBalanceEntity();
+            Balance = AccountInfoCache.Instance.BalanceEntity;
         }
 
         private static bool IsWindows7()
@@ -832,20 +864,20 @@ namespace CanvasView.ViewModel
         }
 
         /// <summary>
-        /// Converts millimetres to display units, adding 0.5 before scaling. In metre mode 20
-        /// becomes 20.5 / 1000 = 0.0205; in inch mode, 20.5 × 0.03937 / 1000 is about 0.000807.
+        /// Converts millimetres to display units. In metre mode 20 becomes 20 / 1000 = 0.02; in
+        /// inch mode, 20 × 0.03937 / 1000 is about 0.000787.
         /// </summary>
         private static double GetMeterValue(double v)
         {
-            MeterLanguage meterLanguage = Config.GlobalConfig.MeterLanguage;
+            MeterLanguage meterLanguage = (MeterLanguage)SettingManage.Instance.Inch;
             double result;
             switch (meterLanguage)
             {
                 case MeterLanguage.Meter:
-                    result = (v + 0.5) / 1000.0;
+                    result = v / 1000.0;
                     break;
                 case MeterLanguage.Inch:
-                    result = (v + 0.5) * 0.0393700787401575 / 1000.0;
+                    result = v * 0.0393700787401575 / 1000.0;
                     break;
                 default:
                     // Any unit setting other than Meter or Inch throws, and the constructor calls
@@ -861,7 +893,7 @@ namespace CanvasView.ViewModel
         /// </summary>
         private static string GetMeterFormat(double v)
         {
-            MeterLanguage meterLanguage = Config.GlobalConfig.MeterLanguage;
+            MeterLanguage meterLanguage = (MeterLanguage)SettingManage.Instance.Inch;
             if (meterLanguage == MeterLanguage.Meter)
             {
                 if (Math.Truncate(v) == v)
@@ -883,7 +915,7 @@ namespace CanvasView.ViewModel
         /// </summary>
         private static string GetMeterSymbol()
         {
-            MeterLanguage meterLanguage = Config.GlobalConfig.MeterLanguage;
+            MeterLanguage meterLanguage = (MeterLanguage)SettingManage.Instance.Inch;
             if (meterLanguage == MeterLanguage.Meter)
             {
                 return "M";

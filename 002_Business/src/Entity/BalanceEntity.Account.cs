@@ -31,6 +31,21 @@ namespace Business.Entity
 
 		public bool IsExpire { get; set; }
 
+		/// <summary>
+		/// Limit: an amount is counted down (Balance); otherwise it runs until ExpireTime.
+		/// </summary>
+		public IntBalanceType BalanceType { get; set; }
+
+		/// <summary>
+		/// Auto layout runs finished on this balance, counted by the client.
+		/// </summary>
+		public int AutoLayoutCount { get; set; }
+
+		/// <summary>
+		/// The last auto layout's placed outlines as pattern text.
+		/// </summary>
+		public string TgtPlt { get; set; }
+
 		public int AlyKind { get; set; }
 
 		public int Recharge { get; set; }

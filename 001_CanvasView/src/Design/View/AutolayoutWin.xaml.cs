@@ -5,6 +5,7 @@
  * filtering text typed into any TextBox.
  */
 using CanvasView.ViewModel;
+using Common.UIFrame.Control;
 using Common.UIFrame.View;
 using System.Windows;
 using System.Windows.Controls;
@@ -23,7 +24,7 @@ namespace CanvasView.Design.View
         {
             InitializeComponent();
 
-            this.DataContext = _viewModel = new AutolayoutViewModel(canvas, dvm); ;
+            this.DataContext = _viewModel = new AutolayoutViewModel(this, canvas, dvm);
         }
 
         private void BaseWindow_Closing(object sender, System.ComponentModel.CancelEventArgs e)

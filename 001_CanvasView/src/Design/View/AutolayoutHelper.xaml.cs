@@ -1,5 +1,6 @@
 /*
- * Code-behind for the empty help panel shown inside AutolayoutWin; it only loads its XAML.
+ * Code-behind for the help panel shown inside AutolayoutWin (the tip text, AlyTip); it only loads
+ * its XAML.
  */
 using System.Windows;
 using System.Windows.Controls;

@@ -7,10 +7,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Common.UIFrame.View;
 using Common.UIFrame.Control.List;
-using Common.Data;
 using SKIN.BaseControl;
-using VehicleInfo.Provider;
-using VehicleInfo;
 
 namespace CanvasView.DataShare {
     /// <summary>

@@ -1,13 +1,13 @@
 /*
  * Hosts the drawing canvas and its toolbar, and passes almost every button click straight to a
  * command on the DesignViewModel taken from the DataContext. On the first Loaded event it starts
- * recovery tracking before calling vm.Loaded. After that, view-model events and graph input
+ * recovery tracking before calling vm.Loaded. After that, the view model's edit events
  * trigger debounced captures of a CanvasRecoveryDraft, and a 30-second timer adds periodic
  * captures. RestoreRecoveryDraft and ConfirmCloseWithRecovery use the same session to reload a
  * draft or decide whether a close may go ahead. The rest opens vehicle data, keeps the recent-file
  * list, and holds polygon helpers for union, intersection, exclusion and containment tests.
- * Draft recovery (CANVAS_RECOVERY, issue 13) and the cutting button (CANVAS_CUTTING, issue 11) are
- * joined by their own jobs. The mouse on the canvas goes to the view model's tools, and the setting
+ * A draft holds the canvas as pattern text, its panel and view; the cutting button (CANVAS_CUTTING,
+ * issue 11) is joined by its own job. The mouse on the canvas goes to the view model's tools, and the setting
  * dialogs (panel, rectangle size, arc, move unit, equal-distance copy) hand their values to it.
  */
 using CanvasView.EditMudle;
@@ -31,9 +31,7 @@ using System.Windows.Shapes;
 using System.Windows.Threading;
 using CanvasView.Design.Control;
 using CanvasView.Design.View;
-#if CANVAS_RECOVERY
 using CanvasView.Recovery;
-#endif
 
 namespace CanvasView.Design
 {
@@ -48,7 +46,6 @@ namespace CanvasView.Design
         {
             get { return _vm; }
         }
-#if CANVAS_RECOVERY
         /// <summary>
         /// Created only in SubscribeRecoveryViewModel, and only when the tracked view model
         /// changes. While it is null, capturing and clearing do nothing.
@@ -78,7 +75,11 @@ namespace CanvasView.Design
         /// whether a fresh recovery session is needed.
         /// </summary>
         private DesignViewModel recoveryViewModel;
-#endif
+        /// <summary>
+        /// The draft this screen writes: a new one, or the one it was restored from.
+        /// </summary>
+        private string recoveryDraftId = Guid.NewGuid().ToString("N");
+        private CanvasRecoveryDraft restoredDraft;
         /// <summary>
         /// The change callback only forwards to the instance method. Captures check IsWork when
         /// they run, so turning it off stops new drafts but leaves timers running.
@@ -227,6 +228,7 @@ namespace CanvasView.Design
             {
                 this.moduleItem = value;
                 this.FileName = value.FileName;
+                this.vm.ModuleItem = value;
             }
         }
         Common.UIFrame.Flow.ModuleItemCarInfoEx moduleItem;
@@ -253,9 +255,7 @@ namespace CanvasView.Design
             if (this.isFirst)
             {
                 var lastws = new System.Drawing.Size((int)(this.ActualWidth + 200), (int)this.ActualHeight);
-#if CANVAS_RECOVERY
                 this.StartRecoveryTracking();
-#endif
                 this.vm.Loaded(lastws);
                 this.isFirst = false;
             }
@@ -272,7 +272,6 @@ namespace CanvasView.Design
         /// </summary>
         private void DesignUserCtrl_Unloaded(object sender, RoutedEventArgs e)
         {
-#if CANVAS_RECOVERY
             if (this.recoveryTimer != null) { this.recoveryTimer.Stop(); this.recoveryTimer = null; }
             if (this.recoveryDebounceTimer != null) { this.recoveryDebounceTimer.Stop(); this.recoveryDebounceTimer = null; }
             if (this.recoveryViewModel != null)
@@ -280,9 +279,7 @@ namespace CanvasView.Design
                 this.recoveryViewModel.SaveSucceeded -= this.RecoveryViewModel_SaveSucceeded;
                 this.recoveryViewModel = null;
             }
-#endif
         }
-#if CANVAS_RECOVERY
 
         /// <summary>
         /// Subscribes to the view model first, so that a session exists before either timer can
@@ -317,6 +314,10 @@ namespace CanvasView.Design
             {
                 this.recoverySession = new CanvasRecoverySession();
                 this.recoveryBaselineScheduled = false;
+                if (this.restoredDraft != null)
+                    this.recoverySession.InitializeRestored(this.restoredDraft);
+                else
+                    this.recoverySession.InitializeBaseline(this.BuildRecoveryDraft());
             }
             if (this.recoveryViewModel != null)
                 this.recoveryViewModel.SaveSucceeded -= this.RecoveryViewModel_SaveSucceeded;
@@ -329,16 +330,13 @@ namespace CanvasView.Design
         private void AttachRecoveryEvents()
         {
             // Removing each handler before adding it keeps the view-model events from being hooked
-            // twice. The flag check guards the GraphInput lambda, which cannot be removed.
+            // twice. Every edit of the canvas, drawn or not, is an action of the view model.
             if (this.recoveryEventsAttached || this.vm == null)
                 return;
             this.vm.ActionChanged -= this.RecoveryActionChanged;
-            this.vm.ActionChanged2 -= this.RecoveryActionChanged;
             this.vm.ImageChanged -= this.RecoveryImageChanged;
             this.vm.ActionChanged += this.RecoveryActionChanged;
-            this.vm.ActionChanged2 += this.RecoveryActionChanged;
             this.vm.ImageChanged += this.RecoveryImageChanged;
-            this.view.GraphInput += graph => this.ScheduleRecoveryCapture();
             this.recoveryEventsAttached = true;
         }
 
@@ -395,7 +393,7 @@ namespace CanvasView.Design
         private void CaptureRecoveryDraft()
         {
             try { if (this.recoverySession != null) this.recoverySession.Capture(this.BuildRecoveryDraft()); }
-            catch (Exception ex) { MLog.Fatal(ex); }
+            catch (Exception ex) { Common.LogHelper.Error("recovery draft", ex); }
         }
 
         /// <summary>
@@ -406,52 +404,40 @@ namespace CanvasView.Design
         {
             if (this.recoverySession == null)
                 return;
-            try { this.recoverySession.ClearSuccessful(); }
-            catch (Exception ex) { MLog.Fatal(ex); }
+            try { this.recoverySession.Commit(this.BuildRecoveryDraft()); }
+            catch (Exception ex) { Common.LogHelper.Error("recovery draft", ex); }
         }
 
         /// <summary>
-        /// Returns null when the view model, the view or its socket is missing. Otherwise it
-        /// snapshots the graphs, text, real geometry, image, modes, current action type, viewport
-        /// and photo layers, along with the sizes used to rebuild the viewport.
+        /// Returns null when the view model or the view is missing. Otherwise it snapshots the
+        /// outlines as pattern text, the panel, the tool in use and the view (scale and scroll
+        /// offsets), as this screen's draft of the signed-in user.
         /// </summary>
         private CanvasRecoveryDraft BuildRecoveryDraft()
         {
             var lastws = new System.Drawing.Size((int)(this.ActualWidth + 200), (int)this.ActualHeight);
-            if (this.vm == null || this.view == null || this.view.socket == null ||
+            if (this.vm == null || this.view == null ||
                 lastws.Width <= 0)
             {
                 return null;
             }
-            var modes = new List<int>();
-            // Keeps the Index of each group's first item. Groups that are null, or whose first
-            // item is null, are skipped, so the list can be shorter than ModeList.
-            foreach (var group in this.vm.ModeList)
-            {
-                if (group == null || group[0] == null) continue;
-                modes.Add(group[0].Index);
-            }
             return new CanvasRecoveryDraft
             {
-                Name = this.FileName,
-                Width = lastws.Width,
-                Height = lastws.Height,
-                Graph = this.vm.CopyList,
-                Text = this.vm.TextList,
-                Real = this.vm.GetRealGraph(),
-                Image = this.vm.Image,
-                Modes = modes,
-                ActionType = this.vm.CurAction == null ? ActionType.None
-                    : this.vm.CurAction.ActionType,
-                UserSpaceRect = CanvasRecoverySerializer.Capture(lastws, this.view.Scale,
-                    this.view.socket.TopLeft, this.view.socket.ActualSize),
-                Images = this.BuildRecoveryImages(),
-                ActualSocketWidth = this.ActualWidth,
-                ActualSocketHeight = this.ActualHeight,
-                SocketScale = this.view.Scale,
-                UiState = CanvasRecoverySerializer.CaptureUiState(this)
+                DraftId = this.recoveryDraftId,
+                AppName = CanvasRecoveryOptions.AppName,
+                UserId = CanvasRecoveryOptions.CurrentUserId,
+                UpdatedAtUtc = DateTime.UtcNow,
+                Title = this.FileName,
+                State = WinActions.CurrentCommand.ToString(),
+                CanvasData = this.vm.GetPatternText(),
+                PanelSetting = this.vm.PanelSetting,
+                HasViewportState = true,
+                ShowPercentage = this.vm.Scale,
+                OffsetX = this.outside.HorizontalOffset,
+                OffsetY = this.outside.VerticalOffset
             };
         }
+#if FOREIGN // photo layers of another product (GroupImageControl); the drafts here hold none
 
         /// <summary>
         /// Only photos with a non-blank source file name get an entry. Each entry stores the file
@@ -475,79 +461,52 @@ namespace CanvasView.Design
             }
             return images;
         }
+#endif
 
         /// <summary>
-        /// The order matters. Data is loaded before the viewport is rebuilt, and painting is turned
-        /// on after the viewport is set. The draft is captured again right away, so the session
-        /// holds the restored state. Draft.Images and draft.UiState must not be null.
+        /// The order matters. Data is loaded before the view is put back, and painting is turned
+        /// on after that. The screen goes on writing the draft it was restored from: its session
+        /// starts from the draft (now, or when the screen loads), and the draft is captured again.
         /// </summary>
         public void RestoreRecoveryDraft(CanvasRecoveryDraft draft)
         {
             this.PenBT.IsChecked = true;
-            this.vm.LoadData(draft.Graph, draft.Text, draft.Real,
-                draft.Image, draft.Modes, draft.ActionType);
+            this.restoredDraft = draft;
+            this.recoveryDraftId = draft.DraftId;
+            this.vm.Fomart(new List<DataInfo> { new DataInfo { DataContent = draft.CanvasData } });
+            this.vm.PanelSetting = draft.PanelSetting;
             this.RestoreCanvasAtSavedViewport(draft);
             // Turns painting back on once data and viewport are in place.
             this.view.isPainting = true;
-            var layerStates = new List<bool>();
-            foreach (var image in draft.Images)
-                layerStates.Add(image.LayerVisible);
-            // Layer states are passed in the order the draft stored its images.
-            this.vm.ApplyPhotoLayerStates(layerStates);
-            this.XuNiBox.Text = draft.UiState.VisualizationText;
             this.vm.RefreshView();
+            if (this.recoverySession != null)
+                this.recoverySession.InitializeRestored(draft);
             this.CaptureRecoveryDraft();
             if (this.vm.EditedCommand != null)
                 this.vm.EditedCommand.IsReadCommandEnabled = false;
         }
 
         /// <summary>
-        /// When the saved user-space rectangle is empty, a scale is estimated. SocketScale is used
-        /// if it lies in (0, 1]. Otherwise the larger of the current-to-saved width and height
-        /// ratios is used, clamped to [0.1, 1]. Example: saved 1600×900, now 800×600, gives sx 0.5
-        /// and sy 0.667, so the scale is 0.667.
+        /// Puts back the draft's scale and scroll offsets: now, and again once layout has sized the
+        /// canvas (that pass takes a fresh capture). A draft without a view changes nothing.
         /// </summary>
         private bool RestoreCanvasAtSavedViewport(CanvasRecoveryDraft draft)
         {
-            if (this.view == null || this.view.socket == null)
+            if (this.view == null || !draft.HasViewportState)
                 return false;
-            var space = draft.UserSpaceRect;
-            if (space.Width <= 0 || space.Height <= 0)
-            {
-                double scale = 1;
-                // The tiny tolerance above 1 lets a stored scale of exactly 1, or just over it
-                // from rounding, still count as valid.
-                if (draft.SocketScale > 0 && draft.SocketScale <= 1.000001)
-                    scale = draft.SocketScale;
-                else if (draft.ActualSocketWidth > 0 && draft.ActualSocketHeight > 0)
-                {
-                    double sx = this.ActualWidth / draft.ActualSocketWidth;
-                    double sy = this.ActualHeight / draft.ActualSocketHeight;
-                    scale = Math.Max(0.1, Math.Min(1, Math.Max(sx, sy)));
-                }
-                space = CanvasRecoverySerializer.FromScreenEstimate(
-                    scale, this.view.socket.ActualSize);
-            }
-            // Applied three times: now, at Loaded priority, and at ApplicationIdle. Later passes
-            // reapply the same space once layout has set the final ActualWidth and ActualHeight.
-            // Only the last pass takes a fresh capture.
             Action restoreViewport = delegate
             {
-                if (draft.ActualSocketWidth > 0 && draft.ActualSocketHeight > 0)
-                    this.view.UpdateActualSize(this.ActualWidth, this.ActualHeight);
-                this.view.RestoreViewport(space.Width, space.Height);
-                if (this.vm != null)
-                    this.vm.UpdateEditRect(new Thickness());
+                if (draft.ShowPercentage > 0)
+                    this.vm.Scale = draft.ShowPercentage;
+                this.outside.ScrollToHorizontalOffset(draft.OffsetX);
+                this.outside.ScrollToVerticalOffset(draft.OffsetY);
             };
             restoreViewport();
-            this.Dispatcher.BeginInvoke(restoreViewport,
-                System.Windows.Threading.DispatcherPriority.Loaded);
             this.Dispatcher.BeginInvoke(new Action(delegate
             {
                 restoreViewport();
                 this.CaptureRecoveryDraft();
             }), System.Windows.Threading.DispatcherPriority.ApplicationIdle);
-            // Always true once view and socket exist. The deferred passes run later regardless.
             return true;
         }
 
@@ -588,10 +547,9 @@ namespace CanvasView.Design
             // Any other answer, including the default Cancel when there is no view model, clears
             // the session and allows the close.
             if (this.recoverySession != null)
-                this.recoverySession.ClearSuccessful();
+                this.recoverySession.Commit(this.BuildRecoveryDraft());
             return true;
         }
-#endif
 
         /// <summary>
         /// Routes the dependency-property callback to the instance overload.

@@ -181,7 +181,7 @@ namespace CanvasView.Recovery
 
         /// <summary>
         /// Scans every draft folder under the user's directory and returns valid Pending drafts,
-        /// newest UpdatedOn first. It returns an empty list when recovery is disabled, when appName
+        /// newest UpdatedAtUtc first. It returns an empty list when recovery is disabled, when appName
         /// or userId is blank, or when the folder is missing.
         /// </summary>
         public static List<CanvasRecoveryDraft> FindPending(string appName, string userId)
@@ -207,7 +207,7 @@ namespace CanvasView.Recovery
                         result.Add(candidate);
                 }
             }
-            return result.OrderByDescending(d => d.UpdatedOn).ToList();
+            return result.OrderByDescending(d => d.UpdatedAtUtc).ToList();
         }
 
         public static void Commit(string appName, string userId, string draftId)
@@ -244,9 +244,9 @@ namespace CanvasView.Recovery
                 return;
             }
 
-            // UpdatedOn is stored in UTC; the list window converts it to local time for display.
+            // UpdatedAtUtc is stored in UTC; the list window converts it to local time for display.
             draft.Status = state;
-            draft.UpdatedOn = DateTime.UtcNow;
+            draft.UpdatedAtUtc = DateTime.UtcNow;
             draft.Checksum = ComputeDraftChecksum(draft);
             File.WriteAllBytes(temporary, Serialize(draft));
             // No backup name is passed here, because the old copy is not wanted once the draft is
@@ -292,7 +292,10 @@ namespace CanvasView.Recovery
             using (var gzip = new GZipStream(memory, CompressionMode.Compress, true))
             using (var writer = new MemoryStream())
             {
-                new XmlSerializer(typeof(CanvasRecoveryDraft)).Serialize(writer, draft);
+                // Line breaks are written as character references: an XML reader turns a plain
+                // "\r\n" into "\n", and the pattern text read back would fail its checksum.
+                using (var xml = System.Xml.XmlWriter.Create(writer, new System.Xml.XmlWriterSettings { NewLineHandling = System.Xml.NewLineHandling.Entitize }))
+                    new XmlSerializer(typeof(CanvasRecoveryDraft)).Serialize(xml, draft);
                 var bytes = writer.ToArray();
                 gzip.Write(bytes, 0, bytes.Length);
                 // The GZip stream must be closed before memory.ToArray(), because the last
@@ -343,8 +346,7 @@ namespace CanvasView.Recovery
                 PanelSetting = draft.PanelSetting,
                 Images = draft.Images,
                 ContentHash = draft.ContentHash,
-                CreatedOn = draft.CreatedOn,
-                UpdatedOn = draft.UpdatedOn
+                UpdatedAtUtc = draft.UpdatedAtUtc
             };
             using (var sha256 = SHA256.Create())
             {
@@ -609,6 +611,29 @@ namespace CanvasView.Recovery
         }
 
         /// <summary>
+        /// The last capture before the canvas closes: true when the content is still the baseline,
+        /// so nothing is left to keep (a Pending draft of edits since undone is discarded); false
+        /// when there is unsaved work, or the session started from a restored draft.
+        /// </summary>
+        public bool TryCaptureFinal(CanvasRecoveryDraft draft)
+        {
+            if (draft == null)
+                return false;
+
+            var draftHash = CanvasRecoveryRepository.ComputeContentHash(draft);
+            lock (syncRoot)
+            {
+                if (!IsInitialized || !string.Equals(DraftId, draft.DraftId, StringComparison.OrdinalIgnoreCase) ||
+                    !string.Equals(baselineHash, draftHash, StringComparison.Ordinal))
+                    return false;
+            }
+
+            if (HasPendingDraft)
+                Discard(draft);
+            return true;
+        }
+
+        /// <summary>
         /// Chains the action under the lock, so two callers can never both continue the same task.
         /// </summary>
         private void Enqueue(Action action)
@@ -825,10 +850,9 @@ namespace CanvasView.Recovery
             public RecoveryDraftListItem(CanvasRecoveryDraft draft)
             {
                 this.draft = draft;
-                this.title = Path.GetFileNameWithoutExtension(draft.RecoveryPath);
-                // UpdatedOn falls back to CreatedOn and is taken to be UTC, then shown in local
-                // time using the current culture's format.
-                this.lastEdited = (draft.UpdatedOn ?? draft.CreatedOn).ToLocalTime().ToString();
+                this.title = Path.GetFileNameWithoutExtension(draft.Title);
+                // UpdatedAtUtc is UTC, shown in local time using the current culture's format.
+                this.lastEdited = draft.UpdatedAtUtc.ToLocalTime().ToString();
             }
 
             public CanvasRecoveryDraft Draft => draft;
@@ -891,7 +915,7 @@ namespace CanvasView.Recovery
             if (selectedDrafts.Count == 0)
                 return;
             // Nothing is deleted unless the user confirms with OK.
-            if (MessageBoxEx.Show("復元データを削除しますか?", System.Windows.MessageBoxButton.OKCancel) != System.Windows.MessageBoxResult.OK)
+            if (!MessageService.Show("復元データを削除しますか?", "", true))
                 return;
 
             foreach (var draft in selectedDrafts)

@@ -1,15 +1,17 @@
 /*
- * Holds one unsaved drawing as a plain record of public read/write properties with no logic of its
- * own. The fields fall into groups: identity and ownership (DraftId, UserId, AppName, FileId),
- * freshness and integrity (Revision, UpdatedAtUtc, ContentHash, Checksum), the drawing itself
- * (State, CanvasData, PanelSetting, Images), the viewport, and the source, vehicle and part
- * details. Nothing is initialized, so every string and the Images, CarFileIds and CarModeIds lists
+ * Holds one unsaved drawing as a record of public read/write properties; IsValid and ToBase64Xml
+ * are its only logic. The fields fall into groups: identity and ownership (DraftId, UserId,
+ * AppName, FileId), freshness and integrity (Status, Revision, UpdatedAtUtc, ContentHash,
+ * Checksum), the drawing itself (State, CanvasData, PanelSetting, Images), the viewport, and the
+ * source, vehicle and part details. Nothing is initialized, so every string and the Images, CarFileIds and CarModeIds lists
  * start null, numbers start at zero, HasViewportState starts false and UpdatedAtUtc starts at
  * DateTime.MinValue. The auto-property does not enforce UTC, so the value assigned must already be
  * UTC.
  */
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Xml.Serialization;
 
 namespace CanvasView.Recovery
 {
@@ -48,6 +50,11 @@ namespace CanvasView.Recovery
         /// 用于扫描阶段区分不同业务应用的草稿数据。
         /// </summary>
         public string AppName { get; set; }
+
+        /// <summary>
+        /// 草稿状态：Pending、Committed、Discarded（CanvasRecoveryRepository）。
+        /// </summary>
+        public string Status { get; set; }
 
         /// <summary>
         /// 原图恢复状态。
@@ -242,5 +249,30 @@ namespace CanvasView.Recovery
         /// </summary>
         [System.Xml.Serialization.XmlIgnore]
         public string StorageFile { get; set; }
+
+        /// <summary>
+        /// A draft is stored and found again by its id, application and user, so it needs all three.
+        /// </summary>
+        public bool IsValid()
+        {
+            return !string.IsNullOrWhiteSpace(DraftId) && !string.IsNullOrWhiteSpace(AppName) && !string.IsNullOrWhiteSpace(UserId);
+        }
+
+        /// <summary>
+        /// The draft as XmlSerializer writes it, in Base64; the repository's checksum hashes it.
+        /// XmlSerializer reads a list it did not write as an empty one, so a missing list is set
+        /// empty first: the text is then the same for the draft and the draft read back.
+        /// </summary>
+        public string ToBase64Xml()
+        {
+            Images = Images ?? new List<CanvasRecoveryImage>();
+            CarFileIds = CarFileIds ?? new List<string>();
+            CarModeIds = CarModeIds ?? new List<string>();
+            using (var writer = new MemoryStream())
+            {
+                new XmlSerializer(typeof(CanvasRecoveryDraft)).Serialize(writer, this);
+                return Convert.ToBase64String(writer.ToArray());
+            }
+        }
     }
 }

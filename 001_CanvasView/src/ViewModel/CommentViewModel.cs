@@ -6,10 +6,7 @@
  * open. CommentType, Type, sourcetype and ucarid should be set before a command runs, because they
  * choose which service call is made and which record it targets.
  */
-using Common.FunResource;
-using Common.GlobalDataResource;
 using Common.UIFrame;
-using Common.Utility;
 using Common.UIFrame.View;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;

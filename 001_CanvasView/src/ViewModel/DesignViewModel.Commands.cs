@@ -71,7 +71,7 @@ namespace CanvasView.ViewModel
         /// </summary>
         public VMCommand CuttingCommand { get; private set; }
         /// <summary>
-        /// 保存到我的数据：joined by the save job (issue 13, J25)
+        /// 保存到我的数据（DesignViewModel.Save.cs）
         /// </summary>
         public VMCommand SaveCommand { get; private set; }
 
@@ -114,7 +114,7 @@ namespace CanvasView.ViewModel
             EditedCommand = new VMCommand(null);
             PlayCommand = new VMCommand(null);
             CuttingCommand = new VMCommand(null);
-            SaveCommand = new VMCommand(null);
+            SaveCommand = new VMCommand(o => IsSave3());
         }
 
         private VMCommand ToolCommand(EditMode mode)

@@ -342,6 +342,7 @@ namespace CanvasView.ViewModel
             UndoList.Add(action);
             RedoList.Clear();
             RefreshView();
+            ActionChanged?.Invoke(action);
         }
 
         public void Undo()
@@ -352,6 +353,7 @@ namespace CanvasView.ViewModel
             action.UnExcute();
             RedoList.Add(action);
             RefreshView();
+            ActionChanged?.Invoke(action);
         }
 
         public void Redo()
@@ -362,6 +364,7 @@ namespace CanvasView.ViewModel
             action.Excute();
             UndoList.Add(action);
             RefreshView();
+            ActionChanged?.Invoke(action);
         }
 
         /// <summary>
@@ -473,6 +476,7 @@ namespace CanvasView.ViewModel
             if (Image == null) return;
             canvasView.Children.Remove(Image);
             Image = null;
+            ImageChanged?.Invoke(null);
         }
         #endregion
 

@@ -7,18 +7,14 @@
  * the dialog. The caller must set the view type and source properties before a command runs,
  * because the handlers read them only at that moment.
  */
-using Business.Message;
 using Common;
 using Common.UIFrame.Flow;
-using Common.UIFrame.Query;
 using Common.UIFrame.View;
 using DataProcess.Model.Json;
 using DataProcess.Model.Json.User;
 using GalaSoft.MvvmLight.Command;
-using Model;
-using Model.Base.CarInfo;
-using Model.DataMod.UserData;
-using Model.Menu.Tool.Charactor;
+using Business.Bll;
+using Business.Entity;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Input;
@@ -509,7 +505,7 @@ namespace CanvasView.ViewModel
             {
                 // The warning text comes from a resource key, and the dialog stays open so a name
                 // can be entered.
-                MessageBox.Show(this.GetStringValue("SaveUserDataViewModel_OnEditData_Shh"));
+                MessageService.Show(LangRD.R_CanvasView("SaveUserDataViewModel_OnEditData_Shh"));
             }
         }
 
@@ -604,9 +600,55 @@ namespace CanvasView.ViewModel
             {
                 // Uses a different resource key from the edit warning, with the same effect of
                 // keeping the dialog open.
-                MessageBox.Show(this.GetStringValue("SaveUserDataViewModel_OnAddUserData_syh"));
+                MessageService.Show(LangRD.R_CanvasView("SaveUserDataViewModel_OnAddUserData_syh"));
             }
         }
         #endregion cmd
+
+        #region save
+        /// <summary>
+        /// The saved design the server gave back for the last add or modify; null before, or when
+        /// it failed.
+        /// </summary>
+        public ArchiveEntity SavedData { get; private set; }
+
+        /// <summary>
+        /// Saves the record through UserDataBll: add makes a new design, modify changes the design
+        /// UserDataId (unless the record carries its own id). A refusal is told to the user.
+        /// </summary>
+        private void AddUserDataFlow(UserXml uxml, bool add)
+        {
+            if (!add && string.IsNullOrEmpty(uxml.id))
+                uxml.id = this.UserDataId;
+            this.SavedData = add ? UserDataBll.Instance.UserDataAdd(uxml) : UserDataBll.Instance.UserDataModify(uxml);
+            if (this.SavedData == null)
+                MessageService.Show(LangRD.R_CanvasView("SaveUserData_Failed"));
+        }
+
+        /// <summary>
+        /// A sketch (kind 1) or sketch scheme (kind 0): added when it has no id yet, else modified.
+        /// </summary>
+        private void CreateSketchData(int kind, UserXml uxml)
+        {
+            this.AddUserDataFlow(uxml, string.IsNullOrEmpty(uxml.id));
+        }
+
+        /// <summary>
+        /// A characteristic line: added when there is one.
+        /// </summary>
+        private void AddUserDataProcess(UserXml uxml)
+        {
+            if (uxml != null)
+                this.AddUserDataFlow(uxml, true);
+        }
+
+        /// <summary>
+        /// The sketch data was handed over: the dialog keeps no copy.
+        /// </summary>
+        private void RemoveSceneItemData()
+        {
+            this.Data = null;
+        }
+        #endregion save
     }
 }

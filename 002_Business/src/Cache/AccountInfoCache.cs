@@ -29,6 +29,8 @@ namespace Business.Cache
         public void SetLoginInfo(LoginOutput loginOutput)
         {
             this.logininfo = loginOutput;
+            // The signed-in user owns the design drafts kept from now on (CanvasView.Recovery).
+            Common.Velnovik.CurrentUserId = loginOutput?.UserId ?? loginOutput?.usreName ?? string.Empty;
         }
 
         public BalanceEntity BalanceEntity

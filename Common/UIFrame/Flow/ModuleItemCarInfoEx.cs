@@ -1,7 +1,8 @@
 /*
  * A module tab of a data area that holds a design canvas: the data areas create one for each
  * opened pattern, and the design screen reads the tab it runs in. Datas are the patterns opened in
- * it, View the screen it shows (none for the area's list tab), AddTime when it was opened.
+ * it, View the screen it shows (none for the area's list tab), AddTime when it was opened, Record
+ * the row it was opened from, Brands/Archives the car and saved design the share dialog reads.
  */
 using System;
 using System.Collections.Generic;
@@ -31,5 +32,12 @@ namespace Common.UIFrame.Flow
         /// 图纸来源的记录（车型数据、我的数据或打印记录的行）
         /// </summary>
         public object Record { get; set; }
+
+        /// <summary>
+        /// The catalogue car and the saved design of the tab's pattern (for sharing it).
+        /// </summary>
+        public CarSourceInfo Brands { get; set; } = new CarSourceInfo();
+
+        public CarSourceInfo Archives { get; set; } = new CarSourceInfo();
     }
 }

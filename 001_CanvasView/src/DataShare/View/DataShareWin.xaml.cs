@@ -1,11 +1,12 @@
 /*
- * Code-behind for the share window; after InitializeComponent loads the XAML it only sets cbPart's
- * DropDownHeight to 150.
+ * Code-behind for the share window; after InitializeComponent loads the XAML it sets cbPart's
+ * DropDownHeight to 150, and once loaded it offers the years of the shared car's series.
  */
 using Business.Entity.CarPart;
-using Common.Config;
+using CanvasView.DataShare.ViewModel;
+using Common.Model;
+using System.Linq;
 using Common.UIFrame.View;
-using Core.TaskPool;
 using SKIN;
 
 namespace CanvasView.DataShare.View
@@ -19,6 +20,16 @@ namespace CanvasView.DataShare.View
         {
             this.InitializeComponent();
             this.cbPart.DropDownHeight = 150;
+            // Once the view model has loaded: the years of the source's series, its own year chosen.
+            this.Loaded += (s, e) =>
+            {
+                var vm = this.DataContext as DataShareViewModel;
+                if (vm == null || vm.ModuleItem == null)
+                    return;
+                var source = vm.ModuleItem.Brands.SerieId != null ? vm.ModuleItem.Brands : vm.ModuleItem.Archives;
+                vm.OnSerieSelected(new Node { Id = source.SerieId });
+                vm.YearSelected = vm.Years.FirstOrDefault(y => y.Id == source.YearBegin);
+            };
         }
     }
 }

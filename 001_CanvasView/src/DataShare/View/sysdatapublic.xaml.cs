@@ -1,10 +1,8 @@
 /*
  * Code-behind for the part-type picker that OnSysFilePublic shows modally; after loading the XAML
- * it only sets cbPart's DropDownHeight to 150.
+ * it sets cbPart's DropDownHeight to 150, and OK closes it with true.
  */
 using Business.Entity.CarPart;
-using Common.Config;
-using Common.Encrypt;
 using Common.UIFrame.View;
 using SKIN;
 using SKIN.BaseControl;
@@ -22,6 +20,11 @@ namespace CanvasView.DataShare.View
             this.InitializeComponent();
             this.cbPart.DropDownHeight = 150;
            
+        }
+
+        private void Ok_Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            this.DialogResult = true;
         }
     }
 }

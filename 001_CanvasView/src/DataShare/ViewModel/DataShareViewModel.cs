@@ -3,7 +3,9 @@
  * CarModeIds, derives SourceId and a placeholder BrandSelected from it, and for archive sources
  * also loads the part list. The save commands validate the input, set CanEdit false and run a
  * share call on a thread-pool thread. On success they show a toast and close the dialog; on
- * failure they go back through Dispatcher.Invoke to show a message and turn editing back on.
+ * failure they go back through DispatcherUiAction to show a message and turn editing back on. The
+ * shares go to the cloud through UserVersionBll: a catalogue file (UserVersionSysPublic), a saved
+ * design (UserVersionArchive), a saved design filed under a part (UserVersionNewPublic).
  * SourceType decides which share call runs, and ModuleItem must be set before ViewLoaded because
  * every path reads it.
  */
@@ -13,37 +15,18 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Business.Entity;
-using Business.Entity.BaseInfo;
 using Business.Entity.Car;
 using Business.Entity.CarPart;
-using CanvasView.SqliteDBHelper;
+using Business.Bll;
+using Business.Entity.UserVersionData;
+using CanvasView.DataShare.View;
 using CanvasView.Tools;
 using Common.Model;
-using Common.SQLITE;
 using Common.UIFrame.Flow;
-using Common.UIFrame.Model;
 using Common.UIFrame.View;
 using GalaSoft.MvvmLight.Command;
-using Lang;
-using Mini.Car;
-using PolygonHelper;
-using Business.Entity.EnumEntity;
-using Business.Entity.MotorBase;
-using Business.Entity.SafeConfig;
-using Common.Encrypt;
-using Mini.Car.SafeCode;
-using VehicleInfo;
-using MasterControl;
-using Telrinex.Skin.BaseControl;
 using SKIN.BaseControl;
-using Common.Config;
-using Core.FileMaker;
-using Core.ModuleManager;
 using System.Threading;
-using Core.Printer;
-using Core.ReportMaker;
-using Core.TaskPool;
-using CanvasView.Print;
 using System.IO;
 
 namespace CanvasView.DataShare.ViewModel
@@ -82,7 +65,7 @@ namespace CanvasView.DataShare.ViewModel
                 if (this.canedit != value)
                 {
                     this.canedit = value;
-                    OnPropertyChanged("CanEdit");
+                    RaisePropertyChanged("CanEdit");
                 }
             }
         }
@@ -102,7 +85,7 @@ namespace CanvasView.DataShare.ViewModel
                 if (this.sourcetype != value)
                 {
                     this.sourcetype = value;
-                    OnPropertyChanged("SourceType");
+                    RaisePropertyChanged("SourceType");
                 }
             }
         }
@@ -122,7 +105,7 @@ namespace CanvasView.DataShare.ViewModel
                 if (this.sourceno != value)
                 {
                     this.sourceno = value;
-                    OnPropertyChanged("SourceNo");
+                    RaisePropertyChanged("SourceNo");
                 }
             }
         }
@@ -143,7 +126,7 @@ namespace CanvasView.DataShare.ViewModel
                 if (this.sourceid != value)
                 {
                     this.sourceid = value;
-                    OnPropertyChanged("SourceId");
+                    RaisePropertyChanged("SourceId");
                 }
             }
         }
@@ -163,7 +146,7 @@ namespace CanvasView.DataShare.ViewModel
                 if (this.carfileids != value)
                 {
                     this.carfileids = value;
-                    OnPropertyChanged("CarFileIds");
+                    RaisePropertyChanged("CarFileIds");
                 }
             }
         }
@@ -183,7 +166,7 @@ namespace CanvasView.DataShare.ViewModel
                 if (this.carmodeids != value)
                 {
                     this.carmodeids = value;
-                    OnPropertyChanged("CarModeIds");
+                    RaisePropertyChanged("CarModeIds");
                 }
             }
         }
@@ -203,7 +186,7 @@ namespace CanvasView.DataShare.ViewModel
                 if (this.archiveid != value)
                 {
                     this.archiveid = value;
-                    OnPropertyChanged("ArchiveId");
+                    RaisePropertyChanged("ArchiveId");
                 }
             }
         }
@@ -219,7 +202,7 @@ namespace CanvasView.DataShare.ViewModel
                 if (this.archiveno != value)
                 {
                     this.archiveno = value;
-                    OnPropertyChanged("ArchiveNo");
+                    RaisePropertyChanged("ArchiveNo");
                 }
             }
         }
@@ -237,7 +220,7 @@ namespace CanvasView.DataShare.ViewModel
                 if (this.moduleitem != value)
                 {
                     this.moduleitem = value;
-                    OnPropertyChanged("ModuleItem");
+                    RaisePropertyChanged("ModuleItem");
                 }
             }
             get
@@ -261,7 +244,7 @@ namespace CanvasView.DataShare.ViewModel
                 if (this.datavalue != value)
                 {
                     this.datavalue = value;
-                    OnPropertyChanged("data");
+                    RaisePropertyChanged("data");
                 }
             }
         }
@@ -277,7 +260,7 @@ namespace CanvasView.DataShare.ViewModel
                 if (this.waitingword != value)
                 {
                     this.waitingword = value;
-                    OnPropertyChanged("WaitingWord");
+                    RaisePropertyChanged("WaitingWord");
                 }
 
             }
@@ -290,7 +273,7 @@ namespace CanvasView.DataShare.ViewModel
                 if (this.titlecontent != value)
                 {
                     this.titlecontent = value;
-                    OnPropertyChanged("TitleContent");
+                    RaisePropertyChanged("TitleContent");
                 }
 
             }
@@ -308,7 +291,7 @@ namespace CanvasView.DataShare.ViewModel
                 if (this.remark != value)
                 {
                     this.remark = value;
-                    OnPropertyChanged("ReMark");
+                    RaisePropertyChanged("ReMark");
                 }
 
             }
@@ -321,19 +304,19 @@ namespace CanvasView.DataShare.ViewModel
         public ObservableCollection<Node> Categorys
         {
             get { return this._categorys; }
-            set { this._categorys = value; this.OnPropertyChanged("Categorys"); }
+            set { this._categorys = value; this.RaisePropertyChanged("Categorys"); }
         }
         private Node _categorySelected;
         public Node CategorySelected
         {
             get { return this._categorySelected; }
-            set { this._categorySelected = value; this.OnPropertyChanged("CategorySelected"); }
+            set { this._categorySelected = value; this.RaisePropertyChanged("CategorySelected"); }
         }
         private ObservableCollection<Node> _brands;
         public ObservableCollection<Node> Brands
         {
             get { return this._brands; }
-            set { this._brands = value; this.OnPropertyChanged("Brands"); }
+            set { this._brands = value; this.RaisePropertyChanged("Brands"); }
         }
         private Node _brandSelected;
         /// <summary>
@@ -347,32 +330,32 @@ namespace CanvasView.DataShare.ViewModel
             set
             {
                 this._brandSelected = value;
-                this.OnPropertyChanged("BrandSelected");
+                this.RaisePropertyChanged("BrandSelected");
             }
         }
         private ObservableCollection<Node> _years;
         public ObservableCollection<Node> Years
         {
             get { return this._years; }
-            set { this._years = value; this.OnPropertyChanged("Years"); }
+            set { this._years = value; this.RaisePropertyChanged("Years"); }
         }
         private Node _yearSelected;
         public Node YearSelected
         {
             get { return this._yearSelected; }
-            set { this._yearSelected = value; this.OnPropertyChanged("YearSelected"); }
+            set { this._yearSelected = value; this.RaisePropertyChanged("YearSelected"); }
         }
         private ObservableCollection<Node> _models;
         public ObservableCollection<Node> Models
         {
             get { return this._models; }
-            set { this._models = value; this.OnPropertyChanged("Models"); }
+            set { this._models = value; this.RaisePropertyChanged("Models"); }
         }
         public Node _modelSelected;
         public Node ModelSelected
         {
             get { return this._modelSelected; }
-            set { this._modelSelected = value; this.OnPropertyChanged("ModelSelected"); }
+            set { this._modelSelected = value; this.RaisePropertyChanged("ModelSelected"); }
         }
 
         #region
@@ -388,7 +371,7 @@ namespace CanvasView.DataShare.ViewModel
                 if (this.carpartinfolist != value)
                 {
                     this.carpartinfolist = value;
-                    OnPropertyChanged("CarPartInfoList");
+                    RaisePropertyChanged("CarPartInfoList");
                 }
             }
             get
@@ -404,7 +387,7 @@ namespace CanvasView.DataShare.ViewModel
         public CarPartInfo PartSelected
         {
             get { return this.partselected; }
-            set { this.partselected = value; this.OnPropertyChanged("PartSelected"); }
+            set { this.partselected = value; this.RaisePropertyChanged("PartSelected"); }
         }
         #endregion
         private bool canrun;
@@ -415,7 +398,7 @@ namespace CanvasView.DataShare.ViewModel
                 if (this.canrun != value)
                 {
                     this.canrun = value;
-                    OnPropertyChanged("CanRun");
+                    RaisePropertyChanged("CanRun");
                 }
             }
             get
@@ -465,23 +448,22 @@ namespace CanvasView.DataShare.ViewModel
 
                         // This call runs off the UI thread, and only its bool result decides the
                         // next step.
-                        var flag = ucarsql.ShareCarSQL.ShareFile(this.ModuleItem.Brands.SerieId, this.ModuleItem.Brands.YearBegin, this.SourceId, this.ReMark);
+                        var flag = ShareFile(this.SourceId, this.ReMark);
 
                         if (flag)
                         {
-                            // The toast is marshalled to the dispatcher thread, and Close is then
-                            // called from the worker thread after that returns.
-                            Dispatcher.Invoke(() =>
+                            // The toast and then Close are marshalled to the dispatcher thread.
+                            DispatcherUiAction(() =>
                             {
                                 SKINManager.ShowProgressToast("数据提交成功");
                             });
-                            this.Close();
+                            DispatcherUiAction(this.Close);
                         }
                         else
                         {
                             // All UI state is reset in one dispatcher call, so the message, the
                             // progress close and CanEdit change together.
-                            Dispatcher.Invoke(() =>
+                            DispatcherUiAction(() =>
                             {
                                 this.WaitingWord = "发现重复记录";
                                 SKINManager.ShowProgressToast("未发现新的数据");
@@ -507,20 +489,19 @@ namespace CanvasView.DataShare.ViewModel
                         // SourceId + "" turns null into an empty string. An empty SourceNo falls
                         // back to SourceId, so SourceId "A12" with SourceNo "" sends "A12" in both
                         // places.
-                        var flag = listsql.ShareCarSQL.ShareArchive(
-                    this.ModuleItem.Archives.SerieId, this.ModuleItem.Archives.YearBegin,
-                    this.SourceType, this.SourceId + "", string.IsNullOrEmpty(this.SourceNo) ? this.SourceId + "" : this.SourceNo, this.PartSelected.PartCode, this.ReMark);
+                        var flag = ShareArchive(
+                    this.SourceType, this.SourceId + "", string.IsNullOrEmpty(this.SourceNo) ? this.SourceId + "" : this.SourceNo, this.PartSelected.code, this.ReMark);
                         if (flag)
                         {
-                            Dispatcher.Invoke(() =>
+                            DispatcherUiAction(() =>
                             {
                                 SKINManager.ShowProgressToast("数据提交成功");
                             });
-                            this.Close();
+                            DispatcherUiAction(this.Close);
                         }
                         else
                         {
-                            Dispatcher.Invoke(() =>
+                            DispatcherUiAction(() =>
                             {
                                 this.WaitingWord = "发现重复记录";
                                 SKINManager.ShowProgressToast("未发现新的数据");
@@ -538,20 +519,19 @@ namespace CanvasView.DataShare.ViewModel
                     // unchanged.
                     System.Threading.ThreadPool.QueueUserWorkItem(new WaitCallback((obj) =>
                     {
-                        var flag = listsql.ShareCarSQL.ShareArchive(
-                this.ModuleItem.Archives.SerieId, this.ModuleItem.Archives.YearBegin,
-                this.SourceType, this.SourceId, this.SourceNo, 0, this.ReMark);
+                        var flag = ShareArchive(
+                this.SourceType, this.SourceId, this.SourceNo, "0", this.ReMark);
                         if (flag)
                         {
-                            Dispatcher.Invoke(() =>
+                            DispatcherUiAction(() =>
                             {
                                 SKINManager.ShowProgressToast("数据提交成功");
                             });
-                            this.Close();
+                            DispatcherUiAction(this.Close);
                         }
                         else
                         {
-                            Dispatcher.Invoke(() =>
+                            DispatcherUiAction(() =>
                             {
                                 this.WaitingWord = "发现重复记录";
                                 SKINManager.ShowProgressToast("未发现新的数据");
@@ -585,7 +565,7 @@ namespace CanvasView.DataShare.ViewModel
 
             ThreadPool.QueueUserWorkItem((obj) =>
             {
-                this.Dispatcher.Invoke(() =>
+                this.DispatcherUiAction(() =>
                 {
                     // The dialog is created inside Dispatcher.Invoke because WPF windows must be
                     // built on the dispatcher thread.
@@ -603,8 +583,8 @@ namespace CanvasView.DataShare.ViewModel
                     // The part name's ToMd5WithNoBar value names the target folder under
                     // CarSysPath and forms the second half of the dictionary class id; adding ""
                     // turns a null name into an empty string first.
-                    var id = (partname + "").ToMd5WithNoBar();
-                    var v = SafeConfigModel.Current.CarSysPath + "/" + id;
+                    var id = Core.Security.Cryptography.Hashing.MD5(partname + "");
+                    var v = Common.Paths.JalnovoOSData + "/CarSys/" + id;
                     // The destination folder is created when missing so that the copy below has
                     // somewhere to write.
                     if (System.IO.Directory.Exists(v) == false)
@@ -612,54 +592,31 @@ namespace CanvasView.DataShare.ViewModel
                         System.IO.Directory.CreateDirectory(v);
                     }
                     var source = this.ModuleItem.Archives.FsPath + "/" + this.SourceId;
-                    if (System.IO.Directory.Exists(source) == false)
+                    if (System.IO.File.Exists(source) == false)
                     {
-                        System.IO.Directory.CreateDirectory(v);
+                        SKINManager.ShowProgressToast("未发现新的数据");
+                        SKINManager.CloseProgress();
+                        this.CanEdit = true;
+                        return;
                     }
 
                     // The copy is named after SourceId with a ".d" extension, and the overwrite
                     // flag replaces an earlier copy for the same part.
                     var destFileName = v + "/" + this.SourceId + ".d";
                     System.IO.File.Copy(source, destFileName, true);
-                    DictInfo da = new DictInfo();
-                    if (this.data == "1")
+                    // The copy is filed under the part in the cloud: the part's code, the class id
+                    // (brand or mode id and the part's hash) and the pattern file as Base64.
+                    var shared = UserVersionBll.Instance.UserVersionNewPublic(new UserVersionArchiveInput
                     {
-                        da.Key = "t1";
-                    }
-                    else
-                    {
-                        da.Key = "t2";
-                    }
-                    // A part must be selected in the combo: Value stores its SelectedValue and
-                    // Value1 its displayed text.
-                    da.Value = sp.cbPart.SelectedValue.ToString();
-                    da.Value1 = partname;
-                    // The entry is first written with UpdateDictByClassid; when that returns 0,
-                    // the same entry is written through UpdateDict with a new SQLiteHelper.
-                    if (CommSqlExec.UpdateDictByClassid(o + "/" + id, DictInfo.CID_PARTTYPE, partname, null, new List<DictInfo> { da })
-                    == 0)
-                    {
-                        CommSqlExec.UpdateDict(new SQLiteHelper(),
-                                 o + "/" + id, DictInfo.CID_PARTTYPE, partname, null, new List<DictInfo> { da });
-                    }
-
-                    // The success toast and re-enabled editing come before the sync registration
-                    // below, so the user sees success before that call finishes.
-                    SKINManager.ShowProgressToast("共享成功");
+                        categoryId = o + "/" + id,
+                        partCode = sp.cbPart.SelectedValue + "",
+                        SourceId = this.SourceId,
+                        remark = this.ReMark,
+                        data = Convert.ToBase64String(System.IO.File.ReadAllBytes(destFileName))
+                    });
+                    SKINManager.ShowProgressToast(shared != null ? "共享成功" : "未发现新的数据");
                     SKINManager.CloseProgress();
                     this.CanEdit = true;
-
-                    #region  发送数据配置注册
-                    // Registers the change for syncing as ACTTYPE_UPDATE with
-                    // FILEDOWNMETHOD_EVVENOR_SHAREFILE, passing the dictionary class id, SourceId and
-                    // the archive's source path.
-                    ucarsql.ShareCarSQL.ShareArchive("", "",
-                    SysSyncReGisterModel.CONTENTTYPE_CAR_ARCHIVE,
-                    -1, "", "", 0, "",
-                    SysSyncReGisterModel.ACTTYPE_UPDATE,
-                    SysSyncReGisterModel.FILEDOWNMETHOD_EVVENOR_SHAREFILE, o + "/" + id, 
-                    this.SourceId, this.ModuleItem.Archives.FsPath + "/" + this.SourceId,true);
-                    #endregion
                    
                 });
             });
@@ -688,25 +645,24 @@ namespace CanvasView.DataShare.ViewModel
         {
             if (CheckInput())
             {
-                SKINManager.ShowWinProgressWait(this.MasterWindow, "正在提交...");
+                SKINManager.ShowProgressWait("正在提交...");
                 this.CanEdit = false;
 
                 System.Threading.ThreadPool.QueueUserWorkItem(new WaitCallback((obj) =>
                 {
-                    var flag = ucarsql.ShareCarSQL.ShareFile(this.BrandSelected.Id, this.YearSelected.Id,
-                        this.SourceId, this.ReMark);
+                    var flag = ShareFile(this.SourceId, this.ReMark);
 
                     if (flag)
                     {
-                        Dispatcher.Invoke(() =>
+                        DispatcherUiAction(() =>
                         {
                             SKINManager.ShowProgressToast("数据提交成功");
                         });
-                        this.Close();
+                        DispatcherUiAction(this.Close);
                     }
                     else
                     {
-                        Dispatcher.Invoke(() =>
+                        DispatcherUiAction(() =>
                         {
                             this.WaitingWord = "发现重复记录";
                             SKINManager.ShowProgressToast("未发现新的数据");
@@ -750,7 +706,7 @@ namespace CanvasView.DataShare.ViewModel
                 return;
             }
             this.CategorySelected = null;
-            this.Years = new ObservableCollection<Node>(GetYearList(sender.Id).Record_Set.Record.OrderByDescending(a => a.Id));
+            this.Years = new ObservableCollection<Node>(GetYearList(sender.Id).OrderByDescending(a => a.Id));
 
         }
         /// <summary>
@@ -763,7 +719,7 @@ namespace CanvasView.DataShare.ViewModel
             {
                 return;
             }
-            this.Years = new ObservableCollection<Node>(GetYearList(sender.Id).Record_Set.Record.OrderByDescending(a => a.Id));
+            this.Years = new ObservableCollection<Node>(GetYearList(sender.Id).OrderByDescending(a => a.Id));
         }
         /// <summary>
         /// Only a non-null year clears the model selection.
@@ -804,16 +760,45 @@ namespace CanvasView.DataShare.ViewModel
             {
                 var modelset =
                     GetCarModel(this.ModuleItem.Brands.SerieId,
-                    string.IsNullOrEmpty(this.ModuleItem.Brands.YearBegin) ? 0 : this.ModuleItem.Brands.YearBegin.ToDouble()
-                    ).Record_Set.Record;
+                    string.IsNullOrEmpty(this.ModuleItem.Brands.YearBegin) ? 0 : Convert.ToDouble(this.ModuleItem.Brands.YearBegin)
+                    );
                 this.Models = new ObservableCollection<Node>(modelset);
             }
             else if (viewType == EnumCarDataType.Series)
             {
                 var modelset = GetCarModel(this.BrandSelected.Id,
-                     string.IsNullOrEmpty(this.YearSelected.Id) ? 0 : this.YearSelected.Id.ToDouble()).Record_Set.Record;
+                     string.IsNullOrEmpty(this.YearSelected.Id) ? 0 : Convert.ToDouble(this.YearSelected.Id));
                 this.Models = new ObservableCollection<Node>(modelset);
             }
+        }
+
+        /// <summary>
+        /// A catalogue pattern file shared as a user version; false when the server refused it.
+        /// </summary>
+        private static bool ShareFile(string fileId, string remark)
+        {
+            return UserVersionBll.Instance.UserVersionSysPublic(new UserVersionArchiveInput { id = fileId, remark = remark, CarFileIds = new List<string> { fileId } }) != null;
+        }
+
+        /// <summary>
+        /// A saved design (its id) shared as a user version with its source and part.
+        /// </summary>
+        private static bool ShareArchive(int sourceType, string archiveId, string sourceNo, string partCode, string remark)
+        {
+            return UserVersionBll.Instance.UserVersionArchive(new UserVersionArchiveInput { archiveId = archiveId, SourceType = sourceType, SourceId = archiveId, SourceNo = sourceNo, partCode = partCode, remark = remark }) != null;
+        }
+
+        /// <summary>
+        /// The model years of a series, as the catalogue pickers have them.
+        /// </summary>
+        private static List<Node> GetYearList(string serieId)
+        {
+            return CarBll.Instance.CarFilterQuery(new CarQuery { View = EnumCarDataType.Year, SerieId = serieId }) ?? new List<Node>();
+        }
+
+        private static List<Node> GetCarModel(string serieId, double year)
+        {
+            return CarBll.Instance.CarFilterQuery(new CarQuery { View = EnumCarDataType.Model, SerieId = serieId, YearType = (int)year }) ?? new List<Node>();
         }
 
         protected override void PropertyChangedEx(string propertyName)
@@ -843,7 +828,7 @@ namespace CanvasView.DataShare.ViewModel
                     // Id "B01"; because the normalised string has the same length, the index also
                     // fits the original.
                     this.BrandSelected = new Node { Id = fileid.Substring(0, tem_fileId.LastIndexOf("/")) };
-                    this.SourceId = fileid.Split('\\')[1];
+                    this.SourceId = tem_fileId.Split('/').Last();
 
                 }
             }
@@ -857,8 +842,8 @@ namespace CanvasView.DataShare.ViewModel
                     this.BrandSelected = new Node { Id = modeid, Name = this.ModuleItem.Archives.SerieName + "," + this.ModuleItem.Archives.ModelName };
                     // Only parts whose FileHandleType is 1 or 2 are offered, and the first one is
                     // preselected when any remain.
-                    this.CarPartInfoList = new ObservableCollection<CarPartInfo>(BaseInfoSQL.QueryCarPartInfoByGarageId(SafeConfigModel.CurrentSubject.Id)
-                        .Where(a => a.FileHandleType == 1 || a.FileHandleType == 2));
+                    this.CarPartInfoList = new ObservableCollection<CarPartInfo>((VehiclePictureBll.Instance.GetPartList(new Querying<dataInput>()) ?? new List<CarPartInfo>())
+                        .Where(a => a.enable));
 
                     if (this.CarPartInfoList.Count > 0)
                     {
@@ -869,7 +854,9 @@ namespace CanvasView.DataShare.ViewModel
             }
             // RefreshYear runs for every source type, so ModuleItem must be set before the view
             // loads.
+#if FOREIGN // year refresh of another product's module item; the opener gives the years here
             this.ModuleItem.RefreshYear();
+#endif
         }
     }
 }

@@ -2,7 +2,6 @@
  * Code-behind for the comment window, a BaseWindow whose constructor only loads its XAML, which
  * holds an empty grid.
  */
-using Common.UIFrame.Business;
 using Common.UIFrame.Control;
 using Common.UIFrame.View;
 using SKIN;

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Ink;
 using Common.UIFrame.Control;
-using Common.UIFrame.Business;
 using Common.UIFrame.View;
 using SKIN;
 using CanvasView;

@@ -3,24 +3,21 @@
  * SelectModuleItem switches the work module: it releases the function handles of the modules being
  * left and, for some targets, clears or restores the current car. ViewLoaded rebuilds the menu and
  * picks the default module only when nothing is selected yet. It then refreshes the side and top
- * menus and, as its last step, hooks the canvas recovery events so that pending drafts run
- * CanvasRecoveryReminderCmd on the UI thread. That command moves to the remote boot repair module
- * and shows the draft list, while the other commands open dialogs or processes or navigate to a
+ * menus and, as its last step, shows the user's pending design drafts (RecoveryDraftListWindow):
+ * a draft restored opens in a design tab of my data. Drafts left in the list stay behind
+ * CanvasRecoveryReminderCmd, while the other commands open dialogs or processes or navigate to a
  * menu.
  * The menu comes from UserInfoCache.ModuleItems, the balance from AccountInfoCache; the data areas
  * (CarData, UserData, PrintData) are shown by MainViewCtrl over the view models made here. The user
  * info, points log and log upload pages open in the work area (NavigationService), the settings
- * window and the recharge web page (the settings' pay link) as windows. Parts behind #if are not
- * compiled yet: CANVAS_RECOVERY is brought in by the issue of draft recovery (J26); FOREIGN marks
- * code of another product (diagnosis modules, skins, customer data) with no role here.
+ * window and the recharge web page (the settings' pay link) as windows. FOREIGN marks code of
+ * another product (diagnosis modules, skins, customer data) with no role here.
  */
 using Business;
 using Business.Cache;
 using Business.Entity;
 using Business.Entity.Customer;
-#if CANVAS_RECOVERY
 using CanvasView.Recovery;
-#endif
 using Common.UIFrame.Flow;
 using Frame.Area.CarData.View;
 using Frame.Area.CarData.ViewModels;
@@ -313,9 +310,7 @@ namespace Frame.Area.Account.ViewModels
                 WriteSessionMarker("UIFlowFactoryPurityError", ex.GetType().Name + ": " + ex.Message);
             }
 
-#if CANVAS_RECOVERY
             CheckRecoveryDrafts();
-#endif
         }
 
         private static void WriteSessionMarker(string name, string text)
@@ -323,64 +318,37 @@ namespace Frame.Area.Account.ViewModels
             LW.WriteLog(name + ": " + text);
         }
 
-#if CANVAS_RECOVERY // draft recovery, joined by issue J26
         /// <summary>
-        /// Finds a window handle to own the recovery dialog; if MainViewCtrl or the window is
-        /// missing, or WindowInteropHelper throws, the handle falls back to IntPtr.Zero and the
-        /// check still proceeds.
+        /// Finds the window to own the recovery list (the main window when MainViewCtrl has none)
+        /// and, once the main layout has finished, shows the user's pending drafts there.
         /// </summary>
         private void CheckRecoveryDrafts()
         {
-            IntPtr ownerHwnd = IntPtr.Zero;
-            object window = MainViewCtrl == null ? null : Application.Current.MainWindow;
-            try
-            {
-                var handle = window == null || MainViewCtrl == null
-                    ? new WindowInteropHelper((MainViewCtrl == null ? null : Window.GetWindow(MainViewCtrl)) ?? Application.Current.MainWindow)
-                    : new WindowInteropHelper(window as Window);
-                ownerHwnd = handle.Handle;
-            }
-            catch
-            {
-                ownerHwnd = IntPtr.Zero;
-            }
-
-            // Deferred drafts are cleared before the new check, so only drafts found by this load
-            // are offered.
-            CanvasView.Recovery.CanvasRecoveryStartup.ClearDeferredDrafts();
+            var owner = (MainViewCtrl == null ? null : Window.GetWindow(MainViewCtrl)) ?? Application.Current.MainWindow;
             // Detaching before attaching keeps exactly one handler on the static event when
             // ViewLoaded runs more than once.
             CanvasView.Recovery.CanvasRecoveryStartup.DeferredDraftsChanged -= CanvasRecoveryStartup_DeferredDraftsChanged;
             CanvasView.Recovery.CanvasRecoveryStartup.DeferredDraftsChanged += CanvasRecoveryStartup_DeferredDraftsChanged;
-            // The callback is posted to the dispatcher instead of running inline, so the draft
-            // dialog opens after the main layout has finished.
-            CanvasView.Recovery.CanvasRecoveryStartup.CheckAfterMainLayoutAndRaise(ownerHwnd,
-                drafts => Application.Current.Dispatcher.BeginInvoke(new Action(ShowDeferredRecoveryDrafts)));
+            // Posted to the dispatcher instead of running inline, so the draft list opens after
+            // the main layout has finished.
+            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                CanvasView.Recovery.CanvasRecoveryStartup.CheckAndPrompt(owner, OpenRecoveryDraft)));
         }
 
         /// <summary>
-        /// Posts to the application dispatcher so the reminder command and its dialog always run on
-        /// the UI thread, whatever thread raised the event.
+        /// Posts to the application dispatcher so the reminder is refreshed on the UI thread,
+        /// whatever thread raised the event.
         /// </summary>
         private void CanvasRecoveryStartup_DeferredDraftsChanged(object sender, EventArgs e)
         {
-            Application.Current.Dispatcher.BeginInvoke(new Action(ShowDeferredRecoveryDrafts));
-        }
-
-        /// <summary>
-        /// Execute is called without checking CanExecute; the command body returns on its own when
-        /// no drafts are pending.
-        /// </summary>
-        private void ShowDeferredRecoveryDrafts()
-        {
-            CanvasRecoveryReminderCmd?.Execute(null);
+            Application.Current.Dispatcher.BeginInvoke(new Action(RefreshCanvasRecoveryReminder));
         }
 
         private void RefreshCanvasRecoveryReminder()
         {
             try
             {
-                CanvasRecoveryReminderVisibility = CanvasView.Recovery.CanvasRecoveryStartup.HasPending()
+                CanvasRecoveryReminderVisibility = CanvasView.Recovery.CanvasRecoveryStartup.HasDeferredDrafts
                     ? Visibility.Visible
                     : Visibility.Collapsed;
             }
@@ -391,17 +359,16 @@ namespace Frame.Area.Account.ViewModels
         }
 
         /// <summary>
-        /// Only a null draft is rejected; the draft's content is not used, and every draft leads to
-        /// the remote boot repair module. The name is looked for among the top-level items first,
-        /// then among the children of the first item, with names trimmed and null names treated as
-        /// empty.
+        /// Only a null draft is rejected; the draft opens in a design tab of my data, which is
+        /// shown. The name is looked for among the top-level items first, then among the children
+        /// of the first item, with names trimmed and null names treated as empty.
         /// </summary>
         private bool OpenRecoveryDraft(CanvasRecoveryDraft draft)
         {
             if (draft == null)
                 return false;
 
-            var moduleName = cls_DataBaseID.RemoteBootRepair;
+            var moduleName = "UserData";
             ModuleItemEx item = ModuleItems.FirstOrDefault(i =>
                                (i.ModuleName ?? "").Trim() == moduleName)
                            ?? (ModuleItems.Count > 0 ? ModuleItems[0].Children.FirstOrDefault(i =>
@@ -410,11 +377,10 @@ namespace Frame.Area.Account.ViewModels
                 return false;
 
             // Selecting the item runs the normal module switch through the setter; if it is
-            // already selected, nothing happens and the method still returns true.
+            // already selected, nothing happens.
             SelectModuleItem = item;
-            return true;
+            return userdataviewmodel.OpenRecoveryDraft(draft);
         }
-#endif
 
         /// <summary>
         /// Stops and detaches the timer, then unsubscribes from the static recovery event so that
@@ -428,9 +394,7 @@ namespace Frame.Area.Account.ViewModels
                 distimer.Tick -= distimer_Tick;
                 distimer = null;
             }
-#if CANVAS_RECOVERY
             CanvasView.Recovery.CanvasRecoveryStartup.DeferredDraftsChanged -= CanvasRecoveryStartup_DeferredDraftsChanged;
-#endif
 
             base.ViewUnLoaded();
             PropertyChanged -= vm_PropertyChanged;
@@ -814,49 +778,22 @@ namespace Frame.Area.Account.ViewModels
             NavigationService.PushModal(new Home.View.UpLoadLog());
         }
 
-#if CANVAS_RECOVERY // draft recovery, joined by issue J26
         private ICommand _canvasRecoveryReminderCmd;
         public ICommand CanvasRecoveryReminderCmd
         {
             get
             {
-                // Built once. CanExecute is HasPending, and the body checks the pending drafts
-                // again and returns when there are none.
+                // Built once. CanExecute is HasDeferredDrafts: the drafts found at the start and
+                // not yet restored or deleted (an ignored list leaves them there).
                 return _canvasRecoveryReminderCmd ?? (_canvasRecoveryReminderCmd = new RelayCommand(() =>
                 {
-                    var drafts = CanvasView.Recovery.CanvasRecoveryStartup.GetPendingDrafts();
-                    if (drafts == null || drafts.Count == 0)
-                        return;
-
-                    // The first draft in the pending list is treated as the latest one.
-                    var latest = drafts.Cast<CanvasRecoveryDraft>().FirstOrDefault();
-                    if (latest == null)
-                        return;
-
-                    // The module is switched before the dialog opens; if no remote boot repair
-                    // entry exists, the dialog is given an alternate title instead.
-                    bool hasOpenEntry = OpenRecoveryDraft(latest);
                     var ownerWindow = MainViewCtrl == null ? null : Window.GetWindow(MainViewCtrl);
-                    var ownerHwnd = ownerWindow == null ? IntPtr.Zero : new WindowInteropHelper(ownerWindow).Handle;
-                    var w = CanvasView.Recovery.CanvasRecoveryChoiceWindow.CreateDraftList(drafts, ownerHwnd);
-                    if (!hasOpenEntry)
-                        w.RecoveryTitle = "检测到有未处理发送成功的指令和结果一致的指令，且存在车辆选择等条件，是否重新选择车辆开始诊断和优先发送历史指令";
-                    w.ShowDialog();
-
-                    // A draft is reopened only when the user chose one without pressing Ignore.
-                    // Because it selects the same module, the setter usually returns early.
-                    if (!w.IgnoreClicked && w.SelectedDraft != null)
-                    {
-                        OpenRecoveryDraft(w.SelectedDraft);
-                    }
-                    // The reminder is refreshed on every path out of the dialog, so it hides once
-                    // nothing is pending.
+                    CanvasView.Recovery.CanvasRecoveryStartup.ShowDeferredDrafts(ownerWindow ?? Application.Current.MainWindow, OpenRecoveryDraft);
                     RefreshCanvasRecoveryReminder();
-                }, CanvasView.Recovery.CanvasRecoveryStartup.HasPending));
+                }, () => CanvasView.Recovery.CanvasRecoveryStartup.HasDeferredDrafts));
             }
         }
 
-#endif
         private ICommand _settingCmd;
         public ICommand SettingCmd
         {

@@ -5,7 +5,8 @@
  * before the change is announced, and the close-canvas command forwards its tab parameter to
  * OnCloseCanvaCmd. The first tab is the area's list; ShowDesign opens downloaded patterns on a
  * design screen (DesignUserCtrl) in a tab of their own, GetData turns a downloaded pattern
- * into the DataInfo the design screen takes.
+ * into the DataInfo the design screen takes. A recovered draft opens in a design tab of its own, and
+ * a tab closes only once its screen agrees (its close prompt may save the design).
  */
 using Business.Entity.Car;
 using Common.Model;
@@ -21,16 +22,14 @@ using System.Text;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using CanvasView.Design;
-#if CANVAS_RECOVERY
 using CanvasView.Recovery;
-#endif
 
 namespace Frame.Area.CarData.ViewModels
 {
     public class BaseDataViewModel : ViewModelCtrlDefault
     {
         /// <summary>
-        /// Protected so derived view models can use it; this base class never reads it.
+        /// The module name of a recovered draft's tab starts with it (then the draft id).
         /// </summary>
         protected const string RecoveryModulePrefix = "Recovery:";
         bool cansubmit;
@@ -207,6 +206,8 @@ namespace Frame.Area.CarData.ViewModels
         {
             if (obj == null || obj == ModuleItems.FirstOrDefault())
                 return;
+            if (obj.View is DesignUserCtrl design && !design.ConfirmCloseWithRecovery())
+                return;
             if (SelectModuleItem == obj)
                 SelectModuleItem = ModuleItems.FirstOrDefault();
             if (ActivedModuleItem == obj)
@@ -238,10 +239,11 @@ namespace Frame.Area.CarData.ViewModels
         }
 
         /// <summary>
-        /// Opens downloaded pattern files in a new tab with the title given; reports on the tip
-        /// line when nothing came (the download was refused or failed).
+        /// Opens downloaded pattern files in a new tab with the title given (record: the row they
+        /// came from); reports on the tip line when nothing came (the download was refused or
+        /// failed).
         /// </summary>
-        protected void Open(List<CarDataInfo> files, string title)
+        protected void Open(List<CarDataInfo> files, string title, object record = null)
         {
             var datas = new List<DataInfo>();
             foreach (var file in files ?? new List<CarDataInfo>())
@@ -257,7 +259,7 @@ namespace Frame.Area.CarData.ViewModels
                 TopTip.ShowTips("_OpenFailed");
                 return;
             }
-            ShowDesign(datas, new ModuleItemCarInfoEx { Title = title });
+            ShowDesign(datas, new ModuleItemCarInfoEx { Title = title, Record = record });
         }
 
         /// <summary>
@@ -269,23 +271,29 @@ namespace Frame.Area.CarData.ViewModels
             return Uri.TryCreate(url, UriKind.Absolute, out uri) ? new BitmapImage(uri) : null;
         }
 
-#if CANVAS_RECOVERY // draft recovery, joined by issue J26
         /// <summary>
-        /// The base version opens nothing and reports false.
+        /// Opens a recovered draft in a design tab (the tab it is open in already, else a new one)
+        /// and restores it there; false for a draft without pattern.
         /// </summary>
         public virtual bool OpenRecoveryDraft(CanvasRecoveryDraft draft)
         {
-            return false;
+            var data = draft == null ? null : GetData2(draft.CanvasData);
+            if (data == null)
+                return false;
+            var module = ModuleItems.FirstOrDefault(m => m.ModuleName == RecoveryModulePrefix + draft.DraftId)
+                ?? CreateRecoveryModuleItem(draft, RecoveryModulePrefix + draft.DraftId);
+            ShowDesign(new List<DataInfo> { data }, module);
+            ((DesignUserCtrl)module.View).RestoreRecoveryDraft(draft);
+            return true;
         }
 
         /// <summary>
-        /// Always returns null in this class.
+        /// The tab of a recovered draft: its title, and the module name it is found by again.
         /// </summary>
         static ModuleItemCarInfoEx CreateRecoveryModuleItem(CanvasRecoveryDraft draft, string recoveryModuleId)
         {
-            return null;
+            return new ModuleItemCarInfoEx { ModuleName = recoveryModuleId, Title = string.IsNullOrEmpty(draft.Title) ? draft.DraftId : draft.Title };
         }
-#endif
 
         /// <summary>
         /// A downloaded pattern (its text in base64) as the design screen takes it; null when the

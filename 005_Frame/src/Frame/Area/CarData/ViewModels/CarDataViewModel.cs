@@ -5,7 +5,8 @@
  * at page 1. The list pages by CurrentPage; there is a next page while a page comes back full.
  * Downloading the checked cars, or the one given, opens their patterns in a design tab, or the
  * payment window when the download is refused. Comments and rating (CommentBll) and the user
- * versions of a car (UserVersionBll, opened the same way) show beside the list.
+ * versions of a car (UserVersionBll, opened the same way) show beside the list; a car's pattern
+ * file is shared as a user version in the share window (DataShareWin).
  */
 using Business.Bll;
 using Business.Entity;
@@ -38,7 +39,7 @@ namespace Frame.Area.CarData.ViewModels
         private int grade = 5;
         private string commentText;
         private ObservableCollection<UserVersionData> userVersionList;
-        private ICommand querycmd, downloadcmd, commentcmd, submitcommentcmd, closecommentcmd, userversioncmd, openuserversioncmd, closeuserversioncmd;
+        private ICommand querycmd, downloadcmd, commentcmd, submitcommentcmd, closecommentcmd, userversioncmd, openuserversioncmd, closeuserversioncmd, sharecmd;
 
         public int PageSize { get; set; } = 12;
 
@@ -151,6 +152,21 @@ namespace Frame.Area.CarData.ViewModels
         public ICommand CloseUserVersionCmd => closeuserversioncmd ?? (closeuserversioncmd = new RelayCommand(() => UserVersionList = null));
 
         /// <summary>
+        /// Shares the car's pattern file: the share window over the file ("series/file") and the car.
+        /// </summary>
+        public ICommand ShareCmd => sharecmd ?? (sharecmd = new RelayCommand<CarDataView>(car =>
+        {
+            if (car == null)
+                return;
+            var vm = new CanvasView.DataShare.ViewModel.DataShareViewModel((int)EnumCarDataSourceType.车型文件)
+            {
+                CarFileIds = new List<string> { car.SerieId + "/" + car.fileid },
+                ModuleItem = new Common.UIFrame.Flow.ModuleItemCarInfoEx { Title = car.DescEx, Record = car, Brands = new Common.UIFrame.Flow.CarSourceInfo { SerieId = car.SerieId, SerieName = car.SerieName, YearBegin = car.yearType.ToString(), ModelName = car.modeName } }
+            };
+            new CanvasView.DataShare.View.DataShareWin { DataContext = vm, Owner = System.Windows.Application.Current.MainWindow }.ShowDialog();
+        }));
+
+        /// <summary>
         /// The first time the area is shown it loads the categories, starts in the configured
         /// one (PreDataCategory) and lists the cars.
         /// </summary>
@@ -236,7 +252,7 @@ namespace Frame.Area.CarData.ViewModels
                 return;
             var files = CarBll.Instance.DownloadCarDataByDeviceV3(cars, OpenPayment);
             if (files != null)
-                Open(files, cars[0].DescEx);
+                Open(files, cars[0].DescEx, cars[0]);
         }
 
         private void OpenPayment(CarDataView car)
@@ -305,7 +321,7 @@ namespace Frame.Area.CarData.ViewModels
                 return;
             var files = UserVersionBll.Instance.SeachEvveNorDataByDeviceV3(new List<UserVersionData> { version }, OpenPayment);
             if (files != null)
-                Open(files, version.title);
+                Open(files, version.title, version);
         }
 
         private void OpenPayment(UserVersionData version)

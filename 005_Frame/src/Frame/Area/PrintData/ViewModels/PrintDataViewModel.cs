@@ -113,7 +113,7 @@ namespace Frame.Area.PrintData.ViewModels
         private void OnReDownload(PrintLogView log)
         {
             if (log != null)
-                Open(PrintBll.Instance.GetPrintDown(new List<string> { log.id }), log.title);
+                Open(PrintBll.Instance.GetPrintDown(new List<string> { log.id }), log.title, log);
         }
     }
 }

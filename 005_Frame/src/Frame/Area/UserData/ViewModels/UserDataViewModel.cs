@@ -2,7 +2,8 @@
  * My data area (UserDataDefaultView): the saved designs of the account, a page at a time
  * (UserDataBll.GetUserDataViewList; setting CurrentPage loads that page), searched by key words
  * and creation dates. A design opens in a design tab (GetUserDataDownLoad), or is deleted
- * (UserDataRemove) with any tab it is open in. Parts under FOREIGN are another product's form
+ * (UserDataRemove) with any tab it is open in, or shared as a user version (DataShareWin; its
+ * pattern is kept under the client's Archive folder to be filed under a part). Parts under FOREIGN are another product's form
  * modules (tyre check, wheel balancer, its tab and message services).
  */
 #region Using Directives
@@ -60,6 +61,7 @@ namespace Frame.Area.UserData.ViewModels
         private ICommand submitcommond;
         private ICommand resetcmd;
         private ICommand delcmd;
+        private ICommand sharecmd;
 
         public ObservableCollection<UserDataView> UserDataViewList
         {
@@ -166,7 +168,7 @@ namespace Frame.Area.UserData.ViewModels
 
 
 #endif
-            this.Open(UserDataBll.Instance.GetUserDataDownLoad(new List<string> { viewdata.id }), viewdata.title);
+            this.Open(UserDataBll.Instance.GetUserDataDownLoad(new List<string> { viewdata.id }), viewdata.title, viewdata);
 #if FOREIGN // form modules of another product: its print tab, tyre check and wheel balancer forms
             UiController.Instance.ShowModule(viewdata.CarTitle, viewdata.CarTitle, UiMoudleTypeEnum.Print);
             if (this.ActivedModuleItem == null)
@@ -321,6 +323,29 @@ namespace Frame.Area.UserData.ViewModels
             this.DateEd = DateTime.Parse(DateTime.Now.ToString("yyyy-MM-dd"));
         }
         public ICommand DelCmd => delcmd ?? (delcmd = new RelayCommand<UserDataView>(OnDelUserData));
+
+        public ICommand ShareCmd => sharecmd ?? (sharecmd = new RelayCommand<UserDataView>(OnShare));
+
+        /// <summary>
+        /// Shares the saved design with the car part it fits: the share window over the design
+        /// (its id), its car, and its pattern kept in the local Archive folder under its id.
+        /// </summary>
+        private void OnShare(UserDataView data)
+        {
+            if (data == null)
+                return;
+            var folder = System.IO.Path.Combine(Paths.JalnovoOSData, "Archive");
+            var file = UserDataBll.Instance.GetUserDataDownLoad(new List<string> { data.id })?.FirstOrDefault();
+            if (file?.data != null)
+                System.IO.File.WriteAllBytes(System.IO.Path.Combine(System.IO.Directory.CreateDirectory(folder).FullName, data.id), Convert.FromBase64String(file.data));
+            var vm = new CanvasView.DataShare.ViewModel.DataShareViewModel((int)EnumCarDataSourceType.搜索结果文件)
+            {
+                CarModeIds = new List<string> { data.modeId },
+                ArchiveId = data.id,
+                ModuleItem = new ModuleItemCarInfoEx { Title = data.title, Record = data, Archives = new CarSourceInfo { SerieId = data.serieId, SerieName = data.serieName, YearBegin = data.yearType.ToString(), ModelName = data.modeName, FsPath = folder } }
+            };
+            new CanvasView.DataShare.View.DataShareWin { DataContext = vm, Owner = Application.Current.MainWindow }.ShowDialog();
+        }
         private void OnDelUserData(UserDataView obj)
         {
             if (obj != null)

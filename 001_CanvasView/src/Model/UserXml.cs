@@ -1,10 +1,9 @@
 /*
  * The records the save dialog (SaveUserDataViewModel) builds from its fields: a saved design as
  * UserDataBll takes it (UserDataAdd, UserDataModify). A sketch record given the tab's module item
- * also carries the car its pattern came from (the tab's source row, when that is a catalogue
- * car). The quantity, share flag and number the constructors take have no field on the server.
+ * also carries the car of its pattern (the tab's Brands) and the files it came from. The quantity, share flag and number the constructors take have no field on the server.
  */
-using System.Collections.Generic;
+using System.Linq;
 using Business.Entity;
 using Common.UIFrame.Flow;
 
@@ -28,20 +27,18 @@ namespace DataProcess.Model.Json
         }
 
         /// <summary>
-        /// The car of the tab's source row, when the pattern came from the car catalogue.
+        /// The car of the tab (its Brands) and the files its patterns came from.
         /// </summary>
         protected void SetCar(ModuleItemCarInfoEx module)
         {
-            var car = module?.Record as CarDataView;
-            if (car == null)
+            if (module == null)
                 return;
-            categoryId = car.CategoryId; categoryName = car.CategoryName;
-            brandId = car.BrandId; brandName = car.BrandName;
-            serieId = car.SerieId; serieName = car.SerieName; yearType = car.yearType;
-            modeId = car.modeId; modeName = car.modeName;
-            partname = car.PartName; partcode = car.PartCode;
-            CarFileIds = new List<string> { car.fileid };
-            CarModeIds = new List<string> { car.modeId };
+            int year;
+            serieId = module.Brands.SerieId;
+            serieName = module.Brands.SerieName;
+            yearType = int.TryParse(module.Brands.YearBegin, out year) ? year : 0;
+            modeName = module.Brands.ModelName;
+            CarFileIds = module.Datas?.Select(d => d.FlowId).Where(id => id != null).ToList();
         }
     }
 }

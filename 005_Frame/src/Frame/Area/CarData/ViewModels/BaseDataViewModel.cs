@@ -259,7 +259,15 @@ namespace Frame.Area.CarData.ViewModels
                 TopTip.ShowTips("_OpenFailed");
                 return;
             }
-            ShowDesign(datas, new ModuleItemCarInfoEx { Title = title, Record = record });
+            ShowDesign(datas, new ModuleItemCarInfoEx { Title = title, Record = record, Brands = CarSource(record as Business.Entity.CarDataView) });
+        }
+
+        /// <summary>
+        /// The catalogue car of a pattern (none without a car row), as a tab keeps it.
+        /// </summary>
+        public static CarSourceInfo CarSource(Business.Entity.CarDataView car)
+        {
+            return car == null ? new CarSourceInfo() : new CarSourceInfo { SerieId = car.SerieId, SerieName = car.SerieName, YearBegin = car.yearType.ToString(), ModelName = car.modeName };
         }
 
         /// <summary>

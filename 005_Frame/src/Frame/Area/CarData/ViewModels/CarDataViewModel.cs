@@ -161,7 +161,7 @@ namespace Frame.Area.CarData.ViewModels
             var vm = new CanvasView.DataShare.ViewModel.DataShareViewModel((int)EnumCarDataSourceType.车型文件)
             {
                 CarFileIds = new List<string> { car.SerieId + "/" + car.fileid },
-                ModuleItem = new Common.UIFrame.Flow.ModuleItemCarInfoEx { Title = car.DescEx, Record = car, Brands = new Common.UIFrame.Flow.CarSourceInfo { SerieId = car.SerieId, SerieName = car.SerieName, YearBegin = car.yearType.ToString(), ModelName = car.modeName } }
+                ModuleItem = new Common.UIFrame.Flow.ModuleItemCarInfoEx { Title = car.DescEx, Record = car, Brands = CarSource(car) }
             };
             new CanvasView.DataShare.View.DataShareWin { DataContext = vm, Owner = System.Windows.Application.Current.MainWindow }.ShowDialog();
         }));

@@ -44,9 +44,9 @@ namespace CanvasView.ViewModel
         /// </summary>
         public bool IsSaveSuccessfulAfterPrompt { get; private set; }
 
-        public VMCommand CommentCommand { get { return commentCommand ?? (commentCommand = new VMCommand(o => ShowComment(new CommentWin()))); } }
+        public VMCommand CommentCommand { get { return commentCommand ?? (commentCommand = new VMCommand(o => ShowComment(() => new CommentWin()))); } }
 
-        public VMCommand ProposeCommand { get { return proposeCommand ?? (proposeCommand = new VMCommand(o => ShowComment(new ProposeWin()))); } }
+        public VMCommand ProposeCommand { get { return proposeCommand ?? (proposeCommand = new VMCommand(o => ShowComment(() => new ProposeWin()))); } }
 
         /// <summary>
         /// The panel as "width,height" (mm); setting it sets the panel (never smaller than the
@@ -138,7 +138,7 @@ namespace CanvasView.ViewModel
         /// Opens the comment (or propose) window aimed at the tab's source; a design with none
         /// (my own data, a new drawing) is told so.
         /// </summary>
-        private void ShowComment(Common.UIFrame.View.BaseWindow window)
+        private void ShowComment(Func<Common.UIFrame.View.BaseWindow> newWindow)
         {
             var comment = new CommentViewModel { CommentType = 0, Type = 2, Grade = 5, TitleDesc = ModuleItem?.Title };
             switch (ModuleItem?.Record)
@@ -162,6 +162,7 @@ namespace CanvasView.ViewModel
                     MessageService.Show(LangRD.R_CanvasView("comment_NoTarget"));
                     return;
             }
+            var window = newWindow();
             window.DataContext = comment;
             window.Owner = Application.Current?.MainWindow;
             comment.OwnerView = window;

@@ -209,8 +209,7 @@ namespace CanvasView.DataShare.ViewModel
         private string titlecontent;
         /// <summary>
         /// Supplies Brands (SerieId, YearBegin) for car-file shares and Archives (SerieId,
-        /// YearBegin, FsPath and names) for archive shares; ViewLoaded calls RefreshYear on it for
-        /// every source type.
+        /// YearBegin, FsPath and names) for archive shares.
         /// </summary>
         private ModuleItemCarInfoEx moduleitem;
         public ModuleItemCarInfoEx ModuleItem
@@ -230,8 +229,7 @@ namespace CanvasView.DataShare.ViewModel
         }
         private string datavalue;
         /// <summary>
-        /// OnSysFilePublic writes dictionary key "t1" when this is exactly "1"; any other value,
-        /// including null, gives "t2".
+        /// Kept for the caller; the part filing in the cloud (OnSysFilePublic) takes no key from it.
         /// </summary>
         public string data
         {
@@ -320,9 +318,8 @@ namespace CanvasView.DataShare.ViewModel
         }
         private Node _brandSelected;
         /// <summary>
-        /// Its Id is passed as the first ShareFile argument in OnEvveNorNewSave and used as the prefix
-        /// of the dictionary class id in OnSysFilePublic; ViewLoaded may replace it with a
-        /// placeholder Node built from the file or mode id.
+        /// Its Id is the prefix of the class id a design is filed under in OnSysFilePublic;
+        /// ViewLoaded may replace it with a placeholder Node built from the file or mode id.
         /// </summary>
         public Node BrandSelected
         {
@@ -438,8 +435,8 @@ namespace CanvasView.DataShare.ViewModel
                 // the failure paths.
                 SKINManager.ShowProgressWait("正在提交...");
                 this.CanEdit = false;
-                // A car-file share uses the series and start year from ModuleItem.Brands, not the
-                // Brand and Year selections that CheckInput validated.
+                // A car-file share sends the file id; the Brand and Year selections are only
+                // validated by CheckInput.
                 if (this.SourceType == (int)EnumCarDataSourceType.车型文件)
                 {
 
@@ -552,23 +549,23 @@ namespace CanvasView.DataShare.ViewModel
         /// <summary>
         /// Files the archive data under a part type picked in SysDataPublic. The queued work
         /// immediately goes back onto the dispatcher, so the modal dialog, the file copy and the
-        /// database writes all run on the UI thread. BrandSelected must be non-null before this is
+        /// cloud filing all run on the UI thread; an archive without its file is told and left. BrandSelected must be non-null before this is
         /// called.
         /// </summary>
         private void OnSysFilePublic()
         {
             SKINManager.ShowProgressWait("正在提交...");
             this.CanEdit = false;
-            // Read on the calling thread; it becomes the prefix of the dictionary class id, in the
-            // form o + "/" + id.
+            // Read on the calling thread; it becomes the prefix of the class id, in the form
+            // o + "/" + id.
             var o = this.BrandSelected.Id;
 
             ThreadPool.QueueUserWorkItem((obj) =>
             {
                 this.DispatcherUiAction(() =>
                 {
-                    // The dialog is created inside Dispatcher.Invoke because WPF windows must be
-                    // built on the dispatcher thread.
+                    // The dialog is created on the dispatcher because WPF windows must be built on
+                    // the dispatcher thread.
                     SysDataPublic sp = new SysDataPublic();
                     sp.cbPart.ItemsSource = this.carpartinfolist;
                     // ShowDialog returns a nullable bool, so only an explicit false cancels; a
@@ -580,9 +577,9 @@ namespace CanvasView.DataShare.ViewModel
                         return;
                     }
                     var partname = sp.cbPart.Text;
-                    // The part name's ToMd5WithNoBar value names the target folder under
-                    // CarSysPath and forms the second half of the dictionary class id; adding ""
-                    // turns a null name into an empty string first.
+                    // The part name's MD5 names the target folder under the client's CarSys folder
+                    // and forms the second half of the class id; adding "" turns a null name into
+                    // an empty string first.
                     var id = Core.Security.Cryptography.Hashing.MD5(partname + "");
                     var v = Common.Paths.JalnovoOSData + "/CarSys/" + id;
                     // The destination folder is created when missing so that the copy below has
@@ -638,8 +635,8 @@ namespace CanvasView.DataShare.ViewModel
         }
 
         /// <summary>
-        /// Unlike OnShareNew, this always calls ShareFile with the BrandSelected and YearSelected
-        /// ids, and it shows the wait over MasterWindow.
+        /// Unlike OnShareNew, this always shares the file, whatever the source type (the
+        /// BrandSelected and YearSelected choices are only validated).
         /// </summary>
         private void OnEvveNorNewSave()
         {
@@ -840,8 +837,8 @@ namespace CanvasView.DataShare.ViewModel
                     var modeid = this.CarModeIds.FirstOrDefault();
                     this.SourceId = this.ArchiveId.Replace("\\", "/").Split('/').Last();
                     this.BrandSelected = new Node { Id = modeid, Name = this.ModuleItem.Archives.SerieName + "," + this.ModuleItem.Archives.ModelName };
-                    // Only parts whose FileHandleType is 1 or 2 are offered, and the first one is
-                    // preselected when any remain.
+                    // Only the parts in use are offered, and the first one is preselected when any
+                    // remain.
                     this.CarPartInfoList = new ObservableCollection<CarPartInfo>((VehiclePictureBll.Instance.GetPartList(new Querying<dataInput>()) ?? new List<CarPartInfo>())
                         .Where(a => a.enable));
 
@@ -852,8 +849,6 @@ namespace CanvasView.DataShare.ViewModel
 
                 }
             }
-            // RefreshYear runs for every source type, so ModuleItem must be set before the view
-            // loads.
 #if FOREIGN // year refresh of another product's module item; the opener gives the years here
             this.ModuleItem.RefreshYear();
 #endif

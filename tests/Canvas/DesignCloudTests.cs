@@ -51,13 +51,17 @@ namespace Tests.Canvas
             return result ?? (closed ? false : (bool?)null);
         }
 
-        // J25: the canvas saved as a new design, then updated under its id; the pattern comes back.
+        // J25: the canvas saved as a new design with the tab's car, then updated under its id; the
+        // pattern comes back.
         [Fact]
         public void J25_Save_AddThenUpdate()
         {
-            var add = new SaveUserDataViewModel(3) { FileName = "door copy", ReMark = "left", Data = DoorB64, Area = 0.77, setting = "1100,700" };
+            var tab = new ModuleItemCarInfoEx { Brands = new CarSourceInfo { SerieId = "s1", YearBegin = "2020" } };
+            var add = new SaveUserDataViewModel(3) { FileName = "door copy", ReMark = "left", Data = DoorB64, Area = 0.77, setting = "1100,700", ModuleItem = tab };
             Assert.True(Run(add, add.AddUserDataCmd));
             var id = add.SavedData.Id;
+            var archive = cloud.Server.FindAccount("demo").Archives.Last();
+            Assert.Equal(("s1", 2020, "left"), ((string)archive["serieId"], (int)archive["yearType"], (string)archive["remark"]));
 
             var edit = new SaveUserDataViewModel(3) { FileName = "door v2", Data = DoorB64, UserDataId = id, CanRun = true };
             Assert.True(Run(edit, edit.EditCmd));

@@ -1,9 +1,9 @@
 /*
  * The records the save dialog (SaveUserDataViewModel) builds from its fields: a saved design as
  * UserDataBll takes it (UserDataAdd, UserDataModify). A sketch record given the tab's module item
- * also carries the car of its pattern (the tab's Brands) and the files it came from. The quantity, share flag and number the constructors take have no field on the server.
+ * also carries the car of its pattern (the tab's Brands). The quantity, share flag and number the
+ * constructors take have no field on the server.
  */
-using System.Linq;
 using Business.Entity;
 using Common.UIFrame.Flow;
 
@@ -27,7 +27,7 @@ namespace DataProcess.Model.Json
         }
 
         /// <summary>
-        /// The car of the tab (its Brands) and the files its patterns came from.
+        /// The car of the tab (its Brands).
         /// </summary>
         protected void SetCar(ModuleItemCarInfoEx module)
         {
@@ -38,7 +38,6 @@ namespace DataProcess.Model.Json
             serieName = module.Brands.SerieName;
             yearType = int.TryParse(module.Brands.YearBegin, out year) ? year : 0;
             modeName = module.Brands.ModelName;
-            CarFileIds = module.Datas?.Select(d => d.FlowId).Where(id => id != null).ToList();
         }
     }
 }

@@ -259,15 +259,22 @@ namespace Frame.Area.CarData.ViewModels
                 TopTip.ShowTips("_OpenFailed");
                 return;
             }
-            ShowDesign(datas, new ModuleItemCarInfoEx { Title = title, Record = record, Brands = CarSource(record as Business.Entity.CarDataView) });
+            ShowDesign(datas, new ModuleItemCarInfoEx { Title = title, Record = record, Brands = CarSource(record) });
         }
 
         /// <summary>
-        /// The catalogue car of a pattern (none without a car row), as a tab keeps it.
+        /// The car of a pattern's row (a catalogue car, a saved design, a print record), as a tab
+        /// keeps it; none for another row.
         /// </summary>
-        public static CarSourceInfo CarSource(Business.Entity.CarDataView car)
+        public static CarSourceInfo CarSource(object record)
         {
-            return car == null ? new CarSourceInfo() : new CarSourceInfo { SerieId = car.SerieId, SerieName = car.SerieName, YearBegin = car.yearType.ToString(), ModelName = car.modeName };
+            switch (record)
+            {
+                case Business.Entity.CarDataView car: return new CarSourceInfo { SerieId = car.SerieId, SerieName = car.SerieName, YearBegin = car.yearType.ToString(), ModelName = car.modeName };
+                case Business.Entity.UserDataView data: return new CarSourceInfo { SerieId = data.serieId, SerieName = data.serieName, YearBegin = data.yearType.ToString(), ModelName = data.modeName };
+                case Business.Entity.print.Data.PrintLogView print: return new CarSourceInfo { SerieId = print.serieId, SerieName = print.serieName, YearBegin = print.yearType.ToString(), ModelName = print.modeName };
+                default: return new CarSourceInfo();
+            }
         }
 
         /// <summary>

@@ -32,6 +32,10 @@ namespace CanvasView
         }
 
         public long Id => ID;
+        /// <summary>
+        /// 可否选择（A4 预览保存后置为 false）
+        /// </summary>
+        public bool IscanSelect { get; set; } = true;
         public PList<KPoint> list => Points;
         public int Count => Points.Count;
         public KPoint this[int index] => Points[index];

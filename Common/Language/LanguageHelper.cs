@@ -36,6 +36,18 @@ namespace LanguageResource
             return texts.TryGetValue(key, out text) ? text : key;
         }
 
+        /// <summary>
+        /// A name as it compares with a name list: full-width letters and spaces become plain
+        /// ones (Unicode compatibility form), blank runs one space, the ends trimmed; letter case
+        /// stays. Null gives an empty string.
+        /// </summary>
+        public static string NormalizeName(string name)
+        {
+            if (string.IsNullOrEmpty(name))
+                return string.Empty;
+            return System.Text.RegularExpressions.Regex.Replace(name.Normalize(System.Text.NormalizationForm.FormKC), @"\s+", " ").Trim();
+        }
+
         private static Dictionary<string, string> Load(CultureInfo value)
         {
             var result = new Dictionary<string, string>();

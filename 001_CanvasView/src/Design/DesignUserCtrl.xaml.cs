@@ -6,8 +6,8 @@
  * captures. RestoreRecoveryDraft and ConfirmCloseWithRecovery use the same session to reload a
  * draft or decide whether a close may go ahead. The rest opens vehicle data, keeps the recent-file
  * list, and holds polygon helpers for union, intersection, exclusion and containment tests.
- * Draft recovery (CANVAS_RECOVERY, issue 13) and the cutting button (CANVAS_CUTTING, issue 11) are
- * joined by their own jobs. The mouse on the canvas goes to the view model's tools, and the setting
+ * Draft recovery (CANVAS_RECOVERY, issue 13) is joined by its own job; the print and cutting
+ * buttons open the print window through the view model's PlayCommand and CuttingCommand. The mouse on the canvas goes to the view model's tools, and the setting
  * dialogs (panel, rectangle size, arc, move unit, equal-distance copy) hand their values to it.
  */
 using CanvasView.EditMudle;
@@ -901,8 +901,8 @@ namespace CanvasView.Design
         /// </summary>
         private void ExpBT_Click(object sender, RoutedEventArgs e)
         {
-#if CANVAS_CUTTING // cutting (J23), joined by issue 11
-
+#if FOREIGN // another product's tool groups (SelectMode, GroupItem, ModeList) and the shade lines
+           // and cutting graph its select action prepares; FromOne_Click does nothing here
             SelectMode mode = (SelectMode)((GroupItem)VMSettingInfo.vinfo.ModeList[((GroupItem)VMSettingInfo.vinfo.ModeList[0]).Index]).Index;
             if (mode == SelectMode.Select) FromOne_Click(null, null);
             var index = ((GroupItem)VMSettingInfo.vinfo.ModeList[((GroupItem)VMSettingInfo.vinfo.ModeList[0]).Index]).Index;
@@ -932,11 +932,11 @@ namespace CanvasView.Design
                 ((KPolygon)this.vm.CurAction.EditControl.BasePolygon).AddAction(new KPoint(0, 0, 00));
                 ((SelectAction)this.vm.CurAction).CreateCuttingGraph(ref vm.control);
             }
+#endif
 
             // The cutting command always runs with its read flag off, whatever happened above.
             this.vm.CuttingCommand.IsReadCommandEnabled = false;
             this.vm.CuttingCommand.ExeCute();
-#endif
         }
 
         /// <summary>
@@ -945,12 +945,12 @@ namespace CanvasView.Design
         /// </summary>
         private void ExpBT_ClickBack(object sender, RoutedEventArgs e)
         {
-#if CANVAS_CUTTING // cutting (J23), joined by issue 11
+#if FOREIGN // the tool groups as in ExpBT_Click
             SelectMode mode = (SelectMode)((GroupItem)VMSettingInfo.vinfo.ModeList[((GroupItem)VMSettingInfo.vinfo.ModeList[0]).Index]).Index;
             if (mode == SelectMode.Select) FromOne_Click(null, null);
+#endif
             this.vm.CuttingCommand.IsReadCommandEnabled = false;
             this.vm.CuttingCommand.ExeCute();
-#endif
         }
 
         private void expbtCenter(double moveval, List<PList<KPoint>> linelist)
@@ -1460,8 +1460,12 @@ namespace CanvasView.Design
             this.XuNiBox.Text = "0";
         }
 
+        /// <summary>
+        /// Prints on a cutter chosen in the print window.
+        /// </summary>
         private void PrintBT2_Click(object sender, RoutedEventArgs e)
         {
+            this.vm.PlayCommand.ExeCute();
         }
 
         /// <summary>

@@ -63,11 +63,11 @@ namespace CanvasView.ViewModel
         /// </summary>
         public VMCommand EditedCommand { get; private set; }
         /// <summary>
-        /// 打印：joined by the cutting job (issue 11, J23)
+        /// 打印：the print window (DesignViewModel.Print.cs)
         /// </summary>
         public VMCommand PlayCommand { get; private set; }
         /// <summary>
-        /// 切割：joined by the cutting job (issue 11, J23)
+        /// 切割：the print window (DesignViewModel.Print.cs)
         /// </summary>
         public VMCommand CuttingCommand { get; private set; }
         /// <summary>
@@ -112,8 +112,8 @@ namespace CanvasView.ViewModel
             XorCommand = new VMCommand(o => Operate(PathExtensions.PolygonsXor));
             PolygonClose = new VMCommand(o => { if (Selected.Count > 0) Do(new PolygonsClose(Selected.ToPList())); });
             EditedCommand = new VMCommand(null);
-            PlayCommand = new VMCommand(null);
-            CuttingCommand = new VMCommand(null);
+            PlayCommand = new VMCommand(o => OpenPrint());
+            CuttingCommand = new VMCommand(o => OpenPrint());
             SaveCommand = new VMCommand(null);
         }
 

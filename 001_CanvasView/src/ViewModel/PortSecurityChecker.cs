@@ -11,6 +11,7 @@ using System;
 using System.Diagnostics;
 using System.Linq;
 using System.Text.RegularExpressions;
+using LanguageResource;
 
 namespace CanvasView.ViewModel
 {
@@ -185,7 +186,7 @@ namespace CanvasView.ViewModel
             foreach (var item in processes)
             {
                 string processName = ReadProcessFileName(item);
-                string primaryName = FormatProcessName(processName, item.ProcessName);
+                string primaryName = FormatProcessName(processName, Read(() => item.ProcessName));
                 string windowTitle = ReadProcessMainWindowTitle(item);
                 // List entries are compared with String.Contains, which is ordinal and
                 // case-sensitive, so a hit depends on the normalized text keeping the same letter
@@ -239,8 +240,9 @@ namespace CanvasView.ViewModel
         }
 
         /// <summary>
-        /// Searches two WMI classes in turn for a driver name that contains any DriverBlacklist
-        /// entry and returns the first hit as printer and driver. Each query sits in its own try
+        /// Searches two WMI classes in turn for a driver that contains any DriverBlacklist entry
+        /// (first the installed drivers' files, then the printers' driver names) and returns the
+        /// first hit as printer or driver and driver. Each query sits in its own try
         /// block, so a failure in the first still lets the second run, and null means neither
         /// matched or both failed.
         /// </summary>
@@ -248,12 +250,13 @@ namespace CanvasView.ViewModel
         {
             try
             {
-                using (var service = new System.Management.ManagementClass("Win32_PrintConfiguration"))
+                using (var service = new System.Management.ManagementClass("Win32_PrinterDriver"))
                 using (var drivers = service.GetInstances())
                 {
                     foreach (var worker in drivers)
                     {
-                        string driver = Convert.ToString(worker["DriverName"]);
+                        string driver = string.Join(";", new[] { worker["DriverPath"], worker["ConfigFile"], worker["DataFile"] }.Select(Convert.ToString)
+                            .Concat(worker["DependentFiles"] as string[] ?? new string[0]).Where(f => !string.IsNullOrWhiteSpace(f)));
                         if (string.IsNullOrWhiteSpace(driver))
                         {
                             continue;
@@ -261,7 +264,7 @@ namespace CanvasView.ViewModel
 
                         if (DriverBlacklist.Any(name => driver.IndexOf(name, StringComparison.OrdinalIgnoreCase) >= 0))
                         {
-                            return FormatDriverName(Convert.ToString(worker["PrinterName"]), driver);
+                            return FormatDriverName(Convert.ToString(worker["Name"]), driver);
                         }
                     }
                 }
@@ -322,7 +325,7 @@ namespace CanvasView.ViewModel
 
         /// <summary>
         /// Returns a hit only when a TCP/IP printer port name contains the target, ignoring case,
-        /// and has a protocol value of 0 or 2. Because the test is a contains test, a target of
+        /// and has a protocol value of 1 (Raw) or 2 (LPR). Because the test is a contains test, a target of
         /// PORT1 also matches PORT10.
         /// </summary>
         private static string FindVirtualPort(string portName)
@@ -349,14 +352,13 @@ namespace CanvasView.ViewModel
                             continue;
                         }
 
-                        // int.TryParse leaves 0 when Protocol is missing or not numeric, so such a
-                        // port gets the 0 label; any value other than 0 or 2 moves on to the next
-                        // matching port.
+                        // int.TryParse leaves 0 when Protocol is missing or not numeric; any value
+                        // other than 1 or 2 moves on to the next matching port.
                         int protocol = 0;
                         int.TryParse(Convert.ToString(port["Protocol"]), out protocol);
-                        if (protocol == 0 || protocol == 2)
+                        if (protocol == 1 || protocol == 2)
                         {
-                            return protocol == 0
+                            return protocol == 1
                                 ? name + " / Raw"
                                 : name + " / LPR";
                         }

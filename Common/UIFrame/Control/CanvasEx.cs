@@ -5,10 +5,14 @@
  * they call after a move or a closed-state change. Data2Win maps data (millimetre) coordinates to
  * window coordinates, with window Y growing downward from the bottom edge BHeight. EditRect is the
  * selection frame drawn on the canvas; isPainting is off while a pattern is being loaded.
+ * The print window sets cuttingStep and DrawAll draws the strip lines (GuideLinesV) every
+ * cuttingStep millimetres; ClearData takes them off again.
  */
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Media;
+using System.Windows.Shapes;
 
 namespace Common.UIFrame.Control
 {
@@ -50,6 +54,46 @@ namespace Common.UIFrame.Control
         /// 是否绘制（载入图纸时关闭，画布不接受鼠标编辑）
         /// </summary>
         public bool isPainting { get; set; } = true;
+
+        /// <summary>
+        /// 分切步长（毫米），0 为不分切
+        /// </summary>
+        public double cuttingStep { get; set; }
+        /// <summary>
+        /// 绘图区（A4 预览画的就是它）
+        /// </summary>
+        public Canvas canvas => this;
+        /// <summary>
+        /// 定位框与工作位置框：预览图里不画；此画布不显示定位框，也没有工作位置框
+        /// </summary>
+        public Rectangle AccuratePosRect { get; } = new Rectangle { Visibility = Visibility.Collapsed };
+        public Rectangle WorkPosRect { get; set; }
+        /// <summary>
+        /// 分切线（竖线）；横向不分切，GuideLinesH 不画
+        /// </summary>
+        public Path GuideLinesV { get; } = new Path { Stroke = Brushes.OrangeRed, StrokeDashArray = new DoubleCollection { 4, 4 }, IsHitTestVisible = false };
+        public Path GuideLinesH { get; } = new Path();
+
+        public void ClearData()
+        {
+            Children.Remove(GuideLinesV);
+            Children.Remove(GuideLinesH);
+        }
+
+        /// <summary>
+        /// Draws the strip lines: one every cuttingStep millimetres from the left edge.
+        /// </summary>
+        public void DrawAll()
+        {
+            ClearData();
+            double width = double.IsNaN(Width) ? ActualWidth : Width, height = double.IsNaN(Height) ? ActualHeight : Height;
+            if (cuttingStep <= 0 || Scale <= 0) return;
+            var lines = new GeometryGroup();
+            for (double x = cuttingStep * Scale; x < width; x += cuttingStep * Scale)
+                lines.Children.Add(new LineGeometry(new Point(x, 0), new Point(x, height)));
+            GuideLinesV.Data = lines;
+            Children.Add(GuideLinesV);
+        }
 
         public Point Data2Win(double x, double y)
         {

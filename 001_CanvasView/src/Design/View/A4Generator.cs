@@ -18,6 +18,7 @@ using System.Windows.Media.Imaging;
 using System.IO;
 using System.Drawing.Imaging;
 using System;
+using Common.UIFrame.Control;
 
 namespace CanvasView.Design.View
 { 
@@ -68,9 +69,10 @@ namespace CanvasView.Design.View
                 if(AccuratePosRect!=null)  view.AccuratePosRect.Visibility = Visibility.Hidden;
                 if (view.WorkPosRect != null) view.WorkPosRect.Visibility = Visibility.Hidden;
                 // Guide lines are taken out of the canvas children, each checked with Contains
-                // first since it may already be absent.
-                if (view.canvas.Children.Contains(view.GuideLinesV)) view.canvas.Children.Remove(view.GuideLinesV);
-                if (view.canvas.Children.Contains(view.GuideLinesH)) view.canvas.Children.Remove(view.GuideLinesH);
+                // first since it may already be absent; those taken out go back afterwards.
+                bool guideV = view.canvas.Children.Contains(view.GuideLinesV), guideH = view.canvas.Children.Contains(view.GuideLinesH);
+                if (guideV) view.canvas.Children.Remove(view.GuideLinesV);
+                if (guideH) view.canvas.Children.Remove(view.GuideLinesH);
 
                 // 3. 创建高质量渲染器
                 DrawingVisual drawingVisual = new DrawingVisual();
@@ -126,6 +128,8 @@ namespace CanvasView.Design.View
                 // 1. 恢复所有隐藏的元素为原始可见性状态
                 if (AccuratePosRect != null) view.AccuratePosRect.Visibility = Visibility.Visible;
                 if (view.WorkPosRect != null) view.WorkPosRect.Visibility = Visibility.Visible;
+                if (guideV) view.canvas.Children.Add(view.GuideLinesV);
+                if (guideH) view.canvas.Children.Add(view.GuideLinesH);
             }
 
              

@@ -5,6 +5,11 @@ namespace CanvasView.Design.View
         I,
         II,
         III,
-        IV
+        IV,
+        // 屏幕坐标中的名称（Y 向下为正）
+        TopRight = I,
+        TopLeft = II,
+        BottomLeft = III,
+        BottomRight = IV
     }
 }

@@ -5,16 +5,10 @@
  * to the view model's Print, SaveImage and End, so all printing and saving work happens there, on
  * the same canvas this window was given.
  */
-using CanvasView.Business;
 using CanvasView.ViewModel;
-using Common.BLL;
-using Common.Core.Module;
+using Common.UIFrame.Control;
 using Common.UIFrame.Flow;
 using Common.UIFrame.View;
-using Common.UIFrame.ViewModel;
-using ZENRITEC.Common.BLL;
-using LangRD;
-using SKIN;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -32,7 +26,7 @@ namespace CanvasView.Design.View
         /// Canvas passed in by the caller; its cuttingStep is set here, and it is cleared and
         /// redrawn once the step is known.
         /// </summary>
-        CanvasEx MainView;
+        internal CanvasEx MainView;
         SelectPrintWindowViewModel ViewModel;
         public SelectPrintWindow(CanvasEx mainview, string sourceId,string sourceNo, int sourceType, List<string> modes, List<string> fileslist,ModuleItemCarInfoEx moduleItem,int printtype=0)
         {
@@ -41,6 +35,7 @@ namespace CanvasView.Design.View
 
             ViewModel = new SelectPrintWindowViewModel();
             ViewModel.SourceId = sourceId;
+            ViewModel.SourceNo = sourceNo;
             ViewModel.SourceType = sourceType;
             // Gives the view model a reference back to this window before the window's DataContext
             // is set to it.
@@ -78,6 +73,7 @@ namespace CanvasView.Design.View
 
             ViewModel.Start();
 
+#if FOREIGN // another product's step stores by source type; here the step chosen (cmbSetp) is the canvas's
             // The move-unit source uses a fixed step of 20 and the second step option. Other
             // source types read their current unit from their own store; for example, type 2 takes
             // ParkingCheckStepBLL's unit and selects the third option. Any other type leaves
@@ -107,6 +103,9 @@ namespace CanvasView.Design.View
                         break;
                 }
             }
+#else
+            MainView.cuttingStep = ViewModel.Step;
+#endif
              // Clears the canvas and then redraws it, so it reflects the step chosen above.
              MainView.ClearData();
             MainView.DrawAll();

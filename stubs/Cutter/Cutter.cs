@@ -59,7 +59,7 @@ namespace Cutter
         {
             while (!stopped)
             {
-                using (var stream = new FileStream(device, FileMode.Open, FileAccess.Read))
+                using (var stream = new FileStream(device, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                     Take(stream, device);
                 Thread.Sleep(100);
             }

@@ -105,6 +105,23 @@ namespace Tests.Canvas
             Assert.Equal(CanvasView.LangRD.R_CanvasView("print_Quota"), shown.Last());
         }
 
+        // J23: strips chosen that hold no outline (the gap between the two at 50 mm strips) send
+        // nothing and record nothing.
+        [Fact]
+        public void J23_Print_EmptyStrips_CutsNothing()
+        {
+            var vm = Started();
+            vm.Port = port;
+            vm.Mode = SelectPrintWindowViewModel.Gunner;
+            vm.Step = 50;
+            vm.PageStart = vm.PageEnd = 4;
+
+            Assert.False(vm.Print());
+            Assert.Empty(File.ReadAllBytes(port));
+            Assert.Null(vm.No);
+            Assert.Equal(CanvasView.LangRD.R_CanvasView("print_NoStrip"), shown.Last());
+        }
+
         // J23: a port that cannot be written is reported and the print is not recorded.
         [Fact]
         public void J23_Print_PortMissing_NotRecorded()

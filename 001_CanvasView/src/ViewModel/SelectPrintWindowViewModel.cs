@@ -173,6 +173,8 @@ namespace CanvasView.ViewModel
             if (!PrintBll.Instance.CheckPrint(new printcheckInput { accountId = accountId, customerId = customerId, area = area }))
                 return Tip("print_Quota");
             var text = Command(graphs);
+            if (string.IsNullOrEmpty(text))
+                return Tip("print_NoStrip");
             try
             {
                 new PrintService().Write(Port, Encoding.Default.GetBytes(text), CustomerInfoCache.Instance.CustomerInfoEntity?.CustomerClientInfo);
@@ -203,7 +205,8 @@ namespace CanvasView.ViewModel
         }
 
         /// <summary>
-        /// The device text of the chosen mode for the outlines (mm, from the pattern text).
+        /// The device text of the chosen mode for the outlines (mm, from the pattern text); empty
+        /// when the strips chosen hold none of them.
         /// </summary>
         public string Command(List<PltGraph3> graphs)
         {
@@ -229,7 +232,8 @@ namespace CanvasView.ViewModel
                 case Gunner:
                     var gunner = new GunnerPrintProvider();
                     var cut = PltTool.GetPltGraph(text);
-                    return gunner.Format(part ? gunner.PageCut(cut, steps, pageStart, pageEnd) : gunner.Cut(cut, steps));
+                    var strips = part ? gunner.PageCut(cut, steps, pageStart, pageEnd) : gunner.Cut(cut, steps);
+                    return strips.Count == 0 ? "" : gunner.Format(strips);
                 case Summa:
                 case Graphtec:
                 case Dmpl:

@@ -115,8 +115,9 @@ namespace CanvasView.ViewModel.Service
                 }
                 return;
             }
-            // FileStream refuses "\\.\" device names: those are opened by CreateFile.
-            using (var stream = port.StartsWith(@"\\.\") ? new FileStream(OpenDevice(port), FileAccess.Write) : new FileStream(port, FileMode.Open, FileAccess.Write))
+            // FileStream refuses "\\.\" device names: those are opened by CreateFile. Another path
+            // (a pty) stays open to its reader meanwhile.
+            using (var stream = port.StartsWith(@"\\.\") ? new FileStream(OpenDevice(port), FileAccess.Write) : new FileStream(port, FileMode.Open, FileAccess.Write, FileShare.ReadWrite))
             {
                 stream.Write(data, 0, data.Length);
             }

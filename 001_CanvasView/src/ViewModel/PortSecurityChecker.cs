@@ -242,7 +242,7 @@ namespace CanvasView.ViewModel
         /// <summary>
         /// Searches two WMI classes in turn for a driver that contains any DriverBlacklist entry
         /// (first the installed drivers' files, then the printers' driver names) and returns the
-        /// first hit as printer or driver and driver. Each query sits in its own try
+        /// first hit as the driver's or printer's name and what matched. Each query sits in its own try
         /// block, so a failure in the first still lets the second run, and null means neither
         /// matched or both failed.
         /// </summary>

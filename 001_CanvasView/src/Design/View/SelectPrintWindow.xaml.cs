@@ -1,7 +1,7 @@
 /*
  * Opens a print preview for a set of cutting files. The constructor builds the view model, fills
  * the controls from the current switch settings, hands the file list to the view model and starts
- * it, then sets the canvas cutting step from the source type and redraws. The buttons only forward
+ * it, then sets the canvas cutting step (the strip step chosen) and redraws. The buttons only forward
  * to the view model's Print, SaveImage and End, so all printing and saving work happens there, on
  * the same canvas this window was given.
  */

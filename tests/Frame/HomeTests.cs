@@ -67,8 +67,8 @@ namespace Tests.Frame
                 NavigationService.Current.Reset("home");
                 NavigationService.Current.PushModal(vm);
                 vm.OkCmd.Execute(null);
-                Assert.True(Until(() => cloud.Server.Logs.Any(l => (string)l["body"]["message"] == "cut stops at 40%")));
-                var record = cloud.Server.Logs.Last(l => (string)l["body"]["message"] == "cut stops at 40%");
+                Assert.True(Until(() => cloud.Server.Logs.ToArray().Any(l => (string)l["body"]["message"] == "cut stops at 40%")));
+                var record = cloud.Server.Logs.ToArray().Last(l => (string)l["body"]["message"] == "cut stops at 40%");
                 using (var zip = new ZipArchive(new MemoryStream(cloud.Server.Uploads["debugInfoEx_" + record["body"]["no"] + ".zip"])))
                     Assert.Equal(new[] { "Logs/" + DateTime.Now.ToString("yyyyMMdd") + ".log" }, zip.Entries.Select(e => e.FullName));
                 Assert.True(Until(() => "home".Equals(NavigationService.Current.Page)));

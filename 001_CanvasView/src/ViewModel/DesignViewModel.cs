@@ -192,9 +192,9 @@ namespace CanvasView.ViewModel
         public double MoveUnit { get; set; } = 1;
 
         /// <summary>
-        /// 设置值是否以英寸显示
+        /// 设置值是否以英寸显示（设置窗口选的打印单位，与自动排版同读 SettingManage.Inch）
         /// </summary>
-        public bool InchEnable { get; set; } = string.Equals(System.Configuration.ConfigurationManager.AppSettings["INCHENABLE"], "true", StringComparison.OrdinalIgnoreCase);
+        public bool InchEnable { get; set; } = (MeterLanguage)Business.SettingManage.Instance.Inch == MeterLanguage.Inch;
 
         /// <summary>
         /// 面板最大尺寸（毫米）

@@ -9,9 +9,11 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using Business.Bll;
+using Common.Session;
 using CanvasView;
 using CanvasView.ViewModel;
 using Common;
+using Common.UIFrame.Flow;
 using Tests.Business;
 using Xunit;
 
@@ -46,8 +48,18 @@ namespace Tests.Canvas
             return vm;
         }
 
+        // J23: once the customer's record is stored (UserInfoCache.LoadData at sign-in, whose
+        // message box keeps it from loading under Mono), the print modes are the families the
+        // tenant's switches allow.
+        [Fact]
+        public void J23_PrintModes_FollowTheTenantOnceSignedIn()
+        {
+            SessionContext.Instance.CustomerInfoEntity = CustomerBll.Instance.GetCustomerInfo();
+            Assert.Equal(new[] { "HPGL", "Summa", "Graphtec", "DMPL", "TENETH", "Saga", "Saga pad", "Gunner" }, SelectPrintWindowViewModel.PrintModes());
+        }
+
         // J23: the first cutter's settings (1016 dpi, 0.5 mm seal line) shape the plot text, which
-        // reaches the cutter at the port; the print is recorded with the design as its data.
+        // reaches the cutter at the port; the print is recorded with the design and its car.
         [Fact]
         public void J23_Print_ReachesTheCutterAndIsRecorded()
         {
@@ -58,6 +70,7 @@ namespace Tests.Canvas
                 cutter.Read(port);
                 var vm = Started();
                 vm.Port = port;
+                vm.Car = new CarSourceInfo { BrandName = "Alpha", SerieName = "Coupe", YearBegin = "2020", ModelName = "GT" };
 
                 Assert.Equal("cut-1", vm.Cutter.id);
                 Assert.True(vm.Print(), string.Join("|", shown));
@@ -65,6 +78,7 @@ namespace Tests.Canvas
                 Assert.True(cutter.WaitFor(";PU;"));
                 Assert.Equal("IN;PU8000,0;PD10400,0,9200,2400,8000,0,8020,0;PU0,0;PD4000,0,4000,2000,0,2000,0,0,20,0;PU;", cutter.Text());
                 var node = Assert.Single(PrintBll.Instance.GetPrintData(new List<string> { vm.No }));
+                Assert.Equal("Alpha Coupe GT", node.Name);
                 Assert.Equal(Design, Encoding.UTF8.GetString(Convert.FromBase64String(Assert.Single(PrintBll.Instance.GetPrintDown(new List<string> { node.Id })).data)));
             }
         }

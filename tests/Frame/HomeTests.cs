@@ -114,6 +114,7 @@ namespace Tests.Frame
         {
             cloud.SignIn();
             var vm = new IndexViewModel();
+            Assert.Contains(vm.Inch, vm.InchSource); // opens with the account's unit chosen
             var language = vm.LanguageSource.First(l => l.Key != LanguageHelper.Culture.Name);
             vm.Language = language;
             vm.Inch = default(KeyValuePair<int, string>);

@@ -692,11 +692,12 @@ namespace CanvasView.ViewModel
         }
 
         /// <summary>
-        /// The nesting input: the canvas outlines as plot graphs (millimetres).
+        /// The nesting input: the canvas outlines as plot graphs (millimetres); a closed outline ends
+        /// at its first point again.
         /// </summary>
         private void InputInitialize()
         {
-            _srcGraph = _dvm.CopyList.Select(p => new PltGraph3(p.Points.Select(k => new PltPoint3(k.X, k.Y)))).ToList();
+            _srcGraph = _dvm.CopyList.Select(p => new PltGraph3(p.Points.Concat(p.IsClosed ? p.Points.Take(1) : new KPoint[0]).Select(k => new PltPoint3(k.X, k.Y)))).ToList();
         }
 
         /// <summary>
@@ -865,7 +866,7 @@ namespace CanvasView.ViewModel
 
         /// <summary>
         /// Converts millimetres to display units. In metre mode 20 becomes 20 / 1000 = 0.02; in
-        /// inch mode, 20 × 0.03937 / 1000 is about 0.000787.
+        /// inch mode, 20 × 0.03937 is about 0.787.
         /// </summary>
         private static double GetMeterValue(double v)
         {
@@ -877,7 +878,7 @@ namespace CanvasView.ViewModel
                     result = v / 1000.0;
                     break;
                 case MeterLanguage.Inch:
-                    result = v * 0.0393700787401575 / 1000.0;
+                    result = v * 0.0393700787401575;
                     break;
                 default:
                     // Any unit setting other than Meter or Inch throws, and the constructor calls

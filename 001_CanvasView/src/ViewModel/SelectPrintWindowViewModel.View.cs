@@ -33,6 +33,7 @@ namespace CanvasView.ViewModel
 
         public static void DrawStrips(object mark, double step)
         {
+            View(mark).cuttingLeft = Outlines(mark).SelectMany(p => p.Points).Select(v => v.X).DefaultIfEmpty().Min();
             View(mark).cuttingStep = step;
             View(mark).DrawAll();
         }
@@ -45,8 +46,10 @@ namespace CanvasView.ViewModel
         public static string OutlineCommand(object mark, string mode)
         {
             var text = new StringBuilder();
+            // A Summa block ends at PL_END without its line break: each ends its line here.
             foreach (var p in Outlines(mark))
-                text.Append(mode == SelectPrintWindowViewModel.Summa ? p.ToStringBySummaV2() : mode == SelectPrintWindowViewModel.Graphtec ? p.ToStringByGraphtec() : p.ToDMPL());
+                if (mode == SelectPrintWindowViewModel.Summa) text.AppendLine(p.ToStringBySummaV2().ToString());
+                else text.Append(mode == SelectPrintWindowViewModel.Graphtec ? p.ToStringByGraphtec() : p.ToDMPL());
             return text.ToString();
         }
 

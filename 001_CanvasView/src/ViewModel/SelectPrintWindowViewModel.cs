@@ -68,6 +68,10 @@ namespace CanvasView.ViewModel
         /// </summary>
         public ObservableCollection<string> Files { get; } = new ObservableCollection<string>();
         /// <summary>
+        /// The car of the design's tab (recorded with the print); none for a blank design.
+        /// </summary>
+        public Common.UIFrame.Flow.CarSourceInfo Car { get; set; }
+        /// <summary>
         /// The number of the last print recorded.
         /// </summary>
         public string No { get; private set; }
@@ -195,6 +199,10 @@ namespace CanvasView.ViewModel
                 sourceType = SourceType,
                 sourceId = SourceId,
                 sourceNo = SourceNo,
+                brandName = Car?.BrandName,
+                serieName = Car?.SerieName,
+                yearType = int.TryParse(Car?.YearBegin, out var year) ? year : 0,
+                modeName = Car?.ModelName,
                 CarFileIds = Files.ToArray()
             });
             if (output == null)

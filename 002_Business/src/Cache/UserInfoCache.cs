@@ -3,7 +3,8 @@
  * from the service centre. LoadData always refetches both, while LoadDataIfNull fetches only what
  * is still null, so it can be called repeatedly without repeating the calls. A failed permission
  * query shows a message and keeps the previous module list. A failed user query sets the user to
- * null.
+ * null. LoadData also stores the customer's record (its client info is the tenant's switches) in
+ * SessionContext; a failed query keeps the record stored.
  */
 using Business.Bll;
 using Business.Entity;
@@ -63,6 +64,10 @@ namespace Business.Cache
             {
                 userInfo = null;
             }
+
+            var customer = CustomerBll.Instance.GetCustomerInfo();
+            if (customer != null)
+                Common.Session.SessionContext.Instance.CustomerInfoEntity = customer;
         }
         /// <summary>
         /// When the user is already loaded, a non-null companyId overwrites its company; when the

@@ -5,8 +5,8 @@
  * they call after a move or a closed-state change. Data2Win maps data (millimetre) coordinates to
  * window coordinates, with window Y growing downward from the bottom edge BHeight. EditRect is the
  * selection frame drawn on the canvas; isPainting is off while a pattern is being loaded.
- * The print window sets cuttingStep and DrawAll draws the strip lines (GuideLinesV) every
- * cuttingStep millimetres; ClearData takes them off again.
+ * The print window sets cuttingStep and cuttingLeft, and DrawAll draws the strip lines (GuideLinesV)
+ * every cuttingStep millimetres from the outlines' left edge cuttingLeft; ClearData takes them off again.
  */
 using System;
 using System.Windows;
@@ -60,6 +60,10 @@ namespace Common.UIFrame.Control
         /// </summary>
         public double cuttingStep { get; set; }
         /// <summary>
+        /// 分切起点：图形的左边（毫米）
+        /// </summary>
+        public double cuttingLeft { get; set; }
+        /// <summary>
         /// 绘图区（A4 预览画的就是它）
         /// </summary>
         public Canvas canvas => this;
@@ -81,7 +85,7 @@ namespace Common.UIFrame.Control
         }
 
         /// <summary>
-        /// Draws the strip lines: one every cuttingStep millimetres from the left edge.
+        /// Draws the strip lines: one every cuttingStep millimetres from the outlines' left edge.
         /// </summary>
         public void DrawAll()
         {
@@ -89,7 +93,7 @@ namespace Common.UIFrame.Control
             double width = double.IsNaN(Width) ? ActualWidth : Width, height = double.IsNaN(Height) ? ActualHeight : Height;
             if (cuttingStep <= 0 || Scale <= 0) return;
             var lines = new GeometryGroup();
-            for (double x = cuttingStep * Scale; x < width; x += cuttingStep * Scale)
+            for (double x = Data2Win(cuttingLeft, 0).X + cuttingStep * Scale; x < width; x += cuttingStep * Scale)
                 lines.Children.Add(new LineGeometry(new Point(x, 0), new Point(x, height)));
             GuideLinesV.Data = lines;
             Children.Add(GuideLinesV);

@@ -7,6 +7,8 @@ namespace Common.UIFrame.Flow
 {
     public class CarSourceInfo
     {
+        public string BrandName { get; set; }
+
         public string SerieId { get; set; }
 
         public string SerieName { get; set; }

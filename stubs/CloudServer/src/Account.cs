@@ -79,7 +79,9 @@ public partial class CloudServer
             UserId = Guid.NewGuid(), CustomerId = Guid.NewGuid(),
             Customer = new JObject { ["name"] = r.S("CustomerName", "Name"), ["shopName"] = r.S("ShopName"), ["linkman"] = r.S("Linkman"), ["areaCode"] = r.S("AreaCode"), ["address"] = r.S("Address") },
             // A new account starts with nothing in force.
-            Balance = new JObject { ["Name"] = "Basic", ["Area"] = 0m, ["Amount"] = 0, ["AlyTimes"] = 0, ["BeginAt"] = DateTime.Now, ["ExpireAt"] = DateTime.Now }
+            Balance = new JObject { ["Name"] = "Basic", ["Area"] = 0m, ["Amount"] = 0, ["AlyTimes"] = 0, ["BeginAt"] = DateTime.Now, ["ExpireAt"] = DateTime.Now },
+            // and with the tenant's settings.
+            Configure = (JObject)seed["Configure"].DeepClone()
         };
         Accounts.Add(a);
         if (coupon != null) UseCoupon(a, coupon);

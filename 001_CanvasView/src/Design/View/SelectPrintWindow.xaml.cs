@@ -37,6 +37,7 @@ namespace CanvasView.Design.View
             ViewModel.SourceId = sourceId;
             ViewModel.SourceNo = sourceNo;
             ViewModel.SourceType = sourceType;
+            ViewModel.Car = moduleItem?.Brands;
             // Gives the view model a reference back to this window before the window's DataContext
             // is set to it.
             ViewModel.Mark = this;

@@ -240,9 +240,13 @@ namespace Frame.Area.Account.ViewModels
             printdataviewmodel = new PrintDataViewModel();
             cardataviewmodel = new CarDataViewModel();
             // The menu's data areas: each shows over its view model, which loads when the area is shown.
-            MainViewCtrl.Areas["CarData"] = m => { cardataviewmodel.ViewLoaded(); return new CarDataDefault { DataContext = cardataviewmodel }; };
-            MainViewCtrl.Areas["UserData"] = m => { userdataviewmodel.ViewLoaded(); return new UserDataDefaultView { DataContext = userdataviewmodel }; };
-            MainViewCtrl.Areas["PrintData"] = m => { printdataviewmodel.ViewLoaded(); return new PrintDataDefaultView { DataContext = printdataviewmodel }; };
+            // Each view is built once, so the design tab its content holds stays in one host.
+            var cardataview = new Lazy<CarDataDefault>(() => new CarDataDefault { DataContext = cardataviewmodel });
+            var userdataview = new Lazy<UserDataDefaultView>(() => new UserDataDefaultView { DataContext = userdataviewmodel });
+            var printdataview = new Lazy<PrintDataDefaultView>(() => new PrintDataDefaultView { DataContext = printdataviewmodel });
+            MainViewCtrl.Areas["CarData"] = m => { cardataviewmodel.ViewLoaded(); return cardataview.Value; };
+            MainViewCtrl.Areas["UserData"] = m => { userdataviewmodel.ViewLoaded(); return userdataview.Value; };
+            MainViewCtrl.Areas["PrintData"] = m => { printdataviewmodel.ViewLoaded(); return printdataview.Value; };
 
             CreateModuleItems();
 

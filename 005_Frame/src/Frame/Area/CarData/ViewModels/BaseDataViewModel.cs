@@ -270,9 +270,9 @@ namespace Frame.Area.CarData.ViewModels
         {
             switch (record)
             {
-                case Business.Entity.CarDataView car: return new CarSourceInfo { SerieId = car.SerieId, SerieName = car.SerieName, YearBegin = car.yearType.ToString(), ModelName = car.modeName };
-                case Business.Entity.UserDataView data: return new CarSourceInfo { SerieId = data.serieId, SerieName = data.serieName, YearBegin = data.yearType.ToString(), ModelName = data.modeName };
-                case Business.Entity.print.Data.PrintLogView print: return new CarSourceInfo { SerieId = print.serieId, SerieName = print.serieName, YearBegin = print.yearType.ToString(), ModelName = print.modeName };
+                case Business.Entity.CarDataView car: return new CarSourceInfo { BrandName = car.BrandName, SerieId = car.SerieId, SerieName = car.SerieName, YearBegin = car.yearType.ToString(), ModelName = car.modeName };
+                case Business.Entity.UserDataView data: return new CarSourceInfo { BrandName = data.brandName, SerieId = data.serieId, SerieName = data.serieName, YearBegin = data.yearType.ToString(), ModelName = data.modeName };
+                case Business.Entity.print.Data.PrintLogView print: return new CarSourceInfo { BrandName = print.brandName, SerieId = print.serieId, SerieName = print.serieName, YearBegin = print.yearType.ToString(), ModelName = print.modeName };
                 default: return new CarSourceInfo();
             }
         }

@@ -38,6 +38,10 @@ namespace CanvasView
         public bool IscanSelect { get; set; } = true;
         public PList<KPoint> list => Points;
         public int Count => Points.Count;
+        /// <summary>
+        /// The points in order; a closed outline ends at its first point again.
+        /// </summary>
+        public IEnumerable<KPoint> OutlinePoints => Points.Concat(IsClosed ? Points.Take(1) : new KPoint[0]);
         public KPoint this[int index] => Points[index];
         public int IndexOf(KPoint pt) => Points.IndexOf(pt);
         public IEnumerator<KPoint> GetEnumerator() => Points.GetEnumerator();

@@ -697,7 +697,7 @@ namespace CanvasView.ViewModel
         /// </summary>
         private void InputInitialize()
         {
-            _srcGraph = _dvm.CopyList.Select(p => new PltGraph3(p.Points.Concat(p.IsClosed ? p.Points.Take(1) : new KPoint[0]).Select(k => new PltPoint3(k.X, k.Y)))).ToList();
+            _srcGraph = _dvm.CopyList.Select(p => new PltGraph3(p.OutlinePoints.Select(k => new PltPoint3(k.X, k.Y)))).ToList();
         }
 
         /// <summary>

@@ -136,7 +136,7 @@ namespace CanvasView.ViewModel
         {
             if (Selected.Count == 0) return;
             WinActions.CopyData = string.Join("\n", Selected.Select(p =>
-                string.Join(";", p.Points.Concat(p.IsClosed ? p.Points.Take(1) : new KPoint[0])
+                string.Join(";", p.OutlinePoints
                     .Select(v => v.X.ToString(CultureInfo.InvariantCulture) + "," + v.Y.ToString(CultureInfo.InvariantCulture)))));
         }
 

@@ -73,7 +73,7 @@ namespace CanvasView.ViewModel
             var text = new StringBuilder("PPP00000001,NAME " + EditedCommand.FileName + "\r\n");
             foreach (var p in CopyList)
             {
-                var pts = p.Points.Concat(p.IsClosed ? p.Points.Take(1) : new KPoint[0]);
+                var pts = p.OutlinePoints;
                 text.Append("PP1P1)\r\nPP2 ")
                     .Append(string.Join("\r\n", pts.Select(v => v.X.ToString(CultureInfo.InvariantCulture) + "," + v.Y.ToString(CultureInfo.InvariantCulture))))
                     .Append("\r\nPP2\r\n");

@@ -136,12 +136,13 @@ namespace CanvasView.CanvasLogic.EditMudle
         }
 
         /// <summary>
-        /// Only LineList is reset. It gets a new list object, so a caller must read LineList again
+        /// LineList and KPolygons are reset. LineList gets a new list object, so a caller must read LineList again
         /// rather than keep the old reference.
         /// </summary>
         public void UnExcute()
         {
             lineList = oldLineList.Select(a => a.Copy()).ToList();
+            kPolygons = lineList.Select(a => new KPolygon(a.Copy())).ToList();
         }
     }
 }

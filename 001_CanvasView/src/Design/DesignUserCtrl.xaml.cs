@@ -260,6 +260,10 @@ namespace CanvasView.Design
                 this.vm.Loaded(lastws);
                 this.isFirst = false;
             }
+            else if (this.recoveryTimer == null)
+            {
+                this.StartRecoveryTracking();
+            }
 
             // This runs on every load, not just the first, so each re-show updates the flow state
             // from the module record.
@@ -268,8 +272,8 @@ namespace CanvasView.Design
 
         /// <summary>
         /// Stops and drops both timers and unhooks SaveSucceeded. ActionChanged, ImageChanged and
-        /// GraphInput stay attached, and isFirst is already false, so a later Loaded does not
-        /// restart the timers. After that, changes only queue baseline captures.
+        /// GraphInput stay attached, and the tracked view model is kept, so a later Loaded restarts
+        /// the timers and rehooks SaveSucceeded on the same session.
         /// </summary>
         private void DesignUserCtrl_Unloaded(object sender, RoutedEventArgs e)
         {
@@ -278,7 +282,6 @@ namespace CanvasView.Design
             if (this.recoveryViewModel != null)
             {
                 this.recoveryViewModel.SaveSucceeded -= this.RecoveryViewModel_SaveSucceeded;
-                this.recoveryViewModel = null;
             }
         }
 

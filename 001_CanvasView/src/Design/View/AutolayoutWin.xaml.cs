@@ -36,7 +36,8 @@ namespace CanvasView.Design.View
         {
             // Lets the window be moved by pressing on any part of the grid that does not handle
             // the press itself.
-            this.DragMove();
+            if (e.ChangedButton == MouseButton.Left)
+                this.DragMove();
         }
 
         private void btnHelper_Click(object sender, RoutedEventArgs e)

@@ -62,11 +62,10 @@ namespace CanvasView.EditMudle
                 // Applies scale and rotation (in radians) to the first point and rejects the shape
                 // if either coordinate changes by more than twice its own value. For example,
                 // X=10, ScaleX=4, Angle=0 gives 40, a change of 30/10=3 > 2, so the shape is
-                // rejected. If X is 0, any nonzero result divides to infinity and is rejected,
-                // while a zero result gives NaN and passes.
+                // rejected. A coordinate that is 0 has no relative change and is not checked.
                 var np = p.X * poly.ScaleX * Math.Cos(poly.Angle) - p.Y * poly.ScaleY * Math.Sin(poly.Angle);
                 var nl = p.X * poly.ScaleX * Math.Sin(poly.Angle) + p.Y * poly.ScaleY * Math.Cos(poly.Angle);
-                if (Math.Abs((np - p.X) / p.X) > 2 || Math.Abs((nl - p.Y) / p.Y) > 2)
+                if ((p.X != 0 && Math.Abs((np - p.X) / p.X) > 2) || (p.Y != 0 && Math.Abs((nl - p.Y) / p.Y) > 2))
                 { return null; }
 
                 return poly;
@@ -128,7 +127,7 @@ namespace CanvasView.EditMudle
                 var p = poly.Points[0];
                 var np = p.X * poly.ScaleX * Math.Cos(poly.Angle) - p.Y * poly.ScaleY * Math.Sin(poly.Angle);
                 var nl = p.X * poly.ScaleX * Math.Sin(poly.Angle) + p.Y * poly.ScaleY * Math.Cos(poly.Angle);
-                if (Math.Abs((np - p.X) / p.X) > 2 || Math.Abs((nl - p.Y) / p.Y) > 2)
+                if ((p.X != 0 && Math.Abs((np - p.X) / p.X) > 2) || (p.Y != 0 && Math.Abs((nl - p.Y) / p.Y) > 2))
                 { return null; }
                 
                 return poly;

@@ -25,14 +25,14 @@ namespace CanvasView.EditMudle
             
             bool nopolymodl = false;
             // Short-list trace: len=5, startindex=2 and three new points give dellen=2 and
-            // start=5, so pl.Points[5] is inserted at the front of rels twice.
+            // start=5, so pl.Points[5] and pl.Points[6] are appended to rels.
             if (rels.Count < len)
             { 
                 int dellen=len-rels.Count;
                 int start = startindex+rels.Count;
                 while (dellen > 0)
                 {
-                    rels.Insert(0, pl.Points[start]); dellen--;
+                    rels.Add(pl.Points[start++]); dellen--;
                 }
             }
             else if (rels.Count > len)

@@ -38,7 +38,7 @@ namespace CanvasView.EditMudle
                 {
                     KPolygon ploy = getRdpoly();
                     pl.Angle = getAngle();
-                    pl.Angle = ploy.Angle + ploy.Angle;
+                    pl.Angle = ploy.Angle + pl.Angle;
                     pl.Move(ploy);
                 }
                 else

@@ -1004,6 +1004,11 @@ namespace CanvasView.LineMode
             if (C.Equals(D))
                 return DistancePointLine(D, A, B);
 
+            // Segments that cross each other in their interiors are at distance zero.
+            if (CGAlgorithms.OrientationIndex(A, B, C) * CGAlgorithms.OrientationIndex(A, B, D) < 0 &&
+                CGAlgorithms.OrientationIndex(C, D, A) * CGAlgorithms.OrientationIndex(C, D, B) < 0)
+                return 0.0;
+
             // AB and CD are line segments
             double deltaABDCDB = (B.X - A.X) * (D.X - C.X) + (B.Y - A.Y) * (D.Y - C.Y);
 
@@ -1223,16 +1228,19 @@ namespace CanvasView.LineMode
             */
 
             double len2 = Math.Pow(B.X - A.X, 2) + Math.Pow(B.Y - A.Y, 2);
-            double r = ((A.Y - p.Y) * (B.Y - A.Y) - (A.X - p.X) * (B.X - A.X)) / len2;
+            double r = ((p.X - A.X) * (B.X - A.X) + (p.Y - A.Y) * (B.Y - A.Y)) / len2;
             /*
 			 * Optimization trick, instead of comparing (r=0 || r=1)
 			 * just do r*(1-r), for r=0, and r=1 it equals 0. 
 			 */
             double val;
-            if (r * (1 - r) >= 0)
+            if (r * (1 - r) <= 0)
                 val = Math.Min(p.Distance(A), p.Distance(B));
             else
-                val = Math.Abs(r) * Math.Sqrt(len2);
+            {
+                double s = ((A.Y - p.Y) * (B.X - A.X) - (A.X - p.X) * (B.Y - A.Y)) / len2;
+                val = Math.Abs(s) * Math.Sqrt(len2);
+            }
 
             return val;
         }

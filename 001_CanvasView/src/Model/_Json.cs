@@ -99,8 +99,8 @@ namespace CanvasView.Model
             }
             set
             {
-                this.RenderTransform.Value.ScaleAt(1 / this.RenderTransform.Value.M11, 1 / Height, 0, 0);
-                this.RenderTransform.Value.ScaleAt(value / Width, 1, 0, 0);
+                ScaleRenderAt(1 / this.RenderTransform.Value.M11, 1);
+                ScaleRenderAt(value / Width, 1);
             }
         }
 
@@ -118,8 +118,27 @@ namespace CanvasView.Model
             }
             set
             {
-                this.RenderTransform.Value.ScaleAt(1, 1 / Height, 0, 0);
-                this.RenderTransform.Value.ScaleAt(1, value / Height, 0, 0);
+                ScaleRenderAt(1, 1 / Height);
+                ScaleRenderAt(1, value / Height);
+            }
+        }
+
+        private void ScaleRenderAt(double scaleX, double scaleY)
+        {
+            Matrix step = Matrix.Identity;
+            step.ScaleAt(scaleX, scaleY, 0, 0);
+            if (this.RenderTransform is TransformGroup group)
+            {
+                if (group.Children.Count > 2 && group.Children[group.Children.Count - 1] is MatrixTransform last)
+                    last.Matrix = last.Matrix * step;
+                else
+                    group.Children.Add(new MatrixTransform(step));
+            }
+            else
+            {
+                Matrix whole = this.RenderTransform.Value;
+                whole.ScaleAt(scaleX, scaleY, 0, 0);
+                this.RenderTransform = new MatrixTransform(whole);
             }
         }
         /// <summary>

@@ -403,6 +403,7 @@ namespace CanvasView
             }
             // Coordinates start at min and step up, with the last one clipped to max. For example,
             // 0 to 2500 by 1000 gives 0, 1000, 2000 and 2500.
+            if (step <= 0) return coords;
             coords.Add(min);
             double cur = min;
             while (cur < max - EPS)

@@ -389,9 +389,15 @@ namespace CanvasView.Tools
             // unlike the list overloads the first element can be returned.
             if (array == null)
                 return default(T);
+            var t0 = default(T);
+            var hasT0 = false;
             foreach (var i in array)
             {
-                var t0 = array.GetEnumerator().Current;
+                if (!hasT0)
+                {
+                    t0 = i;
+                    hasT0 = true;
+                }
                 var tr2 = func(t0, i);
                 if (tr2 == true)
                     return i;

@@ -131,14 +131,16 @@ namespace ValueModel
 
 		public override object Value()
 		{
-			// IsValueType is true for structs and primitives alike, so both are marshalled here as
-			// a structure of valueType.
-			if (valueType.IsValueType)
+			// IsValueType is true for structs and primitives alike, so primitives and enums are
+			// excluded here and only structs are marshalled as a structure of valueType.
+			if (valueType.IsValueType && !valueType.IsPrimitive && !valueType.IsEnum)
 			{
 				return Marshal.PtrToStructure(address, valueType);
 			}
 			switch (Type.GetTypeCode(valueType))
 			{
+			case TypeCode.Boolean:
+				return Marshal.ReadByte(address) != 0;
 			case TypeCode.Char:
 				return (char)Marshal.ReadInt16(address);
 			case TypeCode.SByte:

@@ -464,7 +464,7 @@ namespace CanvasView.ViewModel
                         {
                             if (SourceType == 0)
                             {
-                                uxml = new UserCharactorLineXml(SourceNo, SourceId, Data, FileName, UserDataId, SourceType, ReMark, UserQuantity, IsShare);
+                                uxml = new UserCharactorLineXml(SourceNo, SourceId, No, Data, FileName, UserDataId, SourceType, ReMark, UserQuantity, IsShare);
                             }
                             else if (ModuleItem == null)
                             {

@@ -90,11 +90,11 @@ namespace Business.Bll
                 if (file == null) return false;
                 if (enabled)
                     // 写入过程中文件可能已被截断，优先删除损坏的体验状态；
-                    // 删除也失败时再尝试恢复原始内容，最后才把单选弹回「标准版」。
+                    // 删除成功即把单选弹回「标准版」；删除也失败时再尝试恢复原始内容。
                     try
                     {
                         if (File.Exists(path)) File.Delete(path);
-                        return true;
+                        return false;
                     }
                     catch (IOException)
                     {

@@ -46,11 +46,12 @@ public sealed partial class UInt32Value : RuntimeValue
     /// </param>
     public override void SetValue(object value)
     {
-        // Short, int, long, ulong, float and double use plain casts, which in the default
+        // Sbyte, short, int, long, ulong, float and double use plain casts, which in the default
         // unchecked context keep the low 32 bits (short -1 becomes 4294967295). Every other type
-        // goes through Convert.ToUInt32, which range-checks, so an sbyte -1 throws
-        // OverflowException instead of wrapping.
-        if (value is short)
+        // goes through Convert.ToUInt32, which range-checks.
+        if (value is sbyte)
+            _value = (uint)(sbyte)value;
+        else if (value is short)
             _value = (uint)(short)value;
         else if (value is int)
             _value = (uint)(int)value;

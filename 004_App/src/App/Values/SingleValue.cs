@@ -82,6 +82,8 @@ namespace App.Values
                         return (int)_value;
                     case TypeCode.UInt32:
                         return (uint)_value;
+                    case TypeCode.Int64:
+                        return (long)_value;
                     case TypeCode.UInt64:
                         return (ulong)_value;
                     // Any type code not listed here throws ArgumentException.

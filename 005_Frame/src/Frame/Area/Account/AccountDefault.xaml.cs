@@ -73,7 +73,7 @@ namespace Frame.Area.Account
                 // built only once, and every later call returns that same handle.
                 if (Hwnd is null)
                 {
-                    var _hwnd = PresentationSource.FromVisual(new FrameworkElement()) as HwndSource;
+                    var _hwnd = PresentationSource.FromVisual(window as Window) as HwndSource;
                     Hwnd = new HwndSource(_hwnd.CompositionTarget.BackgroundColor.G, _hwnd.CompositionTarget.BackgroundColor.R, 0, 0, 0, string.Empty, IntPtr.Zero)
                     {
                         RootVisual = _hwnd.RootVisual,

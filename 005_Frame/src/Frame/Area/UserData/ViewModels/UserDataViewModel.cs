@@ -199,7 +199,7 @@ namespace Frame.Area.UserData.ViewModels
                     ActivedModuleItem.Designer.AddForm(Utils.YueCheClass, Business.Setting.PrintProduceSetting.Instance.StoreData[ModuleTypeEum.ZY], string.Empty);
                     UIElement element = ActivedModuleItem.Designer.Children[0] as UIElement;
                     List<int> comboxSelectIndex = new List<int>();
-                    for (int i = 0; i < viewdata.ListPrintText.Count; i++)
+                    for (int i = 0; i < Math.Max(viewdata.ListPrintText.Count, (element as TyreCheckControl)?.Fields.Count ?? 0); i++)
                     {
                         comboxSelectIndex.Add(0);
                     }
@@ -213,7 +213,9 @@ namespace Frame.Area.UserData.ViewModels
 
                             AreaType = viewdata.ListPrintText[i].AreaType,
 
-                            Type = viewdata.ListPrintText[i].Type
+                            Type = viewdata.ListPrintText[i].Type,
+
+                            Description = viewdata.ListPrintText[i].Description
                         };
                         if (viewdata.ListPrintText[i].Name == NStringCenter.TiaoCheckLayout)
                         {

@@ -179,9 +179,10 @@ namespace CanvasView.CanvasLogic.EditMudle
 
         public void UnExcute()
         {
-            // Only LineList is reset; KPolygons keep any corners written by the four-corner
-            // branch.
+            // KPolygons are rebuilt too, so corners written by the four-corner branch do not
+            // grow again on redo.
             lineList = oldLineList.Select(a => a.Copy()).ToList();
+            this.KPolygons = oldLineList.Select(a => new KPolygon(a.Copy())).ToList();
         }
     }
 }

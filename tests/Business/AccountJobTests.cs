@@ -33,6 +33,8 @@ namespace Tests.Business
             Assert.True(LoginBll.Instance.LoginWithUserNameAndPassword("demo", "demo123", ref error));
             Assert.Equal(3, AppSession.Account.Token.Split('.').Length);
             Assert.Equal("demo@example.com", AppSession.Account.User.Email);
+            // the token's UserId and CustomerId claims are the identity coupons and prints send
+            Assert.Equal(f.Server.FindAccount("demo").CustomerId, UserManage.Instance.CustomerId);
         }
 
         [Fact] // J5

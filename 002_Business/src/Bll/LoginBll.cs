@@ -185,6 +185,7 @@ namespace Business.Bll
                 context.SetItem(Store.StoreKey.LoginInfo, $"{userName},{Hashing.MD5(password)}");
                 MyWebRequest.SetConfig(opt => opt.Pairs["Authorization"] = "Bearer " + resultdata.Token);
                 AppSession.Account.Token = resultdata.Token;
+                UserManage.Instance.Set(resultdata.Token, new AppClaim { Lines = new JwtSecurityToken(resultdata.Token).Claims.Select(c => new AppClaimLine { Type = c.Type, Value = c.Value }).ToList() });
                 AppSession.Account.UserName = userName;
                 AppSession.Account.User = user;
                 AppContext.UserInfo.BlankDesigner = resultdata.Listoutput.BlankDesigner;

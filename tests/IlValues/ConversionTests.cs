@@ -20,6 +20,8 @@ namespace Tests.IlValues
             var u = new Il.UInt32Value(0);
             u.SetValue((short)-1);
             Assert.Equal(uint.MaxValue, u.ToUInt32());
+            u.SetValue((sbyte)-2);
+            Assert.Equal(uint.MaxValue - 1, u.ToUInt32());
         }
 
         [Fact] // J27: Conv_ovf in range returns a value of the requested type
@@ -28,6 +30,7 @@ namespace Tests.IlValues
             Assert.Equal((object)5L, new Il.UInt64Value(5).Conv_ovf(typeof(long), true));
             Assert.Equal((object)5UL, new A.UInt32Value(5).Conv_ovf(typeof(ulong), false));
             Assert.Equal((object)(byte)200, new A.SingleValue(200f).Conv_ovf(typeof(byte), false));
+            Assert.Equal((object)-3L, new A.SingleValue(-3.5f).Conv_ovf(typeof(long), false));
         }
 
         [Fact] // J27: Conv_ovf throws OverflowException when the value does not fit

@@ -68,7 +68,7 @@ namespace Tests.IlValues
             Assert.Equal(typeof(string), new TypeReference(typeof(string)).Type());
         }
 
-        [Fact] // J27: a boxed unmanaged pointer reads as its address, numerically and as void*
+        [Fact] // J27: a boxed unmanaged pointer reads as its address, numerically and as void*; a typed pointer reads its target
         public unsafe void PointerValuesReadTheAddress()
         {
             var boxed = Pointer.Box((void*)0x1234, typeof(byte*));
@@ -76,6 +76,8 @@ namespace Tests.IlValues
             var held = new BoxedValue(boxed, typeof(byte*));
             Assert.True(held.ToPointer() == (void*)0x1234);
             Assert.Equal(0x1234L, held.ToInt64());
+            char c = '\u4E2D';
+            Assert.Equal((object)c, new ValueModel.PointerValue((IntPtr)(&c), typeof(char)).Value());
         }
 
         [Fact] // J27: an IntPtr is a signed native int; its truth is non-zero

@@ -1,7 +1,7 @@
 /*
- * The other half of ConvertedValue: blq, which reads the address held by a boxed unmanaged
- * pointer and returns it as the unsigned native integer of the process, UInt32Value when IntPtr is
- * 4 bytes and UInt64Value otherwise. A null value reads as address 0.
+ * The other half of ConvertedValue: FromBoxedPointer, which reads the address held by a boxed
+ * unmanaged pointer and returns it as the unsigned native integer of the process, UInt32Value when
+ * IntPtr is 4 bytes and UInt64Value otherwise. A null value reads as address 0.
  */
 using System;
 using System.Reflection;
@@ -19,7 +19,7 @@ public sealed partial class ConvertedValue
     /// <returns>
     ///     作成したスタック値。
     /// </returns>
-    private static unsafe RuntimeValue blq(object value)
+    private static unsafe RuntimeValue FromBoxedPointer(object value)
     {
         // Pointer.Unbox throws ArgumentException for anything that is not a boxed pointer.
         var address = value == null ? null : Pointer.Unbox(value);

@@ -1,7 +1,7 @@
 /*
  * Holds a value together with its declared type. At construction a second stack value is made from
- * the value by blq. Value returns the original object, while every integer conversion is handed to
- * that second stack value, so both views of the same data stay consistent.
+ * the value by FromBoxedPointer. Value returns the original object, while every integer conversion
+ * is handed to that second stack value, so both views of the same data stay consistent.
  */
 using System;
 
@@ -42,7 +42,7 @@ public sealed partial class ConvertedValue : NumericValue
         _type = type;
         // _inner is computed once here and never refreshed, so the conversions reflect the value
         // passed at construction.
-        _inner = blq(value);
+        _inner = FromBoxedPointer(value);
     }
 
     /// <summary>
@@ -54,8 +54,8 @@ public sealed partial class ConvertedValue : NumericValue
     public override RuntimeValue Clone()
     {
         var value = _value;
-        // Going through the constructor means the copy gets its own _inner, built again by blq
-        // from the same _value, rather than sharing this instance's.
+        // Going through the constructor means the copy gets its own _inner, built again by
+        // FromBoxedPointer from the same _value, rather than sharing this instance's.
         return new ConvertedValue(value, _type);
     }
 
@@ -79,7 +79,7 @@ public sealed partial class ConvertedValue : NumericValue
     public override int ToInt32()
     {
         // This and the other To* methods delegate to _inner, so their range and overflow behaviour
-        // is that of whichever stack value blq produced.
+        // is that of whichever stack value FromBoxedPointer produced.
         return _inner.ToInt32();
     }
 

@@ -1,10 +1,11 @@
 /*
- * The types ValueModel.cs builds on, under the names it gives them. rj is the root of the values:
- * every member is virtual with a body, Clone copies the holder's fields, and any other member a
- * value does not override throws NotSupportedException. rk, the base of EnumValue, gives it dlm,
- * which keeps an enum as an IntegerValue of the enum's underlying type; se is the base of
- * PointerValue. The remaining types only give fields and bases in ValueModel.cs their type, and
- * namespace e is the one its using directive names; nothing in them is read.
+ * The types ValueModel.cs builds on. StackValue is the root of the values: every member is
+ * virtual with a body, Clone copies the holder's fields, and any other member a value does not
+ * override throws NotSupportedException. EnumValueBase, the base of EnumValue, gives it
+ * ToIntegerValue, which keeps an enum as an IntegerValue of the enum's underlying type;
+ * PointerValueBase is the base of PointerValue. The remaining types only give fields and bases in
+ * ValueModel.cs their type, and namespace e is the one its using directive names; nothing in them
+ * is read.
  */
 using System;
 
@@ -14,15 +15,15 @@ namespace e
 
 namespace ValueModel
 {
-	public abstract class rj
+	public abstract class StackValue
 	{
-		public virtual rj Clone()
+		public virtual StackValue Clone()
 		{
 			// A shallow copy: the new holder has the same fields, so an object it holds is shared.
-			return (rj)MemberwiseClone();
+			return (StackValue)MemberwiseClone();
 		}
 
-		public virtual rj ToUnsigned()
+		public virtual StackValue ToUnsigned()
 		{
 			throw new NotSupportedException();
 		}
@@ -87,13 +88,13 @@ namespace ValueModel
 			throw new NotSupportedException();
 		}
 	}
-	public abstract class rk : rj
+	public abstract class EnumValueBase : StackValue
 	{
 		/// <summary>
 		/// The type code comes from the enum's underlying type. Signed values keep their bits
 		/// sign-extended to 64, unsigned ones zero-extended.
 		/// </summary>
-		protected static rj dlm(Enum value)
+		protected static StackValue ToIntegerValue(Enum value)
 		{
 			TypeCode code = Type.GetTypeCode(Enum.GetUnderlyingType(value.GetType()));
 			switch (code)
@@ -108,14 +109,14 @@ namespace ValueModel
 			}
 		}
 	}
-	public abstract class se : rj
+	public abstract class PointerValueBase : StackValue
 	{
 	}
 	/// <summary>
 	/// Holds an integer as its 64 bits and the TypeCode of its type. The getters are plain
 	/// unchecked casts of those bits.
 	/// </summary>
-	public sealed class IntegerValue : rj
+	public sealed class IntegerValue : StackValue
 	{
 		private TypeCode code;
 
@@ -136,7 +137,7 @@ namespace ValueModel
 		/// A signed value becomes the unsigned type of the same width with the same low bits, so
 		/// an sbyte -1 becomes the byte 255. An unsigned value is returned as it is.
 		/// </summary>
-		public override rj ToUnsigned()
+		public override StackValue ToUnsigned()
 		{
 			switch (code)
 			{

@@ -1,10 +1,10 @@
 /*
  * Wraps enum values and raw memory addresses so callers can read both through one set of numeric
  * conversion methods. EnumValue keeps the live enum together with a companion built from it by
- * dlm, and its conversions pass through to that companion. PointerValue stores only an address and
- * a type, so every conversion reads native memory again when it is called. The remaining types are
- * fixed-layout structs, flag and code enums, and StdCall delegates that give managed code a shape
- * matching native memory and native calls.
+ * ToIntegerValue, and its conversions pass through to that companion. PointerValue stores only an
+ * address and a type, so every conversion reads native memory again when it is called. The
+ * remaining types are fixed-layout structs, flag and code enums, and StdCall delegates that give
+ * managed code a shape matching native memory and native calls.
  */
 using e;
 using System;
@@ -14,7 +14,7 @@ using System.Runtime.InteropServices;
 
 namespace ValueModel
 {
-	public sealed class EnumValue : rk
+	public sealed class EnumValue : EnumValueBase
 	{
 		/// <summary>
 		/// SetValue takes its target type from current.GetType(), so current must already hold an
@@ -26,15 +26,15 @@ namespace ValueModel
 		/// Rebuilt from current at the end of every SetValue, and every numeric conversion reads it
 		/// rather than current.
 		/// </summary>
-		private rj converted;
+		private StackValue converted;
 
 		public EnumValue(Enum value)
 		{
 			current = value;
-			converted = dlm(value);
+			converted = ToIntegerValue(value);
 		}
 
-		public override rj ToUnsigned()
+		public override StackValue ToUnsigned()
 		{
 			return converted.ToUnsigned();
 		}
@@ -74,7 +74,7 @@ namespace ValueModel
 				{
 				}
 			}
-			converted = dlm(current);
+			converted = ToIntegerValue(current);
 		}
 
 		public override short ToInt16()
@@ -108,7 +108,7 @@ namespace ValueModel
 			return new IntPtr(ToInt32());
 		}
 	}
-	public sealed class PointerValue : se
+	public sealed class PointerValue : PointerValueBase
 	{
 		/// <summary>
 		/// Every read dereferences this address afresh, so it must point to memory that stays
@@ -124,7 +124,7 @@ namespace ValueModel
 			valueType = type;
 		}
 
-		public override rj Clone()
+		public override StackValue Clone()
 		{
 			return new PointerValue(address, valueType);
 		}
@@ -521,7 +521,7 @@ namespace ValueModel
 	}
 	public class ItemHolder
 	{
-		public Stack<rj> items;
+		public Stack<StackValue> items;
 	}
 	[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi, Pack = 1)]
 	public struct Bounds

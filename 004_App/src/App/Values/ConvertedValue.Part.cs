@@ -1,8 +1,8 @@
 /*
- * The other half of ConvertedValue: bly, which reads the address held by a boxed unmanaged pointer
- * and returns it as the unsigned native integer of the process, UInt32Value when IntPtr is 4 bytes
- * and UInt64Value otherwise. A null value reads as address 0, and anything that is not a boxed
- * pointer makes Pointer.Unbox throw ArgumentException.
+ * The other half of ConvertedValue: FromBoxedPointer, which reads the address held by a boxed
+ * unmanaged pointer and returns it as the unsigned native integer of the process, UInt32Value when
+ * IntPtr is 4 bytes and UInt64Value otherwise. A null value reads as address 0, and anything that
+ * is not a boxed pointer makes Pointer.Unbox throw ArgumentException.
  */
 using System;
 using System.Reflection;
@@ -11,7 +11,7 @@ namespace App.Values;
 
 public sealed partial class ConvertedValue
 {
-	private static unsafe RuntimeValue bly(object value)
+	private static unsafe RuntimeValue FromBoxedPointer(object value)
 	{
 		void* address = value == null ? null : Pointer.Unbox(value);
 		if (IntPtr.Size == 4)

@@ -1,7 +1,7 @@
 /*
  * Keeps a value and a target type and passes every numeric getter and Conv_ovf on to an inner
- * RuntimeValue. That inner value is built once, by bly, in the constructor. The type code it
- * reports depends only on the pointer size of the process.
+ * RuntimeValue. That inner value is built once, by FromBoxedPointer, in the constructor. The type
+ * code it reports depends only on the pointer size of the process.
  */
 using System;
 
@@ -19,7 +19,7 @@ public sealed partial class ConvertedValue : PrimitiveValue
 	{
 		source = value;
 		targetType = type;
-		inner = bly(value);
+		inner = FromBoxedPointer(value);
 	}
 
 	public override TypeCode CalcTypeCode()

@@ -1,8 +1,8 @@
 /*
- * The other half of BoxedValue: byh, which reads the address held by a boxed unmanaged pointer and
- * returns it as the unsigned native integer of the process, IlRewriting's UInt32Value when IntPtr
- * is 4 bytes and UInt64Value otherwise. A null value reads as address 0, and anything that is not
- * a boxed pointer makes Pointer.Unbox throw ArgumentException.
+ * The other half of BoxedValue: FromBoxedPointer, which reads the address held by a boxed unmanaged
+ * pointer and returns it as the unsigned native integer of the process, IlRewriting's UInt32Value
+ * when IntPtr is 4 bytes and UInt64Value otherwise. A null value reads as address 0, and anything
+ * that is not a boxed pointer makes Pointer.Unbox throw ArgumentException.
  */
 using System;
 using System.Reflection;
@@ -11,7 +11,7 @@ namespace Elf.Loader
 {
 	public sealed partial class BoxedValue
 	{
-		private static unsafe Variable byh(object value)
+		private static unsafe Variable FromBoxedPointer(object value)
 		{
 			void* address = value == null ? null : Pointer.Unbox(value);
 			if (IntPtr.Size == 4)

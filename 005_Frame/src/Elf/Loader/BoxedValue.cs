@@ -1,7 +1,7 @@
 /*
- * Holds a boxed object together with its Type and a Variable made from it by byh. SetValue
- * rebuilds that Variable, so the numeric conversions always read the current value, while Value
- * and ToPointer read the stored object directly.
+ * Holds a boxed object together with its Type and a Variable made from it by FromBoxedPointer.
+ * SetValue rebuilds that Variable, so the numeric conversions always read the current value, while
+ * Value and ToPointer read the stored object directly.
  */
 using System;
 using System.Reflection;
@@ -18,7 +18,7 @@ namespace Elf.Loader
 		{
 			this.storedValue = value;
 			this.valueType = type;
-			this.converted = byh(value);
+			this.converted = FromBoxedPointer(value);
 		}
 
 		public override object Value()
@@ -29,7 +29,7 @@ namespace Elf.Loader
 		public override void SetValue(object value)
 		{
 			this.storedValue = value;
-			this.converted = byh(value);
+			this.converted = FromBoxedPointer(value);
 		}
 
 		public override bool ToBoolean()

@@ -1,6 +1,6 @@
 /*
- * The other half of PointerValue: byx, which gives the native int in its signed stack form,
- * IlRewriting's Int32Value when IntPtr is 4 bytes and Int64Value otherwise.
+ * The other half of PointerValue: SignedNativeInt, which gives the native int in its signed stack
+ * form, IlRewriting's Int32Value when IntPtr is 4 bytes and Int64Value otherwise.
  */
 using System;
 
@@ -8,7 +8,7 @@ namespace Elf.Loader
 {
 	public sealed partial class PointerValue
 	{
-		private static Variable byx(IntPtr value)
+		private static Variable SignedNativeInt(IntPtr value)
 		{
 			if (IntPtr.Size == 4)
 			{

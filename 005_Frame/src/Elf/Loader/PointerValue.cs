@@ -1,5 +1,5 @@
 /*
- * Holds a native pointer plus a Variable built from it by byx. The type code, narrowing
+ * Holds a native pointer plus a Variable built from it by SignedNativeInt. The type code, narrowing
  * conversions and overflow-checked conversions all go to that Variable, but truth is tested on the
  * raw pointer.
  */
@@ -15,7 +15,7 @@ namespace Elf.Loader
 		public PointerValue(IntPtr value)
 		{
 			this.pointer = value;
-			this.converted = byx(this.pointer);
+			this.converted = SignedNativeInt(this.pointer);
 		}
 
 		public override TypeCode CalcTypeCode()

@@ -1,7 +1,7 @@
 /*
  * Account jobs through the Business layer's own Bll classes against the cloud API stand-in:
- * sign-in (J2), unauthorised device (J5), registration (J3), password reset (J4), customer and
- * balance (J7/J8), coupons (J9), points log (J10), log upload (J11), settings (J12).
+ * sign-in, unauthorised device, registration, password reset, customer and
+ * balance, coupons, points log, log upload, settings.
  */
 using System;
 using System.IO;
@@ -23,8 +23,8 @@ namespace Tests.Business
         readonly CloudFixture f;
         public AccountJobTests(CloudFixture f) => this.f = f;
 
-        [Fact] // J2
-        public void J2_LogIn_RefusesWrongPassword_ThenSignsIn()
+        [Fact]
+        public void LogIn_RefusesWrongPassword_ThenSignsIn()
         {
             f.Server.AuthoriseDevice("demo", global::Business.AppContext.Identifier);
             var error = "";
@@ -37,8 +37,8 @@ namespace Tests.Business
             Assert.Equal(f.Server.FindAccount("demo").CustomerId, UserManage.Instance.CustomerId);
         }
 
-        [Fact] // J5
-        public void J5_UnauthorisedDevice_LogsInWithTheEmailedCode()
+        [Fact]
+        public void UnauthorisedDevice_LogsInWithTheEmailedCode()
         {
             f.Server.FindAccount("shop2").Devices.Clear();
             var error = "";
@@ -50,8 +50,8 @@ namespace Tests.Business
             finally { Core.Plugin.PluginContext.CheckCode = null; }
         }
 
-        [Fact] // J5: an account registered by phone (no e-mail) gets the device code on its phone
-        public void J5_UnauthorisedDevice_PhoneOnlyAccountGetsTheCodeByPhone()
+        [Fact] // an account registered by phone (no e-mail) gets the device code on its phone
+        public void UnauthorisedDevice_PhoneOnlyAccountGetsTheCodeByPhone()
         {
             const string mobile = "13900000077";
             LoginBll.Instance.GetCaptcha(new CaptchaInput { To = mobile });
@@ -63,8 +63,8 @@ namespace Tests.Business
             finally { Core.Plugin.PluginContext.CheckCode = null; }
         }
 
-        [Fact] // J3
-        public void J3_Register_ByEmailWithCodeRegionAndCoupon()
+        [Fact]
+        public void Register_ByEmailWithCodeRegionAndCoupon()
         {
             const string email = "new.shop@example.com";
             Assert.False(LoginBll.Instance.CheckEmailHasRegist(email));
@@ -82,8 +82,8 @@ namespace Tests.Business
             Assert.False(BusinessBll.Check("CP1003").Success);
         }
 
-        [Fact] // J4
-        public void J4_ResetPassword_ByPhoneCode()
+        [Fact]
+        public void ResetPassword_ByPhoneCode()
         {
             LoginBll.Instance.GetCaptcha(new CaptchaInput { To = "13800000003" });
             var input = new FindPwdInput { Mobile = "13800000003", Code = f.Server.LastCode("13800000003"), Password = "remembered" };
@@ -92,8 +92,8 @@ namespace Tests.Business
             f.SignIn("lost", "remembered");
         }
 
-        [Fact] // J7, J8
-        public void J8_CustomerInfoBalanceAndTenant()
+        [Fact]
+        public void CustomerInfoBalanceAndTenant()
         {
             f.SignIn();
             var customer = CustomerBll.Instance.GetCustomerInfo();
@@ -106,8 +106,8 @@ namespace Tests.Business
             Assert.True(CustomerBll.Instance.GetCustomerInfo().IsExpire);
         }
 
-        [Fact] // J9
-        public void J9_Coupon_RechargesOnceAndExtendsTheBalance()
+        [Fact]
+        public void Coupon_RechargesOnceAndExtendsTheBalance()
         {
             f.SignIn();
             f.Server.SetExpiry("demo", DateTime.Now.AddDays(-1));
@@ -119,8 +119,8 @@ namespace Tests.Business
             Assert.False(CustomerBll.Instance.GetCustomerInfo().IsExpire);
         }
 
-        [Fact] // J10
-        public void J10_PointsLog_PagedWithStyleTags()
+        [Fact]
+        public void PointsLog_PagedWithStyleTags()
         {
             f.SignIn();
             var page = AccountBll.Instance.GetAccountTransactionList(new Querying<TransactionQuery> { Page = 1, Size = 10, Query = new TransactionQuery { key = "opening" } });
@@ -131,16 +131,16 @@ namespace Tests.Business
             Assert.Equal("print P2024030100001", Assert.Single(AccountBll.Instance.GetAccountTransactionList(new Querying<TransactionQuery> { Page = 1, Size = 10, Query = range }).Data).descript);
         }
 
-        [Fact] // J11
-        public void J11_UploadLog()
+        [Fact]
+        public void UploadLog()
         {
             f.SignIn();
             Assert.True(LogBll.Instance.UpLoadLog(new LogInput { UserName = "demo", message = "cut stopped" }));
             Assert.Equal("cut stopped", (string)f.Server.Logs.Last()["body"]["message"]);
         }
 
-        [Fact] // J12
-        public void J12_Settings_SaveInchAndReadItBack()
+        [Fact]
+        public void Settings_SaveInchAndReadItBack()
         {
             LoginManageDataCache.LoginOut();
             Assert.False(BasicApis.ConfigureSave(new ConfigureInput { Inch = 1 })); // behind sign-in

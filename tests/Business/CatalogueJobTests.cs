@@ -1,7 +1,7 @@
 /*
  * Car catalogue jobs through the Bll classes against the cloud API stand-in: filter pickers and
- * the paged car list with photos (J15), pattern download behind the purchase check (J16), parts
- * and cutters (J23 set-up).
+ * the paged car list with photos, pattern download behind the purchase check, parts
+ * and cutters.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -22,17 +22,17 @@ namespace Tests.Business
         readonly CloudFixture f;
         public CatalogueJobTests(CloudFixture f) { this.f = f; f.SignIn(); }
 
-        [Fact] // J15 (CarBll's pickers and list show message boxes (PresentationFramework) and CarDataView
-        // holds a BitmapImage, neither loads under Mono: the pickers' own Apis call is tested)
-        public void J15_Pickers_CategoriesThenYearsOfASeries()
+        [Fact] // CarBll's pickers and list show message boxes (PresentationFramework) and CarDataView
+        // holds a BitmapImage, neither loads under Mono: the pickers' own Apis call is tested
+        public void Pickers_CategoriesThenYearsOfASeries()
         {
             Assert.Equal(new[] { "c1", "c2" }, Apis.CARFilter.Post<List<Node>>(new CarQuery()).Data.Select(n => n.Id));
             var years = Apis.CARFilter.Post<List<Node>>(new CarQuery { CategoryId = "c2", BrandId = "b2", SerieId = "s2" }).Data;
             Assert.Equal(new[] { "2022", "2021" }, years.Select(n => n.Id));
         }
 
-        [Fact] // J16
-        public void J16_Download_PaidPatternOnly()
+        [Fact]
+        public void Download_PaidPatternOnly()
         {
             Assert.Null(CarBll.Instance.DownloadCarDataByDevice(new List<string> { "f-2001" }));
             f.Server.MarkPaid("demo", "f-2001");
@@ -40,8 +40,8 @@ namespace Tests.Business
             Assert.Contains("PP1P1)", Encoding.UTF8.GetString(System.Convert.FromBase64String(file.data)));
         }
 
-        [Fact] // J23 (parts and cutters of the cut dialog)
-        public void J23_PartsAndCutterByUsbIds()
+        [Fact] // parts and cutters of the cut dialog
+        public void PartsAndCutterByUsbIds()
         {
             Assert.Equal(new[] { "HOOD", "DOOR" }, VehiclePictureBll.Instance.GetPartList(new Querying<dataInput> { Query = new dataInput { category = "body" } }).Select(p => p.code));
             var cutter = Assert.Single(PrintBll.Instance.PrintDeviceQuery(new PrinterQueryInput { Devices = new List<Device> { new Device { pid = "7523", vid = "1A86" } } }));

@@ -1,7 +1,7 @@
 /*
  * Record jobs through the Bll classes against the cloud API stand-in: cut check/submit/report
- * behind the expiry and area checks (J23), print records (J19), saved designs (J18/J25), sharing
- * a user version (J17), comments (J17), nesting behind the balance check (J24), app detail.
+ * behind the expiry and area checks, print records, saved designs, sharing
+ * a user version, comments, nesting behind the balance check, app detail.
  */
 using System;
 using System.Collections.Generic;
@@ -27,8 +27,8 @@ namespace Tests.Business
         static readonly string Door = Convert.ToBase64String(Encoding.UTF8.GetBytes("PPP00000001,NAME door\r\nPP1P1)\r\nPP2 0,0\r\n1100,0\r\n1100,700\r\n0,700\r\nPP2\r\n"));
         public RecordJobTests(CloudFixture f) { this.f = f; f.SignIn(); }
 
-        [Fact] // J23
-        public void J23_Cut_CheckedAgainstExpiryAndArea_ThenRecorded()
+        [Fact]
+        public void Cut_CheckedAgainstExpiryAndArea_ThenRecorded()
         {
             f.Server.SetExpiry("demo", DateTime.Now.AddDays(-1));
             Assert.False(PrintBll.Instance.CheckPrint(new printcheckInput { area = 1 }));
@@ -40,8 +40,8 @@ namespace Tests.Business
             Assert.Equal("Alpha Door", Assert.Single(PrintBll.Instance.GetPrintData(new List<string> { no })).Name);
         }
 
-        [Fact] // J19 (the list and detail read PrintLogView, which holds a BitmapImage: not loadable under Mono)
-        public void J19_PrintRecords_FoundByNumberAndDownloadedAgain()
+        [Fact] // the list and detail read PrintLogView, which holds a BitmapImage: not loadable under Mono
+        public void PrintRecords_FoundByNumberAndDownloadedAgain()
         {
             f.Server.SetExpiry("demo", DateTime.Now.AddDays(30));
             var no = PrintBll.Instance.PrintSubmit(new printSubmitInput { area = 0.5m, brandName = "Beta", data = Door });
@@ -49,8 +49,8 @@ namespace Tests.Business
             Assert.Equal(Door, Assert.Single(PrintBll.Instance.GetPrintDown(new List<string> { node.Id })).data);
         }
 
-        [Fact] // J18, J25 (the paged list reads UserDataView, which holds a BitmapImage: looked up by number here)
-        public void J18_SavedDesigns_AddModifyRemove()
+        [Fact] // the paged list reads UserDataView, which holds a BitmapImage: looked up by number here
+        public void SavedDesigns_AddModifyRemove()
         {
             var saved = UserDataBll.Instance.UserDataAdd(new UserDataInput { title = "my hood", area = 1.2, data = Door });
             Assert.Equal("my hood v2", UserDataBll.Instance.UserDataModify(new UserDataInput { id = saved.Id, title = "my hood v2" }).Title);
@@ -60,8 +60,8 @@ namespace Tests.Business
             Assert.Empty(UserDataBll.Instance.GetUserData(new List<string> { saved.No }));
         }
 
-        [Fact] // J17 (the search list reads UserVersionData, which holds a BitmapImage: downloaded by md5 here)
-        public void J17_ShareUserVersion_OthersDownloadOncePaid()
+        [Fact] // the search list reads UserVersionData, which holds a BitmapImage: downloaded by md5 here
+        public void ShareUserVersion_OthersDownloadOncePaid()
         {
             var saved = UserDataBll.Instance.UserDataAdd(new UserDataInput { title = "shared door", data = Door });
             var shared = UserVersionBll.Instance.UserVersionArchive(new UserVersionArchiveInput { archiveId = saved.Id });
@@ -75,15 +75,15 @@ namespace Tests.Business
             Assert.Equal(Door, Assert.Single(UserVersionBll.Instance.SeachEvveNorDataByDevice(md5)).data);
         }
 
-        [Fact] // J17 (the comment lists read CommentData, whose Visibility property crashes Mono: submit only)
-        public void J17_Comment_SubmitNeedsATarget()
+        [Fact] // the comment lists read CommentData, whose Visibility property crashes Mono: submit only
+        public void Comment_SubmitNeedsATarget()
         {
             Assert.Equal("false", CommentBll.Instance.CommentFileSubmit(new CommentPrintInput { grade = 5, content = "no target" }));
             Assert.NotEqual("false", CommentBll.Instance.CommentFileSubmit(new CommentPrintInput { fileid = "f-2002", grade = 5, content = "fits well" }));
         }
 
-        [Fact] // J24
-        public void J24_Nesting_SubmitProgressResult()
+        [Fact]
+        public void Nesting_SubmitProgressResult()
         {
             f.Server.SetExpiry("demo", DateTime.Now.AddDays(-1));
             var input = new AlyTaskSubmitInput { Width = 1600, Gap = 10, Data = Door };

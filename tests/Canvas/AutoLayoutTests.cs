@@ -1,4 +1,4 @@
-// Auto layout (J24) on a roll: the canvas outlines, written as pattern text by PltHelper3.GetContent,
+// Auto layout on a roll: the canvas outlines, written as pattern text by PltHelper3.GetContent,
 // go to Nesting.dll through AutolayoutNesting (its stand-in is built from stubs/Native with the
 // tests) with the roll's sheet width and the gap in millimetres; the placed outlines come back
 // through the callback as pattern text that PltHelper3.GetGraphs reads onto the canvas, as
@@ -17,11 +17,11 @@ namespace Tests.Canvas
         static PltGraph3 Box(double w, double h, double x = 300, double y = 200) =>
             new PltGraph3(new[] { new PltPoint3(x, y), new PltPoint3(x + w, y), new PltPoint3(x + w, y + h), new PltPoint3(x, y + h) });
 
-        // J24: a door (1100 x 700) and a wing (500 x 300) on a 1600 mm roll, 20 mm apart: the wing
+        // a door (1100 x 700) and a wing (500 x 300) on a 1600 mm roll, 20 mm apart: the wing
         // does not fit beside the door and goes to the next row; the result reads back as two
         // outlines inside the roll width, 1020 mm of roll used.
         [Fact]
-        public void J24_AutoLayout_NestsOutlinesAcrossTheRoll()
+        public void AutoLayout_NestsOutlinesAcrossTheRoll()
         {
             var nesting = typeof(PltHelper3).Assembly.GetType("CanvasView.ViewModel.AutolayoutNesting");
             double used = 0;

@@ -1,4 +1,4 @@
-// Canvas core (J23): knife and seal-line compensation of the plot text through LYKZHelper and the
+// Canvas core: knife and seal-line compensation of the plot text through LYKZHelper and the
 // native routine it imports (its stand-in is built from stubs/Native with the tests).
 using CanvasView;
 using Xunit;
@@ -7,11 +7,11 @@ namespace Tests.Canvas
 {
     public class CompensationTests
     {
-        // J23: the seal line cuts a closed stroke on past its start by its length in millimetres
+        // the seal line cuts a closed stroke on past its start by its length in millimetres
         // (at 1016 dpi 40 units across, at 508 dpi 20 units down); an open stroke and the other
         // commands stay as they are.
         [Fact]
-        public void J23_Compensate_SealLineOnClosedStrokes()
+        public void Compensate_SealLineOnClosedStrokes()
         {
             Assert.Equal("IN;PU0,0;PD400,0,400,400,0,400,0,0,40,0;PU800,0;PD900,0;PU;SP0;",
                 LYKZHelper.PLTCompensate("IN;PU0,0;PD400,0,400,400,0,400,0,0;PU800,0;PD900,0;PU;SP0;", 1016, 1016, 0, 1));
@@ -19,10 +19,10 @@ namespace Tests.Canvas
                 LYKZHelper.PLTCompensate("IN;PU0,0;PD0,400,400,400,400,0,0,0;PU;", 1016, 508, 0, 1));
         }
 
-        // J23: the corner knife (0.5 mm = 20 units) starts 20 along the first side, overshoots each
+        // the corner knife (0.5 mm = 20 units) starts 20 along the first side, overshoots each
         // corner by 20 and swings round it on that radius before the next side.
         [Fact]
-        public void J23_Compensate_CornerKnifeSwingsRoundCorners()
+        public void Compensate_CornerKnifeSwingsRoundCorners()
         {
             var cut = LYKZHelper.PLTCompensate("IN;PU0,0;PD400,0,400,400,0,400,0,0;PU;", 1016, 1016, 0.5f, 0);
 

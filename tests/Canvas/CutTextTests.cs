@@ -1,4 +1,4 @@
-// Canvas core (J23): strips and device command text of the TENETH and Gunner providers.
+// Canvas core: strips and device command text of the TENETH and Gunner providers.
 using System.Collections.Generic;
 using System.Linq;
 using CanvasView;
@@ -10,9 +10,9 @@ namespace Tests.Canvas
     {
         const string Square = "IN;PU0,0;PD150,0,150,40,0,40,0,0;PU;";
 
-        // J23: a stroke crossing a strip line is cut there; every strip holds only its own part.
+        // a stroke crossing a strip line is cut there; every strip holds only its own part.
         [Fact]
-        public void J23_Fragment_CutsStrokesAtStripLines()
+        public void Fragment_CutsStrokesAtStripLines()
         {
             var strips = new TenethPrintProvider().Fragment(Square, 100);
 
@@ -26,9 +26,9 @@ namespace Tests.Canvas
             Assert.All(strips.SelectMany(s => s), g => Assert.Equal(-1, g.SourceIndex));
         }
 
-        // J23: the point splitter bands an open stroke by its points.
+        // the point splitter bands an open stroke by its points.
         [Fact]
-        public void J23_SplitterHelper_BandsOpenStrokes()
+        public void SplitterHelper_BandsOpenStrokes()
         {
             var stroke = new PltGraph3(new[] { new PltPoint3(0, 0), new PltPoint3(50, 5), new PltPoint3(150, 5), new PltPoint3(250, 0) });
 
@@ -39,20 +39,20 @@ namespace Tests.Canvas
             Assert.Equal(250, bands[2].End);
         }
 
-        // J23: TENETH text is the header, one d-command per point and the closing "@;".
+        // TENETH text is the header, one d-command per point and the closing "@;".
         [Fact]
-        public void J23_TenethCommand_WrapsPointCommands()
+        public void TenethCommand_WrapsPointCommands()
         {
             var cmd = new TenethPrintProvider().Command("IN;PU0,0;PD10,0,10,5;PU;");
 
             Assert.Equal(";:H A L0 ECN U U0,0;d0.00,0.00;d10.00,0.00;d10.00,5.00;@;", cmd);
         }
 
-        // J23: Gunner film text numbers the steps, writes every piece once (two outlines of one
+        // Gunner film text numbers the steps, writes every piece once (two outlines of one
         // pattern share an Id; an edge on a strip line goes to one strip) and marks a piece
         // carried over from an earlier step with its original step.
         [Fact]
-        public void J23_GunnerFormat_WritesStepsAndEachPieceOnce()
+        public void GunnerFormat_WritesStepsAndEachPieceOnce()
         {
             var p = new GunnerPrintProvider();
             var text = p.Format(p.Cut("PPP00000007,NAME a\r\nPP1P1)\r\nPP2 0,0\r\n100,0\r\n100,150\r\n0,150\r\n0,0\r\nPP2\r\n" +
@@ -68,27 +68,27 @@ namespace Tests.Canvas
         const string SquareAt0 = ";:H A L0 ECN U U0,0;d0.00,0.00;d100.00,0.00;d100.00,150.00;d0.00,150.00;d0.00,0.00";
         const string TriangleAt200 = "d200.00,0.00;d260.00,0.00;d230.00,60.00;d200.00,0.00;@;";
 
-        // J23: the TENETH page command writes the chosen pages where they lie; the strip width it
+        // the TENETH page command writes the chosen pages where they lie; the strip width it
         // hands on does not move them.
         [Fact]
-        public void J23_TenethPageCommand_KeepsPagesWhereTheyLie()
+        public void TenethPageCommand_KeepsPagesWhereTheyLie()
         {
             var cmd = new TenethPrintProvider().Command(TwoOutlines, 100, 0, 1, 3);
 
             Assert.Equal(SquareAt0 + ";@;;:H A L0 ECN U U0,0;" + TriangleAt200, cmd);
         }
 
-        // J23: outlines written in one TENETH strip keep their own places.
+        // outlines written in one TENETH strip keep their own places.
         [Fact]
-        public void J23_TenethStripCommand_KeepsEachOutlineWhereItLies()
+        public void TenethStripCommand_KeepsEachOutlineWhereItLies()
         {
             Assert.Equal(SquareAt0 + ";" + TriangleAt200, new TenethPrintProvider().Command(TwoOutlines, 1000, 0));
         }
 
-        // J23: Saga pad text moves each strip back by the strip width to the pad's left edge; the
+        // Saga pad text moves each strip back by the strip width to the pad's left edge; the
         // lead-in added to the split position does not move it further.
         [Fact]
-        public void J23_SagaPadCut_StartsEachStripAtThePadEdge()
+        public void SagaPadCut_StartsEachStripAtThePadEdge()
         {
             var text = CutHelper.SagaPadCut(TwoOutlines, 120, 0, 0, 1000, 50, 0, new System.Windows.Rect(), false);
 

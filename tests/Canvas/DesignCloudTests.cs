@@ -1,4 +1,4 @@
-// The design screen's cloud dialogs (J25) through their view models as the screen and the data
+// The design screen's cloud dialogs through their view models as the screen and the data
 // areas fill them, against the cloud stand-in: save to my data, comment and mark wrong, share a
 // catalogue file or a saved design. The windows are WPF and are followed through the code.
 using System;
@@ -51,10 +51,10 @@ namespace Tests.Canvas
             return result ?? (closed ? false : (bool?)null);
         }
 
-        // J25: the canvas saved as a new design with the tab's car, then updated under its id; the
+        // the canvas saved as a new design with the tab's car, then updated under its id; the
         // pattern comes back.
         [Fact]
-        public void J25_Save_AddThenUpdate()
+        public void Save_AddThenUpdate()
         {
             var tab = new ModuleItemCarInfoEx { Brands = new CarSourceInfo { SerieId = "s1", YearBegin = "2020" } };
             var add = new SaveUserDataViewModel(3) { FileName = "door copy", ReMark = "left", Data = DoorB64, Area = 0.77, setting = "1100,700", ModuleItem = tab };
@@ -70,10 +70,10 @@ namespace Tests.Canvas
             Assert.Empty(shown);
         }
 
-        // J25: without a name the dialog stays open and asks for one; an update of no design is
+        // without a name the dialog stays open and asks for one; an update of no design is
         // refused and told (nothing saved).
         [Fact]
-        public void J25_Save_NoNameAndRefusedUpdate()
+        public void Save_NoNameAndRefusedUpdate()
         {
             var vm = new SaveUserDataViewModel(3) { Data = DoorB64 };
             Assert.Null(Run(vm, vm.AddUserDataCmd));
@@ -84,10 +84,10 @@ namespace Tests.Canvas
             Assert.Equal(2, shown.Count);
         }
 
-        // J25: a comment on the catalogue file, trimmed, with its grade; marking wrong needs print
+        // a comment on the catalogue file, trimmed, with its grade; marking wrong needs print
         // numbers, and a refused one keeps the dialog open with the error shown.
         [Fact]
-        public void J25_Comment_SubmitAndPropose()
+        public void Comment_SubmitAndPropose()
         {
             var vm = new CommentViewModel { CommentType = 0, Type = 2, Grade = 4, ucarid = "f-1001", Content = " fits well " };
             Assert.True(Run(vm, vm.SubmitCmd));
@@ -102,10 +102,10 @@ namespace Tests.Canvas
             Assert.Single(shown);
         }
 
-        // J25: a catalogue file ("series/file") shared as a user version from the car list; a file
+        // a catalogue file ("series/file") shared as a user version from the car list; a file
         // the catalogue does not have is refused and the dialog stays open for another try.
         [Fact]
-        public void J25_Share_CatalogueFile()
+        public void Share_CatalogueFile()
         {
             DataShareViewModel Open(string file)
             {
@@ -131,9 +131,9 @@ namespace Tests.Canvas
             Assert.Equal(count + 1, cloud.Server.Shares.Count);
         }
 
-        // J25: a saved design shared from my data with the part it fits (the parts list).
+        // a saved design shared from my data with the part it fits (the parts list).
         [Fact]
-        public void J25_Share_SavedDesignWithPart()
+        public void Share_SavedDesignWithPart()
         {
             var saved = UserDataBll.Instance.UserDataAdd(new UserDataInput { title = "shared hood", data = DoorB64 });
             var vm = new DataShareViewModel((int)EnumCarDataSourceType.搜索结果文件)

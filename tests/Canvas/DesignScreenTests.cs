@@ -1,4 +1,4 @@
-// Design screen (J20-J22). DesignUserCtrl, DesignViewModel and the dialog windows hold KPolygon and
+// Design screen. DesignUserCtrl, DesignViewModel and the dialog windows hold KPolygon and
 // WPF members that Mono cannot load, so the setting dialogs run here through their view models the
 // way the screen's handlers drive them (values in, confirm, the value read back), and the screen's
 // texts through its lookup; drawing and editing on the canvas are followed through the code.
@@ -27,10 +27,10 @@ namespace Tests.Canvas
             return result;
         }
 
-        // J22: rectangle size with the ratio locked: a typed side stays as typed and the ratio
+        // rectangle size with the ratio locked: a typed side stays as typed and the ratio
         // (height/width) follows it, either side; a new ratio keeps the shorter side.
         [Fact]
-        public void J22_RectSize_RatioFollowsEitherSide()
+        public void RectSize_RatioFollowsEitherSide()
         {
             var vm = new SettingRectSizeViewModel { ReloadWidth = 40, ReloadHeight = 10 };
             vm.SetValue(40, 10);
@@ -49,10 +49,10 @@ namespace Tests.Canvas
             Assert.Equal(("20", "20"), (vm.WidthStr, vm.HeightStr));
         }
 
-        // J22: confirm closes the size dialog with OK only for two positive sizes; reload puts back
+        // confirm closes the size dialog with OK only for two positive sizes; reload puts back
         // the size it opened with.
         [Fact]
-        public void J22_RectSize_ConfirmAndReload()
+        public void RectSize_ConfirmAndReload()
         {
             var vm = new SettingRectSizeViewModel { ReloadWidth = 40, ReloadHeight = 10 };
             vm.SetValue(40, 10);
@@ -67,9 +67,9 @@ namespace Tests.Canvas
             Assert.Equal((40.0, 10.0), (vm.GetWidth(), vm.GetHeight()));
         }
 
-        // J22: the panel dialog keeps sizes above its maximum or not positive from the canvas.
+        // the panel dialog keeps sizes above its maximum or not positive from the canvas.
         [Fact]
-        public void J22_Panel_Ranges()
+        public void Panel_Ranges()
         {
             var vm = new SettingPanelViewModel { MaxWidth = 5000, MaxHeigh = 5000 };
             vm.SetValue(6000, 1000);
@@ -81,9 +81,9 @@ namespace Tests.Canvas
             Assert.Equal((1520.0, 5000.0), (vm.GetWidth(), vm.GetHeight()));
         }
 
-        // J22: the arc type picked is the one confirmed; a radius of 0 keeps the dialog open.
+        // the arc type picked is the one confirmed; a radius of 0 keeps the dialog open.
         [Fact]
-        public void J22_Arc_TypeAndRadius()
+        public void Arc_TypeAndRadius()
         {
             var vm = new SettingArcViewModel();
             var sector = vm.TypeOptions[1];
@@ -100,10 +100,10 @@ namespace Tests.Canvas
 
     public class DesignSettingTests
     {
-        // J20: the screen's own settings (recent patterns, the view an open left) are written and
+        // the screen's own settings (recent patterns, the view an open left) are written and
         // read back.
         [Fact]
-        public void J20_Settings_WrittenAndReadBack()
+        public void Settings_WrittenAndReadBack()
         {
             VMSettingVehicleInfo.FilePath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName());
             VMSettingInfo.vinfo.RecentFileList.Insert(0, "<>?door");
@@ -118,13 +118,13 @@ namespace Tests.Canvas
         }
     }
 
-    // J20: the screen's texts come from its own language file, beside the Frame's, in the language
+    // the screen's texts come from its own language file, beside the Frame's, in the language
     // in use (the language tests switch it, so these run in their collection).
     [Collection("cloud")]
     public class DesignScreenTextTests
     {
         [Fact]
-        public void J20_ScreenTexts_FromTheCanvasFile()
+        public void ScreenTexts_FromTheCanvasFile()
         {
             LanguageHelper.Culture = new CultureInfo("en-US");
             Assert.Equal("Copy", CanvasView.LangRD.R_CanvasView("canvasview12"));

@@ -1,4 +1,4 @@
-// Canvas core (J20, J21): line segments and undo of grouped edits.
+// Canvas core: line segments and undo of grouped edits.
 using System.Collections.Generic;
 using CanvasView.EditMudle;
 using CanvasView.LineMode;
@@ -8,9 +8,9 @@ namespace Tests.Canvas
 {
     public class GeometryTests
     {
-        // J21: crossing point, distances to a segment and the span test.
+        // crossing point, distances to a segment and the span test.
         [Fact]
-        public void J21_LineSegment_IntersectionDistanceAndSpan()
+        public void LineSegment_IntersectionDistanceAndSpan()
         {
             var seg = new KLineSegment(0, 0, 4, 0);
 
@@ -35,9 +35,9 @@ namespace Tests.Canvas
             public void UnExcute() => log.Add("undo " + name);
         }
 
-        // J20: a grouped edit runs its steps in order and undoes them last first.
+        // a grouped edit runs its steps in order and undoes them last first.
         [Fact]
-        public void J20_ActionGroup_UndoesInReverseOrder()
+        public void ActionGroup_UndoesInReverseOrder()
         {
             var log = new List<string>();
             var group = new ActionGroup(new Step(log, "a"), new Step(log, "b"));

@@ -1,4 +1,4 @@
-// Canvas core (J20, J21, J23): pattern text, point lists, strips, command text. These run under
+// Canvas core: pattern text, point lists, strips, command text. These run under
 // Mono, so they stay on the plot model (PltGraph3/PltPoint3), line segments and Clipper paths;
 // KPoint/KPolygon need PresentationFramework at load time and are not touched here.
 using System.Collections.Generic;
@@ -15,10 +15,10 @@ namespace Tests.Canvas
 
         static double[] Xy(PltGraph3 g) => g.SelectMany(p => new[] { p.X, p.Y }).ToArray();
 
-        // J20: each P1 block becomes one graph (last block first), shifted so the drawing starts
+        // each P1 block becomes one graph (last block first), shifted so the drawing starts
         // at (0,0); the writer gives the numbered "P{n}) x,y," form back.
         [Fact]
-        public void J20_PatternText_ParsesBlocksAndWritesThemBack()
+        public void PatternText_ParsesBlocksAndWritesThemBack()
         {
             var graphs = PltHelper3.GetGraphs(Pattern);
 
@@ -32,9 +32,9 @@ namespace Tests.Canvas
             Assert.Contains("P4) 0,0,", text);
         }
 
-        // J20: mirror, move and rotate change the given points in place.
+        // mirror, move and rotate change the given points in place.
         [Fact]
-        public void J20_PointList_MirrorMoveRotate()
+        public void PointList_MirrorMoveRotate()
         {
             var pts = new List<PltPoint3> { new PltPoint3(0, 0), new PltPoint3(10, 0), new PltPoint3(10, 2) };
 
@@ -51,9 +51,9 @@ namespace Tests.Canvas
             Assert.Equal(0, pts.Min(p => p.X), 6);
         }
 
-        // J21: a point inside an outline, on its edge and outside it.
+        // a point inside an outline, on its edge and outside it.
         [Fact]
-        public void J21_PointContains_CountsOnlyTheInside()
+        public void PointContains_CountsOnlyTheInside()
         {
             var square = new List<PltPoint3> { new PltPoint3(0, 0), new PltPoint3(10, 0), new PltPoint3(10, 10), new PltPoint3(0, 10) };
             Assert.True(PltHelper3.PointContains(new PltPoint3(5, 5), square));

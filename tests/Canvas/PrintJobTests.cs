@@ -1,4 +1,4 @@
-// Cut a design on a cutter (J23) through the print window's view model as its window drives it:
+// Cut a design on a cutter through the print window's view model as its window drives it:
 // cutters from the cloud stand-in, the design's pattern text, a port, Print. The port is a FIFO
 // read by the cutter stand-in (a pty's stand-in under Mono); the window, the canvas and the
 // KPolygon families are followed through the code.
@@ -48,20 +48,20 @@ namespace Tests.Canvas
             return vm;
         }
 
-        // J23: once the customer's record is stored (UserInfoCache.LoadData at sign-in, whose
+        // once the customer's record is stored (UserInfoCache.LoadData at sign-in, whose
         // message box keeps it from loading under Mono), the print modes are the families the
         // tenant's switches allow.
         [Fact]
-        public void J23_PrintModes_FollowTheTenantOnceSignedIn()
+        public void PrintModes_FollowTheTenantOnceSignedIn()
         {
             SessionContext.Instance.CustomerInfoEntity = CustomerBll.Instance.GetCustomerInfo();
             Assert.Equal(new[] { "HPGL", "Summa", "Graphtec", "DMPL", "TENETH", "Saga", "Saga pad", "Gunner" }, SelectPrintWindowViewModel.PrintModes());
         }
 
-        // J23: the first cutter's settings (1016 dpi, 0.5 mm seal line) shape the plot text, which
+        // the first cutter's settings (1016 dpi, 0.5 mm seal line) shape the plot text, which
         // reaches the cutter at the port; the print is recorded with the design and its car.
         [Fact]
-        public void J23_Print_ReachesTheCutterAndIsRecorded()
+        public void Print_ReachesTheCutterAndIsRecorded()
         {
             File.Delete(port);
             Process.Start("mkfifo", port).WaitForExit();
@@ -83,10 +83,10 @@ namespace Tests.Canvas
             }
         }
 
-        // J23: the print mode picks the family's builder, in strips of the step (mm at the
+        // the print mode picks the family's builder, in strips of the step (mm at the
         // cutter's resolution); a part of the strips cuts only those.
         [Fact]
-        public void J23_Command_FamilyOfTheMode()
+        public void Command_FamilyOfTheMode()
         {
             var vm = Started();
             vm.SealEnable = false;
@@ -105,9 +105,9 @@ namespace Tests.Canvas
             Assert.Single(vm.Command(graphs).Split('\n'), l => l.TrimEnd('\r').EndsWith("YS"));
         }
 
-        // J23: an expired account is refused by the quota check: nothing is cut or recorded.
+        // an expired account is refused by the quota check: nothing is cut or recorded.
         [Fact]
-        public void J23_Print_RefusedQuota_CutsNothing()
+        public void Print_RefusedQuota_CutsNothing()
         {
             var vm = Started();
             vm.Port = port;
@@ -119,10 +119,10 @@ namespace Tests.Canvas
             Assert.Equal(CanvasView.LangRD.R_CanvasView("print_Quota"), shown.Last());
         }
 
-        // J23: strips chosen that hold no outline (the gap between the two at 50 mm strips) send
+        // strips chosen that hold no outline (the gap between the two at 50 mm strips) send
         // nothing and record nothing.
         [Fact]
-        public void J23_Print_EmptyStrips_CutsNothing()
+        public void Print_EmptyStrips_CutsNothing()
         {
             var vm = Started();
             vm.Port = port;
@@ -136,9 +136,9 @@ namespace Tests.Canvas
             Assert.Equal(CanvasView.LangRD.R_CanvasView("print_NoStrip"), shown.Last());
         }
 
-        // J23: a port that cannot be written is reported and the print is not recorded.
+        // a port that cannot be written is reported and the print is not recorded.
         [Fact]
-        public void J23_Print_PortMissing_NotRecorded()
+        public void Print_PortMissing_NotRecorded()
         {
             var vm = Started();
             vm.Port = port + ".gone";
@@ -148,10 +148,10 @@ namespace Tests.Canvas
             Assert.StartsWith(CanvasView.LangRD.R_CanvasView("print_PortFailed") + ": ", shown.Last());
         }
 
-        // J23: the port check stays in force: a running program whose name marks a capture
+        // the port check stays in force: a running program whose name marks a capture
         // printer (XPS) stops the cut before the port is written.
         [Fact]
-        public void J23_Print_CaptureProgramRunning_Refused()
+        public void Print_CaptureProgramRunning_Refused()
         {
             var program = Path.Combine(Path.GetTempPath(), "XPS-Writer");
             File.Copy("/bin/sleep", program, true);

@@ -1,4 +1,4 @@
-// Draft recovery (J26) through the session the design screen keeps and the repository its draft
+// Draft recovery through the session the design screen keeps and the repository its draft
 // list reads: the screen (DesignUserCtrl) and the list window are WPF and are followed through the
 // code; here a draft is written as the screen's captures write it, found as the shell's start finds
 // it, read back, and deleted as the list's delete does. The files stay protected (DPAPI).
@@ -42,10 +42,10 @@ namespace Tests.Canvas
             return found;
         }
 
-        // J26: the opened pattern is the baseline (no draft); an edit writes a Pending draft, which
+        // the opened pattern is the baseline (no draft); an edit writes a Pending draft, which
         // the start finds and reads back whole, protected on disk; deleting it leaves none pending.
         [Fact]
-        public void J26_Draft_WriteListReadDelete()
+        public void Draft_WriteListReadDelete()
         {
             var session = new CanvasRecoverySession();
             session.InitializeBaseline(Draft("d1", Door));
@@ -64,10 +64,10 @@ namespace Tests.Canvas
             Assert.False(CanvasRecoveryStartup.HasDeferredDrafts);
         }
 
-        // J26: a save commits the draft (not offered again); a close with the content back at the
+        // a save commits the draft (not offered again); a close with the content back at the
         // baseline needs no prompt and drops the draft of the edits undone; edits keep the prompt.
         [Fact]
-        public void J26_Session_CommitAndFinalCapture()
+        public void Session_CommitAndFinalCapture()
         {
             var session = new CanvasRecoverySession();
             session.InitializeBaseline(Draft("d2", Door));
@@ -84,10 +84,10 @@ namespace Tests.Canvas
             Assert.Empty(Pending(0));
         }
 
-        // J26: a current draft that no longer reads (cut short by a crash) gives way to the one
+        // a current draft that no longer reads (cut short by a crash) gives way to the one
         // before it; another user's drafts and a draft of no user are not listed.
         [Fact]
-        public void J26_Repository_PreviousGenerationAndOwnUserOnly()
+        public void Repository_PreviousGenerationAndOwnUserOnly()
         {
             CanvasRecoveryRepository.Save(Draft("d3", "first"));
             CanvasRecoveryRepository.Save(Draft("d3", "second"));

@@ -1,6 +1,6 @@
-// Home pages and settings (J10-J12) through their view-models, as the shell opens them, against
-// the cloud stand-in. The user info and coupon view-models (J8, J9) hold Visibility fields, the
-// payment window's data (J13) and the image viewer (J14) BitmapImage ones, which Mono cannot load:
+// Home pages and settings through their view-models, as the shell opens them, against
+// the cloud stand-in. The user info and coupon view-models hold Visibility fields, the
+// payment window's data and the image viewer BitmapImage ones, which Mono cannot load:
 // their Bll calls are tested in tests/Business and the rest is followed through the code.
 using System;
 using System.Collections.Generic;
@@ -37,9 +37,9 @@ namespace Tests.Frame
 
         static bool Until(Func<bool> done) => SpinWait.SpinUntil(done, 10000);
 
-        // J10: the first page of the points log; an account with no log resets the page to 0.
+        // the first page of the points log; an account with no log resets the page to 0.
         [Fact]
-        public void J10_PointsLog_FirstPage_EmptyLogResetsThePage()
+        public void PointsLog_FirstPage_EmptyLogResetsThePage()
         {
             cloud.SignIn();
             var vm = new AccountLogListViewModel();
@@ -52,10 +52,10 @@ namespace Tests.Frame
             Assert.Equal(0, vm.CurrentPage);
         }
 
-        // J11: the logs of the client's folder are zipped, sent, recorded under the zip's hash, and
+        // the logs of the client's folder are zipped, sent, recorded under the zip's hash, and
         // the page goes back.
         [Fact]
-        public void J11_UploadLog_ZipsSendsAndRecordsTheLogs()
+        public void UploadLog_ZipsSendsAndRecordsTheLogs()
         {
             cloud.SignIn();
             var dir = UseLogFolder();
@@ -79,9 +79,9 @@ namespace Tests.Frame
             }
         }
 
-        // J11: with no log nothing is sent; a refused upload stays on the page with its message.
+        // with no log nothing is sent; a refused upload stays on the page with its message.
         [Fact]
-        public void J11_UploadLog_NoLogOrRefusedUpload_StaysWithTheMessage()
+        public void UploadLog_NoLogOrRefusedUpload_StaysWithTheMessage()
         {
             UseLogFolder();
             try
@@ -107,10 +107,10 @@ namespace Tests.Frame
             }
         }
 
-        // J12: no print unit is refused; a saved choice is read back, the unit applied to the
+        // no print unit is refused; a saved choice is read back, the unit applied to the
         // program's settings and the new language sent to the shell.
         [Fact]
-        public void J12_Settings_SavedReadBackAndApplied()
+        public void Settings_SavedReadBackAndApplied()
         {
             cloud.SignIn();
             var vm = new IndexViewModel();

@@ -1,8 +1,8 @@
-// Sign-in window (J4, J6) against the cloud stand-in. LoginViewModel, RegistViewModel and
+// Sign-in window against the cloud stand-in. LoginViewModel, RegistViewModel and
 // AccountViewModel hold WPF fields (ImageSource, Visibility, BitmapImage) that Mono cannot load, so
-// log in, register and device code (J2, J3, J5) are tested at LoginBll, the layer their commands
+// log in, register and device code are tested at LoginBll, the layer their commands
 // call (tests/Business); the reset panel (ForgetViewModel) and the language service run here as
-// the program joins them; the shell's module menu (J7) from the module list it is built from.
+// the program joins them; the shell's module menu from the module list it is built from.
 using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
@@ -28,9 +28,9 @@ namespace Tests.Frame
             this.cloud = cloud;
         }
 
-        // J4: the e-mail reset panel gets a code to the address; a wrong code leaves the password as it was.
+        // the e-mail reset panel gets a code to the address; a wrong code leaves the password as it was.
         [Fact]
-        public void J4_Reset_ByEmail()
+        public void Reset_ByEmail()
         {
             var vm = new ForgetViewModel();
             vm.EmailLoad("shop2@example.com");
@@ -44,9 +44,9 @@ namespace Tests.Frame
             Assert.True(LoginBll.Instance.UpdatePassword(new FindPwdInput { Email = "shop2@example.com", Code = sent, Password = "shop2pass" }));
         }
 
-        // J6: switching the language switches the screen texts.
+        // switching the language switches the screen texts.
         [Fact]
-        public void J6_Language_Switch()
+        public void Language_Switch()
         {
             var culture = new ChangeCultureServer();
             culture.ChangeCulture(new CultureInfo("en-US"));
@@ -55,9 +55,9 @@ namespace Tests.Frame
             Assert.Equal("登录", LanguageHelper.GetString("_Login"));
         }
 
-        // J7: the shell keeps one menu entry per ParameterConvert, one per area, each shown in the language in use.
+        // the shell keeps one menu entry per ParameterConvert, one per area, each shown in the language in use.
         [Fact]
-        public void J7_ModuleMenu_OneEntryPerAreaInTheLanguage()
+        public void ModuleMenu_OneEntryPerAreaInTheLanguage()
         {
             cloud.SignIn();
             // UserInfoCache.LoadData's call (its failure message box needs PresentationFramework)

@@ -1,4 +1,4 @@
-// J27: interpreter values hold a number and convert it, unchecked (To*) and checked (Conv_ovf),
+// Interpreter values hold a number and convert it, unchecked (To*) and checked (Conv_ovf),
 // report their type code and take their evaluation-stack form.
 using System;
 using Xunit;
@@ -9,7 +9,7 @@ namespace Tests.IlValues
 {
     public class ConversionTests
     {
-        [Fact] // J27: To* and SetValue are unchecked casts: sign extension, low bits kept, fraction dropped
+        [Fact] // To* and SetValue are unchecked casts: sign extension, low bits kept, fraction dropped
         public void ToConversionsWrapInsteadOfThrowing()
         {
             Assert.Equal(4294967295u, new A.SByteValue(-1).ToUInt32());
@@ -24,7 +24,7 @@ namespace Tests.IlValues
             Assert.Equal(uint.MaxValue - 1, u.ToUInt32());
         }
 
-        [Fact] // J27: Conv_ovf in range returns a value of the requested type
+        [Fact] // Conv_ovf in range returns a value of the requested type
         public void ConvOvfReturnsTheRequestedType()
         {
             Assert.Equal((object)5L, new Il.UInt64Value(5).Conv_ovf(typeof(long), true));
@@ -33,7 +33,7 @@ namespace Tests.IlValues
             Assert.Equal((object)-3L, new A.SingleValue(-3.5f).Conv_ovf(typeof(long), false));
         }
 
-        [Fact] // J27: Conv_ovf throws OverflowException when the value does not fit
+        [Fact] // Conv_ovf throws OverflowException when the value does not fit
         public void ConvOvfThrowsWhenTheValueDoesNotFit()
         {
             Assert.Throws<OverflowException>(() => new Il.UInt64Value(ulong.MaxValue).Conv_ovf(typeof(long), true));
@@ -41,19 +41,19 @@ namespace Tests.IlValues
             Assert.Throws<OverflowException>(() => new A.Int64Holder(-1).Conv_ovf(typeof(uint), true));
         }
 
-        [Fact] // J27: Conv_ovf to a native int gives an IntPtr
+        [Fact] // Conv_ovf to a native int gives an IntPtr
         public void ConvOvfToANativeIntGivesAnIntPtr()
         {
             Assert.Equal((object)new IntPtr(5), new A.UInt32Value(5).Conv_ovf(typeof(IntPtr), true));
         }
 
-        [Fact] // J27: Conv_ovf to a target it has no arm for throws ArgumentException
+        [Fact] // Conv_ovf to a target it has no arm for throws ArgumentException
         public void ConvOvfRejectsAnUnsupportedTarget()
         {
             Assert.Throws<ArgumentException>(() => new A.UInt32Value(1).Conv_ovf(typeof(float), false));
         }
 
-        [Fact] // J27: narrow values report their own type code and widen to int32 on the stack
+        [Fact] // narrow values report their own type code and widen to int32 on the stack
         public void NarrowValuesWidenToInt32OnTheStack()
         {
             var b = new A.ByteValue(200);
@@ -66,7 +66,7 @@ namespace Tests.IlValues
 
         public class Box { public int X; }
 
-        [Fact] // J27: FieldCopyValue.Clone copies the held object; ObjectValue.Clone shares it
+        [Fact] // FieldCopyValue.Clone copies the held object; ObjectValue.Clone shares it
         public void CloneCopiesOrShares()
         {
             var box = new Box { X = 1 };

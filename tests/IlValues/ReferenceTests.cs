@@ -1,4 +1,4 @@
-// J27: references that write through (array slot, field, struct in a slot, another value), a
+// References that write through (array slot, field, struct in a slot, another value), a
 // type-only reference, pointer and native-int values, and a method's entry address.
 using System;
 using System.Reflection;
@@ -15,7 +15,7 @@ namespace Tests.IlValues
 
         public class Box { public int X; }
 
-        [Fact] // J27: an array slot converts to the element type before storing
+        [Fact] // an array slot converts to the element type before storing
         public void ArraySlotReferenceStoresIntoTheArray()
         {
             var chars = new char[2];
@@ -23,7 +23,7 @@ namespace Tests.IlValues
             Assert.Equal('A', chars[1]);
         }
 
-        [Fact] // J27: a field reference writes the field of the held object and reads it back
+        [Fact] // a field reference writes the field of the held object and reads it back
         public void FieldReferenceWritesTheHeldObject()
         {
             var box = new Box();
@@ -35,7 +35,7 @@ namespace Tests.IlValues
             Assert.Equal(7, field.Value());
         }
 
-        [Fact] // J27: a field of a struct in an array slot is written back into the array
+        [Fact] // a field of a struct in an array slot is written back into the array
         public void StructFieldInAnArraySlotIsWrittenBack()
         {
             var cells = new Cell[2];
@@ -43,7 +43,7 @@ namespace Tests.IlValues
             Assert.Equal(7, cells[1].X);
         }
 
-        [Fact] // J27: a reference to another value writes through to it
+        [Fact] // a reference to another value writes through to it
         public void ReferenceToAValueWritesThrough()
         {
             var target = new Il.UInt32Value(0);
@@ -51,7 +51,7 @@ namespace Tests.IlValues
             Assert.Equal(uint.MaxValue, target.ToUInt32());
         }
 
-        [Fact] // J27: a type-only reference reports its type and refuses every access
+        [Fact] // a type-only reference reports its type and refuses every access
         public void TypeOnlyReferenceRefusesAccess()
         {
             var r = new Il.TypeOnlyValue(typeof(int));
@@ -60,7 +60,7 @@ namespace Tests.IlValues
             Assert.Throws<InvalidOperationException>(() => r.SetValue(1));
         }
 
-        [Fact] // J27: a reference to a number and the type-only references of App and Elf report a type
+        [Fact] // a reference to a number and the type-only references of App and Elf report a type
         public void ReferencesReportTheirType()
         {
             Assert.Equal(typeof(uint), new Il.ChildValue(new Il.UInt32Value(1), 0).Type());
@@ -68,7 +68,7 @@ namespace Tests.IlValues
             Assert.Equal(typeof(string), new TypeReference(typeof(string)).Type());
         }
 
-        [Fact] // J27: a boxed unmanaged pointer reads as its address, numerically and as void*; a typed pointer reads its target
+        [Fact] // a boxed unmanaged pointer reads as its address, numerically and as void*; a typed pointer reads its target
         public unsafe void PointerValuesReadTheAddress()
         {
             var boxed = Pointer.Box((void*)0x1234, typeof(byte*));
@@ -80,7 +80,7 @@ namespace Tests.IlValues
             Assert.Equal((object)c, new ValueModel.PointerValue((IntPtr)(&c), typeof(char)).Value());
         }
 
-        [Fact] // J27: an IntPtr is a signed native int; its truth is non-zero
+        [Fact] // an IntPtr is a signed native int; its truth is non-zero
         public void IntPtrValueIsASignedNativeInt()
         {
             var minusOne = new PointerValue(new IntPtr(-1));
@@ -90,7 +90,7 @@ namespace Tests.IlValues
             Assert.Equal((object)-1, minusOne.Conv_ovf(typeof(int), false));
         }
 
-        [Fact] // J27: a method value gives the method's native entry address
+        [Fact] // a method value gives the method's native entry address
         public void MethodValueGivesTheEntryAddress()
         {
             var method = typeof(ReferenceTests).GetMethod(nameof(MethodValueGivesTheEntryAddress));

@@ -1,5 +1,5 @@
 /*
- * The design screen and my cloud data (J25): SaveCommand (and the close prompt) opens
+ * The design screen and my cloud data: SaveCommand (and the close prompt) opens
  * SaveUserDataWin over a SaveUserDataViewModel holding the canvas as pattern text (Base64, as the
  * server keeps designs); a design opened from my data, or saved here before, is updated, any design
  * can be saved as a new one (with the car it came from). CommentCommand and ProposeCommand open

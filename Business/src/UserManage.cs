@@ -99,7 +99,7 @@ namespace Business
                 // matches, so every claim type must name one of these properties.
                 var p = properies.Single(x => x.Name == claimLine.Type);
                 var type = p.PropertyType;
-                var value = type == typeof(Guid) ? (object)Guid.Parse(Convert.ToString(claimLine.Value)) : Convert.ChangeType(claimLine.Value, type);
+                var value = type == typeof(Guid) ? (object)Guid.Parse(claimLine.Value) : Convert.ChangeType(claimLine.Value, type);
                 // The value goes through the property setter and lands in its backing field.
                 p.SetValue(this, value, null);
             }

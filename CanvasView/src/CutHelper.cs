@@ -37,8 +37,7 @@ namespace CanvasView
             var print = new TenethPrintProvider();
             // Graphs are copied first, so the splitter works on its own list rather than the
             // caller's; start and end play no part in the split.
-            var result = print.Fragment(graps.Select(it => it.Copy()).ToList(), steps);
-            return result;
+            return print.Fragment(graps.Select(it => it.Copy()).ToList(), steps);
 
         }
 

@@ -1417,9 +1417,8 @@ namespace CanvasView
                 lst.Add(new PointD(((val.MachineX - (View.X * 1000)) / 0.0127) * 0.00565, (((val.MachineY - (View.Y * 1000)) / 0.0127)) * 0.00565));
             }
 
-            var s = SvgHelper.CreateGroupChildString(PolygonClipper.Instance().Union(PolygonClipper.Instance()
+            return SvgHelper.CreateGroupChildString(PolygonClipper.Instance().Union(PolygonClipper.Instance()
                 .TranslateCut(lst)));
-            return s;
         }
         #endregion
         #region 判定重叠

@@ -28,8 +28,7 @@ namespace CanvasView
                 // Each graph gets the strip width before splitting.
                 item.Steps = steps;
             }
-            var result = Fragment(graps, steps);
-            return result;
+            return Fragment(graps, steps);
         }
         /// <summary>
         /// 图形分切
@@ -78,8 +77,7 @@ namespace CanvasView
         {
             var print = new SplitPrint();
             // func, when given, is passed through to SplitPrint.
-            var cmd = print.Command(content, steps, height, func);
-            return cmd;
+            return print.Command(content, steps, height, func);
         }
 
         /// <summary>
@@ -135,8 +133,7 @@ namespace CanvasView
 
             var print = new SplitPrint();
             // splitX, splitY and func go to SplitPrint unchanged.
-            var cmd = print.Command(fragments, splitX, splitY, func);
-            return cmd;
+            return print.Command(fragments, splitX, splitY, func);
         }
     }
 }

@@ -53,10 +53,9 @@ public sealed partial class ConvertedValue : NumericValue
     /// </returns>
     public override RuntimeValue Clone()
     {
-        var value = _value;
         // Going through the constructor means the copy gets its own _inner, built again by
         // FromBoxedPointer from the same _value, rather than sharing this instance's.
-        return new ConvertedValue(value, _type);
+        return new ConvertedValue(_value, _type);
     }
 
     /// <summary>

@@ -65,8 +65,7 @@ public sealed class FieldAccessValue : ReferenceValue
         // The holder's value is fetched at each read, so the field always comes from its current
         // state.
         var value = instance.Value();
-        var result1 = field.GetValue(value);
-        return result1;
+        return field.GetValue(value);
     }
 
     /// <summary>

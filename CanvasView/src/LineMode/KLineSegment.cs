@@ -667,8 +667,7 @@ namespace CanvasView.LineMode
                 {
                     intPt[0] = p1;
                     intPt[1] = p2;
-                    var param = ComputeCollinearIntersection(p1, p2, q1, q2);
-                    return param;
+                    return ComputeCollinearIntersection(p1, p2, q1, q2);
                 }
 
                 return DoIntersect;
@@ -761,8 +760,7 @@ namespace CanvasView.LineMode
                 // HCoordinate.Intersection throws ArgumentException when the crossing point is not
                 // finite, which includes parallel lines. The message goes to the debug output and
                 // the caller gets null.
-                var coord = HCoordinate.Intersection(p1, p2, q1, q2);
-                return coord;
+                return HCoordinate.Intersection(p1, p2, q1, q2);
             }
             catch (ArgumentException ex)
             {
@@ -869,9 +867,7 @@ namespace CanvasView.LineMode
                 return false;
             }
             var other = (KLineSegment)o;
-            var ret = p0.Equals(other.p0) && p1.Equals(other.p1);
-
-            return ret;
+            return p0.Equals(other.p0) && p1.Equals(other.p1);
         }
 
         /// <summary>

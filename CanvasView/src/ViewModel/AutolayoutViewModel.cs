@@ -320,8 +320,7 @@ namespace CanvasView.ViewModel
                 else
                 {
                     // The amount always shows two decimals; for example, 12.5 is shown as "12.50".
-                    var str = string.Format(LangRD.R_CanvasView("AlyBalanceLimitDescript"), Balance.Balance.ToString("0.00"));
-                    return str;
+                    return string.Format(LangRD.R_CanvasView("AlyBalanceLimitDescript"), Balance.Balance.ToString("0.00"));
                 }
             }
         }
@@ -336,8 +335,7 @@ namespace CanvasView.ViewModel
                 }
                 else
                 {
-                    var str = string.Format(LangRD.R_CanvasView("AlyBalanceUnLimitDescript"), Balance.ExpireTime.ToString());
-                    return str;
+                    return string.Format(LangRD.R_CanvasView("AlyBalanceUnLimitDescript"), Balance.ExpireTime.ToString());
                 }
             }
         }

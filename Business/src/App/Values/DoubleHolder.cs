@@ -37,9 +37,7 @@ namespace App.Values
         {
             double init = this.value;
 
-            var result = (SByte)(init);
-
-            return result;
+            return (SByte)init;
 
         }
 
@@ -47,8 +45,7 @@ namespace App.Values
         {
             double flag = value;
 
-            var result = (Int16)(flag);
-            return result;
+            return (Int16)flag;
         }
 
         public override Int64 ToInt64()

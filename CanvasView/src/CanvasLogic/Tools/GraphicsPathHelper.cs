@@ -31,8 +31,7 @@ namespace CanvasView.CanvasLogic.Tools
             var distpolypoint = DataFormateHelper.distinctDis(res.ToList(), 0.1f);
             var rpush = distpolypoint.Select(pp => new PointF((float)pp.X, (float)pp.Y)).ToList();
             var ply = gl.LogicController.MiddleLibHelper.MidPointHelperAlgorithms.RepairPolygon(rpush);
-            var cp = ply.Select(pp => new PointF((float)pp.X, (float)pp.Y)).ToList();
-            return cp;
+            return ply.Select(pp => new PointF((float)pp.X, (float)pp.Y)).ToList();
         }
     }
 }

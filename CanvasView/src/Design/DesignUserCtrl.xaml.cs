@@ -53,8 +53,8 @@ namespace CanvasView.Design
         /// </summary>
         private CanvasRecoverySession recoverySession;
         /// <summary>
-        /// Fires every 30 seconds and captures a draft whenever IsWork is true, whether or not
-        /// anything was edited.
+        /// Fires every CanvasRecoveryOptions.IntervalSeconds (30) seconds and captures a draft
+        /// whenever IsWork is true, whether or not anything was edited.
         /// </summary>
         private DispatcherTimer recoveryTimer;
         /// <summary>
@@ -292,7 +292,7 @@ namespace CanvasView.Design
         private void StartRecoveryTracking()
         {
             this.SubscribeRecoveryViewModel();
-            this.recoveryTimer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(30) };
+            this.recoveryTimer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(CanvasRecoveryOptions.IntervalSeconds) };
             this.recoveryTimer.Tick += (sender, args) =>
             {
                 if (this.IsWork)

@@ -253,16 +253,14 @@ namespace CanvasView.Design
         /// </summary>
         private void DesignUserCtrl_Loaded(object sender, RoutedEventArgs e)
         {
+            // Unloaded drops the timers, so every load without them starts tracking again.
+            if (this.recoveryTimer == null)
+                this.StartRecoveryTracking();
             if (this.isFirst)
             {
                 var lastws = new System.Drawing.Size((int)(this.ActualWidth + 200), (int)this.ActualHeight);
-                this.StartRecoveryTracking();
                 this.vm.Loaded(lastws);
                 this.isFirst = false;
-            }
-            else if (this.recoveryTimer == null)
-            {
-                this.StartRecoveryTracking();
             }
 
             // This runs on every load, not just the first, so each re-show updates the flow state

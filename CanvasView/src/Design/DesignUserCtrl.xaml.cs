@@ -1021,8 +1021,7 @@ namespace CanvasView.Design
             size.Unit = this.vm.UnitName;
             size.ReloadWidth = Math.Round(this.vm.ToUnit(sel.Max(p => p.Right) - sel.Min(p => p.X)), 2);
             size.ReloadHeight = Math.Round(this.vm.ToUnit(sel.Max(p => p.Bottom) - sel.Min(p => p.Y)), 2);
-            size.SetValue(size.ReloadWidth, size.ReloadHeight);
-            if (size.ReloadWidth > 0) size.Ratio = size.ReloadHeight / size.ReloadWidth;
+            size.ReloadDataCmd.Execute(null);
             if (win.ShowDialog() == true)
                 this.vm.ResizeSelection(this.vm.FromUnit(size.GetWidth()), this.vm.FromUnit(size.GetHeight()));
         }

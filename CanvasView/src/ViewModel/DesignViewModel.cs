@@ -287,13 +287,7 @@ namespace CanvasView.ViewModel
                 CanvasLaversNum++;
                 polys.ForEach(p => canvasView.Children.Add(p));
             }
-            var all = CopyList;
-            if (all.Count > 0)
-            {
-                PanelWidth = Math.Max(PanelWidth, all.Max(p => p.Right));
-                PanelHeight = Math.Max(PanelHeight, all.Max(p => p.Bottom));
-            }
-            RefreshView();
+            SetPanel(PanelWidth, PanelHeight);
             EditArta().Execute(null);
         }
 

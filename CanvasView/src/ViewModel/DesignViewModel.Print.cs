@@ -4,10 +4,8 @@
  * the screen's tab: SourceId, SourceNo, SourceType, CarFileIds) and the print modes the tenant
  * allows.
  */
-using CanvasView.Design;
 using CanvasView.Design.View;
 using Common;
-using SKIN.BaseControl;
 using System.Collections.Generic;
 using System.Windows;
 
@@ -22,7 +20,7 @@ namespace CanvasView.ViewModel
                 MessageService.Show(LangRD.R_CanvasView("canvasview85"));//"没有图形"
                 return;
             }
-            var module = ComboBoxGroup.FindParentAncestorswed<DesignUserCtrl>(canvasView)?.ModuleItem;
+            var module = ModuleItem;
             var record = module?.Record;
             System.Func<string, object> source = name => record?.GetType().GetProperty(name)?.GetValue(record);
             new SelectPrintWindow(canvasView, source("SourceId") as string, source("SourceNo") as string, source("SourceType") as int? ?? 0,

@@ -70,15 +70,7 @@ namespace CanvasView.ViewModel
         /// </summary>
         public string GetPatternText()
         {
-            var text = new StringBuilder("PPP00000001,NAME " + EditedCommand.FileName + "\r\n");
-            foreach (var p in CopyList)
-            {
-                var pts = p.OutlinePoints;
-                text.Append("PP1P1)\r\nPP2 ")
-                    .Append(string.Join("\r\n", pts.Select(v => v.X.ToString(CultureInfo.InvariantCulture) + "," + v.Y.ToString(CultureInfo.InvariantCulture))))
-                    .Append("\r\nPP2\r\n");
-            }
-            return text.ToString();
+            return SelectPrintWindowViewModel.PatternText(CopyList.Select(p => p.OutlinePoints.Select(v => v.ToPoint())), EditedCommand.FileName ?? "");
         }
 
         /// <summary>

@@ -303,11 +303,11 @@ namespace CanvasView.ViewModel
 
         /// <summary>
         /// Pattern text (as PltHelper3 reads it) of outlines in mm: a header, then "PP1P1)" and
-        /// "PP2 x,y" ... "PP2" for each outline.
+        /// "PP2 x,y" ... "PP2" for each outline. A name, when given, follows "NAME " in the header.
         /// </summary>
-        public static string PatternText(IEnumerable<IEnumerable<System.Windows.Point>> outlines)
+        public static string PatternText(IEnumerable<IEnumerable<System.Windows.Point>> outlines, string name = null)
         {
-            var text = new StringBuilder("PPP00000001,NAME\r\n");
+            var text = new StringBuilder("PPP00000001,NAME" + (name == null ? "" : " " + name) + "\r\n");
             foreach (var o in outlines)
                 text.Append("PP1P1)\r\nPP2 ").Append(string.Join("\r\n", o.Select(p => p.X.ToString(CultureInfo.InvariantCulture) + "," + p.Y.ToString(CultureInfo.InvariantCulture)))).Append("\r\nPP2\r\n");
             return text.ToString();

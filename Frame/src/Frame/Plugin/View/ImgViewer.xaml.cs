@@ -36,7 +36,7 @@ namespace Frame.Plugin.View
             viewer.Loaded += (s, e) =>
             {
                 viewer.Model.Source(images);
-                viewer.Model.RelocationImg();
+                viewer.Model.Change(0);
                 viewer.Model.Loading = false;
             };
             viewer.ShowDialog();

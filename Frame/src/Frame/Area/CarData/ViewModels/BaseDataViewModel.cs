@@ -333,13 +333,6 @@ namespace Frame.Area.CarData.ViewModels
             return dataInfo;
         }
 
-        /// <summary>
-        /// SelectModuleItemChange runs in the SelectModuleItem setter only, once per selection.
-        /// </summary>
-        protected override void PropertyChangedEx(string propertyName)
-        {
-        }
-
         public virtual void SelectModuleItemChange()
         {
             

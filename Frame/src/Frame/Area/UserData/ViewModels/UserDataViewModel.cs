@@ -340,11 +340,13 @@ namespace Frame.Area.UserData.ViewModels
             var file = UserDataBll.Instance.GetUserDataDownLoad(new List<string> { data.id })?.FirstOrDefault();
             if (file?.data != null)
                 System.IO.File.WriteAllBytes(System.IO.Path.Combine(System.IO.Directory.CreateDirectory(folder).FullName, data.id), Convert.FromBase64String(file.data));
+            var archives = CarSource(data);
+            archives.FsPath = folder;
             var vm = new CanvasView.DataShare.ViewModel.DataShareViewModel((int)EnumCarDataSourceType.搜索结果文件)
             {
                 CarModeIds = new List<string> { data.modeId },
                 ArchiveId = data.id,
-                ModuleItem = new ModuleItemCarInfoEx { Title = data.title, Record = data, Archives = new CarSourceInfo { SerieId = data.serieId, SerieName = data.serieName, YearBegin = data.yearType.ToString(), ModelName = data.modeName, FsPath = folder } }
+                ModuleItem = new ModuleItemCarInfoEx { Title = data.title, Record = data, Archives = archives }
             };
             new CanvasView.DataShare.View.DataShareWin { DataContext = vm, Owner = Application.Current.MainWindow }.ShowDialog();
         }

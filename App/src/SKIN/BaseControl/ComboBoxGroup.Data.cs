@@ -22,9 +22,8 @@ namespace SKIN.BaseControl
         public void ComboDataLoad()
         {
             GetBindingExpression(ItemsSourceProperty)?.UpdateTarget();
-            dataLoadPending = ItemsSource == null || !ItemsSource.Cast<object>().Any();
-            if (!dataLoadPending)
-                InitilData?.Invoke(ToDataSet(ItemsSource));
+            dataLoadPending = true;
+            OnDataArrived(ItemsSource);
         }
 
         public void UpdateBrandComboBox(DataSet dataset)

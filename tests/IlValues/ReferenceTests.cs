@@ -15,12 +15,15 @@ namespace Tests.IlValues
 
         public class Box { public int X; }
 
-        [Fact] // an array slot converts to the element type before storing
+        [Fact] // an array slot converts to the element type before storing; a slot reached through the value holding the array writes that array
         public void ArraySlotReferenceStoresIntoTheArray()
         {
             var chars = new char[2];
             new Il.ArrayElementValue(chars, 1).SetValue(65);
             Assert.Equal('A', chars[1]);
+            var ints = new int[2];
+            new A.ArrayElementValue(new A.ArrayValue(ints), 1).SetValue(5);
+            Assert.Equal(new[] { 0, 5 }, ints);
         }
 
         [Fact] // a field reference writes the field of the held object and reads it back

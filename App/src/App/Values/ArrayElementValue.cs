@@ -1,6 +1,7 @@
 /*
  * Points at an array element through its holding value and an index; Clone copies both, and
- * SetValue forwards writes to the holding value.
+ * SetValue writes the element of the array the holding value holds, converted as
+ * IlRewriting.ArrayElementValue converts it.
  */
 namespace App.Values;
 
@@ -23,6 +24,6 @@ public sealed class ArrayElementValue : Variable
 
 	public override void SetValue(object value)
 	{
-		variable.SetValue(value);
+		new IlRewriting.ArrayElementValue((System.Array)variable.Value(), index).SetValue(value);
 	}
 }

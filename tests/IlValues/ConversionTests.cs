@@ -66,13 +66,18 @@ namespace Tests.IlValues
 
         public class Box { public int X; }
 
-        [Fact] // FieldCopyValue.Clone copies the held object; ObjectValue.Clone shares it
+        public class Kept { private int y; public Kept() { } public Kept(int y) { this.y = y; } public int Y => y; }
+
+        public class KeptBox : Kept { public KeptBox() { } public KeptBox(int y) : base(y) { } }
+
+        [Fact] // FieldCopyValue.Clone copies the held object, base class fields too; ObjectValue.Clone shares it
         public void CloneCopiesOrShares()
         {
             var box = new Box { X = 1 };
             var copy = (Box)new A.FieldCopyValue(box).Clone().Value();
             Assert.NotSame(box, copy);
             Assert.Equal(1, copy.X);
+            Assert.Equal(4, ((KeptBox)new A.FieldCopyValue(new KeptBox(4)).Clone().Value()).Y);
             Assert.Same(box, new A.ObjectValue(box).Clone().Value());
         }
     }

@@ -1,8 +1,9 @@
 /*
  * Clone makes a shallow copy of the held object by reflection, copying each public or non-public
- * instance field into a new instance.
+ * instance field, those its base classes declare included, into a new instance.
  */
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 
 namespace App.Values;
@@ -21,7 +22,10 @@ public sealed partial class FieldCopyValue : PrimitiveValue
 		else
 		{
 			Type type = instance.GetType();
-			FieldInfo[] fields = type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			// A base class's private fields are seen only from the class that declares them.
+			List<FieldInfo> fields = new List<FieldInfo>();
+			for (Type t = type; t != null; t = t.BaseType)
+				fields.AddRange(t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly));
 			// For a reference type this needs a parameterless constructor, or Activator throws.
 			copy = Activator.CreateInstance(type);
 			foreach (FieldInfo field in fields)

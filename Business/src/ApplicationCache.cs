@@ -1,7 +1,7 @@
 /*
  * Gives static, read-only access points to the computer, application, tenant, user and setting
- * managers. Each property simply returns its private static field, with no lazy creation or
- * locking.
+ * managers. Each property returns its private static field, which holds that manager's single
+ * instance.
  */
 using Common;
 
@@ -16,27 +16,27 @@ namespace Business
         /// <summary>
         /// 计算机信息
         /// </summary>
-        private static ComputerManage _computer;
+        private static ComputerManage _computer = ComputerManage.Instance;
 
         /// <summary>
         /// 应用程序信息
         /// </summary>
-        private static AppManage _app;
+        private static AppManage _app = AppManage.Instance;
 
         /// <summary>
         /// 租户信息
         /// </summary>
-        private static TenantManage _tenant;
+        private static TenantManage _tenant = TenantManage.Instance;
 
         /// <summary>
         /// 当前用户
         /// </summary>
-        private static UserManage _user;
+        private static UserManage _user = UserManage.Instance;
 
         /// <summary>
         /// 配置设置
         /// </summary>
-        private static SettingManage _setting;
+        private static SettingManage _setting = SettingManage.Instance;
 
         /// <summary>
         /// 计算机信息

@@ -35,6 +35,7 @@ namespace Tests.Business
             Assert.Equal("demo@example.com", AppSession.Account.User.Email);
             // the token's UserId and CustomerId claims are the identity coupons and prints send
             Assert.Equal(f.Server.FindAccount("demo").CustomerId, UserManage.Instance.CustomerId);
+            Assert.Equal(UserManage.Instance.CustomerId, ApplicationCache.User.CustomerId);
         }
 
         [Fact]

@@ -694,8 +694,8 @@ namespace Business.Entity
 				else
 				{
 					// When GameCoin is 999, counts theuserbase_ex rows whose companyid equals
-					// custId. An empty answer gives result 1; otherwise result becomes 9999 and
-					// the level text switches to the Unlimited resource.
+					// custId. An empty answer gives result 1; a count above zero makes result 9999
+					// and switches the level text to the Unlimited resource.
 					var query = ifp.GetQueryModel<model_theuserbase_ex>().Table("theuserbase_ex");
 					query.Field("count(companyid)");
 					query.WhereEquals("companyid", custId).Limit(1);
@@ -707,7 +707,7 @@ namespace Business.Entity
 					else
 					{
 						int amount = Convert.ToInt32(obj);
-						if (balanceTrans.GameCoin == 999)
+						if (amount > 0)
 						{
 							result = 9999;
 							userLevelText = StringHelper.GetStrValueByReslib("Business.Entity.BalanceEntity.Unlimited");

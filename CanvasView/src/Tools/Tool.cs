@@ -260,11 +260,11 @@ namespace CanvasView.Tools
         /// <returns></returns>
         public static KPoint Find(this KPolygon pl, int start, KPoint p)
         {
-            // d_min == 0 means no vertex has been accepted yet. The first vertex within accuracy
-            // only records its distance and leaves start unchanged. A later vertex within accuracy
-            // that is closer replaces start through IndexOf, which finds the first equal element.
-            // The result is pl[start], so start must be a valid index even when nothing matches.
-            double d_min = 0;
+            // d_min starts above any distance, so the first vertex within accuracy replaces start,
+            // and so does each later one that is closer, through IndexOf, which finds the first
+            // equal element. The result is pl[start], so start must be a valid index even when
+            // nothing matches.
+            double d_min = double.MaxValue;
             foreach (KPoint pf in pl)
             {
                 double d = Tool.GetLength(p, pf);
@@ -344,7 +344,7 @@ namespace CanvasView.Tools
             // a segment of length 10 and range 4, q may stray at most 0.4 from the line.
             return (((q.X >= (Math.Min(p1.X, p2.X) - range)) && (q.X <= (Math.Max(p1.X, p2.X) + range)))
              && ((q.Y >= (Math.Min(p1.Y, p2.Y) - range)) && (q.Y <= (Math.Max(p1.Y, p2.Y) + range))))
-                        && (Math.Abs(((q.X * p2.Y) - (q.X * p1.Y)) + ((p1.X * p2.Y) - (p2.X * p1.Y)) + ((p2.X * q.Y) - (p1.X * q.Y))) <= range);
+                        && (Math.Abs(((q.X * p1.Y) - (q.X * p2.Y)) + ((p1.X * p2.Y) - (p2.X * p1.Y)) + ((p2.X * q.Y) - (p1.X * q.Y))) <= range);
         }
 
         public static double Angle(Point cen, Point first, Point second)
@@ -606,14 +606,14 @@ namespace CanvasView.Tools
         {
             Point pointo = new Point();
 
-            // n1, n2 and d1 are cross products of the segment directions. The intersection
-            // coordinates are computed from them before any case check, so when d1 is 0 the ref
-            // result holds infinite or NaN values.
+            // n1, n2 and d1 are cross products of the segment directions; n1 / d1 is the crossing's
+            // place along a-b, so both coordinates step from a by it. They are computed before any
+            // case check, so when d1 is 0 the ref result holds infinite or NaN values.
             double n1 = ((d.X - c.X) * (a.Y - c.Y) - (d.Y - c.Y) * (a.X - c.X));
             double n2 = ((b.X - a.X) * (a.Y - c.Y) - (b.Y - a.Y) * (a.X - c.X));
             double d1 = ((d.Y - c.Y) * (b.X - a.X) - (d.X - c.X) * (b.Y - a.Y));
             pointo.X = a.X + n1 / d1 * (b.X - a.X);
-            pointo.Y = a.Y + n2 / d1 * (b.Y - a.Y);
+            pointo.Y = a.Y + n1 / d1 * (b.Y - a.Y);
             intersection = pointo;
             // The collinear test must come before the parallel test, because collinear lines also
             // have d1 = 0. Code 3 means both endpoints of one segment lie strictly on the same

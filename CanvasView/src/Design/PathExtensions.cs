@@ -291,10 +291,11 @@ namespace CanvasView.Design
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool IsIntersect(PList<KPolygon> graphs)
         {
-            // Builds each closed shape's axis-aligned bounding box and tests every vertex of each
-            // later shape against it, with inclusive bounds. Open shapes are skipped as box owners
-            // but are still tested as later shapes. Only vertices are checked, not edges. Example:
-            // a box of 0..10 by 0..10 and a later vertex at (10,5) return true.
+            // Builds each closed shape's axis-aligned bounding box and tests each later shape's box
+            // against it, with inclusive bounds, so shapes crossing like a plus sign or one
+            // enclosing the other count. Open shapes are skipped as box owners but are still
+            // tested as later shapes. Example: a box of 0..10 by 0..10 and a later shape touching
+            // (10,5) return true.
             for (int i = 0; i < graphs.Count; i++)
             {
                 var graph = graphs[i];
@@ -310,8 +311,7 @@ namespace CanvasView.Design
                 for (int j = i + 1; j < graphs.Count; j++)
                 {
                     var subGraph = graphs[j];
-                    var points = subGraph.Points.Where(it => it.X <= right && it.X >= left && it.Y <= bottom && it.Y >= top);
-                    if (points.Any())
+                    if (subGraph.Points.Min(it => it.X) <= right && subGraph.Points.Max(it => it.X) >= left && subGraph.Points.Min(it => it.Y) <= bottom && subGraph.Points.Max(it => it.Y) >= top)
                         return true;
                 }
             }
@@ -885,11 +885,12 @@ namespace CanvasView.Design
                 return true;
             }
 
-            // Shoelace formula 1
-            if (cross1 <= 0 ? cross2 >= 0 : cross2 <= 0)
+            // Shoelace formula 1: strictly opposite sides, so collinear segments that don't touch
+            // (all four products zero) are not reported
+            if (cross1 * cross2 < 0)
             {
                 // Shoelace formula 2
-                if (cross3 <= 0 ? cross4 >= 0 : cross4 <= 0)
+                if (cross3 * cross4 < 0)
                 {
                     // Reached when B's endpoints lie on opposite sides of A's line and A's
                     // endpoints lie on opposite sides of B's line. Example: A (0,0)-(2,2) and B

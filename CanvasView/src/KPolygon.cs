@@ -745,12 +745,12 @@ namespace CanvasView
 
                 }
                 // When the pairwise cut fails, over signals that the method should give up and
-                // return null. Without over, the whole list is walked again recursively.
+                // return null. Without over, the whole list is walked again recursively, and a
+                // nested walk that gives up gives up this one too.
                 if (!PathCutTool.CutLink(pl, pl2, out over))
                 {
-                    if (over)
+                    if (over || KPolygon.CutLink(lst) == null)
                         return null;
-                    KPolygon.CutLink(lst);
                 }
 
                 // A single polygon is paired with itself once, and then the loop stops.
@@ -804,9 +804,8 @@ namespace CanvasView
                 }
                 if (!PathCutTool.CutLink(pl, pl2, out over))
                 {
-                    if (over)
+                    if (over || CutLink(lst) == null)
                         return null;
-                    CutLink(lst);
                 }
 
                 if (num == 1)

@@ -5,7 +5,8 @@
  * accepted outlines out of OldLineList and KPolygons into Member and ExpendHistoryAbs.
  * MovePointByCent2 grows outlines that share points by MoveVal2, grows each polygon Id only once
  * through PolygonHistory, and links old and new points to each other. UnExcute rebuilds LineList
- * and KPolygons from copies of the stored outlines.
+ * and KPolygons from copies of the stored outlines (MovePointByCent's with those Excute2 moved
+ * into Member).
  */
 using CanvasView.CanvasLogic.ControlMudle;
 using CanvasView.Design;
@@ -297,8 +298,8 @@ namespace CanvasView.CanvasLogic.EditMudle
 
         public void UnExcute()
         {
-            lineList = oldLineList.Select(a => a.Copy()).ToList();
-            this.KPolygons = oldLineList.Select(a => new KPolygon(a.Copy())).ToList();
+            lineList = oldLineList.Concat(Member.OfType<PList<KPoint>>()).Select(a => a.Copy()).ToList();
+            this.KPolygons = lineList.Select(a => new KPolygon(a.Copy())).ToList();
         }
 
         /// <summary>

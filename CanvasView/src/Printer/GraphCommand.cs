@@ -44,14 +44,10 @@ namespace CanvasView.Printer
                         // row 1, and m = 2 stops here.
                         if (m * row >= list.Count) break;
                         var nums= list.GetRange(m*(row), Math.Min((m+1)*row,list.Count)-m*row);
-                        int item = 0;
                         for(int u=0;u<splitX;u++)
                         {
-                            var grs = nums.Where(it => {
-                                var count = item;
-                                item++;
-                                return count < it.Count;
-                            }).SelectMany(it=>it.Skip(u).Take(1));
+                            // Column u takes the u-th graph of every fragment in the band that has one.
+                            var grs = nums.Where(it => u < it.Count).SelectMany(it=>it.Skip(u).Take(1));
                             if(null!=func)
                             {
                                 grs = func(grs.ToList());

@@ -262,10 +262,9 @@ namespace SKIN.BaseControl
             int a = index / this.pageSize;
             if (index > 0 && a <= (TotalPage / this.pageSize))
             {
-                // Called from the page list, this assignment changes the value and re-enters
-                // OnCurrentPageChanged, which draws the list and runs the command before this call
-                // goes on. Called from that callback, the value is unchanged and nothing
-                // re-enters.
+                // Every caller passes the page already set (OnCurrentPageChanged, or
+                // OnTotalPageChanged after setting it), so this assignment re-enters nothing and
+                // the window below moves once.
                 CurrentPage = index;
                 if (IsShortView)
                 {
@@ -314,7 +313,7 @@ namespace SKIN.BaseControl
                 // only when that item's Page differs from CurrentPage. Exceptions are swallowed.
                 if (e.OriginalSource is ListBox && (e.OriginalSource as ListBox).SelectedItem != null && CurrentPage != ((PageModel)(e.OriginalSource as ListBox).SelectedItem).Page)
                 {
-                    CreatePage(((PageModel)(e.OriginalSource as ListBox).SelectedItem).Page);
+                    CurrentPage = ((PageModel)(e.OriginalSource as ListBox).SelectedItem).Page;
 
                 }
             }

@@ -266,6 +266,10 @@ namespace Frame.Area.Account.ViewModels
             WriteSessionMarker("AppLoaded", "UIFlow_AccountMain factory window loaded");
 
             base.ViewLoaded();
+            // ViewUnLoaded detaches vm_PropertyChanged; detaching before attaching keeps exactly
+            // one handler on the first load too.
+            PropertyChanged -= vm_PropertyChanged;
+            PropertyChanged += vm_PropertyChanged;
             BalanceEntity = AccountInfoCache.Instance.BalanceEntity ?? BalanceEntity;
             // Clearing before CreateModuleItems matters, because CreateModuleItems skips any item
             // whose ParameterConvert is already present, so without the clear the menu would keep

@@ -381,7 +381,7 @@ namespace CanvasView
             //挪正 x 與 y到0,0
             MoveByXY(points,
                 currMinX + ((x - left <= 0) ? 0 : x - left),
-                currMinY - ((y - bottom >= 0) ? 0 : y - bottom));
+                currMinY + ((y - bottom <= 0) ? 0 : y - bottom));
 
         }
 

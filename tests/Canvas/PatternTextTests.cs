@@ -32,7 +32,7 @@ namespace Tests.Canvas
             Assert.Contains("P4) 0,0,", text);
         }
 
-        // mirror, move and rotate change the given points in place.
+        // mirror, move, rotate and move-to change the given points in place.
         [Fact]
         public void PointList_MirrorMoveRotate()
         {
@@ -49,6 +49,9 @@ namespace Tests.Canvas
             Assert.Equal(2, pts.Max(p => p.X) - pts.Min(p => p.X), 6);
             Assert.Equal(10, pts.Max(p => p.Y) - pts.Min(p => p.Y), 6);
             Assert.Equal(0, pts.Min(p => p.X), 6);
+
+            PltHelper3.MoveToXY(pts, 5, 7);
+            Assert.Equal(new double[] { 5, 7 }, new[] { pts.Min(p => p.X), pts.Min(p => p.Y) });
         }
 
         // a point inside an outline, on its edge and outside it.

@@ -262,17 +262,13 @@ namespace CanvasView.Tools
         {
             // d_min starts above any distance, so the first vertex within accuracy replaces start,
             // and so does each later one that is closer, through IndexOf, which finds the first
-            // equal element. The result is pl[start], so start must be a valid index even when
-            // nothing matches.
+            // equal element; an exact hit is kept. The result is pl[start], so start must be a
+            // valid index even when nothing matches.
             double d_min = double.MaxValue;
             foreach (KPoint pf in pl)
             {
                 double d = Tool.GetLength(p, pf);
-                if (d_min == 0 && d <= accuracy)
-                {
-                    d_min = d;
-                }
-                else if (d <= accuracy && d < d_min)
+                if (d <= accuracy && d < d_min)
                 {
                     d_min = d;
                     start = pl.IndexOf(pf);

@@ -47,7 +47,7 @@ namespace CanvasView.Printer
                         for(int u=0;u<splitX;u++)
                         {
                             // Column u takes the u-th graph of every fragment in the band that has one.
-                            var grs = nums.Where(it => u < it.Count).SelectMany(it=>it.Skip(u).Take(1));
+                            var grs = nums.SelectMany(it=>it.Skip(u).Take(1));
                             if(null!=func)
                             {
                                 grs = func(grs.ToList());

@@ -70,8 +70,8 @@ namespace CanvasView.Tools
         };
         /// <summary>
         /// Reports overlap when any tested corner of one rectangle passes QRect.Contain on the
-        /// other's bounds. Otherwise it falls back to Rect.Contains, so a rectangle lying wholly
-        /// inside r1 is also reported.
+        /// other's bounds. Otherwise it falls back to Rect.IntersectsWith, so rectangles crossing
+        /// like a plus sign, with no corner inside the other, are also reported.
         /// </summary>
         public static bool IsOverlap(this Rect r1,Rect r2)
         {
@@ -94,7 +94,7 @@ namespace CanvasView.Tools
             {
                 return true;
             }
-           return r1.Contains(r2);//Rect内部
+           return r1.IntersectsWith(r2);//Rect相交
         }
 
 
@@ -935,11 +935,11 @@ namespace CanvasView.Tools
 
         public static KPoint[] CreateCircular(Point cent, double radius, double precision)
         {
-            // Points lie at radius * 2 from the centre; this distance is computed before the loop
+            // Points lie at radius from the centre; this distance is kept before the loop
             // reuses radius as its angle counter. step is one degree in radians and the counter
             // advances 0.1 degree at a time, producing about 3600 points. Example: radius 5 around
-            // (0,0) first moves the centre to (0.1,0.1), and the first point is (10.1, 0.1).
-            double diameter = radius * 2;
+            // (0,0) first moves the centre to (0.1,0.1), and the first point is (5.1, 0.1).
+            double len = radius;//半径
             double step = Math.PI * 2 / 360;//弧度
             List<KPoint> p = new List<KPoint>();
             // A centre coordinate of exactly 0 is moved to 0.1 before any point is generated.
@@ -953,8 +953,8 @@ namespace CanvasView.Tools
             }
             for (radius = 0; radius < 360; radius += 0.1)
             {
-                var x = Math.Cos(radius * step) * diameter + cent.X;
-                var y = Math.Sin(radius * step) * diameter + cent.Y;
+                var x = Math.Cos(radius * step) * len + cent.X;
+                var y = Math.Sin(radius * step) * len + cent.Y;
                 p.Add(new KPoint(x, y));
             }
             return p.ToArray();
@@ -1025,11 +1025,10 @@ namespace CanvasView.Tools
 
         public static bool IntersectedWith(double x, double y, double x2, double y2, double x3, double y3, double x4, double y4)
         {
-            // The WPF Rect constructor takes x, y, width and height, so x2, y2, x4 and y4 are read
-            // as sizes rather than second corners. A negative value makes it throw
-            // ArgumentException.
-            var rect1 = new Rect(x, y, x2, y2);
-            var rect2 = new Rect(x3, y3, x4, y4);
+            // Each rectangle spans its two corners, (x, y)-(x2, y2) and (x3, y3)-(x4, y4), in
+            // either order.
+            var rect1 = new Rect(new Point(x, y), new Point(x2, y2));
+            var rect2 = new Rect(new Point(x3, y3), new Point(x4, y4));
             return rect1.IntersectsWith(rect2);
         }
 
@@ -1041,9 +1040,8 @@ namespace CanvasView.Tools
             // adds one point to each output list.
             for (int i = 0; i < ls.Length; i += 2)
             {
-                // As in IntersectedWith, the pair's second point fills the Rect's width and
-                // height.
-                var rect = new Rect(ls[i].X, ls[i].Y, ls[i + 1].X, ls[i + 1].Y);
+                // As in IntersectedWith, the rectangle spans the pair's two points.
+                var rect = new Rect(ls[i].point, ls[i + 1].point);
 
                 var center = rect.Cent();
 
